@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public class DoNotUseBottlesStarCondition : StarQuestConditionBase {
+
+	public override bool IsDone{ 
+        get {
+			return StarStatisticsManager.Instance.BottleUseTimes == 0;
+		}
+	}
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Контролирует DragAndDrop фильтр.
+/// </summary>
+public class DragAndDropFilter : MonoBehaviour
+{
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class EffectSlowdown : EffectByTimerWithValue
+{
+    public EffectSlowdown(float duration, float percentage)
+    {
+        this.duration = duration;
+        this.value = percentage;
+    }
+
+    public override float GetMoveSpeed(float baseValue)
+    {
+        // Returns a negative amount: 0.4 on base speed 5 gives -2, so a value of 1 cancels all
+        // movement.
+        return Timer.IsStarted ? -(baseValue * value) : 0;
+    }
+
+    public override void Start(GamePerson owner)
+    {
+        base.Start(owner);
+        owner.OnDeath -= OwnerKilled;
+        owner.OnDeath += OwnerKilled;
+    }
+
+    private void OwnerKilled(GamePerson person)
+    {
+        person.OnDeath -= OwnerKilled;
+        StopEffect(Timer);
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Adds no members to BaseCharacter; only the type itself differs.
+/// </summary>
+public class HeroCharacter : BaseCharacter
+{
+    public HeroCharacter()
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class HeroMovementAgent : PathfindingMovementAgent
+{
+    public Transform Proxy
+    {
+        get
+        {
+            return proxy;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Display-only effect: while one is present, a new effect of the same type is refused.
+/// </summary>
+public class MultiplayerOpponentEffectRabies : EffectByTimer, IDisplayedEffect
+{
+    public MultiplayerOpponentEffectRabies(float duration)
+    {
+        this.duration = duration;
+    }
+
+    public string EffectIconName
+    {
+        get { return "effect_icon_ability_rabies"; }
+    }
+
+    public bool EffectIsActive
+    {
+        get { return true; }
+    }
+
+    public string EffectName
+    {
+        get { return "DisplayedEffect_MultiplayerRabies_Opponent_name".Localized(); }
+    }
+
+    public override EffectBase ContainerWillBeChanged(EffectBase effect)
+    {
+        // Returning null drops the incoming duplicate. Other effects pass through.
+        return effect.GetType().Equals(GetType()) ? null : effect;
+    }
+}

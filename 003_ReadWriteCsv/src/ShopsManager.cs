@@ -1,0 +1,11 @@
+using System;
+
+public class ShopsManager : SingletonMonoBehaviour<ShopsManager> {
+    public event Action<StoreType> OnOpenStore;
+
+    public void OpenStore(StoreType storeType) {
+        if (this.OnOpenStore != null) {
+            this.OnOpenStore(storeType);
+        }
+    }
+}

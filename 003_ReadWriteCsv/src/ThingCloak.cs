@@ -1,0 +1,13 @@
+/// <summary>
+/// Equipment piece whose short info is only its stat parameter list.
+/// </summary>
+public class ThingCloak : ThingBase
+{
+	public override string ShortInfo
+	{
+		get
+		{
+			return ParamatersInfo();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+public class Troll : Enemy
+{
+    #region Properties
+
+    /// <summary>
+    /// Type comes from EnemyType; behaviour is all inherited from Enemy.
+    /// </summary>
+    public override string Type { get { return EnemyType.Troll.ToString(); } }
+
+    #endregion
+}

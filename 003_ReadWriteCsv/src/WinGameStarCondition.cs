@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public class WinGameStarCondition : StarQuestConditionBase {
+
+	public override bool IsDone{ 
+        get {
+			return StarStatisticsManager.Instance.IsGameResultEquals(GameResultEnum.Win);
+		}
+	}
+
+}
