@@ -82,21 +82,21 @@ public sealed partial class DataSerializer : TypeModel {
             // so 0 round-trips. Reading into an existing object, however, cannot reset a nonzero
             // field back to 0.
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.currentValue);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.maxValue);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -135,21 +135,21 @@ public sealed partial class DataSerializer : TypeModel {
         {
             int value = (obj.personId);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.currentValue);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.maxValue);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -188,21 +188,21 @@ public sealed partial class DataSerializer : TypeModel {
         {
             int value = (obj.personId);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.currentValue);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.needValue);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -241,14 +241,14 @@ public sealed partial class DataSerializer : TypeModel {
         {
             int value = (obj.personId);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.currentValue);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -283,7 +283,7 @@ public sealed partial class DataSerializer : TypeModel {
         {
             int value = (obj.currentMultiplayerRank);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -436,21 +436,21 @@ public sealed partial class DataSerializer : TypeModel {
         {
             int value = (obj.type);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.level);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
         {
             int value = (obj.experience);
             if(value != (0)) {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, dest);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
                 ProtoWriter.WriteInt32(value, dest);
             }
         }
@@ -513,7 +513,7 @@ public sealed partial class DataSerializer : TypeModel {
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoActivateUserResult.ActivateUserResult obj, ProtoBuf.ProtoWriter dest)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);switch((int)obj) {
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);switch((int)obj) {
                 case -1: {
                     ProtoWriter.WriteInt32(-1, dest);
                     break; }
@@ -576,7 +576,7 @@ return result;
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoLoginResult.LoginResult obj, ProtoBuf.ProtoWriter dest)
     {
-        ProtoWriter.WriteFieldHeader(1, WireType.Varint, dest);switch((int)obj) {
+        ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);switch((int)obj) {
                 case -1: {
                     ProtoWriter.WriteInt32(-1, dest);
                     break; }

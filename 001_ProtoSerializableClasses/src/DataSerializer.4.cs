@@ -20,7 +20,7 @@ using ProtoSerializableClasses;
         if (num2 != 0) {
             // A varint int32 takes 1 byte for 0 to 127 and 2 bytes for 128 to 16383. A negative
             // value always takes 10 bytes, because it is sign-extended to 64 bits.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num2, writer);
         } else {
         }
@@ -40,7 +40,7 @@ using ProtoSerializableClasses;
         }
             int num3 = obj.points;
         if (num3 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num3, writer);
         } else {
         }
@@ -52,25 +52,25 @@ using ProtoSerializableClasses;
         }
             int num4 = obj.battles;
         if (num4 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num4, writer);
         } else {
         }
             int num5 = obj.wins;
         if (num5 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num5, writer);
         } else {
         }
             int num6 = obj.losses;
         if (num6 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num6, writer);
         } else {
         }
             int num7 = obj.dynamic;
         if (num7 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num7, writer);
         } else {
         }
@@ -201,7 +201,7 @@ using ProtoSerializableClasses;
             // look the same after a round trip.
             int num2 = obj.currentValue;
         if (num2 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num2, writer);
         } else {
         }
@@ -209,7 +209,7 @@ using ProtoSerializableClasses;
         // A negative changeAmount is written as a 10-byte varint. For example, -5 takes 10 bytes,
         // while +5 takes 1 byte.
         if (num3 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num3, writer);
         } else {
         }
@@ -307,31 +307,31 @@ using ProtoSerializableClasses;
         }
             int num2 = obj.userAge;
         if (num2 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num2, writer);
         } else {
         }
             int num3 = obj.userGender;
         if (num3 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num3, writer);
         } else {
         }
             int num4 = obj.userGameExperienceYears;
         if (num4 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num4, writer);
         } else {
         }
             int num5 = obj.userLevel;
         if (num5 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num5, writer);
         } else {
         }
             int num6 = obj.userExperience;
         if (num6 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num6, writer);
         } else {
         }
@@ -366,13 +366,13 @@ using ProtoSerializableClasses;
         }
             int num7 = obj.runeCount;
         if (num7 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num7, writer);
         } else {
         }
             int num8 = obj.goldCount;
         if (num8 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num8, writer);
         } else {
         }
@@ -416,37 +416,37 @@ using ProtoSerializableClasses;
         }
             int num9 = obj.adventureModeGamesPlayed;
         if (num9 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(20, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(20, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num9, writer);
         } else {
         }
             int num10 = obj.adventureModeGamesWinned;
         if (num10 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(21, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(21, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num10, writer);
         } else {
         }
             int num11 = obj.adventureModeGamesLosses;
         if (num11 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(22, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(22, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num11, writer);
         } else {
         }
             int num12 = obj.multiplayerModeGamesPlayed;
         if (num12 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(23, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(23, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num12, writer);
         } else {
         }
             int num13 = obj.multiplayerModeGamesWinned;
         if (num13 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(24, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(24, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num13, writer);
         } else {
         }
             int num14 = obj.multiplayerModeGamesLosses;
         if (num14 != 0) {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(25, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(25, ProtoBuf.WireType.Variant, writer);
             ProtoBuf.ProtoWriter.WriteInt32(num14, writer);
         } else {
         }

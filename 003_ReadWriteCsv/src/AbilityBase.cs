@@ -518,7 +518,7 @@ public abstract class AbilityBase : CachedMonoBehaviour, IAbility, IInfo, ILevel
 
 	protected void StartAnimation(AttackTypeEnum type)
 	{
-		if (owner != null && type != AttackTypeEnum.NONE)
+		if (owner != null && type != AttackTypeEnum.Default)
 		{
 			owner.Animator.Attack(type);
 

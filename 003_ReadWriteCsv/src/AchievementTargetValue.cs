@@ -36,7 +36,7 @@ public abstract class AchievementTargetValue : AchievementBase
 	{
 		// The flag is set before notifying, so listeners and later value checks already treat it
 		// as earned.
-		SingletonMonoBehaviour<PlayersManager>.Instance.SetAchievementFlag(id, flag: true);
+		SingletonMonoBehaviour<PlayersManager>.Instance.SetAchievementFlag(id, value: true);
 		AchievementReached(this);
 	}
 

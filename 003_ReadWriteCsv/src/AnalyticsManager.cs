@@ -216,7 +216,7 @@ public class AnalyticsManager
 		// Both sends to each backend. The properties may be null and are passed through unchanged.
 		if (plugin.Equals(AnalyticsPlugins.Both) || plugin.Equals(AnalyticsPlugins.Facebook))
 		{
-			FacebookManager.LogEvent(eventName, properties: properties);
+			FacebookManager.LogEvent(eventName, parameters: properties);
 		}
 		
 		if (plugin.Equals(AnalyticsPlugins.Both) || plugin.Equals(AnalyticsPlugins.Mixpanel))

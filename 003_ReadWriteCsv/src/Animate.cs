@@ -104,7 +104,7 @@ public class Animate : Node
 
         // A missing name yields an empty string, replacing the name set by the constructor.
         node.name = data.ContainsKey("nodeName") ? data["nodeName"].ToString() : string.Empty;     // название узла
-        node.repeat = data.ContainsKey("repeatType") ? (RepeatType)Convert.ToInt32(data["repeatType"]) : RepeatType.NonRepeat;  // тип повторения
+        node.repeat = data.ContainsKey("repeatType") ? (RepeatType)Convert.ToInt32(data["repeatType"]) : RepeatType.NoRepeat;  // тип повторения
 
         // Without "nodeId" the node keeps the id it has after construction.
         if (data.ContainsKey("nodeId"))

@@ -81,8 +81,8 @@ public class ChooseHeroInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, 
 		if (this.slot == null) return count;
 		int i;
 		for (i = 0; i < count; ++i) {
-			ThingBase thing = ThingsManager.Instance.GetThing(thingId);
-			bool added = ThingsManager.Instance.Inventory.TryAdd(thing, destinations: this.slot);
+			ThingBase thing = ThingsManager.Instance.GetThing(thingId, null);
+			bool added = ThingsManager.Instance.Inventory.TryAdd(thing, null, this.slot);
 			if (!added) {
 				thing.Destroy();
 				break;

@@ -71,7 +71,7 @@ public class CooperativeModeManager : SingletonMonoBehaviour<CooperativeModeMana
             RequestManager.OnStartGame -= StartGame;
             RequestManager.OnStartGame += StartGame;
 
-            RequestManager.Instance.ReadyToStart((long)RequestManager.GameId);
+            RequestManager.Instance.ReadyToStart((int)RequestManager.GameId);
         }
     }
 
@@ -158,7 +158,7 @@ public class CooperativeModeManager : SingletonMonoBehaviour<CooperativeModeMana
     }
 
     private void CanSpawnHero(int uniquePersonId) {
-        HeroManager.Instance.SpawnHero(uniquePersonId);
+        HeroManager.Instance.SpawnHero(uniquePersonId, null);
     }
 
     /// <summary>

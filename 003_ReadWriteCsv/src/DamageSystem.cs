@@ -118,7 +118,7 @@ public class Damage : IDisposable
 		properties = new Hashtable();
 	}
 	
-	public Damage(GamePerson aggressor, GamePerson target, DamageTypeEnum type, float amount, DamageCallback positiveCallback, DamageCallback negativeCallback)
+	public Damage(GamePerson aggressor, GamePerson target, DamageTypeEnum type, float amount, DamageCallback positiveCallback = null, DamageCallback negativeCallback = null)
 	{
 		this.aggressor = aggressor;
 		this.target = target;

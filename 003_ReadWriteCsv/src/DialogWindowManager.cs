@@ -134,7 +134,7 @@ public class DialogWindowManager : SingletonMonoBehaviour<DialogWindowManager>
     /// <param name="cancelCallback">Колбэк при CANCEL.</param>
     /// <param name="showDuration">Продолжительность показа диалога.</param>
     /// <param name="delayBeforShow">Задержка перед показом диалога.</param>
-    public void ShowDialog(DialogWindowType type, string iconName, string title, string info, EventDelegate.Callback okCallback, EventDelegate.Callback cancelCallback, float? showDuration, float delayBeforShow = 0f)
+    public void ShowDialog(DialogWindowType type, string iconName, string title, string info, EventDelegate.Callback okCallback, EventDelegate.Callback cancelCallback = null, float? showDuration = null, float delayBeforShow = 0f)
     {
         ShowDialog(new DialogInfo(type, iconName, title, info, okCallback, cancelCallback, showDuration, delayBeforShow));
     }

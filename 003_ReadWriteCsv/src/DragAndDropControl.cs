@@ -94,7 +94,7 @@ public class DragAndDropControl : MonoBehaviour
         }
     }
 
-    public static void EndDrag(object sender, bool needHide)
+    public static void EndDrag(object sender, bool needHide = true)
     {
         // Only the sender that began the drag can end it.
         if (instance.currentSender == sender)

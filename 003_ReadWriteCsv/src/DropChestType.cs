@@ -5,6 +5,11 @@
 public enum DropChestType
 {
     /// <summary>
+    /// No chest type; an unknown chest id reads as this.
+    /// </summary>
+    Common = 0,
+
+    /// <summary>
     /// Silver chest.
     /// </summary>
     Silver = 1 << 0,

@@ -596,7 +596,7 @@ public abstract class Enemy : GamePerson
     public override bool CanMove
     {
         // Movement is allowed only in the Idle or Walk animation states.
-        get { return Animator.CurrentState.Equals(AnimatorState.State.Idle) || Animator.CurrentState.Equals(AnimatorState.State.Walk); }
+        get { return Animator.CurrentState.Equals(State.Idle) || Animator.CurrentState.Equals(State.Walk); }
     }
 
     public override bool SetAimOfPersecution(GamePerson target)

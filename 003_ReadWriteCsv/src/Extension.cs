@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using UnityEngine;
 
 
 public static class Extension
@@ -156,5 +157,54 @@ public static class Extension
 		var weekOfYear = calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 
 		return weekOfYear;
+	}
+
+	/*! \brief Converting string to float
+	 * 
+	 * same parsing as Helper.ConvertToFloat: commas become dots, null or empty gives 0
+	 */
+
+	public static float ConvertToFloat(this string s)
+	{
+		return Helper.ConvertToFloat(s);
+	}
+
+	/*! \brief Reset local transform
+	 * 
+	 * local position zero, local rotation identity, local scale one
+	 */
+
+	public static void ResetLocal(this Transform t)
+	{
+		t.localPosition = Vector3.zero;
+		t.localRotation = Quaternion.identity;
+		t.localScale = Vector3.one;
+	}
+
+	/*! \brief Get or add component
+	 * 
+	 * returns the T on the component's game object, adding one when there is none
+	 */
+
+	public static T GetOrAddComponent<T>(this Component c) where T : Component
+	{
+		T result = c.GetComponent<T>();
+		if (result == null)
+		{
+			result = c.gameObject.AddComponent<T>();
+		}
+		return result;
+	}
+
+	/*! \brief Set local position y
+	 * 
+	 * changes only the y of the local position
+	 */
+
+	public static void SetLocalPositionY(this Transform t, float y)
+	{
+		Vector3 position = t.localPosition;
+		position.y = y;
+		t.localPosition = position;
 	}
 }

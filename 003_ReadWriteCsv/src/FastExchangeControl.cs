@@ -81,7 +81,7 @@ public class FastExchangeControl : PanelControl
     /// Returns false, with an error sound, when no positive rate exists for this price type; both
     /// buttons are then left without handlers.
     /// </summary>
-    public bool Init(int priceAmount, PriceTypeEnum priceType, Action okCallback, Action cancelCallback)
+    public bool Init(int priceAmount, PriceTypeEnum priceType, Action okCallback, Action cancelCallback = null)
     {
         this.okCallback = okCallback;
         this.cancelCallback = cancelCallback;

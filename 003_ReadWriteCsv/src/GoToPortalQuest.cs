@@ -26,7 +26,7 @@ public class GoToPortalQuest : TutorialQuest
 	{
 		// Kept inactive until RunQuest subscribes, so the dialog cannot be skipped by walking in.
 		sensor.Deactivate();
-		SingletonMonoBehaviour<HeroManager>.Instance.SpawnHero();
+		SingletonMonoBehaviour<HeroManager>.Instance.SpawnHero(null);
 		SingletonMonoBehaviour<InputManager>.Instance.LockInput = true;
 		SingletonMonoBehaviour<DialogWindowManager>.Instance.ShowDialog(DialogWindowType.TutorialDialog, iconName, PersonName, Info, RunQuest);
 		base.Activate();

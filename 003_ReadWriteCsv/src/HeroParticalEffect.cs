@@ -43,7 +43,7 @@ public class HeroParticalEffect : CachedMonoBehaviour
 
 		foreach(AbilityBase ability in abilities)
 		{
-			if(this.passibeAbility != null && ability.Type == AttackTypeEnum.Passive && ability.Level > 0)
+			if(this.passibeAbility != null && ability.Type == AttackTypeEnum.Default && ability.Level > 0)
 			{
 				this.passibeAbility.SetActive(true);
 			}

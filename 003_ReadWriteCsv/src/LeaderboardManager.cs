@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ProtoSerializableClasses;
-using ProtoSerializableClasses.InProtoLoginResult;
+using static ProtoSerializableClasses.InProtoLoginResult;
 using UnityEngine;
 
 /// <summary>
@@ -40,7 +40,7 @@ public class LeaderboardManager : SingletonMonoBehaviour<LeaderboardManager>
 		// If login finished before this Awake, the login event has already fired, so the
 		// successful path is run here to send the requests.
 		if(RequestManager.IsLoggedIn)
-			this.LoginResult(ProtoSerializableClasses.InProtoLoginResult.LoginResult.Successful);
+			this.LoginResult(ProtoSerializableClasses.InProtoLoginResult.LoginResult.Success);
 
 		FacebookManager.OnProfileLoadSuccessful += this.ProfileLoaded;
 	}
@@ -116,11 +116,11 @@ public class LeaderboardManager : SingletonMonoBehaviour<LeaderboardManager>
 	}
 
 	/// <summary>
-	/// Only Successful sends requests. The country board is requested only when a country is known.
+	/// Only Success sends requests. The country board is requested only when a country is known.
 	/// </summary>
 	private void LoginResult(LoginResult result)
 	{
-		if(result == ProtoSerializableClasses.InProtoLoginResult.LoginResult.Successful)
+		if(result == ProtoSerializableClasses.InProtoLoginResult.LoginResult.Success)
 		{
 			SingletonMonoBehaviour<RequestManager>.Instance.GetLeagueLeaderboardInfo();
 			SingletonMonoBehaviour<RequestManager>.Instance.GetLeagueLeaderboard();

@@ -50,7 +50,7 @@ public class MultiplayerSettingsContainer
         get
         {
             // A raw integer cast with no range check against the defined HeroType values.
-            return opponent != null ? (HeroType)opponent.heroType : HeroType.Unknown;
+            return opponent != null ? (HeroType)opponent.heroType : HeroType.None;
         }
     }
 

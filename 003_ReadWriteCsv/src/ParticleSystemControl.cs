@@ -49,9 +49,9 @@ public class ParticleSystemControl : MonoBehaviour
 	
 	private void Update()
 	{
-		// Acts only in VisibleOnScreen mode and only while particles exist, so an empty system is
+		// Acts only in OnlyAtCamera mode and only while particles exist, so an empty system is
 		// never started here. Pausing freezes particles off screen so they resume where they were.
-		if (this.playMode == AnimatePlayMode.VisibleOnScreen && this.Target.particleCount > 0)
+		if (this.playMode == AnimatePlayMode.OnlyAtCamera && this.Target.particleCount > 0)
 		{
 			if (this.TargetRenderer.isVisible && !this.Target.isPlaying)
 			{

@@ -1656,7 +1656,7 @@ public class PlayersManager : SingletonMonoBehaviour<PlayersManager>
     {
         get
         {
-            return (HeroType)CurrentPlayer.GetInt("lastSelectHero", (int)HeroType.Princess);
+            return (HeroType)CurrentPlayer.GetInt("lastSelectHero", (int)HeroType.Lion);
         }
         set
         {
@@ -1680,7 +1680,7 @@ public class PlayersManager : SingletonMonoBehaviour<PlayersManager>
     {
         get
         {
-            return (DifficultyRangeEnum)CurrentPlayer.GetInt("lastDifficultyRange", (int)DifficultyRangeEnum.Easy);
+            return (DifficultyRangeEnum)CurrentPlayer.GetInt("lastDifficultyRange", (int)DifficultyRangeEnum.SelectedOnly);
         }
         set
         {

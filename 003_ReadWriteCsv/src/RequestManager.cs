@@ -22,8 +22,8 @@ public class RequestManager : SingletonMonoBehaviour<RequestManager>
 
 
     /// <summary>
-    /// An empty string means not authenticated. It is set only from a Confirmed activate or login
-    /// result. It is cleared by logout, authentication error, a non-Confirmed result or a login
+    /// An empty string means not authenticated. It is set only from a Success activate or login
+    /// result. It is cleared by logout, authentication error, a non-Success result or a login
     /// result with a stale key. ConnectionOpened replays it after every reconnect.
     /// </summary>
     private static string lastRequestToken = string.Empty;
@@ -537,8 +537,8 @@ public class RequestManager : SingletonMonoBehaviour<RequestManager>
         var data = ProtoLoader.Deserialize<InProtoActivateUserResult>(msg.GetData());
         Debugging.DebugLog("RequestManager class", "ActivateUserResult()", "Activate user result", data.result);
 
-        // Any result other than Confirmed leaves the token empty, even if the message carries one.
-        lastRequestToken = data.result == InProtoActivateUserResult.ActivateUserResult.Confirmed ? data.token : string.Empty;
+        // Any result other than Success leaves the token empty, even if the message carries one.
+        lastRequestToken = data.result == InProtoActivateUserResult.ActivateUserResult.Success ? data.token : string.Empty;
 
         if (OnActivateUserResult != null)
             OnActivateUserResult(data.result);
@@ -558,8 +558,8 @@ public class RequestManager : SingletonMonoBehaviour<RequestManager>
             return;
         }
 
-        // The token is kept only for a Confirmed result with the current key.
-        lastRequestToken = data.result == InProtoLoginResult.LoginResult.Confirmed ? data.token : string.Empty;
+        // The token is kept only for a Success result with the current key.
+        lastRequestToken = data.result == InProtoLoginResult.LoginResult.Success ? data.token : string.Empty;
 
         if (OnLoginResult != null)
             OnLoginResult(data.result);

@@ -18,7 +18,7 @@ public class Root
     public void In(Mind mind)
     {
         if (mainNode == null) return;
-        if (mainNode.repeat == SequencerRepeater.None)
+        if (mainNode.repeat == RepeatType.None)
         {
             if (mainNode.State == NodeActionResult.Initial)
                 mainNode.StartAction(mind);

@@ -338,7 +338,7 @@ public class ShopChestThingRewardView : ShopChestRewardView, IThingSlot {
 		if (IsInit && reward.type.Equals(ChestRewardType.Thing)) {
 			// A single item shows no number.
 			counter.text		= (reward.amount > 1) ? reward.amount.ToString() : string.Empty;
-			counterBar.Play((reward.amount > 1) ? TweensPlayer.PlayDirection.Forward : TweensPlayer.PlayDirection.Back);
+			counterBar.Play((reward.amount > 1) ? TweensPlayer.PlayDirection.Forward : TweensPlayer.PlayDirection.Reverse);
 		} else {
 			counterBar.ResetForForwardPlaying();
 		}

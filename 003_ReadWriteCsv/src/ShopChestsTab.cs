@@ -241,8 +241,8 @@ public class ShopChestsTab : ShopTab
 	private void ShowBuyChest(DropChestType chestType)
 	{
 		AudioManager.PlayGUIsound(GuiSounds.Click);
-		openSilverChestShadow.Play(chestType.Equals(DropChestType.Silver) ? TweensPlayer.PlayDirection.forward : TweensPlayer.PlayDirection.reverse);
-		openGoldChestShadow.Play(chestType.Equals(DropChestType.Gold) ? TweensPlayer.PlayDirection.forward : TweensPlayer.PlayDirection.reverse);
+		openSilverChestShadow.Play(chestType.Equals(DropChestType.Silver) ? TweensPlayer.PlayDirection.Forward : TweensPlayer.PlayDirection.Reverse);
+		openGoldChestShadow.Play(chestType.Equals(DropChestType.Gold) ? TweensPlayer.PlayDirection.Forward : TweensPlayer.PlayDirection.Reverse);
 		selectSilverChestBtn.collider.enabled = true;
 		selectGoldChestBtn.collider.enabled = true;
 		if (HaveChestType(DropChestType.Silver))
@@ -306,13 +306,13 @@ public class ShopChestsTab : ShopTab
 		DropChestType chestType = DropChestsManager.Instance.GetChestTypeById(PlayersManager.Instance.LastOpenChest.Split('-')[0]);
 		if (immediately)
 		{
-			openSilverChestShadow.ResetForPlaying(chestType.Equals(DropChestType.Silver) ? TweensPlayer.PlayDirection.reverse : TweensPlayer.PlayDirection.forward);
-			openGoldChestShadow.ResetForPlaying(chestType.Equals(DropChestType.Gold) ? TweensPlayer.PlayDirection.reverse : TweensPlayer.PlayDirection.forward);
+			openSilverChestShadow.ResetForPlaying(chestType.Equals(DropChestType.Silver) ? TweensPlayer.PlayDirection.Reverse : TweensPlayer.PlayDirection.Forward);
+			openGoldChestShadow.ResetForPlaying(chestType.Equals(DropChestType.Gold) ? TweensPlayer.PlayDirection.Reverse : TweensPlayer.PlayDirection.Forward);
 		}
 		else
 		{
-			openSilverChestShadow.Play(chestType.Equals(DropChestType.Silver) ? TweensPlayer.PlayDirection.forward : TweensPlayer.PlayDirection.reverse);
-			openGoldChestShadow.Play(chestType.Equals(DropChestType.Gold) ? TweensPlayer.PlayDirection.forward : TweensPlayer.PlayDirection.reverse);
+			openSilverChestShadow.Play(chestType.Equals(DropChestType.Silver) ? TweensPlayer.PlayDirection.Forward : TweensPlayer.PlayDirection.Reverse);
+			openGoldChestShadow.Play(chestType.Equals(DropChestType.Gold) ? TweensPlayer.PlayDirection.Forward : TweensPlayer.PlayDirection.Reverse);
 		}		
 		selectSilverChestBtn.collider.enabled = selectGoldChestBtn.collider.enabled = openSilverChestBtn.collider.enabled = openGoldChestBtn.collider.enabled = false; 
 		if (immediately)

@@ -137,11 +137,11 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
             this.counter.text = ((!this.IsExist || this.slot.Count <= 1) ? string.Empty : this.slot.Count.ToString());
             if (immediately)
             {
-                this.counterBar.ResetForPlaying((!this.IsExist || this.slot.Count <= 1) ? TweensPlayer.PlayDirection.Forward : TweensPlayer.PlayDirection.Backward);
+                this.counterBar.ResetForPlaying((!this.IsExist || this.slot.Count <= 1) ? TweensPlayer.PlayDirection.Forward : TweensPlayer.PlayDirection.Reverse);
             }
             else
             {
-                this.counterBar.Play((!this.IsExist || this.slot.Count <= 1) ? TweensPlayer.PlayDirection.Backward : TweensPlayer.PlayDirection.Forward);
+                this.counterBar.Play((!this.IsExist || this.slot.Count <= 1) ? TweensPlayer.PlayDirection.Reverse : TweensPlayer.PlayDirection.Forward);
             }
         }
         this.icon.spriteName = ((!this.IsExist) ? this.defaultIconName : this.slot.IconName);

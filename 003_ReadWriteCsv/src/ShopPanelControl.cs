@@ -212,9 +212,9 @@ public class ShopPanelControl : PanelControl, ICounterControl, IThingSlotSource 
             }
         }
 
-        // While a thing is selected the shadow filter plays Out and its collider is enabled.
-        // Clearing the selection plays In and disables the collider.
-        shadowFilter.Play(thingId.IsNullOrEmpty() ? TweensPlayer.PlayDirection.In : TweensPlayer.PlayDirection.Out);
+        // While a thing is selected the shadow filter plays Forward and its collider is enabled.
+        // Clearing the selection plays Reverse and disables the collider.
+        shadowFilter.Play(thingId.IsNullOrEmpty() ? TweensPlayer.PlayDirection.Reverse : TweensPlayer.PlayDirection.Forward);
         shadowFilter.collider.enabled = !thingId.IsNullOrEmpty();
     }
     #endregion DragAndDrop

@@ -138,7 +138,7 @@ public class StarStatisticsManager : SingletonMonoBehaviour<StarStatisticsManage
         
         public bool IsGameResultEquals(GameResultEnum value)
         {
-            return value == GameResultEnum.None
+            return value == GameResultEnum.Any
 				||
 				(value == GameResultEnum.WinOrLose && (this.gameResult == GameResultEnum.Win || this.gameResult == GameResultEnum.Lose))
 				||

@@ -89,7 +89,7 @@ public class TalentTreeAbilityParameterDescriptionControl : PanelControl {
     /// frame, so the two stay aligned.
     /// </summary>
     private void Update() {
-        if (state != State.Show)
+        if (state != VisualState.Show)
             return;
 
         Vector3 targetPos = descriptionWindow.localPosition;

@@ -597,7 +597,7 @@ public class ThingDescriptionControl : PanelControl
         return true;
     }
 
-    public void MoveTo(Vector3 toPosition, PivotType pivot, bool immediately)
+    public void MoveTo(Vector3 toPosition, PivotType pivot, bool immediately = true)
     {
         // On mobile screens the panel keeps its position and never follows the target.
         if (UIManager.ScreenOfMobile)

@@ -278,7 +278,7 @@ public class WavesPack : CachedMonoBehaviour
 		private int index = 0;
 
 		[SerializeField]
-		private WaveDifficulty waveDifficulty = null;
+		private WaveDifficulty waveDifficulty;
 
 		[SerializeField]
 		private List<EnemyData> enemies = new List<EnemyData>();

@@ -9,6 +9,15 @@ namespace ProtoSerializableClasses
     [global::System.Serializable]
     public partial class InProtoFriendsProgress : global::ProtoBuf.IExtensible
     {
+        [ProtoContract]
+        public class FriendProgress
+        {
+            [ProtoMember(1)]
+            public string userId;
+            [ProtoMember(2)]
+            public string currentLevel;
+        }
+
         /// <summary>
         /// Null until a list arrives; each read of field 1 appends to the existing array rather
         /// than replacing it.

@@ -1,0 +1,7 @@
+/// <summary>
+/// One outcome for Helper.ThrowDice, with its weight.
+/// </summary>
+public interface IChance
+{
+	float Value { get; }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Tab of the leaderboard.
+/// </summary>
+public enum LeaderboardType
+{
+	League,
+	Local,
+	Friends,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Music that AudioManager.PlayMusic plays.
+/// </summary>
+public enum Musics
+{
+	Playlist,
+	Victory,
+	Defeat,
+}

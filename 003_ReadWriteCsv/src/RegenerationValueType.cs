@@ -1,0 +1,8 @@
+/// <summary>
+/// What a regeneration place restores.
+/// </summary>
+public enum RegenerationValueType
+{
+	Health,
+	Mana,
+}

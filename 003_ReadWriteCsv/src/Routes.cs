@@ -1,0 +1,7 @@
+/// <summary>
+/// Route an enemy set follows.
+/// </summary>
+public enum Routes
+{
+	First,
+}

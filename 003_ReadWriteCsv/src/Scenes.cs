@@ -1,0 +1,38 @@
+/// <summary>
+/// The game's scenes. LevelLoader maps them to and from the scene names (LoadScene, MenuScene,
+/// Level_001 ... Level_011, Level_001_winter ..., Level_test, MultiplayerScene, CooperativeScene).
+/// </summary>
+public enum Scenes
+{
+	None,
+	Loading,
+	LoadingMenuScene,
+	Menu,
+	Demostration,
+	Tutorial,
+	Test,
+	Multiplayer,
+	Cooperative,
+	AdventureLevel1_summer,
+	AdventureLevel2_summer,
+	AdventureLevel3_summer,
+	AdventureLevel4_summer,
+	AdventureLevel5_summer,
+	AdventureLevel6_summer,
+	AdventureLevel7_summer,
+	AdventureLevel8_summer,
+	AdventureLevel9_summer,
+	AdventureLevel10_summer,
+	AdventureLevel11_summer,
+	AdventureLevel1_winter,
+	AdventureLevel2_winter,
+	AdventureLevel3_winter,
+	AdventureLevel4_winter,
+	AdventureLevel5_winter,
+	AdventureLevel6_winter,
+	AdventureLevel7_winter,
+	AdventureLevel8_winter,
+	AdventureLevel9_winter,
+	AdventureLevel10_winter,
+	AdventureLevel11_winter,
+}

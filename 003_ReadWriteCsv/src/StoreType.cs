@@ -1,0 +1,8 @@
+/// <summary>
+/// Tab of the currency store.
+/// </summary>
+public enum StoreType
+{
+	Gold,
+	Rune,
+}

@@ -1,0 +1,458 @@
+// Stand-in for the Unity engine (Physics, Collider, BoxCollider, SphereCollider, CapsuleCollider, Rigidbody, Collision): queries answered from enabled colliders' world bounds; no simulation.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum QueryTriggerInteraction
+	{
+		UseGlobal = 0,
+		Ignore = 1,
+		Collide = 2
+	}
+
+	public enum ForceMode
+	{
+		Force = 0,
+		Impulse = 1,
+		VelocityChange = 2,
+		Acceleration = 5
+	}
+
+	[Flags]
+	public enum RigidbodyConstraints
+	{
+		None = 0,
+		FreezePositionX = 2,
+		FreezePositionY = 4,
+		FreezePositionZ = 8,
+		FreezePosition = 14,
+		FreezeRotationX = 16,
+		FreezeRotationY = 32,
+		FreezeRotationZ = 64,
+		FreezeRotation = 112,
+		FreezeAll = 126
+	}
+
+	public static class Physics
+	{
+		public const int DefaultRaycastLayers = -5;
+		public const int AllLayers = -1;
+		public const int IgnoreRaycastLayer = 4;
+
+		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+		public static bool queriesHitTriggers { get; set; } = true;
+
+		static IEnumerable<Collider> Colliders(int layerMask)
+		{
+			foreach (Object o in Lifecycle.FindLive(typeof(Collider)))
+			{
+				Collider c = (Collider)o;
+				if (!c.enabled) continue;
+				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+				yield return c;
+			}
+		}
+
+		static List<RaycastHit> Cast(Ray ray, float maxDistance, int layerMask)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Collider c in Colliders(layerMask))
+			{
+				if (c.isTrigger && !queriesHitTriggers) continue;
+				// As in the engine, a ray that starts inside a collider does not hit it.
+				Bounds b = c.bounds;
+				float d;
+				if (b.Contains(ray.origin) || !b.IntersectRay(ray, out d) || d > maxDistance) continue;
+				RaycastHit hit = new RaycastHit();
+				hit.m_Point = ray.GetPoint(d);
+				hit.m_Distance = d;
+				hit.m_Collider = c;
+				hit.m_Normal = -ray.direction;
+				hits.Add(hit);
+			}
+			hits.Sort((a, b) => a.m_Distance.CompareTo(b.m_Distance));
+			return hits;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+		}
+
+		public static bool Raycast(Ray ray)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, float maxDistance)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, float maxDistance, int layerMask)
+		{
+			RaycastHit hit;
+			return Raycast(ray, out hit, maxDistance, layerMask);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+		{
+			return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			List<RaycastHit> hits = Cast(ray, maxDistance, layerMask);
+			hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
+			return hits.Count > 0;
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray)
+		{
+			return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers);
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
+		{
+			return RaycastAll(ray, maxDistance, DefaultRaycastLayers);
+		}
+
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+		{
+			return Cast(ray, maxDistance, layerMask).ToArray();
+		}
+
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
+		{
+			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius)
+		{
+			return OverlapSphere(position, radius, AllLayers);
+		}
+
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+		{
+			List<Collider> list = new List<Collider>();
+			foreach (Collider c in Colliders(layerMask))
+			{
+				if (c.bounds.SqrDistance(position) <= radius * radius) list.Add(c);
+			}
+			return list.ToArray();
+		}
+
+		public static bool CheckSphere(Vector3 position, float radius, int layerMask)
+		{
+			return OverlapSphere(position, radius, layerMask).Length > 0;
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
+		{
+			RaycastHit hit;
+			return Linecast(start, end, out hit, layerMask);
+		}
+
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
+		{
+			Vector3 d = end - start;
+			return Raycast(new Ray(start, d), out hitInfo, d.magnitude, layerMask);
+		}
+
+		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
+		{
+		}
+	}
+
+	public class Collider : Component
+	{
+		[SerializeField]
+		bool m_Enabled = true;
+		[SerializeField]
+		bool m_IsTrigger;
+
+		public PhysicMaterial material;
+		public PhysicMaterial sharedMaterial;
+
+		public bool enabled
+		{
+			get { return m_Enabled; }
+			set { m_Enabled = value; }
+		}
+
+		public bool isTrigger
+		{
+			get { return m_IsTrigger; }
+			set { m_IsTrigger = value; }
+		}
+
+		public Rigidbody attachedRigidbody
+		{
+			get { return GetComponentInParent<Rigidbody>(); }
+		}
+
+		// World-space axis-aligned box around the collider's local shape.
+		public virtual Bounds bounds
+		{
+			get { return WorldBounds(Vector3.zero, Vector3.zero); }
+		}
+
+		protected Bounds WorldBounds(Vector3 localCenter, Vector3 localSize)
+		{
+			Transform t = transform;
+			Vector3 e = localSize * 0.5f;
+			Bounds b = new Bounds(t.TransformPoint(localCenter), Vector3.zero);
+			for (int i = 0; i < 8; i++)
+			{
+				Vector3 corner = localCenter + new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z);
+				b.Encapsulate(t.TransformPoint(corner));
+			}
+			return b;
+		}
+
+		public Vector3 ClosestPointOnBounds(Vector3 position)
+		{
+			return bounds.ClosestPoint(position);
+		}
+
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			float d;
+			Bounds b = bounds;
+			if (!enabled || b.Contains(ray.origin) || !b.IntersectRay(ray, out d) || d > maxDistance) return false;
+			hitInfo.m_Point = ray.GetPoint(d);
+			hitInfo.m_Distance = d;
+			hitInfo.m_Collider = this;
+			hitInfo.m_Normal = -ray.direction;
+			return true;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public Vector3 size = Vector3.one;
+
+		public override Bounds bounds
+		{
+			get { return WorldBounds(center, size); }
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public float radius = 0.5f;
+
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+				return new Bounds(transform.TransformPoint(center), new Vector3(r * 2f, r * 2f, r * 2f));
+			}
+		}
+	}
+
+	public class CapsuleCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public float radius = 0.5f;
+		public float height = 2f;
+		// 0 = X, 1 = Y, 2 = Z axis.
+		public int direction = 1;
+
+		public override Bounds bounds
+		{
+			get
+			{
+				float d = radius * 2f;
+				Vector3 size = new Vector3(d, d, d);
+				size[Mathf.Clamp(direction, 0, 2)] = Math.Max(height, d);
+				return WorldBounds(center, size);
+			}
+		}
+	}
+
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh;
+		public bool convex;
+
+		public override Bounds bounds
+		{
+			get { return WorldBounds(Vector3.zero, Vector3.one); }
+		}
+	}
+
+	public class CharacterController : Collider
+	{
+		public float radius = 0.5f;
+		public float height = 2f;
+		public Vector3 center = Vector3.zero;
+	}
+
+	public class PhysicMaterial : Object
+	{
+		public float bounciness;
+		public float dynamicFriction = 0.6f;
+		public float staticFriction = 0.6f;
+	}
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+		public float mass = 1f;
+		public float drag;
+		public float angularDrag = 0.05f;
+		public bool useGravity = true;
+		public bool isKinematic;
+		public bool detectCollisions = true;
+		public RigidbodyConstraints constraints;
+		public CollisionDetectionMode collisionDetectionMode;
+		public RigidbodyInterpolation interpolation;
+
+		public Vector3 position
+		{
+			get { return transform.position; }
+			set { transform.position = value; }
+		}
+
+		public Quaternion rotation
+		{
+			get { return transform.rotation; }
+			set { transform.rotation = value; }
+		}
+
+		public void MovePosition(Vector3 position)
+		{
+			transform.position = position;
+		}
+
+		public void MoveRotation(Quaternion rot)
+		{
+			transform.rotation = rot;
+		}
+
+		// No simulation: forces change the held velocity only.
+		public void AddForce(Vector3 force)
+		{
+			AddForce(force, ForceMode.Force);
+		}
+
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (isKinematic) return;
+			switch (mode)
+			{
+				case ForceMode.Force: velocity += force / Math.Max(mass, 1E-06f) * Time.fixedDeltaTime; break;
+				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
+				case ForceMode.Impulse: velocity += force / Math.Max(mass, 1E-06f); break;
+				case ForceMode.VelocityChange: velocity += force; break;
+			}
+		}
+
+		public void AddForce(float x, float y, float z)
+		{
+			AddForce(new Vector3(x, y, z));
+		}
+
+		public void AddTorque(Vector3 torque)
+		{
+		}
+
+		public void Sleep()
+		{
+			velocity = Vector3.zero;
+			angularVelocity = Vector3.zero;
+		}
+
+		public void WakeUp()
+		{
+		}
+
+		public bool IsSleeping()
+		{
+			return velocity == Vector3.zero;
+		}
+	}
+
+	public enum CollisionDetectionMode
+	{
+		Discrete = 0,
+		Continuous = 1,
+		ContinuousDynamic = 2
+	}
+
+	public enum RigidbodyInterpolation
+	{
+		None = 0,
+		Interpolate = 1,
+		Extrapolate = 2
+	}
+
+	public struct ContactPoint
+	{
+		public Vector3 point;
+		public Vector3 normal;
+		public Collider thisCollider;
+		public Collider otherCollider;
+	}
+
+	public class Collision
+	{
+		public Collider collider;
+		public Rigidbody rigidbody;
+		public Vector3 relativeVelocity;
+		public ContactPoint[] contacts = new ContactPoint[0];
+
+		public GameObject gameObject
+		{
+			get { return collider != null ? collider.gameObject : null; }
+		}
+
+		public Transform transform
+		{
+			get { return collider != null ? collider.transform : null; }
+		}
+	}
+}
