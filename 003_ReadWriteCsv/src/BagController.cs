@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Assets._RecourceScripts._PlayersData;
 using SimpleJSON;
 using UnityEngine;
 

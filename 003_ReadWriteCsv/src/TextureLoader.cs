@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ProtoSerializableClasses.UtilitesClasses;
 
 [Serializable]
 public class TextureLoadData

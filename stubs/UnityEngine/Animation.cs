@@ -1,14 +1,10 @@
-// Stand-in for the Unity engine (Animator, AnimatorStateInfo, Animation, ParticleSystem, AudioListener, AudioSource, AudioClip): hold state, play nothing.
+// Stand-in for the Unity engine (Animator, AnimatorStateInfo, Animation, ParticleSystem, AudioListener): hold state, play nothing.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class RuntimeAnimatorController : Object
-	{
-	}
-
-	public class Avatar : Object
 	{
 	}
 
@@ -55,10 +51,8 @@ namespace UnityEngine
 		int m_LastTickFrame = -1;
 
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public Avatar avatar;
 		public bool applyRootMotion;
 		public float speed = 1f;
-		public AnimatorCullingMode cullingMode;
 
 		public static int StringToHash(string name)
 		{
@@ -402,107 +396,27 @@ namespace UnityEngine
 		}
 	}
 
-	public enum AnimatorCullingMode
-	{
-		AlwaysAnimate = 0,
-		CullUpdateTransforms = 1,
-		CullCompletely = 2
-	}
-
-	public enum WrapMode
-	{
-		Default = 0,
-		Once = 1,
-		Clamp = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
-	}
-
-	public class AnimationClip : Object
-	{
-		public float length = 1f;
-		public WrapMode wrapMode;
-		public float frameRate = 60f;
-	}
-
-	public enum PlayMode
-	{
-		StopSameLayer = 0,
-		StopAll = 4
-	}
-
-	// Legacy animation: remembers what plays and for how long.
+	// Legacy animation: remembers whether it plays (no clip data, so it plays until stopped).
 	public class Animation : Behaviour
 	{
-		public AnimationClip clip;
 		public bool playAutomatically = true;
-		public WrapMode wrapMode;
-		string m_Playing;
-		float m_PlayStart;
+		bool m_Playing;
 
 		public bool isPlaying
 		{
-			get
-			{
-				if (m_Playing == null) return false;
-				float length = clip != null ? clip.length : 1f;
-				if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever) return true;
-				return Time.time - m_PlayStart < length;
-			}
+			get { return m_Playing; }
 		}
 
 		public bool Play()
 		{
-			return Play(clip != null ? clip.name : "default", PlayMode.StopSameLayer);
-		}
-
-		public bool Play(string animation)
-		{
-			return Play(animation, PlayMode.StopSameLayer);
-		}
-
-		public bool Play(PlayMode mode)
-		{
-			return Play();
-		}
-
-		public bool Play(string animation, PlayMode mode)
-		{
-			m_Playing = animation;
-			m_PlayStart = Time.time;
+			m_Playing = true;
 			return true;
-		}
-
-		public void CrossFade(string animation)
-		{
-			Play(animation);
-		}
-
-		public bool IsPlaying(string name)
-		{
-			return isPlaying && m_Playing == name;
 		}
 
 		public void Stop()
 		{
-			m_Playing = null;
+			m_Playing = false;
 		}
-
-		public void Stop(string name)
-		{
-			if (m_Playing == name) m_Playing = null;
-		}
-
-		public void Sample()
-		{
-		}
-	}
-
-	public enum ParticleSystemSimulationSpace
-	{
-		Local = 0,
-		World = 1
 	}
 
 	// No particles are simulated; playing state and time are kept, time advances with the game clock while playing.
@@ -522,7 +436,6 @@ namespace UnityEngine
 		public float emissionRate = 10f;
 		public bool enableEmission = true;
 		public int maxParticles = 1000;
-		public ParticleSystemSimulationSpace simulationSpace;
 		public uint randomSeed;
 
 		bool m_Playing;
@@ -691,99 +604,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class ParticleSystemRenderer : Renderer
-	{
-	}
-
 	public class AudioListener : Behaviour
 	{
 		public static float volume { get; set; } = 1f;
 		public static bool pause { get; set; }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length
-		{
-			get { return samples / (float)Math.Max(1, frequency); }
-		}
-
-		public int samples { get; set; }
-		public int frequency { get; set; } = 44100;
-		public int channels { get; set; } = 2;
-	}
-
-	public class AudioSource : Behaviour
-	{
-		public AudioClip clip;
-		public float volume = 1f;
-		public float pitch = 1f;
-		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
-		public int priority = 128;
-		public float spatialBlend;
-		float m_PlayStart = -1f;
-		bool m_Paused;
-		float m_PausedAt;
-
-		public bool isPlaying
-		{
-			get
-			{
-				if (m_PlayStart < 0f || m_Paused) return false;
-				if (loop || clip == null) return true;
-				return (Time.time - m_PlayStart) * Math.Abs(pitch) < clip.length;
-			}
-		}
-
-		public float time
-		{
-			get { return m_PlayStart < 0f ? 0f : (m_Paused ? m_PausedAt : Time.time - m_PlayStart); }
-			set { m_PlayStart = Time.time - value; }
-		}
-
-		public void Play()
-		{
-			m_PlayStart = Time.time;
-			m_Paused = false;
-		}
-
-		public void Play(ulong delay)
-		{
-			Play();
-		}
-
-		public void PlayOneShot(AudioClip clip)
-		{
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-		}
-
-		public void Stop()
-		{
-			m_PlayStart = -1f;
-			m_Paused = false;
-		}
-
-		public void Pause()
-		{
-			if (m_PlayStart < 0f) return;
-			m_PausedAt = Time.time - m_PlayStart;
-			m_Paused = true;
-		}
-
-		public void UnPause()
-		{
-			if (!m_Paused) return;
-			m_PlayStart = Time.time - m_PausedAt;
-			m_Paused = false;
-		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
-		{
-		}
-	}
 }

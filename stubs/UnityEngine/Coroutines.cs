@@ -23,74 +23,6 @@ namespace UnityEngine
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-
-		public object Current
-		{
-			get { return null; }
-		}
-
-		public bool MoveNext()
-		{
-			return keepWaiting;
-		}
-
-		public virtual void Reset()
-		{
-		}
-	}
-
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float m_Until;
-
-		public WaitForSecondsRealtime(float time)
-		{
-			m_Until = Time.realtimeSinceStartup + time;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return Time.realtimeSinceStartup < m_Until; }
-		}
-	}
-
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-
-		public WaitUntil(Func<bool> predicate)
-		{
-			m_Predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return !m_Predicate(); }
-		}
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-
-		public WaitWhile(Func<bool> predicate)
-		{
-			m_Predicate = predicate;
-		}
-
-		public override bool keepWaiting
-		{
-			get { return m_Predicate(); }
-		}
-	}
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal enum Wait
@@ -98,7 +30,6 @@ namespace UnityEngine
 			NextFrame,
 			Seconds,
 			EndOfFrame,
-			FixedUpdate,
 			Condition
 		}
 
@@ -192,10 +123,6 @@ namespace UnityEngine
 					{
 						co.m_Wait = Coroutine.Wait.EndOfFrame;
 					}
-					else if (y is WaitForFixedUpdate)
-					{
-						co.m_Wait = Coroutine.Wait.FixedUpdate;
-					}
 					else if (y is Coroutine)
 					{
 						Coroutine other = (Coroutine)y;
@@ -265,9 +192,6 @@ namespace UnityEngine
 						break;
 					case Coroutine.Wait.EndOfFrame:
 						due = phase == Coroutine.Wait.EndOfFrame;
-						break;
-					case Coroutine.Wait.FixedUpdate:
-						due = phase == Coroutine.Wait.FixedUpdate && frame > co.m_YieldFrame;
 						break;
 					case Coroutine.Wait.Condition:
 						if (phase == Coroutine.Wait.NextFrame && frame > co.m_YieldFrame)

@@ -5,25 +5,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TouchPhase
-	{
-		Began = 0,
-		Moved = 1,
-		Stationary = 2,
-		Ended = 3,
-		Canceled = 4
-	}
-
-	public struct Touch
-	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
-		public TouchPhase phase { get; set; }
-	}
-
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) { return false; }
@@ -61,16 +42,6 @@ namespace UnityEngine
 			get { return 0; }
 		}
 
-		public static Touch[] touches
-		{
-			get { return new Touch[0]; }
-		}
-
-		public static Touch GetTouch(int index)
-		{
-			throw new ArgumentException("Index out of bounds.");
-		}
-
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static bool touchSupported
 		{
@@ -83,24 +54,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation
-	{
-		Unknown = 0,
-		Portrait = 1,
-		PortraitUpsideDown = 2,
-		LandscapeLeft = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5,
-		Landscape = 3
-	}
-
-	public struct Resolution
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-		public int refreshRate { get; set; }
-	}
-
 	public static class Screen
 	{
 		public static int width { get; private set; } = 1280;
@@ -111,17 +64,11 @@ namespace UnityEngine
 		}
 
 		public static bool fullScreen { get; set; } = true;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 		public static int sleepTimeout { get; set; }
 		public static bool autorotateToPortrait { get; set; }
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; } = true;
 		public static bool autorotateToLandscapeRight { get; set; } = true;
-
-		public static Resolution currentResolution
-		{
-			get { return new Resolution { width = width, height = height, refreshRate = 60 }; }
-		}
 
 		public static void SetResolution(int w, int h, bool full)
 		{
@@ -129,12 +76,6 @@ namespace UnityEngine
 			height = h;
 			fullScreen = full;
 		}
-	}
-
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class SystemInfo

@@ -4,21 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum QueryTriggerInteraction
-	{
-		UseGlobal = 0,
-		Ignore = 1,
-		Collide = 2
-	}
-
-	public enum ForceMode
-	{
-		Force = 0,
-		Impulse = 1,
-		VelocityChange = 2,
-		Acceleration = 5
-	}
-
 	[Flags]
 	public enum RigidbodyConstraints
 	{
@@ -207,9 +192,6 @@ namespace UnityEngine
 		[SerializeField]
 		bool m_IsTrigger;
 
-		public PhysicMaterial material;
-		public PhysicMaterial sharedMaterial;
-
 		public bool enabled
 		{
 			get { return m_Enabled; }
@@ -312,31 +294,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh;
-		public bool convex;
-
-		public override Bounds bounds
-		{
-			get { return WorldBounds(Vector3.zero, Vector3.one); }
-		}
-	}
-
-	public class CharacterController : Collider
-	{
-		public float radius = 0.5f;
-		public float height = 2f;
-		public Vector3 center = Vector3.zero;
-	}
-
-	public class PhysicMaterial : Object
-	{
-		public float bounciness;
-		public float dynamicFriction = 0.6f;
-		public float staticFriction = 0.6f;
-	}
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
@@ -348,8 +305,6 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool detectCollisions = true;
 		public RigidbodyConstraints constraints;
-		public CollisionDetectionMode collisionDetectionMode;
-		public RigidbodyInterpolation interpolation;
 
 		public Vector3 position
 		{
@@ -373,27 +328,11 @@ namespace UnityEngine
 			transform.rotation = rot;
 		}
 
-		// No simulation: forces change the held velocity only.
+		// No simulation: a force (as over one fixed step) changes the held velocity only.
 		public void AddForce(Vector3 force)
 		{
-			AddForce(force, ForceMode.Force);
-		}
-
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
 			if (isKinematic) return;
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force / Math.Max(mass, 1E-06f) * Time.fixedDeltaTime; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force / Math.Max(mass, 1E-06f); break;
-				case ForceMode.VelocityChange: velocity += force; break;
-			}
-		}
-
-		public void AddForce(float x, float y, float z)
-		{
-			AddForce(new Vector3(x, y, z));
+			velocity += force / Math.Max(mass, 1E-06f) * Time.fixedDeltaTime;
 		}
 
 		public void AddTorque(Vector3 torque)
@@ -416,34 +355,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CollisionDetectionMode
-	{
-		Discrete = 0,
-		Continuous = 1,
-		ContinuousDynamic = 2
-	}
-
-	public enum RigidbodyInterpolation
-	{
-		None = 0,
-		Interpolate = 1,
-		Extrapolate = 2
-	}
-
-	public struct ContactPoint
-	{
-		public Vector3 point;
-		public Vector3 normal;
-		public Collider thisCollider;
-		public Collider otherCollider;
-	}
-
 	public class Collision
 	{
 		public Collider collider;
 		public Rigidbody rigidbody;
 		public Vector3 relativeVelocity;
-		public ContactPoint[] contacts = new ContactPoint[0];
 
 		public GameObject gameObject
 		{

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (Camera, Renderer, MeshRenderer, Material, Shader, Texture, Texture2D, Projector, Light): hold state, draw nothing.
+// Stand-in for the Unity engine (Camera, Renderer, MeshRenderer, Material, Texture, Texture2D, Projector): hold state, draw nothing.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,10 +16,8 @@ namespace UnityEngine
 		public float depth;
 		public int cullingMask = -1;
 		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public bool useOcclusionCulling = true;
-		public RenderTexture targetTexture;
 
 		float m_Aspect = -1f;
 
@@ -147,15 +145,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
-	}
-
 	public class Renderer : Component
 	{
 		[SerializeField]
@@ -202,7 +191,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_Materials.Length == 0) m_Materials = new Material[] { new Material((Shader)null) };
+				if (m_Materials.Length == 0) m_Materials = new Material[] { new Material() };
 				Instance();
 				return m_Materials[0];
 			}
@@ -252,51 +241,6 @@ namespace UnityEngine
 	{
 	}
 
-	public class SkinnedMeshRenderer : Renderer
-	{
-	}
-
-	public class LineRenderer : Renderer
-	{
-	}
-
-	public class TrailRenderer : Renderer
-	{
-		public float time = 5f;
-	}
-
-	public class MeshFilter : Component
-	{
-		public Mesh sharedMesh;
-		public Mesh mesh;
-	}
-
-	public class Mesh : Object
-	{
-		public Vector3[] vertices = new Vector3[0];
-		public int[] triangles = new int[0];
-		public Bounds bounds;
-	}
-
-	public class Shader : Object
-	{
-		public Shader()
-		{
-		}
-
-		public static Shader Find(string name)
-		{
-			Shader s = new Shader();
-			s.name = name;
-			return s;
-		}
-
-		public static int PropertyToID(string name)
-		{
-			return Animator.StringToHash(name);
-		}
-	}
-
 	public class Material : Object, ICloneState
 	{
 		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
@@ -306,23 +250,15 @@ namespace UnityEngine
 		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
 		readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 
-		public Shader shader;
 		public int renderQueue = -1;
 
 		public Material()
 		{
 		}
 
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-			name = shader != null ? shader.name : string.Empty;
-		}
-
 		public Material(Material source)
 		{
 			if (source == null) return;
-			shader = source.shader;
 			renderQueue = source.renderQueue;
 			name = source.name;
 			foreach (KeyValuePair<string, Color> p in source.m_Colors) m_Colors[p.Key] = p.Value;
@@ -389,19 +325,6 @@ namespace UnityEngine
 		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
 	}
 
-	public enum FilterMode
-	{
-		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2
-	}
-
-	public enum TextureWrapMode
-	{
-		Repeat = 0,
-		Clamp = 1
-	}
-
 	public enum TextureFormat
 	{
 		Alpha8 = 1,
@@ -428,8 +351,6 @@ namespace UnityEngine
 		[SerializeField]
 		protected int m_Height = 2;
 
-		public FilterMode filterMode = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode = TextureWrapMode.Repeat;
 		public int anisoLevel = 1;
 
 		public virtual int width
@@ -618,21 +539,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class RenderTexture : Texture
-	{
-		public RenderTexture(int width, int height, int depth)
-		{
-			m_Width = width;
-			m_Height = height;
-		}
-
-		public static RenderTexture active { get; set; }
-	}
-
-	public class Sprite : Object
-	{
-	}
-
 	public class Projector : Behaviour
 	{
 		public Material material;
@@ -645,19 +551,4 @@ namespace UnityEngine
 		public int ignoreLayers;
 	}
 
-	public enum LightType
-	{
-		Spot = 0,
-		Directional = 1,
-		Point = 2
-	}
-
-	public class Light : Behaviour
-	{
-		public LightType type = LightType.Point;
-		public Color color = Color.white;
-		public float intensity = 1f;
-		public float range = 10f;
-		public float spotAngle = 30f;
-	}
 }

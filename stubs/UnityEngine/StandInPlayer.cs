@@ -98,7 +98,6 @@ namespace UnityEngine
 				}
 				RunStarts();
 				RunPhase(PhaseFixedUpdate);
-				Coroutines.Resume(Coroutine.Wait.FixedUpdate);
 				RunPhase(PhaseUpdate);
 				Invokes.RunDue();
 				Coroutines.Resume(Coroutine.Wait.NextFrame);
