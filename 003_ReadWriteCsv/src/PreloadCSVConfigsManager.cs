@@ -10,7 +10,8 @@ public class PreloadCSVConfigsManager : MonoBehaviour {
     [SerializeField]
     private string[] fileNames;
     public class Cryptography {
-        private static byte[] key = new byte[8] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+        // An all-zero key is a known weak DES key, which .NET refuses to use.
+        private static byte[] key = new byte[8] { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB, 0xCD, 0xEF };
         private static byte[] iv = new byte[8] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
 
         public static string Encrypt(string s) {

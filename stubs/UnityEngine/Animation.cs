@@ -18,18 +18,6 @@ namespace UnityEngine
 		internal float m_Speed;
 
 		public int nameHash { get { return m_NameHash; } }
-		public int shortNameHash { get { return m_NameHash; } }
-		public int fullPathHash { get { return m_NameHash; } }
-		public int tagHash { get { return m_TagHash; } }
-		public float normalizedTime { get { return m_NormalizedTime; } }
-		public float length { get { return m_Length; } }
-		public bool loop { get { return m_Loop; } }
-		public float speed { get { return m_Speed; } }
-
-		public bool IsName(string name)
-		{
-			return Animator.StringToHash(name) == m_NameHash;
-		}
 
 		public bool IsTag(string tag)
 		{
@@ -51,7 +39,6 @@ namespace UnityEngine
 		int m_LastTickFrame = -1;
 
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public bool applyRootMotion;
 		public float speed = 1f;
 
 		public static int StringToHash(string name)
@@ -71,7 +58,6 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) { m_Floats[StringToHash(name)] = value; }
 		public void SetFloat(int id, float value) { m_Floats[id] = value; }
-		public void SetFloat(string name, float value, float dampTime, float deltaTime) { m_Floats[StringToHash(name)] = value; }
 		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 		public float GetFloat(int id) { float v; return m_Floats.TryGetValue(id, out v) ? v : 0f; }
 		public void SetInteger(string name, int value) { m_Ints[StringToHash(name)] = value; }
@@ -122,21 +108,6 @@ namespace UnityEngine
 			return info;
 		}
 
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
-		{
-			return new AnimatorStateInfo();
-		}
-
-		public bool IsInTransition(int layerIndex)
-		{
-			return false;
-		}
-
-		public int layerCount
-		{
-			get { return 1; }
-		}
-
 		public void Play(string stateName)
 		{
 			Play(stateName, -1, 0f);
@@ -155,20 +126,6 @@ namespace UnityEngine
 			if (s == null) return;
 			m_State = s;
 			m_StateTime = normalizedTime * s.Length;
-		}
-
-		public void CrossFade(string stateName, float transitionDuration)
-		{
-			Play(stateName, -1, 0f);
-		}
-
-		public void Rebind()
-		{
-			m_Floats.Clear();
-			m_Ints.Clear();
-			m_Bools.Clear();
-			m_Triggers.Clear();
-			m_State = null;
 		}
 
 		public void Update(float deltaTime)
@@ -399,7 +356,6 @@ namespace UnityEngine
 	// Legacy animation: remembers whether it plays (no clip data, so it plays until stopped).
 	public class Animation : Behaviour
 	{
-		public bool playAutomatically = true;
 		bool m_Playing;
 
 		public bool isPlaying
@@ -424,19 +380,12 @@ namespace UnityEngine
 	{
 		public float duration = 5f;
 		public bool loop = true;
-		public bool playOnAwake = true;
-		public float startDelay;
 		public float startLifetime = 5f;
 		public float startSpeed = 5f;
 		public float startSize = 1f;
-		public float startRotation;
-		public Color startColor = Color.white;
-		public float gravityModifier;
 		public float playbackSpeed = 1f;
 		public float emissionRate = 10f;
 		public bool enableEmission = true;
-		public int maxParticles = 1000;
-		public uint randomSeed;
 
 		bool m_Playing;
 		bool m_Paused;
@@ -486,7 +435,7 @@ namespace UnityEngine
 			{
 				Tick();
 				if (!m_Playing || !enableEmission) return 0;
-				return Math.Min(maxParticles, (int)(Math.Min(m_Time, startLifetime) * emissionRate));
+				return (int)(Math.Min(m_Time, startLifetime) * emissionRate);
 			}
 		}
 
@@ -566,41 +515,6 @@ namespace UnityEngine
 
 		public void Clear(bool withChildren)
 		{
-		}
-
-		public void Simulate(float t)
-		{
-			Simulate(t, true, true);
-		}
-
-		public void Simulate(float t, bool withChildren, bool restart)
-		{
-			foreach (ParticleSystem p in Family(withChildren))
-			{
-				p.Tick();
-				if (restart) p.m_Time = 0f;
-				p.m_Time += t;
-				p.m_Paused = true;
-				p.m_Playing = true;
-			}
-		}
-
-		public void Emit(int count)
-		{
-		}
-
-		public bool IsAlive()
-		{
-			return IsAlive(true);
-		}
-
-		public bool IsAlive(bool withChildren)
-		{
-			foreach (ParticleSystem p in Family(withChildren))
-			{
-				if (p.isPlaying || p.m_Paused) return true;
-			}
-			return false;
 		}
 	}
 

@@ -10,21 +10,6 @@ namespace UnityEngine
 			get { return StandInPlayer.PersistentDataPath; }
 		}
 
-		public static string dataPath
-		{
-			get { return AppContext.BaseDirectory; }
-		}
-
-		public static string streamingAssetsPath
-		{
-			get { return System.IO.Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); }
-		}
-
-		public static string temporaryCachePath
-		{
-			get { return System.IO.Path.GetTempPath(); }
-		}
-
 		public static RuntimePlatform platform
 		{
 			get { return StandInPlayer.Platform; }
@@ -33,16 +18,6 @@ namespace UnityEngine
 		public static bool isEditor
 		{
 			get { return false; }
-		}
-
-		public static bool isMobilePlatform
-		{
-			get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; }
-		}
-
-		public static bool isPlaying
-		{
-			get { return true; }
 		}
 
 		public static NetworkReachability internetReachability
@@ -57,10 +32,6 @@ namespace UnityEngine
 
 		public static int targetFrameRate { get; set; } = -1;
 
-		public static bool runInBackground { get; set; }
-
-		public static string version { get; set; } = "1.0";
-
 		public static string loadedLevelName
 		{
 			get { return StandInPlayer.s_SceneName ?? string.Empty; }
@@ -69,11 +40,6 @@ namespace UnityEngine
 		public static int loadedLevel
 		{
 			get { return StandInPlayer.s_SceneIndex; }
-		}
-
-		public static bool isLoadingLevel
-		{
-			get { return StandInPlayer.s_PendingScene != null; }
 		}
 
 		public static void LoadLevel(string name)
@@ -123,10 +89,6 @@ namespace UnityEngine
 		{
 			get { return m_IsDone ? 1f : m_Progress; }
 		}
-
-		public int priority { get; set; }
-
-		public bool allowSceneActivation { get; set; } = true;
 
 		internal void Complete()
 		{

@@ -7,11 +7,6 @@ namespace UnityEngine
 	{
 		static readonly object s_Lock = new object();
 
-		public static bool isDebugBuild
-		{
-			get { return true; }
-		}
-
 		public static void Log(object message)
 		{
 			Write(Console.Out, null, message, null);
@@ -20,11 +15,6 @@ namespace UnityEngine
 		public static void Log(object message, Object context)
 		{
 			Write(Console.Out, null, message, context);
-		}
-
-		public static void LogFormat(string format, params object[] args)
-		{
-			Log(string.Format(format, args));
 		}
 
 		public static void LogWarning(object message)
@@ -37,11 +27,6 @@ namespace UnityEngine
 			Write(Console.Out, "Warning: ", message, context);
 		}
 
-		public static void LogWarningFormat(string format, params object[] args)
-		{
-			LogWarning(string.Format(format, args));
-		}
-
 		public static void LogError(object message)
 		{
 			Write(Console.Error, "Error: ", message, null);
@@ -50,11 +35,6 @@ namespace UnityEngine
 		public static void LogError(object message, Object context)
 		{
 			Write(Console.Error, "Error: ", message, context);
-		}
-
-		public static void LogErrorFormat(string format, params object[] args)
-		{
-			LogError(string.Format(format, args));
 		}
 
 		public static void LogException(Exception exception)
@@ -75,16 +55,6 @@ namespace UnityEngine
 			{
 				writer.WriteLine(prefix + text);
 			}
-		}
-
-		public static void Assert(bool condition)
-		{
-			if (!condition) LogError("Assertion failed");
-		}
-
-		public static void Assert(bool condition, object message)
-		{
-			if (!condition) LogError(message);
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end)
@@ -114,10 +84,6 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
 		{
 		}
-
-		public static void Break()
-		{
-		}
 	}
 
 	// Editor gizmos: the stand-in keeps the colour and draws nothing (OnDrawGizmos is never called).
@@ -134,18 +100,6 @@ namespace UnityEngine
 		}
 
 		public static void DrawLine(Vector3 from, Vector3 to)
-		{
-		}
-
-		public static void DrawCube(Vector3 center, Vector3 size)
-		{
-		}
-
-		public static void DrawWireCube(Vector3 center, Vector3 size)
-		{
-		}
-
-		public static void DrawRay(Vector3 from, Vector3 direction)
 		{
 		}
 	}

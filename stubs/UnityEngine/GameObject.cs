@@ -78,11 +78,6 @@ namespace UnityEngine
 
 		public bool isStatic { get; set; }
 
-		public bool activeSelf
-		{
-			get { return m_ActiveSelf; }
-		}
-
 		public bool activeInHierarchy
 		{
 			get
@@ -146,15 +141,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (!c.m_Destroyed && c.GetType().Name == type) return c;
-			}
-			return null;
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> list = new List<Component>();
@@ -167,14 +153,6 @@ namespace UnityEngine
 			List<Component> list = new List<Component>();
 			CollectOwn(typeof(T), list);
 			return Cast<T>(list);
-		}
-
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
-			List<Component> list = new List<Component>();
-			CollectOwn(typeof(T), list);
-			foreach (Component c in list) results.Add((T)(object)c);
 		}
 
 		internal void CollectOwn(Type type, List<Component> list)
@@ -265,17 +243,6 @@ namespace UnityEngine
 			return Cast<T>(list);
 		}
 
-		public void GetComponentsInChildren<T>(List<T> results)
-		{
-			GetComponentsInChildren<T>(false, results);
-		}
-
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-		{
-			results.Clear();
-			results.AddRange(GetComponentsInChildren<T>(includeInactive));
-		}
-
 		public Component GetComponentInParent(Type type)
 		{
 			Transform t = m_Transform;
@@ -294,28 +261,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>()
 		{
 			return (T)(object)GetComponentInParent(typeof(T));
-		}
-
-		public Component[] GetComponentsInParent(Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component>();
-			Transform t = m_Transform;
-			while (t != null)
-			{
-				if (includeInactive || t.m_GameObject.activeInHierarchy) t.m_GameObject.CollectOwn(type, list);
-				t = t.m_Parent;
-			}
-			return list.ToArray();
-		}
-
-		public T[] GetComponentsInParent<T>()
-		{
-			return GetComponentsInParent<T>(false);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			return Cast<T>(new List<Component>(GetComponentsInParent(typeof(T), includeInactive)));
 		}
 
 		// ---- Messages ----
@@ -428,38 +373,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Lifecycle.LiveObjects())
-			{
-				if (go.m_Tag == tag && go.activeInHierarchy) return go;
-			}
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Lifecycle.LiveObjects())
-			{
-				if (go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
-			}
-			return list.ToArray();
-		}
-
 		// ---- Legacy component accessors ----
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 
 	public class MissingReferenceException : Exception

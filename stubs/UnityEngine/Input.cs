@@ -8,49 +8,16 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetKey(string name) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKeyDown(string name) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKeyUp(string name) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static bool GetButton(string buttonName) { return false; }
-		public static bool GetButtonDown(string buttonName) { return false; }
-		public static bool GetButtonUp(string buttonName) { return false; }
-		public static float GetAxis(string axisName) { return 0f; }
-		public static float GetAxisRaw(string axisName) { return 0f; }
 
 		public static Vector3 mousePosition
 		{
 			get { return Vector3.zero; }
 		}
 
-		public static bool anyKey
-		{
-			get { return false; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return false; }
-		}
-
 		public static int touchCount
 		{
 			get { return 0; }
-		}
-
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool touchSupported
-		{
-			get { return false; }
-		}
-
-		public static bool mousePresent
-		{
-			get { return false; }
 		}
 	}
 
@@ -61,20 +28,6 @@ namespace UnityEngine
 		public static float dpi
 		{
 			get { return 160f; }
-		}
-
-		public static bool fullScreen { get; set; } = true;
-		public static int sleepTimeout { get; set; }
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; } = true;
-		public static bool autorotateToLandscapeRight { get; set; } = true;
-
-		public static void SetResolution(int w, int h, bool full)
-		{
-			width = w;
-			height = h;
-			fullScreen = full;
 		}
 	}
 
@@ -96,36 +49,6 @@ namespace UnityEngine
 				}
 				return s_DeviceId;
 			}
-		}
-
-		public static string deviceModel
-		{
-			get { return "StandIn"; }
-		}
-
-		public static string deviceName
-		{
-			get { return Environment.MachineName; }
-		}
-
-		public static string operatingSystem
-		{
-			get { return Environment.OSVersion.ToString(); }
-		}
-
-		public static int systemMemorySize
-		{
-			get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
-		}
-
-		public static int graphicsMemorySize
-		{
-			get { return 512; }
-		}
-
-		public static int processorCount
-		{
-			get { return Environment.ProcessorCount; }
 		}
 	}
 }

@@ -23,9 +23,7 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
-		public const int IgnoreRaycastLayer = 4;
 
-		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 		public static bool queriesHitTriggers { get; set; } = true;
 
 		static IEnumerable<Collider> Colliders(int layerMask)
@@ -60,29 +58,6 @@ namespace UnityEngine
 			return hits;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, maxDistance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			RaycastHit hit;
-			return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
@@ -91,29 +66,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, float maxDistance)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, maxDistance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask)
-		{
-			RaycastHit hit;
-			return Raycast(ray, out hit, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
@@ -128,29 +80,9 @@ namespace UnityEngine
 			return hits.Count > 0;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
-		{
-			return RaycastAll(ray, maxDistance, DefaultRaycastLayers);
-		}
-
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
 		{
 			return Cast(ray, maxDistance, layerMask).ToArray();
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
-		}
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
-		{
-			return OverlapSphere(position, radius, AllLayers);
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
@@ -161,27 +93,6 @@ namespace UnityEngine
 				if (c.bounds.SqrDistance(position) <= radius * radius) list.Add(c);
 			}
 			return list.ToArray();
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask)
-		{
-			return OverlapSphere(position, radius, layerMask).Length > 0;
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask);
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
-		{
-			Vector3 d = end - start;
-			return Raycast(new Ray(start, d), out hitInfo, d.magnitude, layerMask);
-		}
-
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
-		{
 		}
 	}
 
@@ -226,24 +137,6 @@ namespace UnityEngine
 				b.Encapsulate(t.TransformPoint(corner));
 			}
 			return b;
-		}
-
-		public Vector3 ClosestPointOnBounds(Vector3 position)
-		{
-			return bounds.ClosestPoint(position);
-		}
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			hitInfo = new RaycastHit();
-			float d;
-			Bounds b = bounds;
-			if (!enabled || b.Contains(ray.origin) || !b.IntersectRay(ray, out d) || d > maxDistance) return false;
-			hitInfo.m_Point = ray.GetPoint(d);
-			hitInfo.m_Distance = d;
-			hitInfo.m_Collider = this;
-			hitInfo.m_Normal = -ray.direction;
-			return true;
 		}
 	}
 
@@ -297,13 +190,8 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
-		public float drag;
-		public float angularDrag = 0.05f;
-		public bool useGravity = true;
 		public bool isKinematic;
-		public bool detectCollisions = true;
 		public RigidbodyConstraints constraints;
 
 		public Vector3 position
@@ -323,35 +211,11 @@ namespace UnityEngine
 			transform.position = position;
 		}
 
-		public void MoveRotation(Quaternion rot)
-		{
-			transform.rotation = rot;
-		}
-
 		// No simulation: a force (as over one fixed step) changes the held velocity only.
 		public void AddForce(Vector3 force)
 		{
 			if (isKinematic) return;
 			velocity += force / Math.Max(mass, 1E-06f) * Time.fixedDeltaTime;
-		}
-
-		public void AddTorque(Vector3 torque)
-		{
-		}
-
-		public void Sleep()
-		{
-			velocity = Vector3.zero;
-			angularVelocity = Vector3.zero;
-		}
-
-		public void WakeUp()
-		{
-		}
-
-		public bool IsSleeping()
-		{
-			return velocity == Vector3.zero;
 		}
 	}
 
@@ -359,7 +223,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Rigidbody rigidbody;
-		public Vector3 relativeVelocity;
 
 		public GameObject gameObject
 		{

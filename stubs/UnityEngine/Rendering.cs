@@ -14,10 +14,7 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public bool useOcclusionCulling = true;
 
 		float m_Aspect = -1f;
 
@@ -36,35 +33,10 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera current
-		{
-			get { return main; }
-		}
-
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> list = new List<Camera>();
-				foreach (Object o in Lifecycle.FindLive(typeof(Camera))) list.Add((Camera)o);
-				return list.ToArray();
-			}
-		}
-
-		public static int allCamerasCount
-		{
-			get { return allCameras.Length; }
-		}
-
 		public float aspect
 		{
 			get { return m_Aspect > 0f ? m_Aspect : pixelWidth / (float)pixelHeight; }
 			set { m_Aspect = value; }
-		}
-
-		public void ResetAspect()
-		{
-			m_Aspect = -1f;
 		}
 
 		public int pixelWidth
@@ -139,10 +111,6 @@ namespace UnityEngine
 		{
 			return ViewportPointToRay(ScreenToViewportPoint(position));
 		}
-
-		public void Render()
-		{
-		}
 	}
 
 	public class Renderer : Component
@@ -152,12 +120,6 @@ namespace UnityEngine
 		[SerializeField]
 		Material[] m_Materials = new Material[0];
 		bool m_Instanced;
-
-		public bool castShadows = true;
-		public bool receiveShadows = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public int sortingLayerID;
 
 		public bool enabled
 		{
@@ -202,20 +164,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Material[] materials
-		{
-			get
-			{
-				Instance();
-				return (Material[])m_Materials.Clone();
-			}
-			set
-			{
-				sharedMaterials = value;
-				m_Instanced = true;
-			}
-		}
-
 		void Instance()
 		{
 			if (m_Instanced) return;
@@ -230,27 +178,18 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public Bounds bounds
-		{
-			get { return new Bounds(transform.position, transform.lossyScale); }
-		}
 	}
 
 	public class MeshRenderer : Renderer
 	{
 	}
 
+	// Properties are kept by name; the shader is not modelled.
 	public class Material : Object, ICloneState
 	{
 		readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-		readonly Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
 		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-		readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
-
-		public int renderQueue = -1;
 
 		public Material()
 		{
@@ -259,14 +198,8 @@ namespace UnityEngine
 		public Material(Material source)
 		{
 			if (source == null) return;
-			renderQueue = source.renderQueue;
 			name = source.name;
-			foreach (KeyValuePair<string, Color> p in source.m_Colors) m_Colors[p.Key] = p.Value;
-			foreach (KeyValuePair<string, Texture> p in source.m_Textures) m_Textures[p.Key] = p.Value;
-			foreach (KeyValuePair<string, float> p in source.m_Floats) m_Floats[p.Key] = p.Value;
-			foreach (KeyValuePair<string, Vector4> p in source.m_Vectors) m_Vectors[p.Key] = p.Value;
-			foreach (KeyValuePair<string, Vector2> p in source.m_Offsets) m_Offsets[p.Key] = p.Value;
-			foreach (KeyValuePair<string, Vector2> p in source.m_Scales) m_Scales[p.Key] = p.Value;
+			((ICloneState)source).CopyStateTo(this);
 		}
 
 		void ICloneState.CopyStateTo(object target)
@@ -274,16 +207,17 @@ namespace UnityEngine
 			Material m = (Material)target;
 			foreach (KeyValuePair<string, Color> p in m_Colors) m.m_Colors[p.Key] = p.Value;
 			foreach (KeyValuePair<string, Texture> p in m_Textures) m.m_Textures[p.Key] = p.Value;
-			foreach (KeyValuePair<string, float> p in m_Floats) m.m_Floats[p.Key] = p.Value;
-			foreach (KeyValuePair<string, Vector4> p in m_Vectors) m.m_Vectors[p.Key] = p.Value;
 			foreach (KeyValuePair<string, Vector2> p in m_Offsets) m.m_Offsets[p.Key] = p.Value;
-			foreach (KeyValuePair<string, Vector2> p in m_Scales) m.m_Scales[p.Key] = p.Value;
 		}
 
 		public Color color
 		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
+			get
+			{
+				Color c;
+				return m_Colors.TryGetValue("_Color", out c) ? c : Color.white;
+			}
+			set { m_Colors["_Color"] = value; }
 		}
 
 		public Texture mainTexture
@@ -294,35 +228,16 @@ namespace UnityEngine
 
 		public Vector2 mainTextureOffset
 		{
-			get { return GetTextureOffset("_MainTex"); }
-			set { SetTextureOffset("_MainTex", value); }
+			get
+			{
+				Vector2 v;
+				return m_Offsets.TryGetValue("_MainTex", out v) ? v : Vector2.zero;
+			}
+			set { m_Offsets["_MainTex"] = value; }
 		}
 
-		public Vector2 mainTextureScale
-		{
-			get { return GetTextureScale("_MainTex"); }
-			set { SetTextureScale("_MainTex", value); }
-		}
-
-		public bool HasProperty(string propertyName)
-		{
-			return m_Colors.ContainsKey(propertyName) || m_Textures.ContainsKey(propertyName) || m_Floats.ContainsKey(propertyName) || m_Vectors.ContainsKey(propertyName);
-		}
-
-		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
-		public Color GetColor(string propertyName) { Color c; return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 		public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { Texture t; return m_Textures.TryGetValue(propertyName, out t) ? t : null; }
-		public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { float f; return m_Floats.TryGetValue(propertyName, out f) ? f : 0f; }
-		public void SetInt(string propertyName, int value) { m_Floats[propertyName] = value; }
-		public int GetInt(string propertyName) { return (int)GetFloat(propertyName); }
-		public void SetVector(string propertyName, Vector4 vector) { m_Vectors[propertyName] = vector; }
-		public Vector4 GetVector(string propertyName) { Vector4 v; return m_Vectors.TryGetValue(propertyName, out v) ? v : Vector4.zero; }
-		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return m_Offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
-		public void SetTextureScale(string propertyName, Vector2 scale) { m_Scales[propertyName] = scale; }
-		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return m_Scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
 	}
 
 	public enum TextureFormat
@@ -350,8 +265,6 @@ namespace UnityEngine
 		protected int m_Width = 2;
 		[SerializeField]
 		protected int m_Height = 2;
-
-		public int anisoLevel = 1;
 
 		public virtual int width
 		{
@@ -394,46 +307,10 @@ namespace UnityEngine
 		{
 		}
 
-		public void Resize(int width, int height)
-		{
-			m_Width = Math.Max(1, width);
-			m_Height = Math.Max(1, height);
-			m_Pixels = new Color32[m_Width * m_Height];
-		}
-
 		public void SetPixel(int x, int y, Color color)
 		{
 			if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
 			m_Pixels[y * m_Width + x] = color;
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			x = Mathf.Clamp(x, 0, m_Width - 1);
-			y = Mathf.Clamp(y, 0, m_Height - 1);
-			return m_Pixels[y * m_Width + x];
-		}
-
-		public Color[] GetPixels()
-		{
-			Color[] result = new Color[m_Pixels.Length];
-			for (int i = 0; i < result.Length; i++) result[i] = m_Pixels[i];
-			return result;
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			for (int i = 0; i < colors.Length && i < m_Pixels.Length; i++) m_Pixels[i] = colors[i];
-		}
-
-		public Color32[] GetPixels32()
-		{
-			return (Color32[])m_Pixels.Clone();
-		}
-
-		public void SetPixels32(Color32[] colors)
-		{
-			for (int i = 0; i < colors.Length && i < m_Pixels.Length; i++) m_Pixels[i] = colors[i];
 		}
 
 		// Nothing is rendered, so the screen reads as opaque black.
@@ -500,11 +377,6 @@ namespace UnityEngine
 			return png.ToArray();
 		}
 
-		public bool LoadImage(byte[] data)
-		{
-			return data != null && data.Length > 8 && data[0] == 137 && data[1] == 80;
-		}
-
 		static void WriteBigEndian(byte[] buffer, int offset, uint value)
 		{
 			buffer[offset] = (byte)(value >> 24);
@@ -542,13 +414,6 @@ namespace UnityEngine
 	public class Projector : Behaviour
 	{
 		public Material material;
-		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.1f;
-		public float farClipPlane = 100f;
-		public bool orthographic;
-		public float orthographicSize = 10f;
-		public float aspectRatio = 1f;
-		public int ignoreLayers;
 	}
 
 }

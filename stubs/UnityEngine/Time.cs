@@ -16,22 +16,17 @@ namespace UnityEngine
 		internal static int s_FrameCount;
 
 		public static float time { get { return (float)s_Time; } }
-		public static float unscaledTime { get { return (float)s_UnscaledTime; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
 		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-		public static float smoothDeltaTime { get { return s_DeltaTime; } }
 		public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
 		public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
 		public static int frameCount { get { return s_FrameCount; } }
-		public static float fixedTime { get { return (float)s_Time; } }
 
 		public static float fixedDeltaTime
 		{
 			get { return StandInPlayer.FrameStep * s_TimeScale; }
 			set { }
 		}
-
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
 		public static float timeScale
 		{

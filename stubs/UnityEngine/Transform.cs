@@ -19,15 +19,12 @@ namespace UnityEngine
 		internal Transform m_Parent;
 		internal readonly List<Transform> m_Children = new List<Transform>();
 
-		public bool hasChanged { get; set; }
-
 		public Vector3 localPosition
 		{
 			get { return m_LocalPosition; }
 			set
 			{
 				m_LocalPosition = value;
-				hasChanged = true;
 			}
 		}
 
@@ -37,7 +34,6 @@ namespace UnityEngine
 			set
 			{
 				m_LocalRotation = value.normalized;
-				hasChanged = true;
 			}
 		}
 
@@ -47,7 +43,6 @@ namespace UnityEngine
 			set
 			{
 				m_LocalScale = value;
-				hasChanged = true;
 			}
 		}
 
@@ -106,11 +101,6 @@ namespace UnityEngine
 			return m_Parent == null ? p : m_Parent.TransformPoint(p);
 		}
 
-		public Vector3 TransformPoint(float x, float y, float z)
-		{
-			return TransformPoint(new Vector3(x, y, z));
-		}
-
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
 			Vector3 p = m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
@@ -118,39 +108,9 @@ namespace UnityEngine
 			return DivideByScale(p, m_LocalScale);
 		}
 
-		public Vector3 InverseTransformPoint(float x, float y, float z)
-		{
-			return InverseTransformPoint(new Vector3(x, y, z));
-		}
-
 		public Vector3 TransformDirection(Vector3 direction)
 		{
 			return rotation * direction;
-		}
-
-		public Vector3 TransformDirection(float x, float y, float z)
-		{
-			return TransformDirection(new Vector3(x, y, z));
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-
-		public Vector3 InverseTransformDirection(float x, float y, float z)
-		{
-			return InverseTransformDirection(new Vector3(x, y, z));
-		}
-
-		public Vector3 TransformVector(Vector3 vector)
-		{
-			return TransformPoint(vector) - TransformPoint(Vector3.zero);
-		}
-
-		public Vector3 InverseTransformVector(Vector3 vector)
-		{
-			return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
 		}
 
 		static Vector3 DivideByScale(Vector3 v, Vector3 s)
@@ -176,17 +136,6 @@ namespace UnityEngine
 			Translate(new Vector3(x, y, z), Space.Self);
 		}
 
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			if (relativeTo != null) position += relativeTo.TransformDirection(translation);
-			else position += translation;
-		}
-
 		public void Rotate(Vector3 eulerAngles)
 		{
 			Rotate(eulerAngles, Space.Self);
@@ -204,11 +153,6 @@ namespace UnityEngine
 			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
 		}
 
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		}
-
 		public void Rotate(Vector3 axis, float angle)
 		{
 			Rotate(axis, angle, Space.Self);
@@ -221,21 +165,9 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
 		public void LookAt(Transform target)
 		{
 			if (target != null) LookAt(target.position, Vector3.up);
-		}
-
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			if (target != null) LookAt(target.position, worldUp);
 		}
 
 		public void LookAt(Vector3 worldPosition)
@@ -292,7 +224,6 @@ namespace UnityEngine
 				Vector3 parentScale = newParent != null ? newParent.lossyScale : Vector3.one;
 				localScale = DivideByScale(worldScale, parentScale);
 			}
-			hasChanged = true;
 
 			if (newParent != null && newParent.m_GameObject.m_IsAsset && !m_GameObject.m_IsAsset) Lifecycle.MakeAsset(m_GameObject);
 			bool isActive = m_GameObject.activeInHierarchy;
@@ -350,59 +281,12 @@ namespace UnityEngine
 			return current;
 		}
 
-		public Transform FindChild(string name)
-		{
-			return Find(name);
-		}
-
 		public void DetachChildren()
 		{
 			foreach (Transform child in m_Children.ToArray())
 			{
 				child.SetParent(null, true);
 			}
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_Parent)
-			{
-				if (t == parent) return true;
-			}
-			return false;
-		}
-
-		public int GetSiblingIndex()
-		{
-			if (m_Parent != null) return m_Parent.m_Children.IndexOf(this);
-			int i = 0;
-			foreach (GameObject go in Lifecycle.LiveObjects())
-			{
-				if (go.m_Transform.m_Parent == null)
-				{
-					if (go.m_Transform == this) return i;
-					i++;
-				}
-			}
-			return 0;
-		}
-
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null) return;
-			List<Transform> siblings = m_Parent.m_Children;
-			siblings.Remove(this);
-			siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
 		}
 
 		public IEnumerator GetEnumerator()

@@ -110,11 +110,6 @@ namespace UnityEngine
 			get { return m_Done ? 1f : 0f; }
 		}
 
-		public float uploadProgress
-		{
-			get { return m_Done ? 1f : 0f; }
-		}
-
 		public string error
 		{
 			get { return m_Done ? m_Error : null; }
@@ -123,11 +118,6 @@ namespace UnityEngine
 		public byte[] bytes
 		{
 			get { return m_Done ? m_Bytes : new byte[0]; }
-		}
-
-		public int bytesDownloaded
-		{
-			get { return m_Done ? m_Bytes.Length : 0; }
 		}
 
 		public string text
@@ -141,11 +131,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return m_Done ? m_ResponseHeaders : new Dictionary<string, string>(); }
-		}
-
 		// Images are not decoded: a blank texture stands for the downloaded one.
 		public Texture2D texture
 		{
@@ -154,20 +139,6 @@ namespace UnityEngine
 				if (m_Texture == null) m_Texture = new Texture2D(2, 2);
 				return m_Texture;
 			}
-		}
-
-		public void LoadImageIntoTexture(Texture2D tex)
-		{
-		}
-
-		public static string EscapeURL(string s)
-		{
-			return Uri.EscapeDataString(s ?? string.Empty);
-		}
-
-		public static string UnEscapeURL(string s)
-		{
-			return Uri.UnescapeDataString(s ?? string.Empty);
 		}
 
 		public void Dispose()
@@ -192,16 +163,6 @@ namespace UnityEngine
 		{
 			m_Fields.Add(new KeyValuePair<string, byte[]>(fieldName, e.GetBytes(value ?? string.Empty)));
 			m_FileInfo.Add(null);
-		}
-
-		public void AddField(string fieldName, int i)
-		{
-			AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		}
-
-		public void AddBinaryData(string fieldName, byte[] contents)
-		{
-			AddBinaryData(fieldName, contents, null, null);
 		}
 
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName)
