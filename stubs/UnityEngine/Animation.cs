@@ -232,7 +232,7 @@ namespace UnityEngine
 			foreach (Object o in Lifecycle.FindLive(typeof(Animator)))
 			{
 				Animator a = (Animator)o;
-				if (a.m_LastTickFrame == Time.frameCount) continue;
+				if (!a.enabled || a.m_LastTickFrame == Time.frameCount) continue;
 				a.m_LastTickFrame = Time.frameCount;
 				try
 				{
@@ -383,9 +383,8 @@ namespace UnityEngine
 		public float startLifetime = 5f;
 		public float startSpeed = 5f;
 		public float startSize = 1f;
-		public float playbackSpeed = 1f;
-		public float emissionRate = 10f;
-		public bool enableEmission = true;
+		// Particles a second the stand-in counts while playing.
+		const float EmissionRate = 10f;
 
 		bool m_Playing;
 		bool m_Paused;
@@ -434,8 +433,8 @@ namespace UnityEngine
 			get
 			{
 				Tick();
-				if (!m_Playing || !enableEmission) return 0;
-				return (int)(Math.Min(m_Time, startLifetime) * emissionRate);
+				if (!m_Playing) return 0;
+				return (int)(Math.Min(m_Time, startLifetime) * EmissionRate);
 			}
 		}
 
@@ -444,7 +443,7 @@ namespace UnityEngine
 			float now = Time.time;
 			if (m_Playing && !m_Paused)
 			{
-				m_Time += (now - m_LastClock) * playbackSpeed;
+				m_Time += now - m_LastClock;
 				if (m_Time >= duration)
 				{
 					if (loop) m_Time = duration > 0f ? m_Time % duration : 0f;

@@ -182,7 +182,7 @@ namespace UnityEngine
 			if (typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.IsArray) return t.GetArrayRank() == 1 && IsElementSerializable(t.GetElementType());
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsElementSerializable(t.GetGenericArguments()[0]);
-			if (t.IsValueType) return t.Namespace == "UnityEngine" || t.IsDefined(typeof(SerializableAttribute), false);
+			if (t.IsValueType) return t.Namespace == "UnityEngine" || (t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly);
 			if (t.IsAbstract || t.IsInterface || typeof(Delegate).IsAssignableFrom(t)) return false;
 			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericTypeDefinition && t.Assembly != typeof(object).Assembly;
 		}

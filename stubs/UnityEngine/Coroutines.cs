@@ -188,7 +188,7 @@ namespace UnityEngine
 						due = phase == Coroutine.Wait.NextFrame && frame > co.m_YieldFrame;
 						break;
 					case Coroutine.Wait.Seconds:
-						due = phase == Coroutine.Wait.NextFrame && frame > co.m_YieldFrame && Time.time >= co.m_Until;
+						due = phase == Coroutine.Wait.NextFrame && frame > co.m_YieldFrame && Time.time + 1E-05f >= co.m_Until;
 						break;
 					case Coroutine.Wait.EndOfFrame:
 						due = phase == Coroutine.Wait.EndOfFrame;
@@ -303,7 +303,7 @@ namespace UnityEngine
 			float now = Time.time;
 			foreach (Entry e in s_Entries.ToArray())
 			{
-				if (e.Cancelled || e.Due > now + 1E-06f) continue;
+				if (e.Cancelled || e.Due > now + 1E-05f) continue;
 				if (e.Owner.m_Destroyed)
 				{
 					s_Entries.Remove(e);

@@ -24,18 +24,6 @@ namespace UnityEngine
 			Init(name, false);
 		}
 
-		public GameObject(string name, params Type[] components)
-		{
-			Init(name, false);
-			if (components != null)
-			{
-				foreach (Type t in components)
-				{
-					AddComponent(t);
-				}
-			}
-		}
-
 		internal GameObject(string name, bool asset)
 		{
 			Init(name, asset);
@@ -78,6 +66,11 @@ namespace UnityEngine
 
 		public bool isStatic { get; set; }
 
+		public bool activeSelf
+		{
+			get { return m_ActiveSelf; }
+		}
+
 		public bool activeInHierarchy
 		{
 			get
@@ -91,13 +84,6 @@ namespace UnityEngine
 				}
 				return true;
 			}
-		}
-
-		[Obsolete("use activeSelf/activeInHierarchy")]
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
 		}
 
 		public void SetActive(bool value)

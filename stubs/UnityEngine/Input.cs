@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (Input, Screen, SystemInfo, Touch): a headless device with no keys pressed and a 1280x720 screen.
+// Stand-in for the Unity engine (Input, Screen, SystemInfo): a headless device with no keys pressed and a 1280x720 screen.
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -9,22 +9,20 @@ namespace UnityEngine
 	{
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-
-		public static Vector3 mousePosition
-		{
-			get { return Vector3.zero; }
-		}
-
-		public static int touchCount
-		{
-			get { return 0; }
-		}
 	}
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 1280;
-		public static int height { get; private set; } = 720;
+		public static int width
+		{
+			get { return 1280; }
+		}
+
+		public static int height
+		{
+			get { return 720; }
+		}
+
 		public static float dpi
 		{
 			get { return 160f; }

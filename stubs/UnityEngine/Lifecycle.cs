@@ -46,8 +46,6 @@ namespace UnityEngine
 				foreach (Component c in go.m_Components.ToArray())
 				{
 					if (c.m_Destroyed || !type.IsInstanceOfType(c)) continue;
-					Behaviour b = c as Behaviour;
-					if (b != null && !b.enabled && type != typeof(Object)) continue;
 					yield return c;
 				}
 			}
@@ -230,7 +228,7 @@ namespace UnityEngine
 			List<KeyValuePair<Object, float>> due = new List<KeyValuePair<Object, float>>();
 			for (int i = s_DestroyQueue.Count - 1; i >= 0; i--)
 			{
-				if (s_DestroyQueue[i].Value <= now + 1E-06f)
+				if (s_DestroyQueue[i].Value <= now + 1E-05f)
 				{
 					due.Add(s_DestroyQueue[i]);
 					s_DestroyQueue.RemoveAt(i);
@@ -364,7 +362,6 @@ namespace UnityEngine
 		public MethodInfo OnDisable;
 		public MethodInfo OnDestroy;
 		public MethodInfo OnApplicationPause;
-		public MethodInfo OnApplicationFocus;
 		public MethodInfo OnApplicationQuit;
 		public MethodInfo OnLevelWasLoaded;
 
@@ -385,7 +382,6 @@ namespace UnityEngine
 					t.OnDisable = Messages.FindMethod(type, "OnDisable", 0);
 					t.OnDestroy = Messages.FindMethod(type, "OnDestroy", 0);
 					t.OnApplicationPause = Messages.FindMethod(type, "OnApplicationPause", 1);
-					t.OnApplicationFocus = Messages.FindMethod(type, "OnApplicationFocus", 1);
 					t.OnApplicationQuit = Messages.FindMethod(type, "OnApplicationQuit", 0);
 					t.OnLevelWasLoaded = Messages.FindMethod(type, "OnLevelWasLoaded", 1);
 					s_Cache[type] = t;

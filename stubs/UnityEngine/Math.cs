@@ -352,7 +352,7 @@ namespace UnityEngine
 			return q.normalized;
 		}
 
-		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+		internal static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
 		{
 			Vector3 a = fromDirection.normalized;
 			Vector3 b = toDirection.normalized;
@@ -385,7 +385,7 @@ namespace UnityEngine
 
 		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
 
-		public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
+		internal static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
 			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
 			Quaternion r = new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
@@ -394,7 +394,7 @@ namespace UnityEngine
 
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
 
-		public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+		internal static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
 		{
 			float d = Dot(a, b);
 			if (d < 0f)
@@ -679,7 +679,7 @@ namespace UnityEngine
 		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
 		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
 
-		public void SetMinMax(Vector3 min, Vector3 max)
+		internal void SetMinMax(Vector3 min, Vector3 max)
 		{
 			m_Extents = (max - min) * 0.5f;
 			m_Center = min + m_Extents;
@@ -708,19 +708,19 @@ namespace UnityEngine
 			return lo.x <= ohi.x && hi.x >= olo.x && lo.y <= ohi.y && hi.y >= olo.y && lo.z <= ohi.z && hi.z >= olo.z;
 		}
 
-		public Vector3 ClosestPoint(Vector3 point)
+		internal Vector3 ClosestPoint(Vector3 point)
 		{
 			Vector3 lo = min, hi = max;
 			return new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
 		}
 
-		public float SqrDistance(Vector3 point)
+		internal float SqrDistance(Vector3 point)
 		{
 			return (ClosestPoint(point) - point).sqrMagnitude;
 		}
 
 		// Slab test; distance is along the ray from its origin (0 when the origin is inside).
-		public bool IntersectRay(Ray ray, out float distance)
+		internal bool IntersectRay(Ray ray, out float distance)
 		{
 			distance = 0f;
 			Vector3 lo = min, hi = max;
@@ -747,12 +747,6 @@ namespace UnityEngine
 			if (tmax < 0f) return false;
 			distance = tmin < 0f ? 0f : tmin;
 			return true;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float d;
-			return IntersectRay(ray, out d);
 		}
 
 		public static bool operator ==(Bounds a, Bounds b) { return a.center == b.center && a.extents == b.extents; }
@@ -800,11 +794,12 @@ namespace UnityEngine
 	[Serializable]
 	public struct LayerMask
 	{
-		// Fixed layer table of the stand-in (Unity's built-in layers; user layers are not configured here).
+		// Fixed layer table of the stand-in: the engine's built-in layers, then the user layers the game names
+		// (the project's layer settings are not in the sources, so their numbers are assigned here).
 		static readonly string[] s_LayerNames = new string[32]
 		{
 			"Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
-			null, null, null, null, null, null, null, null,
+			"Base", "Building", "Enemy", "Hero", "Navigation", "Terrane", null, null,
 			null, null, null, null, null, null, null, null,
 			null, null, null, null, null, null, null, null
 		};

@@ -21,10 +21,9 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-
-		public static bool queriesHitTriggers { get; set; } = true;
+		const int DefaultRaycastLayers = -5;
+		
+		static bool queriesHitTriggers = true;
 
 		static IEnumerable<Collider> Colliders(int layerMask)
 		{

@@ -26,6 +26,7 @@ namespace UnityEngine
 				foreach (Object o in Lifecycle.FindLive(typeof(Camera)))
 				{
 					Camera c = (Camera)o;
+					if (!c.enabled) continue;
 					if (c.CompareTag("MainCamera")) return c;
 					if (first == null) first = c;
 				}
@@ -59,7 +60,7 @@ namespace UnityEngine
 			return orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 position)
+		internal Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Transform t = transform;
 			Vector3 v = Quaternion.Inverse(t.rotation) * (position - t.position);
@@ -69,7 +70,7 @@ namespace UnityEngine
 			return new Vector3((v.x / halfW + 1f) * 0.5f, (v.y / halfH + 1f) * 0.5f, v.z);
 		}
 
-		public Vector3 ViewportToWorldPoint(Vector3 position)
+		internal Vector3 ViewportToWorldPoint(Vector3 position)
 		{
 			float halfH = HalfHeightAt(position.z);
 			float halfW = halfH * aspect;
@@ -88,19 +89,19 @@ namespace UnityEngine
 			return ViewportToWorldPoint(ScreenToViewportPoint(position));
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 position)
+		internal Vector3 ScreenToViewportPoint(Vector3 position)
 		{
 			Rect pr = pixelRect;
 			return new Vector3((position.x - pr.x) / pr.width, (position.y - pr.y) / pr.height, position.z);
 		}
 
-		public Vector3 ViewportToScreenPoint(Vector3 position)
+		internal Vector3 ViewportToScreenPoint(Vector3 position)
 		{
 			Rect pr = pixelRect;
 			return new Vector3(pr.x + position.x * pr.width, pr.y + position.y * pr.height, position.z);
 		}
 
-		public Ray ViewportPointToRay(Vector3 position)
+		internal Ray ViewportPointToRay(Vector3 position)
 		{
 			Vector3 near = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
 			if (orthographic) return new Ray(near, transform.forward);

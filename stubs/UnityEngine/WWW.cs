@@ -18,7 +18,6 @@ namespace UnityEngine
 		volatile bool m_Done;
 		byte[] m_Bytes;
 		string m_Error;
-		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 		Texture2D m_Texture;
 
 		public WWW(string url)
@@ -72,11 +71,6 @@ namespace UnityEngine
 						}
 						using (HttpResponseMessage response = await s_Client.SendAsync(request, m_Cancel.Token).ConfigureAwait(false))
 						{
-							Dictionary<string, string> rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-							foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-							foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers) rh[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-							rh["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
-							m_ResponseHeaders = rh;
 							m_Bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 							if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
 						}
