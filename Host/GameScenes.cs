@@ -15,7 +15,7 @@ namespace Host
 	{
 		public const string BootScene = "Boot";
 
-		static readonly Type[] Loading = { typeof(LoadingLevelManager) };
+		static readonly Type[] Loading = { typeof(LoadingLevelManager), typeof(AtlasesManager) };
 
 		static readonly Type[] Menu =
 		{
@@ -25,7 +25,7 @@ namespace Host
 			typeof(MapChestsManager), typeof(DailyQuestsManager), typeof(AchievementsManager), typeof(LeaderboardManager),
 			typeof(StarQuestsManager), typeof(FirstStartManager), typeof(BuildConfigsManager), typeof(PreloadCSVConfigsManager),
 			typeof(DialogWindowManager), typeof(TimerManager), typeof(AtlasesManager), typeof(GameModeManager),
-			typeof(LoadingLevelManager), typeof(NotificationManager)
+			typeof(LoadingLevelManager), typeof(NotificationManager), typeof(FirstLoginFBControl)
 		};
 
 		static readonly Type[] Level =

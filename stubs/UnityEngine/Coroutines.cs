@@ -140,7 +140,7 @@ namespace UnityEngine
 					{
 						WWW www = (WWW)y;
 						co.m_Wait = Coroutine.Wait.Condition;
-						co.m_Condition = () => www.isDone;
+						co.m_Condition = () => www.WaitDone();
 					}
 					else if (y is IEnumerator)
 					{

@@ -16,6 +16,7 @@ namespace UnityEngine
 		readonly string m_Url;
 		readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
 		volatile bool m_Done;
+		readonly Task m_Task;
 		byte[] m_Bytes;
 		string m_Error;
 		Texture2D m_Texture;
@@ -38,7 +39,14 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			m_Url = url;
-			Task.Run(() => Fetch(url, postData, headers));
+			m_Task = Task.Run(() => Fetch(url, postData, headers));
+		}
+
+		// A coroutine that yields this waits for the fetch to end (up to 10 s), so each run sees the answer one frame later.
+		internal bool WaitDone()
+		{
+			if (!m_Done) m_Task.Wait(TimeSpan.FromSeconds(10));
+			return m_Done;
 		}
 
 		async Task Fetch(string url, byte[] postData, Dictionary<string, string> headers)
