@@ -25,7 +25,7 @@ namespace Host
 			typeof(MapChestsManager), typeof(DailyQuestsManager), typeof(AchievementsManager), typeof(LeaderboardManager),
 			typeof(StarQuestsManager), typeof(FirstStartManager), typeof(BuildConfigsManager), typeof(PreloadCSVConfigsManager),
 			typeof(DialogWindowManager), typeof(TimerManager), typeof(AtlasesManager), typeof(GameModeManager),
-			typeof(LoadingLevelManager), typeof(NotificationManager), typeof(FirstLoginFBControl)
+			typeof(LoadingLevelManager), typeof(NotificationManager), typeof(FirstLoginFBControl), typeof(DragAndDropControl), typeof(SelectHeroManager)
 		};
 
 		static readonly Type[] Level =
@@ -77,6 +77,7 @@ namespace Host
 			if (!Scenes.TryGetValue(name, out roots))
 				return false;
 			new SceneFiller().Build(roots);
+			ProfileScene.Built(name);
 			return true;
 		}
 
@@ -150,7 +151,8 @@ namespace Host
 
 		static readonly Dictionary<Type, Type> Companions = new Dictionary<Type, Type>
 		{
-			{ typeof(PanelControl), typeof(UIPanel) }
+			{ typeof(PanelControl), typeof(UIPanel) },
+			{ typeof(UIEventListener), typeof(BoxCollider) }
 		};
 
 		public static void Set(object target, string field, object value)
@@ -192,13 +194,17 @@ namespace Host
 				return Child(owner, name);
 			if (typeof(Component).IsAssignableFrom(type))
 			{
+				Component settings = SettingsScene.Make(this, owner, name, depth);
+				if (settings != null)
+					return settings;
 				if (depth >= MaxDepth)
 					return null;
 				Type concrete = Concrete(type, name);
 				if (concrete == null)
 					return null;
+				// A second field of the same owner wants its own object (a menu's tablet and phone layouts).
 				Component existing;
-				if (concrete.Assembly == Game && known.TryGetValue(concrete, out existing))
+				if (concrete.Assembly == Game && known.TryGetValue(concrete, out existing) && existing.transform.parent != owner.transform)
 					return existing;
 				Component made = Add(Child(owner, name).gameObject, concrete);
 				known[concrete] = made;

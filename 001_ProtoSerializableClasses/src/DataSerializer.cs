@@ -552,14 +552,13 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
 	{ 
 		if(item.GetType() != typeof(ProtoSerializableClasses.ProtoBoolValue)) global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.ProtoBoolValue), item.GetType()); 
 		bool flag = item.value; 
-		// Only true is written, so false costs no bytes and reads back as the default false.
-		if(flag) 
+		// Both flags are always written: the reader starts from the parameterless constructor,
+		// which draws a random offset, so a left-out false would not read back as false.
 		{ 
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer); 
 			global::ProtoBuf.ProtoWriter.WriteBoolean(flag, writer); 
 		} 
 		flag = item.offset; 
-		if(flag) 
 		{ 
 			global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer); 
 			global::ProtoBuf.ProtoWriter.WriteBoolean(flag, writer); 

@@ -285,7 +285,7 @@ public class ProtoStorageData : IStorageData
 	public Int64 GetLong(string key, Int64 defaultValue)
 	{
 		if(this.root.HasKey(key))
-			return ProtoLoader.Deserialize<ProtoSerializableClasses.ProtoLongValue>(root[key]).value;
+			return ProtoLoader.Deserialize<ProtoSerializableClasses.ProtoLongValue>(root[key]).Value;
 		
 		root[key] = ProtoLoader.Serialize(new ProtoSerializableClasses.ProtoLongValue(defaultValue));
 		this.rootChanged = true;

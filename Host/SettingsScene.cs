@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The settings panel as the menu scene file holds it: the menu layouts' gameSettingsPanel is a SettingsPanelControl
+	/// with its Facebook title keys, its language popup (whose item is a prefab with a button) and its localized captions.
+	/// </summary>
+	public static class SettingsScene
+	{
+		public const string LoginKey = "MS_Settings_FB_login";
+		public const string LogoutKey = "MS_Settings_FB_logout";
+
+		/// <summary>
+		/// The panel's captions: child name and the localization key its UILabelLocalization shows.
+		/// </summary>
+		public static readonly string[,] Captions =
+		{
+			{ "title", "MS_Settings_title" },
+			{ "soundTitle", "MS_Settings_sound" },
+			{ "languageTitle", "MS_Settings_language" }
+		};
+
+		/// <summary>
+		/// The settings panel for a menu layout's gameSettingsPanel field; null for every other field.
+		/// </summary>
+		public static Component Make(SceneFiller filler, Component owner, string field, int depth)
+		{
+			if (owner is ChooseHeroPanelControl && (field == "shadow" || field == "lockScreen"))
+				return Blocker(owner, field);
+			if (!(owner is MenuPanels) || field != "gameSettingsPanel")
+				return null;
+
+			GameObject go = Child(owner.gameObject, field);
+			SettingsPanelControl panel = (SettingsPanelControl)SceneFiller.Add(go, typeof(SettingsPanelControl));
+			SceneFiller.Set(panel, "fbLoginKey", LoginKey);
+			SceneFiller.Set(panel, "fbLogoutKey", LogoutKey);
+
+			Popup popup = Child(go, "popup").AddComponent<Popup>();
+			SceneFiller.Set(popup, "itemTemplate", ItemTemplate(filler));
+			SceneFiller.Set(panel, "popup", popup);
+			filler.Fill(popup, depth + 2);
+			filler.Fill(panel, depth + 1);
+
+			for (int i = 0; i < Captions.GetLength(0); i++)
+			{
+				GameObject caption = Child(go, Captions[i, 0]);
+				caption.AddComponent<UILabel>();
+				SceneFiller.Set(caption.AddComponent<UILabelLocalization>(), "key", Captions[i, 1]);
+			}
+			return panel;
+		}
+
+		/// <summary>
+		/// The hero panel's shadow and lock screen: widgets whose colliders catch taps (its Hide, run for every visible
+		/// menu panel before the settings panel shows, turns them off).
+		/// </summary>
+		static Component Blocker(Component owner, string field)
+		{
+			GameObject go = Child(owner.gameObject, field);
+			UIWidget widget = go.AddComponent<UIWidget>();
+			go.AddComponent<BoxCollider>();
+			return field == "lockScreen" ? (Component)go.AddComponent<UIEventListener>() : widget;
+		}
+
+		/// <summary>
+		/// The language popup's item: a prefab with its button, label and highlight.
+		/// </summary>
+		static PopupItem ItemTemplate(SceneFiller filler)
+		{
+			GameObject prefab = StandInPlayer.CreatePrefab("PopupItem");
+			prefab.AddComponent<UIButton>();
+			PopupItem item = prefab.AddComponent<PopupItem>();
+			SceneFiller.Set(item, "height", 40);
+			filler.Fill(item, 0);
+			return item;
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = parent.transform;
+			return child;
+		}
+	}
+}

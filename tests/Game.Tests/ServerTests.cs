@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Facebook;
+using ProtoSerializableClasses;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game against the game server stand-in on 127.0.0.1: each test starts a server on a free port, points the
+/// settings download at it (the host list it serves names the server itself) and boots the game as a new start of
+/// the program, signed in to Facebook as a user of its own.
+/// </summary>
+public class ServerTests : IDisposable
+{
+	const string SettingsUrl = "GAME_SETTINGS_URL";
+
+	readonly GameServer.Server server;
+
+	readonly string user = "fb-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	readonly string oldSettingsUrl = Environment.GetEnvironmentVariable(SettingsUrl);
+
+	readonly string oldUser = Environment.GetEnvironmentVariable(FB.UserIdSetting);
+
+	readonly List<InProtoLoginResult.LoginResult> loginResults = new List<InProtoLoginResult.LoginResult>();
+
+	public ServerTests()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = new GameServer.Server(port, Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
+		server.Start();
+		Environment.SetEnvironmentVariable(SettingsUrl, server.Url + "/get-settings?time={0}&filename=release/{1}/{2}");
+		Environment.SetEnvironmentVariable(FB.UserIdSetting, user);
+	}
+
+	/// <summary>
+	/// The program's quit closes the socket client, whose threads would otherwise outlive the test.
+	/// </summary>
+	public void Dispose()
+	{
+		StandInPlayer.Quit();
+		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
+		Environment.SetEnvironmentVariable(FB.UserIdSetting, oldUser);
+		server.Dispose();
+	}
+
+	/// <summary>
+	/// Boots the game (a new start of the program: the statics the last run left, host list and socket client among
+	/// them, are put back), waits for the connection to the server and for Facebook's start.
+	/// </summary>
+	void Boot()
+	{
+		GameRun.Start();
+		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		Assert.True(Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
+		RequestManager.OnLoginResult += loginResults.Add;
+		UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<CloudsPanelControl>().gameObject); GameRun.Frames(1); //TEMP: the clouds need the stage settings, which are not there yet
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds, giving the socket threads real time between frames (up to about ten seconds).
+	/// </summary>
+	static bool Until(Func<bool> condition)
+	{
+		for (int i = 0; i < 2000; i++)
+		{
+			if (condition())
+				return true;
+			GameRun.Frames(1);
+			System.Threading.Thread.Sleep(5);
+		}
+		return condition();
+	}
+
+	bool Handled(string eventName, int count = 1)
+	{
+		return server.Sockets.Handled().Count(e => e == eventName + " " + user) >= count;
+	}
+
+	/// <summary>
+	/// Signs in from the first start's panel, as a player does, and waits for the server's copy of the profile.
+	/// </summary>
+	void SignInFromFirstStartPanel()
+	{
+		Assert.True(GameRun.Click("loginToFbBtn"));
+		Assert.True(Until(() => loginResults.Count > 0 && server.Sockets.Profile(user) != null));
+	}
+
+	[Fact]
+	public void SignInAnswersSuccessWithTheEchoedKeyAndTheKeptTokenResumesTheSessionAfterTheConnectionIsLost()
+	{
+		Boot();
+		var activations = new List<InProtoActivateUserResult.ActivateUserResult>();
+		RequestManager.OnActivateUserResult += activations.Add;
+
+		SignInFromFirstStartPanel();
+		Assert.Equal(new[] { InProtoLoginResult.LoginResult.Success }, loginResults);
+		Assert.True(RequestManager.IsLoggedIn);
+		Assert.Equal(user, PlayersManager.FbId);
+
+		server.Sockets.DropConnections();
+		Assert.True(Until(() => activations.Count > 0));
+		Assert.Equal(new[] { InProtoActivateUserResult.ActivateUserResult.Success }, activations);
+		Assert.True(RequestManager.IsLoggedIn);
+		Assert.True(Handled("activateUser"));
+	}
+
+	[Fact]
+	public void ALoginResultCarryingAnotherRequestsKeyIsRefusedAndDropsTheToken()
+	{
+		Boot();
+		SignInFromFirstStartPanel();
+		Assert.True(RequestManager.IsLoggedIn);
+
+		server.Sockets.SendToAll("loginResult", new InProtoLoginResult { result = InProtoLoginResult.LoginResult.Success, loginRequestKey = "old!", token = "other" });
+		Assert.True(Until(() => !RequestManager.IsLoggedIn));
+		Assert.Single(loginResults);
+	}
+
+	[Fact]
+	public void TheProfileGoesToTheServerAndItsCopyComesBackAtTheNextSignInWhenChosen()
+	{
+		Boot();
+		SignInFromFirstStartPanel();
+		// The server had no copy: the client wrote its own there.
+		ProtoPlayerProfile stored = server.Sockets.Profile(user);
+		int gold = PlayersManager.Instance.Gold;
+		Assert.Equal(user, stored.fbId);
+		Assert.Equal(gold, stored.goldCount);
+		Assert.True(Handled("rewriteProfile"));
+
+		PlayersManager.Instance.CreditGold(500, new OrderDeliveryReasonChange(gold, 500, "test"));
+		Assert.Equal(gold + 500, PlayersManager.Instance.Gold);
+		foreach (var sp in UnityEngine.Object.FindObjectsOfType<MenuPanels>()) Console.WriteLine("DBG panels " + sp.name + " " + (sp.SelectProfilePanel == null ? "null" : sp.SelectProfilePanel.GetType() + " " + sp.SelectProfilePanel.gameObject.activeInHierarchy));
+		foreach (var sp in StandInPlayer.AllObjects.Where(o => o.GetComponent<SelectProfile>() != null)) Console.WriteLine("DBG select " + sp.name + " " + sp.activeInHierarchy);
+		Assert.True(FacebookManager.TryLogin("test"));
+		Assert.True(Until(() => loginResults.Count == 2 && GameRun.Active("useServerProfileBtn") != null));
+		Assert.True(GameRun.Click("useServerProfileBtn"));
+		Assert.Equal(gold, PlayersManager.Instance.Gold);
+		Assert.True(Until(() => Handled("rewriteProfile", 2)));
+	}
+
+	[Fact]
+	public void AnOrderIsCreditedOnceConfirmedAndNotDeliveredAgainAfterAReconnect()
+	{
+		Boot();
+		SignInFromFirstStartPanel();
+		int runes = PlayersManager.Instance.Rune;
+
+		server.Sockets.QueueOrder(user, "runes_100", 100);
+		Assert.True(Until(() => server.Sockets.PendingOrders(user) == 0 && server.Sockets.Profile(user).runeCount == runes + 100));
+		Assert.Equal(runes + 100, PlayersManager.Instance.Rune);
+
+		server.Sockets.DropConnections();
+		Assert.True(Until(() => Handled("activateUser")));
+		GameRun.Frames(30);
+		Assert.Equal(runes + 100, PlayersManager.Instance.Rune);
+	}
+
+	[Fact]
+	public void ARequestAfterTheServerEndedTheSessionIsAnsweredWithAnAuthenticationErrorThatSignsTheClientOut()
+	{
+		Boot();
+		SignInFromFirstStartPanel();
+		var errors = new List<string>();
+		RequestManager.OnAuthenticatonError += errors.Add;
+		int storedGold = server.Sockets.Profile(user).goldCount;
+
+		server.Sockets.EndSessions(user);
+		PlayersManager.Instance.CreditGold(500, new OrderDeliveryReasonChange(storedGold, 500, "test"));
+		PlayersManager.Instance.SendProfile();
+		Assert.True(Until(() => errors.Count > 0));
+		Assert.False(RequestManager.IsLoggedIn);
+		Assert.Equal(storedGold, server.Sockets.Profile(user).goldCount);
+	}
+}
