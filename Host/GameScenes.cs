@@ -25,7 +25,7 @@ namespace Host
 			typeof(MapChestsManager), typeof(DailyQuestsManager), typeof(AchievementsManager), typeof(LeaderboardManager),
 			typeof(StarQuestsManager), typeof(FirstStartManager), typeof(BuildConfigsManager), typeof(PreloadCSVConfigsManager),
 			typeof(DialogWindowManager), typeof(TimerManager), typeof(AtlasesManager), typeof(GameModeManager),
-			typeof(LoadingLevelManager), typeof(NotificationManager), typeof(FirstLoginFBControl), typeof(DragAndDropControl), typeof(SelectHeroManager)
+			typeof(LoadingLevelManager), typeof(NotificationManager), typeof(FirstLoginFBControl)
 		};
 
 		static readonly Type[] Level =
@@ -237,7 +237,7 @@ namespace Host
 		static Type Concrete(Type type, string name)
 		{
 			string wanted = char.ToUpperInvariant(name[0]) + name.Substring(1);
-			Type named = Game.GetTypes().FirstOrDefault(t => !t.IsAbstract && type.IsAssignableFrom(t) && (t.Name == wanted || t.Name == wanted + "Control"));
+			Type named = Game.GetTypes().FirstOrDefault(t => !t.IsAbstract && type.IsAssignableFrom(t) && (t.Name == wanted || t.Name == wanted + "Control" || t.Name + "Panel" == wanted));
 			if (named != null)
 				return named;
 			return type.IsAbstract || type.IsInterface ? null : type;

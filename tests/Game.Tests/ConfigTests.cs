@@ -68,7 +68,7 @@ public class ConfigTests
 			Assert.Equal(Source(name), PreloadCSVConfigsManager.LoadCsvFile(name));
 
 		AdventureModeManager adventure = AdventureModeManager.Instance;
-		Assert.Equal(new[] { "1_1", "1_2", "1_3", "1_4", "1_5", "1_b1", "2_1" }, adventure.StageIds);
+		Assert.Equal(new[] { "1_1", "1_2", "1_3", "1_4", "1_5", "1_b1", "2_1", "3_1" }, adventure.StageIds);
 		StageSettings bonus = adventure.GetStageSettings(1, 1, StageType.Bonus);
 		Assert.Equal(100, bonus.FirstStarGold);
 		Assert.Equal(ConditionType.Stages, bonus.ConditionType);

@@ -85,7 +85,7 @@ static class Statics
 					object value = field.GetValue(null);
 					initial.Add(new KeyValuePair<FieldInfo, object>(field, value));
 					if (value is IDictionary)
-						contents[value] = ((IDictionary)value).Cast<DictionaryEntry>().Cast<object>().ToArray();
+						contents[value] = ((IDictionary)value).Keys.Cast<object>().Select(k => (object)new DictionaryEntry(k, ((IDictionary)value)[k])).ToArray();
 					else if (value is IList)
 						contents[value] = ((IList)value).Cast<object>().ToArray();
 				}
