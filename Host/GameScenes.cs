@@ -25,7 +25,7 @@ namespace Host
 			typeof(MapChestsManager), typeof(DailyQuestsManager), typeof(AchievementsManager), typeof(LeaderboardManager),
 			typeof(StarQuestsManager), typeof(FirstStartManager), typeof(BuildConfigsManager), typeof(PreloadCSVConfigsManager),
 			typeof(DialogWindowManager), typeof(TimerManager), typeof(AtlasesManager), typeof(GameModeManager),
-			typeof(LoadingLevelManager), typeof(NotificationManager), typeof(FirstLoginFBControl)
+			typeof(LoadingLevelManager), typeof(NotificationManager), typeof(FirstLoginFBControl), typeof(SelectHeroManager), typeof(AbilitiesManager)
 		};
 
 		static readonly Type[] Level =
@@ -132,6 +132,8 @@ namespace Host
 			}
 			foreach (Component component in holder.GetComponentsInChildren<Component>(true))
 				Fill(component, 0);
+			MapScene.Wire(this, holder);
+			QuestScene.Prepare(this, holder);
 			holder.SetActive(true);
 			foreach (Transform root in holder.transform.Cast<Transform>().ToList())
 				root.parent = null;
@@ -151,8 +153,7 @@ namespace Host
 
 		static readonly Dictionary<Type, Type> Companions = new Dictionary<Type, Type>
 		{
-			{ typeof(PanelControl), typeof(UIPanel) },
-			{ typeof(UIEventListener), typeof(BoxCollider) }
+			{ typeof(PanelControl), typeof(UIPanel) }
 		};
 
 		public static void Set(object target, string field, object value)
@@ -164,6 +165,7 @@ namespace Host
 		{
 			if (component.GetType().Assembly != Game)
 				return;
+			HeroScene.Fill(this, component, depth);
 			for (Type type = component.GetType(); type != null && type.Assembly == Game; type = type.BaseType)
 			{
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

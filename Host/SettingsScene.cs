@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace Host
@@ -27,8 +26,6 @@ namespace Host
 		/// </summary>
 		public static Component Make(SceneFiller filler, Component owner, string field, int depth)
 		{
-			if (owner is ChooseHeroPanelControl && (field == "shadow" || field == "lockScreen"))
-				return Blocker(owner, field);
 			if (!(owner is MenuPanels) || field != "gameSettingsPanel")
 				return null;
 
@@ -50,18 +47,6 @@ namespace Host
 				SceneFiller.Set(caption.AddComponent<UILabelLocalization>(), "key", Captions[i, 1]);
 			}
 			return panel;
-		}
-
-		/// <summary>
-		/// The hero panel's shadow and lock screen: widgets whose colliders catch taps (its Hide, run for every visible
-		/// menu panel before the settings panel shows, turns them off).
-		/// </summary>
-		static Component Blocker(Component owner, string field)
-		{
-			GameObject go = Child(owner.gameObject, field);
-			UIWidget widget = go.AddComponent<UIWidget>();
-			go.AddComponent<BoxCollider>();
-			return field == "lockScreen" ? (Component)go.AddComponent<UIEventListener>() : widget;
 		}
 
 		/// <summary>

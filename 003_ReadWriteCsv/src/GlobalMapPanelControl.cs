@@ -532,6 +532,8 @@ public class GlobalMapPanelControl : PanelControl, ICounterControl
     private void OpenLeaderboard()
     {
         AudioManager.PlayGUIsound(GuiSounds.Click);
+
+        MenuManager.Instance.OnShowLeaderboard(LeaderboardType.League);
     }
 
     private void OpenSettings()

@@ -52,6 +52,7 @@ public class NotificationManager : SingletonMonoBehaviour<NotificationManager> {
 	
 	private void AddLocalNotification(string message, int fireAfterSecond, int intervalTypeValue, Dictionary<string,string> pyload = null)
 	{
+		Debug.Log("Local notification in " + fireAfterSecond + " s, repeat " + intervalTypeValue + ": " + message);
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			NativeDictionary nativeDict = NativeDictionary.MarshallDictionary(pyload);
@@ -64,6 +65,7 @@ public class NotificationManager : SingletonMonoBehaviour<NotificationManager> {
 	
 	private void AlertNowLocalNotification(string message, Dictionary<string, string> pyload = null)
 	{
+		Debug.Log("Local notification now: " + message);
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			registerForPushNotification();
@@ -84,6 +86,7 @@ public class NotificationManager : SingletonMonoBehaviour<NotificationManager> {
 	
 	private void CancelAllLocalNotifications()
 	{
+		Debug.Log("Local notifications cancelled");
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			cancelAllLocalNotifications();

@@ -159,6 +159,8 @@ namespace UnityEngine
 		public static void LoadScene(string name)
 		{
 			Lifecycle.DestroySceneObjects();
+			// As in Unity, the first scene the player opens gets no OnLevelWasLoaded.
+			bool first = string.IsNullOrEmpty(s_SceneName);
 			int index = SceneNames != null ? SceneNames.IndexOf(name) : -1;
 			s_SceneName = name;
 			s_SceneIndex = index < 0 ? 0 : index;
@@ -176,7 +178,7 @@ namespace UnityEngine
 				}
 			}
 			if (!built) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
-			foreach (MonoBehaviour mb in Lifecycle.BehavioursSnapshot())
+			foreach (MonoBehaviour mb in first ? new MonoBehaviour[0] : Lifecycle.BehavioursSnapshot())
 			{
 				if (mb.m_Destroyed || !mb.m_Live || mb.m_GameObject == null || !mb.m_GameObject.activeInHierarchy) continue;
 				MessageTable table = MessageTable.For(mb.GetType());

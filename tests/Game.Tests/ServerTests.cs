@@ -61,7 +61,6 @@ public class ServerTests : IDisposable
 		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		Assert.True(Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
 		RequestManager.OnLoginResult += loginResults.Add;
-		UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<CloudsPanelControl>().gameObject); GameRun.Frames(1); //TEMP: the clouds need the stage settings, which are not there yet
 	}
 
 	/// <summary>
@@ -85,25 +84,36 @@ public class ServerTests : IDisposable
 	}
 
 	/// <summary>
-	/// Signs in from the first start's panel, as a player does, and waits for the server's copy of the profile.
+	/// Signs in to Facebook (the menu's own sign-in calls) and waits for the server's answer and its copy of the profile.
 	/// </summary>
-	void SignInFromFirstStartPanel()
+	void SignIn()
 	{
-		Assert.True(GameRun.Click("loginToFbBtn"));
+		Assert.True(FacebookManager.TryLogin("test"));
 		Assert.True(Until(() => loginResults.Count > 0 && server.Sockets.Profile(user) != null));
 	}
 
 	[Fact]
-	public void SignInAnswersSuccessWithTheEchoedKeyAndTheKeptTokenResumesTheSessionAfterTheConnectionIsLost()
+	public void SigningInFromTheFirstStartPanelIsAnsweredSuccessWithTheEchoedKeyAndTheServerGetsTheNewPlayersProfile()
+	{
+		Boot();
+		Assert.True(GameRun.Click("loginToFbBtn"));
+		Assert.True(Until(() => loginResults.Count > 0));
+		Assert.Equal(new[] { InProtoLoginResult.LoginResult.Success }, loginResults);
+		Assert.True(RequestManager.IsLoggedIn);
+		Assert.Equal(user, PlayersManager.FbId);
+
+		// The server had no profile for the user: the client wrote its own there.
+		Assert.True(Until(() => server.Sockets.Profile(user) != null));
+		Assert.True(Handled("rewriteProfile"));
+	}
+
+	[Fact]
+	public void TheKeptTokenResumesTheSessionAfterTheConnectionIsLost()
 	{
 		Boot();
 		var activations = new List<InProtoActivateUserResult.ActivateUserResult>();
 		RequestManager.OnActivateUserResult += activations.Add;
-
-		SignInFromFirstStartPanel();
-		Assert.Equal(new[] { InProtoLoginResult.LoginResult.Success }, loginResults);
-		Assert.True(RequestManager.IsLoggedIn);
-		Assert.Equal(user, PlayersManager.FbId);
+		SignIn();
 
 		server.Sockets.DropConnections();
 		Assert.True(Until(() => activations.Count > 0));
@@ -116,7 +126,7 @@ public class ServerTests : IDisposable
 	public void ALoginResultCarryingAnotherRequestsKeyIsRefusedAndDropsTheToken()
 	{
 		Boot();
-		SignInFromFirstStartPanel();
+		SignIn();
 		Assert.True(RequestManager.IsLoggedIn);
 
 		server.Sockets.SendToAll("loginResult", new InProtoLoginResult { result = InProtoLoginResult.LoginResult.Success, loginRequestKey = "old!", token = "other" });
@@ -128,8 +138,7 @@ public class ServerTests : IDisposable
 	public void TheProfileGoesToTheServerAndItsCopyComesBackAtTheNextSignInWhenChosen()
 	{
 		Boot();
-		SignInFromFirstStartPanel();
-		// The server had no copy: the client wrote its own there.
+		SignIn();
 		ProtoPlayerProfile stored = server.Sockets.Profile(user);
 		int gold = PlayersManager.Instance.Gold;
 		Assert.Equal(user, stored.fbId);
@@ -139,11 +148,8 @@ public class ServerTests : IDisposable
 		PlayersManager.Instance.CreditGold(500, new OrderDeliveryReasonChange(gold, 500, "test"));
 		Assert.Equal(gold + 500, PlayersManager.Instance.Gold);
 		Assert.True(FacebookManager.TryLogin("test"));
-		// TEMP: the panel doesn't show yet (the menu's switch to it stops at the shop's hero setup); its button is wired.
-		UIButton useServerCopy = StandInPlayer.AllObjects.First(o => o.GetComponent<SelectProfile>() != null).transform.Find("useServerProfileBtn").GetComponent<UIButton>();
-		Assert.True(Until(() => loginResults.Count == 2 && useServerCopy.onClick.Count > 0));
-		UICamera.Tap(useServerCopy.gameObject);
-		GameRun.Frames(1);
+		Assert.True(Until(() => loginResults.Count == 2 && GameRun.Active("useServerProfileBtn") != null));
+		Assert.True(GameRun.Click("useServerProfileBtn"));
 		Assert.Equal(gold, PlayersManager.Instance.Gold);
 		Assert.True(Until(() => Handled("rewriteProfile", 2)));
 	}
@@ -152,7 +158,7 @@ public class ServerTests : IDisposable
 	public void AnOrderIsCreditedOnceConfirmedAndNotDeliveredAgainAfterAReconnect()
 	{
 		Boot();
-		SignInFromFirstStartPanel();
+		SignIn();
 		int runes = PlayersManager.Instance.Rune;
 
 		server.Sockets.QueueOrder(user, "runes_100", 100);
@@ -169,7 +175,7 @@ public class ServerTests : IDisposable
 	public void ARequestAfterTheServerEndedTheSessionIsAnsweredWithAnAuthenticationErrorThatSignsTheClientOut()
 	{
 		Boot();
-		SignInFromFirstStartPanel();
+		SignIn();
 		var errors = new List<string>();
 		RequestManager.OnAuthenticatonError += errors.Add;
 		int storedGold = server.Sockets.Profile(user).goldCount;

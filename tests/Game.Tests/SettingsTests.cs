@@ -1,17 +1,13 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class SettingsTests
 {
 	/// <summary>
-	/// Boots to the menu as a new start of the program in that data folder (the profile left open in memory goes with
-	/// the old process, and the audio starts at full volume).
+	/// Boots to the menu as a new start of the program in that data folder.
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		AudioController.SetGlobalVolume(1f);
 		dataFolder = GameRun.Start(null, dataFolder);
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		GameRun.Frames(2);

@@ -1,0 +1,486 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Apex.Steering;
+using Apex.Steering.Components;
+using Apex.Units;
+using Apex.WorldGeometry;
+
+namespace Host
+{
+	/// <summary>
+	/// What a level scene file and the character prefabs hold: the game mode, the config paths, the ground the player
+	/// taps, the camera rig, the route with its spawn point, the altar, the hero list, the dialog templates, and the
+	/// enemy and hero models that the code loads by Resources path (EnemyModels/NAME, HeroModels/NAME), each with its
+	/// body, movement proxy, sensors, behaviour tree (Resources/AI) and animator controller.
+	/// </summary>
+	public static class LevelScene
+	{
+		/// <summary>
+		/// Where the hero appears, the altar stands and the enemies come from (world x grows towards the top of the screen).
+		/// </summary>
+		public static readonly Vector3 HeroSpawn = new Vector3(0f, 0f, 0f);
+		public static readonly Vector3 AltarPosition = new Vector3(-6f, 0f, 0f);
+		public static readonly Vector3 EnemySpawn = new Vector3(24f, 0f, 0f);
+
+		static readonly Vector3[] RoutePoints =
+		{
+			new Vector3(22f, 0f, 0f), new Vector3(12f, 0f, 2f), new Vector3(2f, 0f, 0f), new Vector3(-4f, 0f, 0f)
+		};
+
+		static Func<string, GameObject> nextProvider;
+		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+		/// <summary>
+		/// Called by the scene filler once the roots of a scene are made and filled, before they wake.
+		/// </summary>
+		public static void Prepare(SceneFiller filler, GameObject holder)
+		{
+			if (!StandInPlayer.SceneName.StartsWith("Level_", StringComparison.Ordinal))
+				return;
+			UsePrefabs();
+
+			GameModeManager mode = Root<GameModeManager>(filler, holder);
+			Set(mode, "currentMode", GameModeEnum.Adventure);
+			Set(Find<WavesManager>(holder), "wavesScenarioPath", "waves_scenario");
+			Set(Find<NeutralsManager>(holder), "neutralPresetsPath", "neutral_presets");
+			StorePricesManager prices = Root<StorePricesManager>(filler, holder);
+			if (prices.GetComponent<StoreHeroRespawnPrice>() == null)
+				Set(prices.gameObject.AddComponent<StoreHeroRespawnPrice>(), "id", "hero_respawn");
+			Set(Find<RespawnHeroManager>(holder), "priceId", "hero_respawn");
+
+			Ground(holder);
+			CameraRig(Find<CameraManager>(holder));
+			Set(Find<InputManager>(holder), "mask", (LayerMask)(1 << LayerMask.NameToLayer("Navigation") | 1 << LayerMask.NameToLayer("Enemy")));
+			RouteAndSpawn(holder);
+			Find<HeroManager>(holder).transform.Find("spawnPoint").position = HeroSpawn;
+			Altar(Find<AdventureModeManager>(holder));
+			Heroes(Find<SelectHeroManager>(holder));
+			Dialogs(Find<DialogWindowManager>(holder));
+		}
+
+		#region Scene
+
+		static T Find<T>(GameObject holder) where T : Component
+		{
+			return holder.GetComponentsInChildren<T>(true).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// A root the scene holds beside those of the shared list (made once).
+		/// </summary>
+		static T Root<T>(SceneFiller filler, GameObject holder) where T : Component
+		{
+			T existing = Find<T>(holder);
+			if (existing != null)
+				return existing;
+			GameObject go = new GameObject(typeof(T).Name);
+			go.transform.parent = holder.transform;
+			T made = (T)SceneFiller.Add(go, typeof(T));
+			filler.Fill(made, 0);
+			return made;
+		}
+
+		/// <summary>
+		/// The ground: one wide collider on the Navigation layer, which the player's taps hit.
+		/// </summary>
+		static void Ground(GameObject holder)
+		{
+			GameObject ground = Child(holder, "Ground");
+			ground.layer = LayerMask.NameToLayer("Navigation");
+			BoxCollider box = ground.AddComponent<BoxCollider>();
+			box.center = new Vector3(0f, -0.5f, 0f);
+			box.size = new Vector3(200f, 1f, 200f);
+		}
+
+		/// <summary>
+		/// The camera rig: positionRoot follows the hero, rotationRoot turns, the camera looks down at the ground with
+		/// world +x at the top of the screen.
+		/// </summary>
+		static void CameraRig(CameraManager manager)
+		{
+			Transform positionRoot = manager.transform.Find("positionRoot");
+			Transform rotationRoot = manager.transform.Find("rotationRoot");
+			rotationRoot.parent = positionRoot;
+			Camera camera = (Camera)typeof(CameraManager).GetField("mainCamera", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+			camera.transform.parent = rotationRoot;
+			camera.gameObject.tag = "MainCamera";
+			camera.transform.localPosition = new Vector3(-12f, 16f, 0f);
+			camera.transform.localRotation = Quaternion.LookRotation(new Vector3(12f, -16f, 0f), Vector3.right);
+			Set(manager, "limitX", new Vector2(-50f, 50f));
+			Set(manager, "limitZ", new Vector2(-50f, 50f));
+			Set(manager, "space", new Material());
+		}
+
+		/// <summary>
+		/// Route 1 from the enemies' spawn point to the altar.
+		/// </summary>
+		static void RouteAndSpawn(GameObject holder)
+		{
+			GameObject routeObject = Child(holder, "Route_1");
+			var points = new List<ControlPoint>();
+			for (int i = 0; i < RoutePoints.Length; i++)
+			{
+				GameObject point = Child(routeObject, "point" + i);
+				point.transform.position = RoutePoints[i];
+				ControlPoint control = point.AddComponent<ControlPoint>();
+				Set(control, "randomRange", 1f);
+				points.Add(control);
+			}
+			Route route = routeObject.AddComponent<Route>();
+			Set(route, "points", points);
+			Set(route, "routeNumber", 1);
+
+			GameObject spawn = Child(holder, "SpawnPoint_1");
+			spawn.transform.position = EnemySpawn;
+			Set(spawn.AddComponent<SpawnPoint>(), "routeNumber", 1);
+		}
+
+		static void Altar(AdventureModeManager adventure)
+		{
+			AltarHero altar = adventure.Altar;
+			altar.transform.position = AltarPosition;
+			altar.gameObject.AddComponent<BoxCollider>().size = new Vector3(3f, 3f, 3f);
+			Set(altar, "altarParametersTemplate", Parameters("AltarParameters", typeof(Warrior), 100, 0f, 0f, 0f, 0f, 0));
+			Set(altar, "bones", new Transform[0]);
+			Set(altar, "meshes", new GameObject[0]);
+			Set(altar, "particles", new GameObject[0]);
+		}
+
+		/// <summary>
+		/// The hero list of the selection: one entry a hero type, each with its model and parameters.
+		/// </summary>
+		static void Heroes(SelectHeroManager manager)
+		{
+			var heroes = new List<SelectHeroManager.HeroInfoContainer>();
+			foreach (HeroType type in HeroManager.AllHeroTypes)
+			{
+				var info = new SelectHeroManager.HeroInfoContainer();
+				Set(info, "heroType", type);
+				Set(info, "heroName", type.ToString());
+				Set(info, "modelTemplateName", type.ToString());
+				Set(info, "abilitiesKey", type.ToString());
+				Set(info, "heroParameters", HeroParameters(type));
+				heroes.Add(info);
+			}
+			Set(manager, "heroes", heroes);
+		}
+
+		static readonly Dictionary<Type, DialogWindowType> DialogTypes = new Dictionary<Type, DialogWindowType>
+		{
+			{ typeof(TutorialDialogWindow), DialogWindowType.TutorialDialog },
+			{ typeof(ShopDialogWindow), DialogWindowType.ShopDialog },
+			{ typeof(StartDialogWindow), DialogWindowType.StartDialog },
+			{ typeof(DailyQuestDialogWindow), DialogWindowType.DailyQuestDialog },
+			{ typeof(WaveInfoDialogWindow), DialogWindowType.WavePassedDialog },
+			{ typeof(ShopBuyNotEnoughRuneControl), DialogWindowType.ShopNotEnoughRune }
+		};
+
+		/// <summary>
+		/// Each dialog template knows its type, fades as a widget and has a collider on its ok button.
+		/// </summary>
+		static void Dialogs(DialogWindowManager manager)
+		{
+			foreach (DialogWindow window in manager.GetComponentsInChildren<DialogWindow>(true))
+			{
+				DialogWindowType type;
+				if (DialogTypes.TryGetValue(window.GetType(), out type))
+					Set(window, "type", type);
+				if (window.GetComponent<UIWidget>() == null)
+					window.gameObject.AddComponent<UIWidget>();
+				UIButton ok = (UIButton)Get(window, "okButton");
+				if (ok != null && ok.GetComponent<Collider>() == null)
+					ok.gameObject.AddComponent<BoxCollider>();
+			}
+		}
+
+		#endregion
+
+		#region Prefabs
+
+		/// <summary>
+		/// Enemy and hero models for their Resources paths; other paths go to the provider set before (or a blank placeholder).
+		/// </summary>
+		static void UsePrefabs()
+		{
+			if (StandInPlayer.PrefabProvider == Provide)
+				return;
+			nextProvider = StandInPlayer.PrefabProvider;
+			StandInPlayer.PrefabProvider = Provide;
+		}
+
+		static GameObject Provide(string path)
+		{
+			GameObject prefab;
+			if (prefabs.TryGetValue(path, out prefab) && prefab)
+				return prefab;
+			prefab = null;
+			string[] parts = path.Split('/');
+			if (parts.Length == 2 && parts[0] == "EnemyModels")
+				prefab = EnemyModel(parts[1]);
+			else if (parts.Length == 2 && parts[0] == "HeroModels")
+				prefab = HeroModel(parts[1]);
+			if (prefab != null)
+			{
+				prefabs[path] = prefab;
+				return prefab;
+			}
+			return nextProvider != null ? nextProvider(path) : null;
+		}
+
+		/// <summary>
+		/// An enemy model's values: its kind, class, health, damage, speed, attack speed, view range, attack range.
+		/// </summary>
+		sealed class EnemyKind
+		{
+			public Type Person;
+			public Type Class;
+			public int Health;
+			public float Damage;
+			public float MoveSpeed;
+			public float AttackSpeed;
+			public float VisualRange;
+			public int AttackRange;
+		}
+
+		static readonly Dictionary<string, EnemyKind> Enemies = new Dictionary<string, EnemyKind>
+		{
+			{ "Goblin", new EnemyKind { Person = typeof(Skeleton), Class = typeof(Warrior), Health = 40, Damage = 6f, MoveSpeed = 3f, AttackSpeed = 1f, VisualRange = 6f } },
+			{ "GoblinArcher", new EnemyKind { Person = typeof(Troll), Class = typeof(Range), Health = 30, Damage = 5f, MoveSpeed = 3f, AttackSpeed = 1f, VisualRange = 8f, AttackRange = 6 } },
+			{ "Ogre", new EnemyKind { Person = typeof(GigantBoss), Class = typeof(Warrior), Health = 150, Damage = 15f, MoveSpeed = 2.5f, AttackSpeed = 0.8f, VisualRange = 6f } },
+			{ "Wolf", new EnemyKind { Person = typeof(Gargoyle), Class = typeof(Warrior), Health = 50, Damage = 8f, MoveSpeed = 4f, AttackSpeed = 1.2f, VisualRange = 8f } }
+		};
+
+		static GameObject EnemyModel(string name)
+		{
+			EnemyKind kind;
+			if (!Enemies.TryGetValue(name, out kind))
+				return null;
+			GameObject root = StandInPlayer.CreatePrefab(name);
+			GameObject body = Body(root, kind.Person, typeof(EnemyAnimation), "Enemy", Tree("AI/enemy"), EnemyController(kind.Person));
+			Sensor(body, typeof(EnemySensor), "VisibleArea", kind.VisualRange);
+			Sensor(body, typeof(EnemySensor), "AttackArea", 4f);
+			Set(body.GetComponent<Enemy>(), "selector", Child(body, "selector").transform);
+			if (typeof(EnemyBoss).IsAssignableFrom(kind.Person))
+			{
+				Enemy boss = body.GetComponent<Enemy>();
+				Set(boss, "regularHit", new EnemyBoss.HitData());
+				Set(boss, "superHit", new EnemyBoss.HitData());
+				Set(boss, "superHitNumber", 3);
+				foreach (string effect in new[] { "superAttackEffect", "normalAttackEffect" })
+					if (boss.GetType().GetField(effect, BindingFlags.Instance | BindingFlags.NonPublic) != null)
+						Set(boss, effect, Child(body, effect).AddComponent<ParticleSystem>());
+			}
+			Agent(root, typeof(EnemyMovementAgent), body);
+			TemplateOfEnemy template = root.AddComponent<TemplateOfEnemy>();
+			template.Preferences = Parameters(name + "Parameters", kind.Class, kind.Health, kind.Damage, kind.MoveSpeed, kind.AttackSpeed, kind.VisualRange, kind.AttackRange);
+			return root;
+		}
+
+		static readonly Dictionary<HeroType, Type> HeroClasses = new Dictionary<HeroType, Type>
+		{
+			{ HeroType.Fox, typeof(FoxHero) }, { HeroType.Hawk, typeof(HawkHero) }, { HeroType.Lion, typeof(LionHero) },
+			{ HeroType.Salamander, typeof(SalamanderHero) }, { HeroType.Bear, typeof(BearHero) }, { HeroType.Snake, typeof(SnakeHero) },
+			{ HeroType.Crow, typeof(CrowHero) }, { HeroType.Spider, typeof(SpiderHero) }
+		};
+
+		static GameObject HeroModel(string name)
+		{
+			HeroType type;
+			if (!Enum.TryParse(name, out type) || !HeroClasses.ContainsKey(type))
+				return null;
+			GameObject root = StandInPlayer.CreatePrefab(name);
+			Type animation = typeof(HeroAnimation).Assembly.GetType(name + "Animation") ?? typeof(HeroAnimation);
+			GameObject body = Body(root, HeroClasses[type], animation, "Hero", Tree("AI/hero"), HeroController());
+			Sensor(body, typeof(HeroSensor), "VisibleZone", 8f);
+			Sensor(body, typeof(HeroSensor), "AttackZone", 4f);
+			foreach (FieldInfo field in Fields(HeroClasses[type]).Where(f => f.FieldType == typeof(AbilitiesParticleSystem)))
+				field.SetValue(body.GetComponent<Hero>(), Child(body, field.Name).AddComponent<AbilitiesParticleSystem>());
+			Agent(root, typeof(HeroMovementAgent), body);
+			return root;
+		}
+
+		static CharacterClass HeroParameters(HeroType type)
+		{
+			switch (SelectHeroManager.GetClassByType(type))
+			{
+				case CharacterClassEnum.Range:
+					return Parameters(type + "Parameters", typeof(Range), 220, 22f, 5f, 1f, 8f, 6);
+				case CharacterClassEnum.Mage:
+					return Parameters(type + "Parameters", typeof(Mage), 200, 24f, 5f, 0.9f, 8f, 6);
+				case CharacterClassEnum.Rogue:
+					return Parameters(type + "Parameters", typeof(Rogue), 240, 20f, 5.5f, 1.2f, 8f, 0);
+				default:
+					return Parameters(type + "Parameters", typeof(Warrior), 300, 20f, 5f, 1f, 8f, 0);
+			}
+		}
+
+		/// <summary>
+		/// A character class prefab with its base values (the per-level values stay at the class's defaults).
+		/// </summary>
+		static CharacterClass Parameters(string name, Type type, int health, float damage, float moveSpeed, float attackSpeed, float visualRange, int attackRange)
+		{
+			GameObject prefab = StandInPlayer.CreatePrefab(name);
+			CharacterClass parameters = (CharacterClass)prefab.AddComponent(type);
+			Set(parameters, "baseMaxHealth", health);
+			Set(parameters, "healthCoef", 0);
+			Set(parameters, "baseDamage", damage);
+			Set(parameters, "baseMoveSpeed", moveSpeed);
+			Set(parameters, "baseAttackSpeed", attackSpeed);
+			Set(parameters, "visualRange", visualRange);
+			if (attackRange > 0)
+				Set(parameters, "baseAttackRange", attackRange);
+			return parameters;
+		}
+
+		/// <summary>
+		/// The character's body: its person, animation, animator, mind and collider, with the pivots and mesh it shows.
+		/// </summary>
+		static GameObject Body(GameObject root, Type person, Type animation, string layer, AIAsset tree, StandInAnimatorController controller)
+		{
+			GameObject body = Child(root, "body");
+			body.layer = LayerMask.NameToLayer(layer);
+			body.AddComponent<CapsuleCollider>();
+			body.AddComponent<Animator>().runtimeAnimatorController = controller;
+			body.AddComponent(animation);
+			Mind mind = body.AddComponent<Mind>();
+			Set(mind, "aiTree", tree);
+			GamePerson component = (GamePerson)body.AddComponent(person);
+			component.infoBarPivot = Child(body, "infoBarPivot").transform;
+			component.titleBarPivot = Child(body, "titleBarPivot").transform;
+			Set(component, "shotPivot", Child(body, "shotPivot").transform);
+			Set(component, "shadow", Child(body, "shadow").AddComponent<Projector>());
+			Set(component, "meshes", new[] { Child(body, "mesh") });
+			Set(component, "particles", new GameObject[0]);
+			Set(component, "durationAttackAnimation", 1f);
+			Set(component, "etalonMoveSpeed", 4f);
+			return body;
+		}
+
+		static void Sensor(GameObject body, Type type, string name, float range)
+		{
+			Sensor sensor = (Sensor)Child(body, name).AddComponent(type);
+			Set(sensor, "sensorName", name);
+			Set(sensor, "range", range);
+			((List<Sensor>)Get(body.GetComponent<Mind>(), "sensors")).Add(sensor);
+		}
+
+		/// <summary>
+		/// The movement agent on the model's root: the body is its avatar, a sibling proxy is what the pathfinder steers.
+		/// </summary>
+		static void Agent(GameObject root, Type type, GameObject body)
+		{
+			GameObject proxy = Child(root, "proxy");
+			proxy.AddComponent<Rigidbody>();
+			proxy.AddComponent<UnitComponent>();
+			proxy.AddComponent<OneSpeed>();
+			proxy.AddComponent<SteerableUnitComponent>();
+			proxy.AddComponent<SteerForPathComponent>();
+			proxy.AddComponent<DynamicObstacle>();
+			Component agent = root.AddComponent(type);
+			Set(agent, "avatar", body.transform);
+			Set(agent, "proxy", proxy.transform);
+		}
+
+		/// <summary>
+		/// A behaviour tree asset read from Resources (one serialized node a line, the main node first).
+		/// </summary>
+		static AIAsset Tree(string path)
+		{
+			TextAsset text = Resources.Load<TextAsset>(path);
+			AIAsset asset = ScriptableObject.CreateInstance<AIAsset>();
+			asset.name = path;
+			Set(asset, "serializedNodes", text.text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+			return asset;
+		}
+
+		#endregion
+
+		#region Animator controllers
+
+		/// <summary>
+		/// The states the animation code names (Base Layer.Locomotion, Attack, Ability_1..3, Dead, Stun, Win), their tags
+		/// (Locomotion, AttackAnimation, AbilityAnimation, Death), the parameters that move between them (isAttack,
+		/// isActivatedAbility with abilityNumber, isDie, isStun, isRestart, win) and the events the code listens to.
+		/// </summary>
+		static StandInAnimatorController Controller(string attackHitEvent)
+		{
+			var c = new StandInAnimatorController();
+			c.AddState("Locomotion", "Locomotion", 1f, true).AddEvent(0f, "AnimIdleBegin").AddEvent(1f, "AnimIdleEnd");
+			c.AddState("Attack", "AttackAnimation", 1f)
+				.AddEvent(0f, "AnimAttackBegin").AddEvent(0.5f, attackHitEvent).AddEvent(1f, "AnimAttackEnd")
+				.AddTransition("Locomotion").AfterExitTime(1f);
+			for (int number = 1; number <= 3; number++)
+			{
+				StandInAnimatorController.State ability = c.AddState("Ability_" + number, "AbilityAnimation", 1f);
+				ability.AddTransition("Locomotion").AfterExitTime(1f);
+				c.Find("Locomotion").AddTransition(ability.Name)
+					.When("isActivatedAbility", StandInAnimatorController.ConditionMode.If)
+					.When("abilityNumber", StandInAnimatorController.ConditionMode.Equals, number);
+			}
+			c.Find("Ability_1").AddEvent(0.5f, "AnimAttackHit").AddEvent(0.5f, "AnimFirstAbilityStart");
+			c.Find("Ability_2").AddEvent(0.5f, "AnimCustomOne").AddEvent(0.5f, "AnimCustomOneEffect").AddEvent(0.5f, "AnimSecondAbilityStart");
+			c.Find("Ability_3").AddEvent(0.5f, "AnimCustomTwo").AddEvent(0.5f, "AnimThirdAbilityStart");
+			c.Find("Locomotion").AddTransition("Attack").When("isAttack", StandInAnimatorController.ConditionMode.If);
+			c.AddState("Dead", "Death", 2f).AddEvent(0f, "AnimDeadBegin").AddEvent(1f, "AnimDeadEnd");
+			c.AddAnyStateTransition("Dead").When("isDie", StandInAnimatorController.ConditionMode.If);
+			c.AddState("Stun", "Stun", 1f, true).AddTransition("Locomotion").When("isStun", StandInAnimatorController.ConditionMode.IfNot);
+			c.AddAnyStateTransition("Stun").When("isStun", StandInAnimatorController.ConditionMode.If);
+			c.AddAnyStateTransition("Locomotion").When("isRestart", StandInAnimatorController.ConditionMode.If);
+			return c;
+		}
+
+		static StandInAnimatorController EnemyController(Type person)
+		{
+			return Controller("AnimAttackHit");
+		}
+
+		static StandInAnimatorController HeroController()
+		{
+			StandInAnimatorController c = Controller("AnimAttackHit");
+			c.AddState("Win", "Win", 5f).AddEvent(0f, "AnimWinBegin");
+			c.AddAnyStateTransition("Win").When("win", StandInAnimatorController.ConditionMode.If);
+			return c;
+		}
+
+		#endregion
+
+		#region Helpers
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = parent.transform;
+			return child;
+		}
+
+		static IEnumerable<FieldInfo> Fields(Type type)
+		{
+			for (; type != null && type != typeof(object); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					yield return field;
+		}
+
+		static FieldInfo Field(object target, string name)
+		{
+			return Fields(target.GetType()).FirstOrDefault(f => f.Name == name);
+		}
+
+		/// <summary>
+		/// Sets a serialized field (also one declared by a base class), as the scene or prefab file would.
+		/// </summary>
+		static void Set(object target, string name, object value)
+		{
+			Field(target, name).SetValue(target, value);
+		}
+
+		static object Get(object target, string name)
+		{
+			return Field(target, name).GetValue(target);
+		}
+
+		#endregion
+	}
+}

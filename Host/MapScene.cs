@@ -1,0 +1,231 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// The global map as the menu scene file holds it: a stage point on the map for each stage of the level preferences
+	/// (the bonus one with its map chest), the chest effect that flies an opened chest to the hero icon, and the start
+	/// stage panel with its star goals and the difficulty buttons.
+	/// </summary>
+	public static class MapScene
+	{
+		/// <summary>
+		/// The map chest of the bonus stage: the chest it grants and the stars that open it.
+		/// </summary>
+		public const string BonusChestId = "gold";
+		public const int BonusChestStars = 3;
+
+		/// <summary>
+		/// The stage points on the map: episode, stage, type and place on the map.
+		/// </summary>
+		static readonly StagePoint[] Points =
+		{
+			new StagePoint(1, 1, StageType.Normal, -300f, -2600f),
+			new StagePoint(1, 2, StageType.Normal, -150f, -2450f),
+			new StagePoint(1, 3, StageType.Normal, 0f, -2300f),
+			new StagePoint(1, 4, StageType.Normal, 150f, -2150f),
+			new StagePoint(1, 5, StageType.Normal, 300f, -2000f),
+			new StagePoint(1, 1, StageType.Bonus, 350f, -2500f),
+			new StagePoint(2, 1, StageType.Normal, 200f, -1700f),
+			new StagePoint(3, 1, StageType.Normal, -100f, -1300f)
+		};
+
+		/// <summary>
+		/// The difficulty buttons of the start stage panel and the menu method each one's click runs.
+		/// </summary>
+		public static readonly string[,] DifficultyButtons =
+		{
+			{ "normalModeBtn", "SetNormalGameMode" },
+			{ "hardModeBtn", "SetHardGameMode" },
+			{ "impossibleModeBtn", "SetImpossibleGameMode" }
+		};
+
+		/// <summary>
+		/// The name of the point for a stage, which is also what a click names (stagePoint_1_2, stagePoint_1_b1).
+		/// </summary>
+		public static string PointName(int episode, int stage, StageType type)
+		{
+			return "stagePoint_" + episode + "_" + (type == StageType.Bonus ? "b" : string.Empty) + stage;
+		}
+
+		/// <summary>
+		/// Runs once the scene's objects are made and filled, before they wake; does nothing outside the menu scene.
+		/// </summary>
+		public static void Wire(SceneFiller filler, GameObject holder)
+		{
+			GlobalMapPanelControl map = holder.GetComponentInChildren<GlobalMapPanelControl>(true);
+			if (map == null || holder.GetComponentInChildren<MenuManager>(true) == null)
+				return;
+
+			Transform pivotMap = (Transform)Get(map, "pivotMap");
+			var points = new System.Collections.Generic.List<StagePointControl>();
+			foreach (StagePoint point in Points)
+				points.Add(MakePoint(point, pivotMap));
+			SceneFiller.Set(map, "stagePoints", points);
+			// The map is the menu's first screen: the menu shows it at its start, and it does not hide itself.
+			SceneFiller.Set(map, "hideAtStart", false);
+
+			MapChests(holder);
+			ChestsEffect(holder, map);
+
+			foreach (MenuPanels panels in holder.GetComponentsInChildren<MenuPanels>(true))
+			{
+				StartStagePanel(panels.StartStagePanel as StartStagePanelControl, holder.GetComponentInChildren<MenuManager>(true));
+				// The layout's panels lie faded out in the scene; the menu shows each when asked for it.
+				foreach (FieldInfo field in typeof(MenuPanels).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+				{
+					PanelControl panel = field.GetValue(panels) as PanelControl;
+					if (panel != null && !(panel is GlobalMapPanelControl))
+						panel.GetComponent<UIPanel>().alpha = 0f;
+				}
+			}
+
+			// The menu's adventure manager keeps the stage list only; the altar stands in the level scenes.
+			AdventureModeManager adventure = holder.GetComponentInChildren<AdventureModeManager>(true);
+			Component altar = (Component)Get(adventure, "altar");
+			if (altar != null)
+			{
+				SceneFiller.Set(adventure, "altar", null);
+				UnityEngine.Object.DestroyImmediate(altar.gameObject);
+			}
+		}
+
+		/// <summary>
+		/// A stage point: its button on its own object (named for the stage), its opened and passed marks, three stars,
+		/// its number and its first-open effect; a bonus point also carries its map chest.
+		/// </summary>
+		static StagePointControl MakePoint(StagePoint point, Transform pivotMap)
+		{
+			GameObject go = new GameObject(PointName(point.Episode, point.Stage, point.Type));
+			go.transform.parent = pivotMap;
+			go.transform.localPosition = new Vector3(point.X, point.Y, 0f);
+			go.AddComponent<BoxCollider>();
+			UIButton body = go.AddComponent<UIButton>();
+			StagePointControl control = point.Type == StageType.Bonus ? go.AddComponent<BonusStagePointControl>() : go.AddComponent<StagePointControl>();
+			SceneFiller.Set(control, "episode", point.Episode);
+			SceneFiller.Set(control, "stage", point.Stage);
+			SceneFiller.Set(control, "type", point.Type);
+			SceneFiller.Set(control, "bodyBtn", body);
+
+			StarsControl stars = Child(go, "stars").AddComponent<StarsControl>();
+			var full = new System.Collections.Generic.List<GameObject>();
+			var empty = new System.Collections.Generic.List<GameObject>();
+			for (int i = 1; i <= AdventureModeManager.NUMBER_OF_STARS; i++)
+			{
+				full.Add(Child(stars.gameObject, "fullStar" + i));
+				empty.Add(Child(stars.gameObject, "emptyStar" + i));
+			}
+			SceneFiller.Set(stars, "fullStars", full);
+			SceneFiller.Set(stars, "emptyStars", empty);
+			SceneFiller.Set(control, "starsControl", stars);
+
+			if (point.Type == StageType.Bonus)
+			{
+				GameObject chest = Child(go, "mapChest_" + point.Episode + "_b" + point.Stage);
+				chest.AddComponent<BoxCollider>();
+				SceneFiller.Set(control, "chestId", BonusChestId);
+				SceneFiller.Set(control, "chestIcon", chest);
+				SceneFiller.Set(control, "chestBtn", chest.AddComponent<UIButton>());
+			}
+			// The marks, the number label, the icon and the effect are filled as the other references of the scene.
+			new SceneFiller().Fill(control, 1);
+			return control;
+		}
+
+		/// <summary>
+		/// The map's chests: the bonus stage's chest, opened once that stage has its stars.
+		/// </summary>
+		static void MapChests(GameObject holder)
+		{
+			MapChestsManager manager = holder.GetComponentInChildren<MapChestsManager>(true);
+			Chest chest = new Chest();
+			chest.id = BonusChestId;
+			chest.targetEpisode = 1;
+			chest.targetStage = 1;
+			chest.targetType = StageType.Bonus;
+			chest.amountStars = BonusChestStars;
+			SceneFiller.Set(manager, "chests", new System.Collections.Generic.List<Chest> { chest });
+		}
+
+		/// <summary>
+		/// The chest effect: its chest sprite flies to the map's hero icon.
+		/// </summary>
+		static void ChestsEffect(GameObject holder, GlobalMapPanelControl map)
+		{
+			GameObject go = Child(holder, "ChestsEffectControl");
+			ChestsEffectControl effect = go.AddComponent<ChestsEffectControl>();
+			SceneFiller.Set(effect, "chestBody", Child(go, "chestBody").AddComponent<UISprite>());
+			SceneFiller.Set(effect, "heroIcon", ((Component)Get(map, "iconHeroSprt")).transform);
+		}
+
+		/// <summary>
+		/// The start stage panel: three star goals, and the difficulty buttons whose clicks run the menu's setters.
+		/// </summary>
+		static void StartStagePanel(StartStagePanelControl panel, MenuManager menu)
+		{
+			if (panel == null)
+				return;
+			var stars = new StartStagePanelControl.StarControl[AdventureModeManager.NUMBER_OF_STARS];
+			for (int i = 0; i < stars.Length; i++)
+			{
+				GameObject row = Child(panel.gameObject, "star" + (i + 1));
+				stars[i] = new StartStagePanelControl.StarControl();
+				SceneFiller.Set(stars[i], "titleIcon", Child(row, "titleIcon"));
+				SceneFiller.Set(stars[i], "icon", Toggle<UISprite>(row, "icon"));
+				SceneFiller.Set(stars[i], "label", Toggle<UILabel>(row, "label"));
+				SceneFiller.Set(stars[i], "title", Child(row, "title").AddComponent<UILabel>());
+				SceneFiller.Set(stars[i], "doneFormat", "[00FF00]{0}[-]");
+			}
+			SceneFiller.Set(panel, "star", stars);
+
+			for (int i = 0; i < DifficultyButtons.GetLength(0); i++)
+			{
+				GameObject go = Child(panel.gameObject, DifficultyButtons[i, 0]);
+				go.AddComponent<BoxCollider>();
+				go.AddComponent<UIButton>().onClick.Add(new EventDelegate(menu, DifficultyButtons[i, 1]));
+			}
+		}
+
+		static ColorToggle Toggle<TWidget>(GameObject parent, string name) where TWidget : UIWidget
+		{
+			GameObject go = Child(parent, name);
+			go.AddComponent<TWidget>();
+			ColorToggle toggle = go.AddComponent<ColorToggle>();
+			SceneFiller.Set(toggle, "normalColor", Color.white);
+			SceneFiller.Set(toggle, "activeColor", Color.green);
+			return toggle;
+		}
+
+		static object Get(object target, string field)
+		{
+			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = parent.transform;
+			return child;
+		}
+
+		struct StagePoint
+		{
+			public readonly int Episode;
+			public readonly int Stage;
+			public readonly StageType Type;
+			public readonly float X;
+			public readonly float Y;
+
+			public StagePoint(int episode, int stage, StageType type, float x, float y)
+			{
+				Episode = episode;
+				Stage = stage;
+				Type = type;
+				X = x;
+				Y = y;
+			}
+		}
+	}
+}

@@ -1,0 +1,367 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// What the scene files hold for the quests, achievements and leaderboard jobs, set before the scene wakes:
+	/// the daily quests with their conditions and local notification, the star quests named by LevelPreferences
+	/// (star_quest_1..3), the achievements on AchievementsManager, the daily tasks panel's rows and the map's quest
+	/// strip, and the leaderboard panel's three tabs with their row templates.
+	/// </summary>
+	public static class QuestScene
+	{
+		const int DailyRows = 3;
+
+		/// <summary>
+		/// Called once the scene's references are filled and before its objects wake.
+		/// </summary>
+		public static void Prepare(SceneFiller filler, GameObject scene)
+		{
+			foreach (DailyQuestsManager manager in scene.GetComponentsInChildren<DailyQuestsManager>(true))
+				DailyQuests(manager);
+			foreach (StarQuestsManager manager in scene.GetComponentsInChildren<StarQuestsManager>(true))
+				StarQuests(manager);
+			foreach (AchievementsManager manager in scene.GetComponentsInChildren<AchievementsManager>(true))
+				Achievements(manager);
+			GlobalMapPanelControl map = scene.GetComponentInChildren<GlobalMapPanelControl>(true);
+			foreach (DailyTasksPanelControl panel in scene.GetComponentsInChildren<DailyTasksPanelControl>(true))
+				DailyTasks(filler, panel, map);
+			foreach (LeaderboardPanelControl panel in scene.GetComponentsInChildren<LeaderboardPanelControl>(true))
+				Leaderboard(filler, panel);
+		}
+
+		#region Daily quests
+
+		/// <summary>
+		/// One quest of each kind a game counts; all of QuestType.Other (the one type the code names).
+		/// </summary>
+		static void DailyQuests(DailyQuestsManager manager)
+		{
+			DailyQuestsContainer container = (DailyQuestsContainer)Get(manager, "questsContainer");
+			GameObject holder = container.gameObject;
+			var quests = new List<DailyQuest>();
+
+			DailyQuestConditionBase win = Condition<PlayGameDailyCondition>(holder, "daily_win_adventure", "DQ_win_adventure");
+			Set(win, "gameMode", GameModeEnum.Adventure);
+			Set(win, "gameResult", GameResultEnum.Win);
+			Set(win, "characterClass", CharacterClassEnum.Mage | CharacterClassEnum.Range | CharacterClassEnum.Rogue | CharacterClassEnum.Warrior);
+			Set(win, "count", 1);
+			quests.Add(Quest(holder, "daily_win_adventure", "daily_play", PriceTypeEnum.Gold, 150, win));
+
+			DailyQuestConditionBase kill = Condition<KillEnemiesDailyCondition>(holder, "daily_kill_goblins", "DQ_kill_goblins");
+			Set(kill, "enemyType", "Goblin");
+			Set(kill, "killTimes", 10);
+			quests.Add(Quest(holder, "daily_kill_goblins", "daily_kill", PriceTypeEnum.Gold, 200, kill));
+
+			DailyQuestConditionBase ability = Condition<UseAbilityDailyCondition>(holder, "daily_use_abilities", "DQ_use_abilities");
+			Set(ability, "useAbilityTimes", 5);
+			quests.Add(Quest(holder, "daily_use_abilities", "daily_ability", PriceTypeEnum.Rune, 2, ability));
+
+			Set(container, "quests", quests);
+
+			// The "come back for a new quest" reminder DailyQuestsManager adds while its pool has room.
+			NotificationContainer notification = manager.gameObject.AddComponent<NotificationContainer>();
+			Set(notification, "messageKey", "DQ_notification_new_quest");
+			Set(notification, "fireAfter", 1f);
+			Set(notification, "fireAfterType", NotificationContainer.TimeUnit.Day);
+			Set(notification, "repeateInterval", NotificationContainer.RepeatUnit.No);
+			Set(notification, "payloadKeys", new[] { "type" });
+			Set(notification, "payloadValues", new[] { "daily_quest" });
+			Set(notification, "beginQuietTime", "23:00");
+			Set(notification, "endQuietTime", "09:00");
+		}
+
+		static T Condition<T>(GameObject holder, string quest, string description) where T : DailyQuestConditionBase
+		{
+			T condition = Child(holder, quest + "_condition").AddComponent<T>();
+			Set(condition, "description", description);
+			return condition;
+		}
+
+		static DailyQuest Quest(GameObject holder, string id, string icon, PriceTypeEnum awardType, int award, DailyQuestConditionBase condition)
+		{
+			DailyQuest quest = holder.AddComponent<DailyQuest>();
+			Set(quest, "id", id);
+			Set(quest, "title", id + "_title");
+			Set(quest, "type", QuestType.Other);
+			Set(quest, "iconName", icon);
+			Set(quest, "awardType", awardType);
+			Set(quest, "award", award);
+			Set(quest, "condition", condition);
+			return quest;
+		}
+
+		#endregion
+
+		#region Star quests
+
+		static void StarQuests(StarQuestsManager manager)
+		{
+			StarQuestsContainer container = (StarQuestsContainer)Get(manager, "questsContainer");
+			GameObject holder = container.gameObject;
+			var quests = new List<StarQuest>
+			{
+				StarQuest(holder, "star_quest_1",
+					Star<WinGameStarCondition>(holder, "SQ_win"),
+					Star<DoNotDieStarCondition>(holder, "SQ_do_not_die"),
+					Star<DoNotHitBaseStarCondition>(holder, "SQ_do_not_hit_base")),
+				StarQuest(holder, "star_quest_2",
+					Star<WinGameStarCondition>(holder, "SQ_win"),
+					Star<DoNotUseBottlesStarCondition>(holder, "SQ_do_not_use_bottles"),
+					Star<DoNotUseAbilitiesStarCondition>(holder, "SQ_do_not_use_abilities")),
+				StarQuest(holder, "star_quest_3",
+					Star<WinCharacterStarCondition>(holder, "SQ_win_warrior", "characterType", CharacterClassEnum.Warrior),
+					Star<UseAbilityStarCondition>(holder, "SQ_use_abilities", "useAbilityTimes", 3),
+					Star<DoNotDieStarCondition>(holder, "SQ_do_not_die"))
+			};
+			Set(container, "quests", quests);
+		}
+
+		static StarQuestConditionBase Star<T>(GameObject holder, string description, string field = null, object value = null) where T : StarQuestConditionBase
+		{
+			T condition = holder.AddComponent<T>();
+			Set(condition, "description", description);
+			if (field != null)
+				Set(condition, field, value);
+			return condition;
+		}
+
+		static StarQuest StarQuest(GameObject holder, string id, StarQuestConditionBase first, StarQuestConditionBase second, StarQuestConditionBase third)
+		{
+			StarQuest quest = holder.AddComponent<StarQuest>();
+			Set(quest, "id", id);
+			Set(quest, "firstStarCondition", first);
+			Set(quest, "secondStarCondition", second);
+			Set(quest, "thirdStarCondition", third);
+			return quest;
+		}
+
+		#endregion
+
+		#region Achievements
+
+		/// <summary>
+		/// One achievement for each counter AchievementsManager keeps, on its own object as the manager reads them.
+		/// </summary>
+		static void Achievements(AchievementsManager manager)
+		{
+			Achievement<AchievementKills>(manager, "ach_kill_100", "kills", 100, 50, 1);
+			Achievement<AchievementEarningGold>(manager, "ach_gold_1000", "gold", 1000, 50, 1);
+			Achievement<AchievementLevels>(manager, "ach_level_5", "level", 5, 100, 2);
+			Achievement<AchievementAdventureStars>(manager, "ach_adventure_stars", "stars", 3, 200, 5);
+			AchievementTargetValue pvp = Achievement<AchievementWinOpponents>(manager, "ach_win_10", "pvp", 10, 100, 2);
+			pvp.SetGameMod("Multiplayer");
+		}
+
+		static T Achievement<T>(AchievementsManager manager, string id, string icon, int target, int experience, int rune) where T : AchievementTargetValue
+		{
+			T achievement = manager.gameObject.AddComponent<T>();
+			achievement.SetId(id);
+			achievement.SetName(id + "_name");
+			achievement.SetDescription(id + "_description");
+			achievement.SetIconName(icon);
+			achievement.SetTargetValue(target);
+			achievement.SetExpReward(experience);
+			achievement.SetRuneReward(rune);
+			achievement.SetMaxRank(1);
+			return achievement;
+		}
+
+		#endregion
+
+		#region Daily tasks panel
+
+		/// <summary>
+		/// The panel's three rows, their layouts for one to three quests, the row positions, and the quest strip on the
+		/// map (buttons dailyTask1Btn..dailyTask3Btn) that opens the panel.
+		/// </summary>
+		static void DailyTasks(SceneFiller filler, DailyTasksPanelControl panel, GlobalMapPanelControl map)
+		{
+			GameObject go = panel.gameObject;
+			var items = new DailyTaskItem[DailyRows];
+			var states = new StateData[DailyRows];
+			var positions = new Transform[DailyRows];
+			var tasks = new DailyTaskInfo[DailyRows];
+			GameObject strip = Child(map != null ? map.gameObject : go, "dailyTasksStrip");
+
+			for (int i = 0; i < DailyRows; i++)
+			{
+				GameObject row = Child(go, "dailyTaskItem" + (i + 1));
+				UIWidget root = row.AddComponent<UIWidget>();
+				row.AddComponent<TweenTransform>();
+				DailyTaskItem item = row.AddComponent<DailyTaskItem>();
+				Set(item, "root", root);
+				Set(item, "skipTask", Button(row, "skipTask"));
+				Set(item, "getAward", Button(row, "getAward"));
+				Set(item, "indicator", Indicator(filler, row));
+				filler.Fill(item, 0);
+				items[i] = item;
+
+				positions[i] = Child(go, "itemPosition" + (i + 1)).transform;
+
+				StateData state = new StateData();
+				GameObject moveRoot = Child(go, "moveRoot" + (i + 1));
+				moveRoot.AddComponent<TweenTransform>();
+				GameObject sizeRoot = Child(go, "sizeRoot" + (i + 1));
+				UIWidget size = sizeRoot.AddComponent<UIWidget>();
+				size.height = 400;
+				sizeRoot.AddComponent<TweenHeight>();
+				Set(state, "moveRoot", moveRoot);
+				Set(state, "moveTo", Child(go, "moveTo" + (i + 1)).transform);
+				Set(state, "sizeRoot", size);
+				Set(state, "sizeyToPercent", (i + 1) / (float)DailyRows);
+				states[i] = state;
+
+				GameObject info = Child(strip, "dailyTaskInfo" + (i + 1));
+				DailyTaskInfo task = info.AddComponent<DailyTaskInfo>();
+				UIButton button = Button(info, "dailyTask" + (i + 1) + "Btn");
+				TweenTransform slide = button.gameObject.AddComponent<TweenTransform>();
+				slide.from = Child(info, "hidden").transform;
+				slide.from.gameObject.AddComponent<UIAnchor>();
+				slide.to = Child(info, "shown").transform;
+				slide.to.gameObject.AddComponent<UIAnchor>();
+				Set(task, "rootBtn", button);
+				Set(task, "indicator", Indicator(filler, info));
+				filler.Fill(task, 0);
+				tasks[i] = task;
+			}
+
+			Set(panel, "items", items);
+			Set(panel, "itemStates", states);
+			Set(panel, "itemPositions", positions);
+			Set(panel, "tasks", tasks);
+		}
+
+		static DailyTaskProgress Indicator(SceneFiller filler, GameObject parent)
+		{
+			DailyTaskProgress indicator = Child(parent, "indicator").AddComponent<DailyTaskProgress>();
+			filler.Fill(indicator, 0);
+			return indicator;
+		}
+
+		static UIButton Button(GameObject parent, string name)
+		{
+			GameObject go = Child(parent, name);
+			go.AddComponent<UISprite>();
+			go.AddComponent<BoxCollider>();
+			return go.AddComponent<UIButton>();
+		}
+
+		#endregion
+
+		#region Leaderboard panel
+
+		/// <summary>
+		/// The League, Local and Friends tabs with their header buttons (leagueTabBtn, localTabBtn, friendsTabBtn).
+		/// </summary>
+		static void Leaderboard(SceneFiller filler, LeaderboardPanelControl panel)
+		{
+			Set(panel, "avatarMaterialTemplate", new Material());
+			Set(panel, "bittleTitleKey", "LB_battles");
+			Set(panel, "victoryTitleKey", "LB_victories");
+			Set(panel, "dayOfLeagueKey", "LB_day_of_league");
+			Set(panel, "tabsButtons", new[]
+			{
+				TabButton<LeaderboardLeagueTab>(filler, panel, LeaderboardType.League, "league"),
+				TabButton<LeaderboardLocalTab>(filler, panel, LeaderboardType.Local, "local"),
+				TabButton<LeaderboardFriendsTab>(filler, panel, LeaderboardType.Friends, "friends")
+			});
+		}
+
+		static LeaderboardTabButton TabButton<T>(SceneFiller filler, LeaderboardPanelControl panel, LeaderboardType type, string name) where T : LeaderboardTab
+		{
+			GameObject tabGo = Child(panel.gameObject, name + "Tab");
+			T tab = tabGo.AddComponent<T>();
+			Set(tab, "type", type);
+			Set(tab, "content", Child(tabGo, "content").AddComponent<TweensPlayer>());
+			GameObject scroll = Child(tabGo, "scrollList");
+			scroll.AddComponent<UIPanel>();
+			Set(tab, "scrollList", scroll.AddComponent<ManualBoundsScrollView>());
+			GameObject rows = Child(scroll, "rows");
+			Set(tab, "contentWrapper", rows.AddComponent<WrapScrollItemContent>());
+			Set(tab, "topItemTemplate", Template<LeaderboardScrollTopItem>(filler, tabGo, "topItemTemplate"));
+			Set(tab, "upItemTemplate", Template<LeaderboardScrollCompositeItem>(filler, tabGo, "upItemTemplate"));
+			Set(tab, "centerItemTemplate", Template<LeaderboardScrollCompositeItem>(filler, tabGo, "centerItemTemplate"));
+			Set(tab, "downItemTemplate", Template<LeaderboardScrollCompositeItem>(filler, tabGo, "downItemTemplate"));
+			filler.Fill(tab, 0);
+
+			GameObject buttonGo = Child(panel.gameObject, name + "TabBtn");
+			LeaderboardTabButton button = buttonGo.AddComponent<LeaderboardTabButton>();
+			Set(button, "type", type);
+			Set(button, "tab", tab);
+			Set(button, "selector", Child(buttonGo, "selector").AddComponent<TweensPlayer>());
+			buttonGo.AddComponent<UISprite>();
+			buttonGo.AddComponent<BoxCollider>();
+			Set(button, "button", buttonGo.AddComponent<UIButton>());
+			GameObject title = Child(buttonGo, "title");
+			Set(button, "titles", new[] { title.AddComponent<UILabel>() });
+			return button;
+		}
+
+		/// <summary>
+		/// A row template: an inactive widget with a collider, its labels and toggles, cloned for each row.
+		/// </summary>
+		static T Template<T>(SceneFiller filler, GameObject parent, string name) where T : Component
+		{
+			GameObject go = Child(parent, name);
+			go.SetActive(false);
+			go.AddComponent<UIWidget>();
+			go.AddComponent<BoxCollider>();
+			T item = go.AddComponent<T>();
+			Set(item, "avatarMaterialTemplate", new Material());
+			Set(item, "bittleTitleKey", "LB_battles");
+			Set(item, "victoryTitleKey", "LB_victories");
+			Set(item, "dynamicIconToggle", Toggle<SpriteToggle, UISprite>(go, "dynamicIcon"));
+			Set(item, "dynamicCountToggle", Toggle<ColorToggle, UILabel>(go, "dynamicCountColor"));
+			filler.Fill(item, 0);
+			return item;
+		}
+
+		static TToggle Toggle<TToggle, TWidget>(GameObject parent, string name) where TToggle : Component where TWidget : Component
+		{
+			GameObject go = Child(parent, name);
+			go.AddComponent<TWidget>();
+			return go.AddComponent<TToggle>();
+		}
+
+		#endregion
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = parent.transform;
+			return child;
+		}
+
+		static IEnumerable<FieldInfo> Fields(Type type)
+		{
+			for (; type != null && type != typeof(object); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					yield return field;
+		}
+
+		static FieldInfo Field(object target, string name)
+		{
+			foreach (FieldInfo field in Fields(target.GetType()))
+				if (field.Name == name)
+					return field;
+			throw new MissingFieldException(target.GetType().Name, name);
+		}
+
+		static object Get(object target, string name)
+		{
+			return Field(target, name).GetValue(target);
+		}
+
+		/// <summary>
+		/// Sets a serialized field, private ones of base classes included.
+		/// </summary>
+		static void Set(object target, string name, object value)
+		{
+			Field(target, name).SetValue(target, value);
+		}
+	}
+}
