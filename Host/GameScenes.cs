@@ -35,7 +35,8 @@ namespace Host
 			typeof(AttackManager), typeof(CastsManager), typeof(SensorsManager), typeof(GamePlayEffectsManager), typeof(DropChestsManager),
 			typeof(StarQuestsManager), typeof(StarStatisticsManager), typeof(DailyStatisticsManager), typeof(DifficultyManager),
 			typeof(UIGameManager), typeof(CameraManager), typeof(InputManager), typeof(TimerManager), typeof(LoadingLevelManager),
-			typeof(PlayersManager), typeof(ThingsManager), typeof(RequestManager), typeof(DialogWindowManager), typeof(AtlasesManager)
+			typeof(PlayersManager), typeof(ThingsManager), typeof(RequestManager), typeof(DialogWindowManager), typeof(AtlasesManager),
+			typeof(InAppPurchasesManager)
 		};
 
 		static readonly Type[] Multiplayer = Level.Concat(new[] { typeof(MultiplayerModeManager) }).Where(t => t != typeof(AdventureModeManager)).ToArray();
@@ -133,7 +134,9 @@ namespace Host
 			foreach (Component component in holder.GetComponentsInChildren<Component>(true))
 				Fill(component, 0);
 			MapScene.Wire(this, holder);
+			LevelUIScene.Wire(this, holder);
 			QuestScene.Prepare(this, holder);
+			LevelScene.Prepare(this, holder);
 			holder.SetActive(true);
 			foreach (Transform root in holder.transform.Cast<Transform>().ToList())
 				root.parent = null;
@@ -166,6 +169,7 @@ namespace Host
 			if (component.GetType().Assembly != Game)
 				return;
 			HeroScene.Fill(this, component, depth);
+			ShopScene.Fill(this, component, depth);
 			for (Type type = component.GetType(); type != null && type.Assembly == Game; type = type.BaseType)
 			{
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

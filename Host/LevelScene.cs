@@ -50,6 +50,7 @@ namespace Host
 			if (prices.GetComponent<StoreHeroRespawnPrice>() == null)
 				Set(prices.gameObject.AddComponent<StoreHeroRespawnPrice>(), "id", "hero_respawn");
 			Set(Find<RespawnHeroManager>(holder), "priceId", "hero_respawn");
+			InfoBars(Root<GamePersonInfoPanelControl>(filler, holder));
 
 			Ground(holder);
 			CameraRig(Find<CameraManager>(holder));
@@ -57,8 +58,103 @@ namespace Host
 			RouteAndSpawn(holder);
 			Find<HeroManager>(holder).transform.Find("spawnPoint").position = HeroSpawn;
 			Altar(Find<AdventureModeManager>(holder));
-			Heroes(Find<SelectHeroManager>(holder));
 			Dialogs(Find<DialogWindowManager>(holder));
+			Set(Find<DropChestsManager>(holder), "chestTemplate", ChestModel());
+			// Each play effect (tap, money, level up, revival...) shows a particle system of one second.
+			foreach (GamePlayEffect effect in Find<GamePlayEffectsManager>(holder).GetComponentsInChildren<GamePlayEffect>(true))
+			{
+				var particles = (List<ParticleSystem>)Get(effect, "particles");
+				if (particles.Count == 0)
+				{
+					ParticleSystem system = Child(effect.gameObject, "particles").AddComponent<ParticleSystem>();
+					system.duration = 1f;
+					particles.Add(system);
+				}
+			}
+			// The hero's effects list on the HUD lies deeper than the filler goes.
+			foreach (DisplayedEffectsPanelControl effects in holder.GetComponentsInChildren<DisplayedEffectsPanelControl>(true))
+				filler.Fill(effects, 0);
+			StartsLast(filler, Find<AdventureModeManager>(holder));
+			Log();
+		}
+
+		/// <summary>
+		/// The project's script order: the adventure manager, whose Start may start the game at once (when the
+		/// tutorial's stage is played), starts after the managers that listen for the game's start.
+		/// </summary>
+		/// <summary>
+		/// Where a world point shows on the screen (for the touch command).
+		/// </summary>
+		static string Screen(Vector3 position)
+		{
+			Vector3 point = Camera.main.WorldToScreenPoint(position);
+			return string.Format("({0:0} {1:0})", point.x, point.y);
+		}
+
+		static string Name(GamePerson person)
+		{
+			return person.Parent.name.Replace("(Clone)", string.Empty) + " " + person.name.Split(' ').Last();
+		}
+
+		static void StartsLast(SceneFiller filler, AdventureModeManager adventure)
+		{
+			GameObject go = adventure.gameObject;
+			AltarHero altar = adventure.Altar;
+			UnityEngine.Object.DestroyImmediate(adventure);
+			adventure = go.AddComponent<AdventureModeManager>();
+			Set(adventure, "altar", altar);
+			filler.Fill(adventure, 0);
+		}
+
+		/// <summary>
+		/// Tells on the console what happens in the battle: waves, spawns, kills, the hero's deaths and respawns, the result.
+		/// </summary>
+		static void Log()
+		{
+			WavesManager.OnStartWave += delegate(Wave wave)
+			{
+				Console.WriteLine("Wave {0}/{1} started: {2} enemies", WavesManager.Instance.ActivatedWaveNumber, WavesManager.Instance.WavesCount, wave.CountOfEnemies);
+			};
+			WavesManager.OnEndWave += delegate(Wave wave)
+			{
+				Console.WriteLine("Wave {0}/{1} cleared", WavesManager.Instance.ActivatedWaveNumber, WavesManager.Instance.WavesCount);
+			};
+			WavesManager.OnSpawnEnemy += delegate(Wave wave, GamePerson enemy)
+			{
+				Console.WriteLine("Enemy {0} spawned at {1}, screen {2}", Name(enemy), enemy.Position, Screen(enemy.Position));
+			};
+			EnemyManager.OnEnemyKilled += delegate(Enemy enemy)
+			{
+				Console.WriteLine("Enemy {0} killed; gold {1}, hero experience {2}", Name(enemy), PlayersManager.Instance.Gold, HeroManager.CurrentHero == null ? 0 : HeroManager.CurrentHero.GettedExperience);
+			};
+			HeroManager.OnHeroSpawned += delegate(Hero hero)
+			{
+				Console.WriteLine("Hero {0} spawned at {1}, screen {2} (health {3})", hero.Type, hero.Position, Screen(hero.Position), hero.Health);
+			};
+			HeroManager.OnHeroKilled += delegate(Hero hero)
+			{
+				Console.WriteLine("Hero {0} died", hero.Type);
+			};
+			HeroManager.OnHeroRespawned += delegate(Hero hero)
+			{
+				Console.WriteLine("Hero {0} respawned at {1}", hero.Type, hero.Position);
+			};
+			HeroManager.OnHeroMoveToChanged += delegate(Hero hero, Vector3 position, float speed)
+			{
+				Console.WriteLine("Hero {0} walks to {1}", hero.Type, position);
+			};
+			AltarHero.OnAltarDestroyed += delegate(AltarHero altar)
+			{
+				Console.WriteLine("Altar destroyed");
+			};
+			GameManager.OnGameOver += delegate
+			{
+				RewardContainer reward = AdventureModeManager.Instance.CurrentReward;
+				if (GameManager.ResultGame == GameResultEnum.Win && reward != null)
+					Console.WriteLine("Result: Win; stars {0}; gold +{1}, experience +{2}", string.Join(" ", reward.stars.Select(s => s ? "*" : "-")), reward.awardGold, reward.awardExperience);
+				else
+					Console.WriteLine("Result: {0}", GameManager.ResultGame);
+			};
 		}
 
 		#region Scene
@@ -115,6 +211,34 @@ namespace Host
 		}
 
 		/// <summary>
+		/// The info bar templates over the characters' heads: each a widget, their health bars with foreground and
+		/// background sprites, the floating title with its upward position tween.
+		/// </summary>
+		static void InfoBars(GamePersonInfoPanelControl panel)
+		{
+			foreach (CachedMonoBehaviour bar in panel.GetComponentsInChildren<CachedMonoBehaviour>(true).Where(b => b.GetType().Name.EndsWith("InfoBar", StringComparison.Ordinal)))
+			{
+				if (bar.GetComponent<UIWidget>() == null)
+					bar.gameObject.AddComponent<UIWidget>();
+				foreach (UIProgressBar health in bar.GetComponentsInChildren<UIProgressBar>(true))
+				{
+					if (health.foregroundWidget == null)
+						health.foregroundWidget = Child(health.gameObject, "foreground").AddComponent<UISprite>();
+					if (health.backgroundWidget == null)
+						health.backgroundWidget = Child(health.gameObject, "background").AddComponent<UISprite>();
+				}
+			}
+			foreach (TitleInfoBar title in panel.GetComponentsInChildren<TitleInfoBar>(true))
+			{
+				TweensPlayer tweens = (TweensPlayer)Get(title, "tweens");
+				PositionTweening rise = tweens.gameObject.AddComponent<PositionTweening>();
+				Set(rise, "parameterType", TweeningParameter.Type.Position | TweeningParameter.Type.Y);
+				Set(rise, "target", title.transform);
+				((List<TweeningParameter>)Get(tweens, "tweens")).Add(rise);
+			}
+		}
+
+		/// <summary>
 		/// Route 1 from the enemies' spawn point to the altar.
 		/// </summary>
 		static void RouteAndSpawn(GameObject holder)
@@ -147,25 +271,6 @@ namespace Host
 			Set(altar, "bones", new Transform[0]);
 			Set(altar, "meshes", new GameObject[0]);
 			Set(altar, "particles", new GameObject[0]);
-		}
-
-		/// <summary>
-		/// The hero list of the selection: one entry a hero type, each with its model and parameters.
-		/// </summary>
-		static void Heroes(SelectHeroManager manager)
-		{
-			var heroes = new List<SelectHeroManager.HeroInfoContainer>();
-			foreach (HeroType type in HeroManager.AllHeroTypes)
-			{
-				var info = new SelectHeroManager.HeroInfoContainer();
-				Set(info, "heroType", type);
-				Set(info, "heroName", type.ToString());
-				Set(info, "modelTemplateName", type.ToString());
-				Set(info, "abilitiesKey", type.ToString());
-				Set(info, "heroParameters", HeroParameters(type));
-				heroes.Add(info);
-			}
-			Set(manager, "heroes", heroes);
 		}
 
 		static readonly Dictionary<Type, DialogWindowType> DialogTypes = new Dictionary<Type, DialogWindowType>
@@ -279,6 +384,19 @@ namespace Host
 			return root;
 		}
 
+		/// <summary>
+		/// The chest a killed enemy may drop: it opens by itself a moment after it lands.
+		/// </summary>
+		static GameObject ChestModel()
+		{
+			GameObject prefab = StandInPlayer.CreatePrefab("GameChest");
+			GameChestControl chest = prefab.AddComponent<GameChestControl>();
+			Set(chest, "meshes", new[] { Child(prefab, "mesh") });
+			Set(chest, "flyEffectId", "chest");
+			Set(chest, "delayBeforRunFlyEffect", 1f);
+			return prefab;
+		}
+
 		static readonly Dictionary<HeroType, Type> HeroClasses = new Dictionary<HeroType, Type>
 		{
 			{ HeroType.Fox, typeof(FoxHero) }, { HeroType.Hawk, typeof(HawkHero) }, { HeroType.Lion, typeof(LionHero) },
@@ -300,21 +418,6 @@ namespace Host
 				field.SetValue(body.GetComponent<Hero>(), Child(body, field.Name).AddComponent<AbilitiesParticleSystem>());
 			Agent(root, typeof(HeroMovementAgent), body);
 			return root;
-		}
-
-		static CharacterClass HeroParameters(HeroType type)
-		{
-			switch (SelectHeroManager.GetClassByType(type))
-			{
-				case CharacterClassEnum.Range:
-					return Parameters(type + "Parameters", typeof(Range), 220, 22f, 5f, 1f, 8f, 6);
-				case CharacterClassEnum.Mage:
-					return Parameters(type + "Parameters", typeof(Mage), 200, 24f, 5f, 0.9f, 8f, 6);
-				case CharacterClassEnum.Rogue:
-					return Parameters(type + "Parameters", typeof(Rogue), 240, 20f, 5.5f, 1.2f, 8f, 0);
-				default:
-					return Parameters(type + "Parameters", typeof(Warrior), 300, 20f, 5f, 1f, 8f, 0);
-			}
 		}
 
 		/// <summary>

@@ -22,19 +22,58 @@ namespace Host
 				return;
 
 			Root<ShopsManager>(filler, holder);
-			Root<MapManager>(filler, holder);
+			Minimap(filler, holder);
 			Root<StatisticManager>(filler, holder);
 
 			foreach (GamePanels panels in holder.GetComponentsInChildren<GamePanels>(true))
 			{
+				// The panels' deeper widgets (the HUD's hero icon with its bars, ...) are set as well.
+				foreach (PanelControl panel in panels.AllPanels)
+					foreach (Component component in panel.GetComponentsInChildren<Component>(true))
+						filler.Fill(component, 1);
 				PausePanel(panels.PausePanel as PausePanelControl);
 				HUDPanelControl hud = panels.GamePanel == null ? null : (HUDPanelControl)Get(panels.GamePanel, "hudPanel");
+				// The game panel and its HUD are the level's screen: shown from the start, not hidden by their own Start.
+				if (panels.GamePanel != null)
+					SceneFiller.Set(panels.GamePanel, "hideAtStart", false);
+				if (hud != null)
+					SceneFiller.Set(hud, "hideAtStart", false);
 				if (hud != null && hud.GetComponentInChildren<TimeSpeedPanelControl>(true) == null)
 				{
 					TimeSpeedPanelControl speed = Child(hud.gameObject, "timeSpeedPanel").AddComponent<TimeSpeedPanelControl>();
 					filler.Fill(speed, 3);
 				}
 			}
+			// A listener hears taps through its collider, and the talent tree's shadow catches the taps behind it.
+			foreach (UIEventListener listener in ui.GetComponentsInChildren<UIEventListener>(true))
+				if (listener.GetComponent<Collider>() == null)
+					listener.gameObject.AddComponent<BoxCollider>();
+			foreach (TalentTreePanelControl tree in ui.GetComponentsInChildren<TalentTreePanelControl>(true))
+			{
+				TweensPlayer shadow = (TweensPlayer)Get(tree, "shadowFilter");
+				if (shadow != null && shadow.GetComponent<Collider>() == null)
+					shadow.gameObject.AddComponent<BoxCollider>();
+			}
+		}
+
+		/// <summary>
+		/// The minimap: its body, texture and the point templates it clones, one for each kind of point.
+		/// </summary>
+		static void Minimap(SceneFiller filler, GameObject holder)
+		{
+			MapManager map = Root<MapManager>(filler, holder);
+			if (((Array)Get(map, "templatesPoint")).Length > 0)
+				return;
+			Array kinds = Enum.GetValues(typeof(MapManager.PointType));
+			MapPoint[] templates = new MapPoint[kinds.Length];
+			for (int i = 0; i < templates.Length; i++)
+			{
+				GameObject template = StandInPlayer.CreatePrefab("mapPoint" + kinds.GetValue(i));
+				Child(template, "sprite").AddComponent<UISprite>();
+				templates[i] = template.AddComponent<MapPoint>();
+				SceneFiller.Set(templates[i], "type", kinds.GetValue(i));
+			}
+			SceneFiller.Set(map, "templatesPoint", templates);
 		}
 
 		/// <summary>
@@ -42,7 +81,7 @@ namespace Host
 		/// </summary>
 		static void PausePanel(PausePanelControl panel)
 		{
-			if (panel == null)
+			if (panel == null || ((Array)Get(panel, "star")).Length > 0)
 				return;
 			var stars = new PausePanelControl.StarControl[AdventureModeManager.NUMBER_OF_STARS];
 			for (int i = 0; i < stars.Length; i++)

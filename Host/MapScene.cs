@@ -165,7 +165,7 @@ namespace Host
 		/// </summary>
 		static void StartStagePanel(StartStagePanelControl panel, MenuManager menu)
 		{
-			if (panel == null)
+			if (panel == null || ((Array)Get(panel, "star")).Length > 0)
 				return;
 			var stars = new StartStagePanelControl.StarControl[AdventureModeManager.NUMBER_OF_STARS];
 			for (int i = 0; i < stars.Length; i++)

@@ -44,12 +44,12 @@ namespace Host
 			GameObject holder = container.gameObject;
 			var quests = new List<DailyQuest>();
 
-			DailyQuestConditionBase win = Condition<PlayGameDailyCondition>(holder, "daily_win_adventure", "DQ_win_adventure");
+			DailyQuestConditionBase win = Condition<PlayGameDailyCondition>(holder, "daily_play_adventure", "DQ_play_adventure");
 			Set(win, "gameMode", GameModeEnum.Adventure);
-			Set(win, "gameResult", GameResultEnum.Win);
+			Set(win, "gameResult", GameResultEnum.WinOrLose);
 			Set(win, "characterClass", CharacterClassEnum.Mage | CharacterClassEnum.Range | CharacterClassEnum.Rogue | CharacterClassEnum.Warrior);
 			Set(win, "count", 1);
-			quests.Add(Quest(holder, "daily_win_adventure", "daily_play", PriceTypeEnum.Gold, 150, win));
+			quests.Add(Quest(holder, "daily_play_adventure", "daily_play", PriceTypeEnum.Gold, 150, win));
 
 			DailyQuestConditionBase kill = Condition<KillEnemiesDailyCondition>(holder, "daily_kill_goblins", "DQ_kill_goblins");
 			Set(kill, "enemyType", "Goblin");
@@ -279,9 +279,14 @@ namespace Host
 			Set(tab, "content", Child(tabGo, "content").AddComponent<TweensPlayer>());
 			GameObject scroll = Child(tabGo, "scrollList");
 			scroll.AddComponent<UIPanel>();
-			Set(tab, "scrollList", scroll.AddComponent<ManualBoundsScrollView>());
+			ManualBoundsScrollView scrollView = scroll.AddComponent<ManualBoundsScrollView>();
+			scrollView.movement = UIScrollView.Movement.Vertical;
+			Set(tab, "scrollList", scrollView);
 			GameObject rows = Child(scroll, "rows");
-			Set(tab, "contentWrapper", rows.AddComponent<WrapScrollItemContent>());
+			WrapScrollItemContent wrapper = rows.AddComponent<WrapScrollItemContent>();
+			Set(wrapper, "scrollContentRoot", rows.transform);
+			Set(wrapper, "scrollView", scrollView);
+			Set(tab, "contentWrapper", wrapper);
 			Set(tab, "topItemTemplate", Template<LeaderboardScrollTopItem>(filler, tabGo, "topItemTemplate"));
 			Set(tab, "upItemTemplate", Template<LeaderboardScrollCompositeItem>(filler, tabGo, "upItemTemplate"));
 			Set(tab, "centerItemTemplate", Template<LeaderboardScrollCompositeItem>(filler, tabGo, "centerItemTemplate"));

@@ -15,7 +15,8 @@ public class HeroTests
 		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		dataFolder = GameRun.Start(null, dataFolder);
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
-		GameRun.Frames(2);
+		// The map is up, and the menu takes taps, once its panel has faded in.
+		Assert.True(GameRun.Until(() => GameRun.Active("chooseHeroBtn") != null && UnityEngine.Object.FindObjectOfType<GlobalMapPanelControl>().IsShow));
 		return dataFolder;
 	}
 
@@ -67,7 +68,7 @@ public class HeroTests
 		Assert.Equal("weapon_1", Equipped("weaponSlot"));
 		Assert.True(Bag(1).IsEmpty);
 		Assert.Equal(strength + 2, hero.Strength);
-		Assert.True(hero.Damage + hero.AdditionalDamage >= damage + 5);
+		Assert.Equal(damage + 5, hero.Damage + hero.AdditionalDamage);
 		Assert.Equal("weapon_1;1", PlayersManager.Instance.GetHeroThings(HeroType.Lion));
 		StandInPlayer.Quit();
 
@@ -76,7 +77,8 @@ public class HeroTests
 		OpenInventory();
 		Assert.Equal("weapon_1", Equipped("weaponSlot"));
 		Assert.True(Bag(1).IsEmpty);
-		Assert.Equal(((int)(strength + 2)).ToString(), GameRun.Active("strengthLbl") != null ? GameRun.Active("strengthLbl").GetComponent<UILabel>().text : null);
+		Transform panel = UnityEngine.Object.FindObjectOfType<ChooseHeroPanelControl>().transform;
+		Assert.Equal(((int)(strength + 2)).ToString(), panel.Find("strengthLbl").GetComponent<UILabel>().text);
 	}
 
 	[Fact]

@@ -1,0 +1,528 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// What the scene files hold for the shop, the currency store and the chests: StorePricesManager's prices (one
+	/// StorePrice a row of PricePreferences, with the exchange rates), InAppPurchasesManager's product ids,
+	/// DropChestsManager's chests (silver and gold, each reading its chance table), the shop panel with its own thing
+	/// description, exchange dialog, equipment and bag slots and its tabs (recommend, special, boosters, chests), and the
+	/// store panel with its gold and rune tabs.
+	/// </summary>
+	public static class ShopScene
+	{
+		/// <summary>
+		/// Gold given for one rune, and runes given for one gold, when a shortfall is exchanged.
+		/// </summary>
+		public const float GoldToRune = 100f;
+		public const float RuneToGold = 0.01f;
+
+		/// <summary>
+		/// The billing product of the rune pack.
+		/// </summary>
+		public const string RunePackProduct = "rune_pack_1";
+
+		/// <summary>
+		/// Things for sale: id, "Group/Subgroup", category title.
+		/// </summary>
+		static readonly string[][] Things =
+		{
+			new[] { "weapon_1", "Items/Weapons", "shop_category_weapons" },
+			new[] { "weapon_2", "Items/Weapons", "shop_category_weapons" },
+			new[] { "clothes_1", "Items/Clothes", "shop_category_clothes" },
+			new[] { "clothes_2", "Items/Clothes", "shop_category_clothes" },
+			new[] { "armor_1", "Items/Armors", "shop_category_armors" },
+			new[] { "armor_2", "Items/Armors", "shop_category_armors" },
+			new[] { "jewel_1", "Items/Jewels", "shop_category_jewels" },
+			new[] { "jewel_2", "Items/Jewels", "shop_category_jewels" },
+			new[] { "shoes_1", "Items/Shoes", "shop_category_shoes" },
+			new[] { "shoes_2", "Items/Shoes", "shop_category_shoes" },
+			new[] { "bottle_life_1", "Consumables/Bottles", "shop_category_bottles" },
+			new[] { "bottle_mana_1", "Consumables/Bottles", "shop_category_bottles" },
+			new[] { "scroll_slowdown_1", "Consumables/Scrolls", "shop_category_scrolls" },
+			new[] { "scroll_poisoning_1", "Consumables/Scrolls", "shop_category_scrolls" }
+		};
+
+		static readonly string[] ThingGroups = { "Items", "Consumables" };
+
+		/// <summary>
+		/// The shop's equipment slots, in the order of ThingsManager's inventory, and their masks.
+		/// </summary>
+		static readonly string[] InventorySlots = { "shopWeaponSlot", "shopClothesSlot", "shopArmorSlot", "shopJewelSlot", "shopShoesSlot", "shopConsumableSlot1", "shopConsumableSlot2" };
+
+		static readonly InventoryType[] InventoryMasks =
+		{
+			InventoryType.Weapons, InventoryType.Clothes, InventoryType.Armors, InventoryType.Jewels, InventoryType.Shoes,
+			InventoryType.Scrolls | InventoryType.Bottles, InventoryType.Scrolls | InventoryType.Bottles
+		};
+
+		/// <summary>
+		/// Shop bag slot i (from 1) is "shopBagSlot{i}"; its icon, which is pressed to sell, is "shopBagThing{i}".
+		/// </summary>
+		public const int BagSlots = 8;
+
+		const int RewardPlaces = 6;
+
+		/// <summary>
+		/// Called for each component the scene filler fills, before the scene wakes.
+		/// </summary>
+		public static void Fill(SceneFiller filler, Component component, int depth)
+		{
+			if (component is StorePricesManager)
+				FillPrices((StorePricesManager)component);
+			else if (component is InAppPurchasesManager)
+				SceneFiller.Set(component, "androidProductIds", new[] { RunePackProduct });
+			else if (component is DropChestsManager)
+				FillChests((DropChestsManager)component);
+			else if (component is ShopPanelControl)
+				FillShop(filler, (ShopPanelControl)component);
+			else if (component is GameStorePanelControl)
+				FillStore(filler, (GameStorePanelControl)component);
+		}
+
+		static void FillPrices(StorePricesManager manager)
+		{
+			if (manager.GetComponents<StorePrice>().Length > 0)
+				return;
+			SceneFiller.Set(manager, "goldToRuneExchangeValue", GoldToRune);
+			SceneFiller.Set(manager, "runeToGoldExchangeValue", RuneToGold);
+			GameObject go = manager.gameObject;
+			foreach (string[] thing in Things)
+			{
+				StoreThingPrice price = Price<StoreThingPrice>(go, thing[0], thing[1]);
+				SceneFiller.Set(price, "thingId", thing[0]);
+				SceneFiller.Set(price, "itemCategory", thing[2]);
+			}
+			SceneFiller.Set(Price<StoreChestPrice>(go, "silver_chest", "Chests/Silver"), "chestId", "silver");
+			SceneFiller.Set(Price<StoreChestPrice>(go, "gold_chest", "Chests/Gold"), "chestId", "gold");
+			Price<StoreHeroRespawnPrice>(go, "hero_respawn", "Heroes/Respawn");
+			SceneFiller.Set(Price<StoreGoldPackPrice>(go, "gold_pack_1", "Gold/Packs"), "itemIconName", "gold_pack_1_icon");
+			StoreRunePackPrice runePack = Price<StoreRunePackPrice>(go, "rune_pack_1", "Rune/Packs");
+			SceneFiller.Set(runePack, "itemIconName", "rune_pack_1_icon");
+			Price real = new Price(PriceTypeEnum.Real);
+			SceneFiller.Set(real, "androidProductId", RunePackProduct);
+			SetInherited(runePack, "buyPrices", new[] { real });
+		}
+
+		static T Price<T>(GameObject go, string id, string group) where T : StorePrice
+		{
+			T price = go.AddComponent<T>();
+			SetInherited(price, "id", id);
+			SetInherited(price, "groupAndSubgrounp", group);
+			SetInherited(price, "itemName", "store_name_" + id);
+			SetInherited(price, "itemDescription", "store_description_" + id);
+			return price;
+		}
+
+		/// <summary>
+		/// The chests: silver gives one or two things of its table and some gold, gold gives things, gold and runes.
+		/// </summary>
+		static void FillChests(DropChestsManager manager)
+		{
+			if (manager.GetComponents<DropChest>().Length > 0)
+				return;
+			DropChest silver = Chest(manager.gameObject, "silver", DropChestType.Silver, 3);
+			Set(silver, "forceDropThing", true, "thingFrom", 1, "thingTo", 2, "forceDropGold", true, "goldFrom", 50, "goldTo", 100);
+			DropChest gold = Chest(manager.gameObject, "gold", DropChestType.Gold, 4);
+			Set(gold, "forceDropThing", true, "thingFrom", 1, "thingTo", 2, "forceDropGold", true, "goldFrom", 150, "goldTo", 300, "forceDropRune", true, "runeFrom", 1, "runeTo", 3);
+		}
+
+		static DropChest Chest(GameObject go, string id, DropChestType type, int rewards)
+		{
+			DropChest chest = go.AddComponent<DropChest>();
+			Set(chest, "id", id, "chestName", "chest_name_" + id, "type", type, "presetName", id, "rewardCount", rewards, "dropChestPercent", 10f);
+			Set(chest, "bottleChance", 1f, "bottleFrom", 1, "bottleTo", 2, "scrollChance", 1f, "scrollFrom", 1, "scrollTo", 2, "thingChance", 2f);
+			Set(chest, "goldChance", 1f, "goldFrom", 20, "goldTo", 60, "runeChance", 0.5f, "runeFrom", 1, "runeTo", 2);
+			return chest;
+		}
+
+		static void FillShop(SceneFiller filler, ShopPanelControl panel)
+		{
+			if (Get(panel, "tabsButtons") != null)
+				return;
+			GameObject go = panel.gameObject;
+
+			FastExchangeControl exchange = Exchange(filler, go);
+			SceneFiller.Set(panel, "exchangeDialog", exchange);
+			ThingDescriptionControl description = Description(filler, go, exchange);
+			SceneFiller.Set(panel, "thingDescription", description);
+
+			TweensPlayer shadow = Child(go, "shadowFilter").AddComponent<TweensPlayer>();
+			shadow.gameObject.AddComponent<BoxCollider>();
+			SceneFiller.Set(panel, "shadowFilter", shadow);
+
+			var inventorySlots = new ShopInventorySlot[InventorySlots.Length];
+			for (int i = 0; i < inventorySlots.Length; i++)
+			{
+				inventorySlots[i] = Child(go, InventorySlots[i]).AddComponent<ShopInventorySlot>();
+				SceneFiller.Set(inventorySlots[i], "typeMask", InventoryMasks[i]);
+				SceneFiller.Set(inventorySlots[i], "defaultIconName", InventorySlots[i] + "_background_icon");
+				Slot(filler, inventorySlots[i], description);
+			}
+			SceneFiller.Set(panel, "inventorySlots", inventorySlots);
+
+			var bagSlots = new ShopBagSlot[BagSlots];
+			for (int i = 0; i < BagSlots; i++)
+			{
+				bagSlots[i] = Child(go, "shopBagSlot" + (i + 1)).AddComponent<ShopBagSlot>();
+				UISprite icon = Child(bagSlots[i].gameObject, "shopBagThing" + (i + 1)).AddComponent<UISprite>();
+				icon.gameObject.AddComponent<BoxCollider>();
+				SceneFiller.Set(bagSlots[i], "icon", icon);
+				Slot(filler, bagSlots[i], description);
+			}
+			SceneFiller.Set(panel, "bagSlots", bagSlots);
+
+			// The special tab comes first, so its rows are the first of their names.
+			ShopTabButton[] buttons =
+			{
+				TabButton(go, "specialTab", ShopType.Special, ItemsTab<ShopItemsTab>(filler, go, "itemsTab", ShopType.Special, description, exchange)),
+				TabButton(go, "recommendTab", ShopType.Recommend, ItemsTab<ShopRecommendTab>(filler, go, "recommendedTab", ShopType.Recommend, description, exchange)),
+				TabButton(go, "boostersTab", ShopType.Boosters, Own(filler, Tab<ShopBoostersTab>(filler, go, "boostsTab", ShopType.Boosters))),
+				TabButton(go, "chestsTab", ShopType.Chests, ChestsTab(filler, panel, description))
+			};
+			SceneFiller.Set(panel, "tabsButtons", buttons);
+		}
+
+		static T Tab<T>(SceneFiller filler, GameObject parent, string name, ShopType type) where T : ShopTab
+		{
+			T tab = Child(parent, name).AddComponent<T>();
+			tab.gameObject.AddComponent<UIWidget>();
+			SetInherited(tab, "type", type);
+			SetInherited(tab, "content", Child(tab.gameObject, "content").AddComponent<TweensPlayer>());
+			return tab;
+		}
+
+		/// <summary>
+		/// A tab listing thing prices: a scroll list whose rows (one a subgroup) hold one item a price.
+		/// </summary>
+		static T ItemsTab<T>(SceneFiller filler, GameObject parent, string name, ShopType type, ThingDescriptionControl description, FastExchangeControl exchange) where T : ShopTab
+		{
+			T tab = Tab<T>(filler, parent, name, type);
+			GameObject go = tab.gameObject;
+			SceneFiller.Set(tab, "storeGroups", ThingGroups);
+
+			ShopDragAndDropBar bar = Child(go, "dragAndDropBar").AddComponent<ShopDragAndDropBar>();
+			bar.gameObject.AddComponent<BoxCollider>();
+			SceneFiller.Set(bar, "viewTween", bar.gameObject.AddComponent<TweenAlpha>());
+			SceneFiller.Set(bar, "bounds", bar.gameObject.AddComponent<UIWidget>());
+			SceneFiller.Set(tab, "dragAndDropBar", bar);
+
+			GameObject scroll = Child(go, "scrollList");
+			UIPanel clip = scroll.AddComponent<UIPanel>();
+			clip.baseClipRegion = new Vector4(0f, 0f, 4000f, 4000f);
+			ManualBoundsScrollView list = scroll.AddComponent<ManualBoundsScrollView>();
+			list.movement = UIScrollView.Movement.Vertical;
+			SceneFiller.Set(tab, "scrollList", list);
+			WrapScrollItemContent wrapper = Child(go, "contentWrapper").AddComponent<WrapScrollItemContent>();
+			SceneFiller.Set(wrapper, "scrollContentRoot", Child(scroll, "content").transform);
+			SceneFiller.Set(wrapper, "scrollView", list);
+			SceneFiller.Set(tab, "contentWrapper", wrapper);
+
+			// The row and item templates lie inactive under the tab; the tab copies them.
+			GameObject row = Child(go, "rowTemplate");
+			row.SetActive(false);
+			row.AddComponent<UIWidget>().height = 200;
+			row.AddComponent<BoxCollider>();
+			ShopScrollThingPriceItem item = row.AddComponent<ShopScrollThingPriceItem>();
+			UIGrid grid = Child(row, "grid").AddComponent<UIGrid>();
+			grid.maxPerLine = 4;
+			SceneFiller.Set(item, "grid", grid);
+
+			GameObject cell = Child(row, "itemTemplate");
+			cell.SetActive(false);
+			cell.AddComponent<UIWidget>();
+			cell.AddComponent<BoxCollider>();
+			ShopScrollThingPriceSubItem sub = cell.AddComponent<ShopScrollThingPriceSubItem>();
+			UISprite icon = Child(cell, "icon").AddComponent<UISprite>();
+			icon.gameObject.AddComponent<BoxCollider>();
+			SceneFiller.Set(sub, "icon", icon);
+			SceneFiller.Set(sub, "description", description);
+			SceneFiller.Set(sub, "exchangeDialog", exchange);
+			SceneFiller.Set(sub, "dragAndDropBar", bar);
+			SceneFiller.Set(sub, "freeKey", "MS_Shop_free");
+			SceneFiller.Set(sub, "lockHeroLevelKey", "MS_Thing_Description_lock_message");
+			SceneFiller.Set(sub, "lockHeroClassKey", "MS_Thing_Description_lock_by_class");
+			Own(filler, sub, 0);
+			SceneFiller.Set(item, "subItemTemplate", sub);
+			Own(filler, item, 0);
+			SceneFiller.Set(tab, "itemTemplate", item);
+			Own(filler, tab, 0);
+			return tab;
+		}
+
+		static ShopChestsTab ChestsTab(SceneFiller filler, ShopPanelControl panel, ThingDescriptionControl description)
+		{
+			ShopChestsTab tab = Tab<ShopChestsTab>(filler, panel.gameObject, "chestTab", ShopType.Chests);
+			GameObject go = tab.gameObject;
+			SceneFiller.Set(tab, "silverChestPriceId", "silver_chest");
+			SceneFiller.Set(tab, "goldChestPriceId", "gold_chest");
+			foreach (string button in new[] { "openSilverChestBtn", "openGoldChestBtn", "selectSilverChestBtn", "selectGoldChestBtn", "buyChestBtn" })
+			{
+				GameObject buttonObject = Child(go, button);
+				buttonObject.AddComponent<BoxCollider>();
+				buttonObject.AddComponent<TweensPlayer>();
+				SceneFiller.Set(tab, button, buttonObject.AddComponent<UIButton>());
+			}
+			foreach (string bar in new[] { "buySilverChestBar", "buyGoldChestBar" })
+				SceneFiller.Set(tab, bar, Child(go, bar).AddComponent<UIWidget>());
+			SceneFiller.Set(tab, "silverChestCounter", ChestCounter(go, "silverChestCounter", DropChestType.Silver));
+			SceneFiller.Set(tab, "goldChestCounter", ChestCounter(go, "goldChestCounter", DropChestType.Gold));
+
+			var places = new Transform[RewardPlaces];
+			for (int i = 0; i < places.Length; i++)
+			{
+				places[i] = Child(go, "rewardPlace" + (i + 1)).transform;
+				places[i].localPosition = new Vector3(i * 0.3f, 0f, 0f);
+			}
+			SceneFiller.Set(tab, "contentPositions", places);
+
+			// The reward views are copied from these templates, which stay where they are with alpha 0.
+			ShopChestThingRewardView thing = RewardView<ShopChestThingRewardView>(filler, go, "thingReward", ChestRewardType.Thing);
+			SceneFiller.Set(thing, "description", description);
+			SceneFiller.Set(thing, "shop", panel);
+			SceneFiller.Set(thing, "tryGetFailTween", Child(thing.gameObject, "tryGetFailTween").AddComponent<TweensPlayer>());
+			SceneFiller.Set(tab, "templates", new ShopChestRewardView[]
+			{
+				RewardView<ShopChestGoldRewardView>(filler, go, "goldReward", ChestRewardType.Gold),
+				RewardView<ShopChestRuneRewardView>(filler, go, "runeReward", ChestRewardType.Rune),
+				thing
+			});
+			foreach (ShopChestRewardView view in (ShopChestRewardView[])Get(tab, "templates"))
+				Own(filler, view, 0);
+			Own(filler, tab, 0);
+			return tab;
+		}
+
+		static ShopChestCounter ChestCounter(GameObject parent, string name, DropChestType type)
+		{
+			ShopChestCounter counter = Child(parent, name).AddComponent<ShopChestCounter>();
+			SceneFiller.Set(counter, "type", type);
+			SceneFiller.Set(counter, "tween", Child(counter.gameObject, "tween").AddComponent<TweensPlayer>());
+			SceneFiller.Set(counter, "counter", Child(counter.gameObject, "counter").AddComponent<UILabel>());
+			return counter;
+		}
+
+		static T RewardView<T>(SceneFiller filler, GameObject parent, string name, ChestRewardType type) where T : ShopChestRewardView
+		{
+			GameObject go = Child(parent, name);
+			go.AddComponent<UIWidget>().alpha = 0f;
+			go.AddComponent<BoxCollider>().enabled = false;
+			T view = go.AddComponent<T>();
+			SetInherited(view, "viewFor", type);
+			return view;
+		}
+
+		static ShopTabButton TabButton(GameObject parent, string name, ShopType type, ShopTab tab)
+		{
+			GameObject go = Child(parent, name);
+			go.AddComponent<BoxCollider>();
+			ShopTabButton button = go.AddComponent<ShopTabButton>();
+			SceneFiller.Set(button, "type", type);
+			SceneFiller.Set(button, "tab", tab);
+			SceneFiller.Set(button, "button", go.AddComponent<UIButton>());
+			SceneFiller.Set(button, "icon", Child(go, "icon").AddComponent<UISprite>());
+			SceneFiller.Set(button, "defaultIconName", name + "_icon");
+			SceneFiller.Set(button, "selectedIconName", name + "_selected_icon");
+			return button;
+		}
+
+		/// <summary>
+		/// The store panel's tabs: gold (the gold pack, bought for runes) and rune (the rune pack, bought through billing).
+		/// </summary>
+		static void FillStore(SceneFiller filler, GameStorePanelControl panel)
+		{
+			if (Get(panel, "tabs") != null)
+				return;
+			GameObject go = panel.gameObject;
+			StoreTab gold = StoreTab<StoreTab>(go, "goldTab", StoreType.Gold, StoreItem<StoreGoldIiem>(filler, go, "goldPack", "gold_pack_1"));
+			SceneFiller.Set(gold.GetComponentInChildren<StoreGoldIiem>(true), "costPrefix", "(rune) ");
+			StoreRuneTab rune = StoreTab<StoreRuneTab>(go, "runeTab", StoreType.Rune, StoreItem<StoreRuneItem>(filler, go, "runePack", "rune_pack_1"));
+			GameObject lockScreen = Child(rune.gameObject, "lockScreen");
+			lockScreen.AddComponent<UIWidget>();
+			lockScreen.SetActive(false);
+			SceneFiller.Set(rune, "lockScreen", lockScreen);
+			GameObject cantDone = Child(rune.gameObject, "cantDoneOperation");
+			cantDone.AddComponent<UIPanel>().alpha = 0f;
+			StoreCantDoneOperationControl control = cantDone.AddComponent<StoreCantDoneOperationControl>();
+			filler.Fill(control, 1);
+			SceneFiller.Set(rune, "cantDoneOperationControl", control);
+			SceneFiller.Set(panel, "tabs", new StoreTab[] { gold, rune });
+		}
+
+		static T StoreTab<T>(GameObject parent, string name, StoreType type, StoreItem item) where T : StoreTab
+		{
+			GameObject go = Child(parent, name);
+			go.AddComponent<UIWidget>();
+			T tab = go.AddComponent<T>();
+			SetInherited(tab, "type", type);
+			GameObject show = Child(go, name + "Btn");
+			show.AddComponent<BoxCollider>();
+			SetInherited(tab, "showListener", show.AddComponent<UIEventListener>());
+			SetInherited(tab, "items", new[] { item });
+			item.transform.parent = go.transform;
+			return tab;
+		}
+
+		/// <summary>
+		/// A store item; its buy button is "{name}BuyBtn".
+		/// </summary>
+		static T StoreItem<T>(SceneFiller filler, GameObject parent, string name, string priceId) where T : StoreItem
+		{
+			T item = Child(parent, name).AddComponent<T>();
+			SetInherited(item, "priceId", priceId);
+			GameObject buy = Child(item.gameObject, name + "BuyBtn");
+			buy.AddComponent<BoxCollider>();
+			SetInherited(item, "buyButton", buy.AddComponent<UIButton>());
+			Own(filler, item, 0);
+			return item;
+		}
+
+		/// <summary>
+		/// The exchange dialog offered when a price is short of gold or runes.
+		/// </summary>
+		static FastExchangeControl Exchange(SceneFiller filler, GameObject parent)
+		{
+			GameObject go = Child(parent, "exchangeDialog");
+			FastExchangeControl exchange = (FastExchangeControl)SceneFiller.Add(go, typeof(FastExchangeControl));
+			go.AddComponent<TweenAlpha>();
+			foreach (string button in new[] { "okButton", "cancelButton" })
+			{
+				GameObject buttonObject = Child(go, button);
+				buttonObject.AddComponent<BoxCollider>();
+				SceneFiller.Set(exchange, button, buttonObject.AddComponent<UIButton>());
+			}
+			SceneFiller.Set(exchange, "inputFilter", Child(go, "inputFilter").AddComponent<BoxCollider>());
+			SceneFiller.Set(exchange, "needBuyLocalizeKey", "MS_Fast_exchange_need_buy");
+			foreach (string format in new[] { "goldColorFormat", "runeColorFormat", "goldPrefixFormat", "runePrefixFormat" })
+				SceneFiller.Set(exchange, format, "{0}");
+			filler.Fill(exchange, 1);
+			return exchange;
+		}
+
+		/// <summary>
+		/// The shop's own thing description, with its colliders, its tweens' parameters and its alpha tween.
+		/// </summary>
+		static ThingDescriptionControl Description(SceneFiller filler, GameObject parent, FastExchangeControl exchange)
+		{
+			GameObject go = Child(parent, "shopThingDescription");
+			ThingDescriptionControl description = (ThingDescriptionControl)SceneFiller.Add(go, typeof(ThingDescriptionControl));
+			go.AddComponent<TweenAlpha>();
+			SceneFiller.Set(description, "exchangeDialog", exchange);
+
+			GameObject close = Child(go, "closeListener");
+			close.AddComponent<BoxCollider>();
+			SceneFiller.Set(description, "closeListener", close.AddComponent<UIEventListener>());
+			SceneFiller.Set(description, "border", Child(go, "border").AddComponent<UIWidget>());
+
+			TweensPlayer move = Child(go, "rootMoveTween").AddComponent<TweensPlayer>();
+			SceneFiller.Set(move.gameObject.AddComponent<PositionTweening>(), "target", go.transform);
+			SceneFiller.Set(description, "rootMoveTween", move);
+			SceneFiller.Set(description, "glow", ColorTween(go, "glow"));
+			SceneFiller.Set(description, "counterBar", Child(go, "counterBar").AddComponent<UIWidget>());
+
+			foreach (string localized in new[] { "thingRank", "requiredClassTitle" })
+			{
+				GameObject label = Child(go, localized);
+				label.AddComponent<UILabel>();
+				SceneFiller.Set(description, localized, label.AddComponent<UILabelLocalization>());
+			}
+			SceneFiller.Set(description, "lockKey", "MS_Thing_Description_lock_level");
+			Own(filler, description, 0);
+			return description;
+		}
+
+		/// <summary>
+		/// A slot of the shop: its backlight tween tints its own widget.
+		/// </summary>
+		static void Slot(SceneFiller filler, Component slot, ThingDescriptionControl description)
+		{
+			GameObject go = slot.gameObject;
+			go.AddComponent<UIWidget>();
+			go.AddComponent<BoxCollider>();
+			SceneFiller.Set(slot, "description", description);
+			SceneFiller.Set(slot, "backlight", ColorTween(go, "backlight"));
+			Own(filler, slot, 0);
+		}
+
+		static TweensPlayer ColorTween(GameObject owner, string name)
+		{
+			GameObject go = Child(owner, name);
+			TweensPlayer player = go.AddComponent<TweensPlayer>();
+			ColorTweening color = go.AddComponent<ColorTweening>();
+			UIWidget widget = owner.GetComponent<UIWidget>() ?? go.AddComponent<UIWidget>();
+			SceneFiller.Set(color, "target", widget);
+			return player;
+		}
+
+		static T Own<T>(SceneFiller filler, T component) where T : Component
+		{
+			Own(filler, component, 0);
+			return component;
+		}
+
+		/// <summary>
+		/// Each unset field holding a game component gets an object of its own; the scene filler fills the rest.
+		/// </summary>
+		static void Own(SceneFiller filler, Component component, int depth)
+		{
+			for (Type type = component.GetType(); type != null && type.Assembly == typeof(GameManager).Assembly; type = type.BaseType)
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type fieldType = field.FieldType;
+					if (field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField), true)))
+						continue;
+					if (!typeof(Component).IsAssignableFrom(fieldType) || fieldType.IsAbstract || fieldType.Assembly != typeof(GameManager).Assembly || depth >= 3)
+						continue;
+					object value = field.GetValue(component);
+					if (value != null && (UnityEngine.Object)value != null)
+						continue;
+					Component part = SceneFiller.Add(Child(component.gameObject, field.Name), fieldType);
+					field.SetValue(component, part);
+					Own(filler, part, depth + 1);
+				}
+			}
+			filler.Fill(component, 1);
+		}
+
+		static void Set(object target, params object[] fieldsAndValues)
+		{
+			for (int i = 0; i < fieldsAndValues.Length; i += 2)
+				SceneFiller.Set(target, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
+		}
+
+		static object Get(object target, string field)
+		{
+			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (info != null)
+					return info.GetValue(target);
+			}
+			throw new MissingFieldException(target.GetType().Name, field);
+		}
+
+		static void SetInherited(object target, string field, object value)
+		{
+			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (info != null)
+				{
+					info.SetValue(target, value);
+					return;
+				}
+			}
+			throw new MissingFieldException(target.GetType().Name, field);
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = parent.transform;
+			return child;
+		}
+	}
+}
