@@ -6,9 +6,10 @@ namespace Host
 {
 	/// <summary>
 	/// The in-level user interface as the level scene files hold it: the managers the game panel and its HUD call
-	/// (the in-game shops, the minimap, the session statistics), the pause panel's star goals, and the game speed
-	/// button on the HUD. Its buttons are named for their fields: the HUD's pauseBtn, the pause panel's returnBtn,
-	/// restartBtn and giveUpBtn, and timeSpeedBtn.
+	/// (the in-game shops, the minimap with its point templates, the session statistics), the panels' widgets down to
+	/// the HUD's hero icon (listeners with their colliders, anchor toggles on their widgets), the game panel and HUD
+	/// shown from the start, the pause panel's star goals, and the game speed button on the HUD. Its buttons are named
+	/// for their fields: the HUD's pauseBtn, the pause panel's returnBtn, restartBtn and giveUpBtn, and timeSpeedBtn.
 	/// </summary>
 	public static class LevelUIScene
 	{
@@ -44,10 +45,15 @@ namespace Host
 					filler.Fill(speed, 3);
 				}
 			}
-			// A listener hears taps through its collider, and the talent tree's shadow catches the taps behind it.
+			// A listener hears taps through its collider.
 			foreach (UIEventListener listener in ui.GetComponentsInChildren<UIEventListener>(true))
 				if (listener.GetComponent<Collider>() == null)
 					listener.gameObject.AddComponent<BoxCollider>();
+			// A toggle that moves a widget's anchors stands on that widget.
+			foreach (AncherToggle toggle in ui.GetComponentsInChildren<AncherToggle>(true))
+				if (toggle.GetComponent<UIWidget>() == null)
+					toggle.gameObject.AddComponent<UIWidget>();
+			// The talent tree's shadow catches the taps behind the tree.
 			foreach (TalentTreePanelControl tree in ui.GetComponentsInChildren<TalentTreePanelControl>(true))
 			{
 				TweensPlayer shadow = (TweensPlayer)Get(tree, "shadowFilter");

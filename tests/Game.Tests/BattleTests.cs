@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Playing an adventure stage in its level scene: the waves of the stage's pack walk their route to the altar, the
+/// hero fights where the player taps, and the stage ends in a win (all waves done) or a loss (the altar destroyed).
+/// </summary>
+public class BattleTests
+{
+	const int Second = 30;
+
+	/// <summary>
+	/// The player's hand: every second, taps the nearest living enemy (the hero chases and fights it), until the
+	/// condition holds or the frames run out.
+	/// </summary>
+	static bool Fight(Func<bool> done, int maxFrames)
+	{
+		for (int frame = 0; frame < maxFrames; frame += Second)
+		{
+			if (done())
+				return true;
+			Enemy target = EnemyManager.Instance.EnemiesInGame.Where(e => !e.IsDeath)
+				.OrderBy(e => (e.Position - HeroManager.CurrentHero.Position).sqrMagnitude).FirstOrDefault();
+			if (target != null && !HeroManager.CurrentHero.IsDeath)
+				Tap(target.Position);
+			GameRun.Frames(Second - 2);
+		}
+		return done();
+	}
+
+	static void Tap(Vector3 world)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(world);
+		Host.Program.Touch(screen.x, screen.y);
+	}
+
+	/// <summary>
+	/// A profile whose first stage has a star, with the second stage selected: the level plays without the tutorial.
+	/// </summary>
+	static string SecondStage()
+	{
+		string data = GameRun.Start("Level_001");
+		PlayersManager.Instance.SetStarsForStage("1_1", new[] { true, false, false });
+		AdventureModeManager.SelectedStage = AdventureModeManager.Instance.GetStageSettings(1, 2, StageType.Normal);
+		PlayersManager.SaveProfile();
+		PlayerPrefs.Save();
+		GameRun.Start("Level_003", data);
+		GameRun.Frames(2);
+		foreach (GameObject go in StandInPlayer.AllObjects.Where(o => o.name == "okButton")) Console.WriteLine("DBG " + go.transform.parent.name + " " + go.activeInHierarchy + " " + (go.GetComponent<Collider>() != null) + " " + AdventureModeManager.SelectedStage.Id + " " + TutorialManager.NeedPlayTutorial);
+		Assert.True(GameRun.Until(() => GameRun.Active("okButton") != null && GameRun.Active("okButton").collider.enabled, 60), "the start dialog shows");
+		GameRun.Click("okButton");
+		Assert.True(GameRun.Until(() => HeroManager.CurrentHero != null, 30), "the hero spawns once the start dialog is closed");
+		return data;
+	}
+
+	[Fact]
+	public void StagePlayedToTheLastWaveIsWonWithStarsGoldAndTheNextStageUnlocked()
+	{
+		GameRun.Start("Level_001");
+		GameRun.Frames(2);
+		Assert.Equal("1_1", AdventureModeManager.SelectedStage.Id);
+		Assert.NotNull(HeroManager.CurrentHero);
+		int goldBefore = PlayersManager.Instance.Gold;
+		Assert.False(AdventureModeManager.Instance.GetStageSettings(1, 2, StageType.Normal).ConditionUnlock.IsDone());
+
+		Assert.True(Fight(() => GameManager.IsGameOver, 200 * Second), "the stage ends");
+
+		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
+		Assert.Equal(0, WavesManager.Instance.UnusedEnemiesCount);
+		RewardContainer reward = AdventureModeManager.Instance.CurrentReward;
+		Assert.True(reward.stars[0]);
+		Assert.Equal(reward.stars, PlayersManager.Instance.GetAdventureStars("1_1"));
+		Assert.True(PlayersManager.Instance.Gold >= goldBefore + reward.awardGold, "the reward gold is credited on top of the gold for kills");
+		Assert.True(AdventureModeManager.Instance.GetStageSettings(1, 2, StageType.Normal).ConditionUnlock.IsDone(), "the next stage is unlocked");
+	}
+
+	[Fact]
+	public void StageWhoseAltarFallsIsLostWithNothingUnlocked()
+	{
+		string data = GameRun.Start("Level_001");
+		// The player walks the hero away from the route, and the enemies reach the altar.
+		for (int i = 0; i < 3; i++)
+		{
+			Host.Program.Touch(100f, 360f);
+			GameRun.Frames(3 * Second);
+		}
+
+		Assert.True(GameRun.Until(() => GameManager.IsGameOver, 120 * Second), "the stage ends");
+
+		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
+		Assert.Null(AdventureModeManager.Instance.CurrentReward);
+		Assert.DoesNotContain(true, PlayersManager.Instance.GetAdventureStars("1_1"));
+		Assert.False(AdventureModeManager.Instance.GetStageSettings(1, 2, StageType.Normal).ConditionUnlock.IsDone());
+	}
+
+	[Fact]
+	public void DeadHeroRespawnsAfterTheTimerOrForRunesWhenThereAreEnough()
+	{
+		SecondStage();
+		Hero hero = HeroManager.CurrentHero;
+
+		// The first death costs no runes and lasts 10 s (RespawnPreferences).
+		hero.KillSelf();
+		Assert.True(hero.IsDeath);
+		GameRun.Frames(9 * Second);
+		Assert.True(hero.IsDeath, "still dead before the timer ends");
+		Assert.True(GameRun.Until(() => !hero.IsDeath, 2 * Second), "respawned when the timer ends");
+		Assert.Equal(hero.MaxHealth, hero.Health);
+
+		// The second costs 5 runes: without them the rune button leaves the hero dead.
+		hero.KillSelf();
+		GameRun.Frames(Second);
+		Assert.Equal(0, PlayersManager.Instance.Rune);
+		Assert.True(GameRun.Click("runeBtn"));
+		Assert.True(hero.IsDeath, "no runes, no respawn");
+
+		PlayersManager.Instance.CreditRune(7, null);
+		Assert.True(GameRun.Click("runeBtn"));
+		Assert.False(hero.IsDeath, "respawned for runes at once");
+		Assert.Equal(2, PlayersManager.Instance.Rune);
+	}
+}
