@@ -38,7 +38,7 @@ namespace Host
 		/// </summary>
 		public static void Prepare(SceneFiller filler, GameObject holder)
 		{
-			if (!StandInPlayer.SceneName.StartsWith("Level_", StringComparison.Ordinal))
+			if (!StandInPlayer.SceneName.StartsWith("Level_", StringComparison.Ordinal) && StandInPlayer.SceneName != MultiplayerScene.Name)
 				return;
 			UsePrefabs();
 
@@ -57,9 +57,11 @@ namespace Host
 			Set(Find<InputManager>(holder), "mask", (LayerMask)(1 << LayerMask.NameToLayer("Navigation") | 1 << LayerMask.NameToLayer("Enemy")));
 			RouteAndSpawn(holder);
 			Find<HeroManager>(holder).transform.Find("spawnPoint").position = HeroSpawn;
-			Altar(Find<AdventureModeManager>(holder));
+			Altar(Find<AltarHero>(holder));
 			Dialogs(Find<DialogWindowManager>(holder));
 			Set(Find<DropChestsManager>(holder), "chestTemplate", ChestModel());
+			foreach (EndGamePanel panel in holder.GetComponentsInChildren<EndGamePanel>(true))
+				EndPanel(panel);
 			// Each play effect (tap, money, level up, revival...) shows a particle system of one second.
 			foreach (GamePlayEffect effect in Find<GamePlayEffectsManager>(holder).GetComponentsInChildren<GamePlayEffect>(true))
 			{
@@ -74,7 +76,8 @@ namespace Host
 			// The hero's effects list on the HUD lies deeper than the filler goes.
 			foreach (DisplayedEffectsPanelControl effects in holder.GetComponentsInChildren<DisplayedEffectsPanelControl>(true))
 				filler.Fill(effects, 0);
-			StartsLast(filler, Find<AdventureModeManager>(holder));
+			if (Find<AdventureModeManager>(holder) != null)
+				StartsLast(filler, Find<AdventureModeManager>(holder));
 			Log();
 		}
 
@@ -126,6 +129,16 @@ namespace Host
 			EnemyManager.OnEnemyKilled += delegate(Enemy enemy)
 			{
 				Console.WriteLine("Enemy {0} killed; gold {1}, hero experience {2}", Name(enemy), PlayersManager.Instance.Gold, HeroManager.CurrentHero == null ? 0 : HeroManager.CurrentHero.GettedExperience);
+			};
+			// Each enemy's attack is told once a target, with where the enemy stands on the screen (a tap there chases it).
+			var targets = new Dictionary<Enemy, GamePerson>();
+			EnemyManager.OnEnemyStartAttackAnimation += delegate(Enemy enemy, AttackTypeEnum type)
+			{
+				GamePerson target;
+				if (enemy.LastTarget == null || (targets.TryGetValue(enemy, out target) && target == enemy.LastTarget))
+					return;
+				targets[enemy] = enemy.LastTarget;
+				Console.WriteLine("Enemy {0} attacks the {1} from screen {2}", Name(enemy), enemy.LastTarget.PersonType, Screen(enemy.Position));
 			};
 			HeroManager.OnHeroSpawned += delegate(Hero hero)
 			{
@@ -239,6 +252,45 @@ namespace Host
 		}
 
 		/// <summary>
+		/// The end of a won stage: three stars, each with its icon, goal title, flight to its place in the row and the
+		/// title's text effects.
+		/// </summary>
+		static void EndPanel(EndGamePanel panel)
+		{
+			var stars = new EndGamePanel.StarControl[AdventureModeManager.NUMBER_OF_STARS];
+			var places = new EndGamePanel.FlyStarDestination[stars.Length];
+			for (int i = 0; i < stars.Length; i++)
+			{
+				GameObject star = Child(panel.gameObject, "star" + (i + 1));
+				var control = new EndGamePanel.StarControl();
+				Set(control, "icon", Sprite(star, "icon"));
+				GameObject title = Child(star, "title");
+				Set(control, "title", title.AddComponent<UILabel>());
+				Set(control, "textEffect", title.AddComponent<ApplyTextEffect>());
+				Set(control, "textColorEffect", Child(star, "textColorEffect").AddComponent<TweensPlayer>());
+				TweensPlayer fly = Child(star, "flyEffect").AddComponent<TweensPlayer>();
+				TransformTweening flight = fly.gameObject.AddComponent<TransformTweening>();
+				Set(flight, "parameterType", TweeningParameter.Type.Position | TweeningParameter.Type.Rotation | TweeningParameter.Type.Scale);
+				Set(flight, "target", Get(control, "icon") is SpriteToggle ? ((SpriteToggle)Get(control, "icon")).transform : null);
+				((List<TweeningParameter>)Get(fly, "tweens")).Add(flight);
+				Set(control, "flyEffect", fly);
+				stars[i] = control;
+
+				GameObject place = Child(panel.gameObject, "starPlace" + (i + 1));
+				places[i] = new EndGamePanel.FlyStarDestination { icon = Sprite(place, "icon"), to = place.transform };
+			}
+			Set(panel, "star", stars);
+			Set(panel, "destinations", places);
+		}
+
+		static SpriteToggle Sprite(GameObject parent, string name)
+		{
+			GameObject icon = Child(parent, name);
+			icon.AddComponent<UISprite>();
+			return icon.AddComponent<SpriteToggle>();
+		}
+
+		/// <summary>
 		/// Route 1 from the enemies' spawn point to the altar.
 		/// </summary>
 		static void RouteAndSpawn(GameObject holder)
@@ -262,9 +314,8 @@ namespace Host
 			Set(spawn.AddComponent<SpawnPoint>(), "routeNumber", 1);
 		}
 
-		static void Altar(AdventureModeManager adventure)
+		static void Altar(AltarHero altar)
 		{
-			AltarHero altar = adventure.Altar;
 			altar.transform.position = AltarPosition;
 			altar.gameObject.AddComponent<BoxCollider>().size = new Vector3(3f, 3f, 3f);
 			Set(altar, "altarParametersTemplate", Parameters("AltarParameters", typeof(Warrior), 100, 0f, 0f, 0f, 0f, 0));
@@ -535,12 +586,12 @@ namespace Host
 			return c;
 		}
 
-		static StandInAnimatorController EnemyController(Type person)
+		public static StandInAnimatorController EnemyController(Type person)
 		{
 			return Controller("AnimAttackHit");
 		}
 
-		static StandInAnimatorController HeroController()
+		public static StandInAnimatorController HeroController()
 		{
 			StandInAnimatorController c = Controller("AnimAttackHit");
 			c.AddState("Win", "Win", 5f).AddEvent(0f, "AnimWinBegin");

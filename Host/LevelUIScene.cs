@@ -7,7 +7,7 @@ namespace Host
 	/// <summary>
 	/// The in-level user interface as the level scene files hold it: the managers the game panel and its HUD call
 	/// (the in-game shops, the minimap with its point templates, the session statistics), the panels' widgets down to
-	/// the HUD's hero icon (listeners with their colliders, anchor toggles on their widgets), the game panel and HUD
+	/// the HUD's hero icon (buttons and listeners with their colliders, anchor toggles on their widgets), the game panel and HUD
 	/// shown from the start, the pause panel's star goals, and the game speed button on the HUD. Its buttons are named
 	/// for their fields: the HUD's pauseBtn, the pause panel's returnBtn, restartBtn and giveUpBtn, and timeSpeedBtn.
 	/// </summary>
@@ -45,7 +45,10 @@ namespace Host
 					filler.Fill(speed, 3);
 				}
 			}
-			// A listener hears taps through its collider.
+			// A button or listener hears taps through its collider.
+			foreach (UIButton button in ui.GetComponentsInChildren<UIButton>(true))
+				if (button.GetComponent<Collider>() == null)
+					button.gameObject.AddComponent<BoxCollider>();
 			foreach (UIEventListener listener in ui.GetComponentsInChildren<UIEventListener>(true))
 				if (listener.GetComponent<Collider>() == null)
 					listener.gameObject.AddComponent<BoxCollider>();

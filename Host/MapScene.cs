@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -6,8 +7,10 @@ namespace Host
 {
 	/// <summary>
 	/// The global map as the menu scene file holds it: a stage point on the map for each stage of the level preferences
-	/// (the bonus one with its map chest), the chest effect that flies an opened chest to the hero icon, and the start
-	/// stage panel with its star goals and the difficulty buttons.
+	/// (the bonus one with its map chest), the map shown from the start while the menu's other panels lie faded out, the
+	/// chest effect that flies an opened chest to the hero icon, and the start stage panel with its star goals and the
+	/// difficulty buttons (normalModeBtn, hardModeBtn, impossibleModeBtn, each running the menu's setter). A stage
+	/// point is clicked by its name (stagePoint_1_2, stagePoint_1_b1), the panel's start by battleBtn.
 	/// </summary>
 	public static class MapScene
 	{
@@ -60,7 +63,7 @@ namespace Host
 				return;
 
 			Transform pivotMap = (Transform)Get(map, "pivotMap");
-			var points = new System.Collections.Generic.List<StagePointControl>();
+			var points = new List<StagePointControl>();
 			foreach (StagePoint point in Points)
 				points.Add(MakePoint(point, pivotMap));
 			SceneFiller.Set(map, "stagePoints", points);
@@ -110,8 +113,8 @@ namespace Host
 			SceneFiller.Set(control, "bodyBtn", body);
 
 			StarsControl stars = Child(go, "stars").AddComponent<StarsControl>();
-			var full = new System.Collections.Generic.List<GameObject>();
-			var empty = new System.Collections.Generic.List<GameObject>();
+			var full = new List<GameObject>();
+			var empty = new List<GameObject>();
 			for (int i = 1; i <= AdventureModeManager.NUMBER_OF_STARS; i++)
 			{
 				full.Add(Child(stars.gameObject, "fullStar" + i));
@@ -146,7 +149,7 @@ namespace Host
 			chest.targetStage = 1;
 			chest.targetType = StageType.Bonus;
 			chest.amountStars = BonusChestStars;
-			SceneFiller.Set(manager, "chests", new System.Collections.Generic.List<Chest> { chest });
+			SceneFiller.Set(manager, "chests", new List<Chest> { chest });
 		}
 
 		/// <summary>
@@ -179,6 +182,8 @@ namespace Host
 				SceneFiller.Set(stars[i], "doneFormat", "[00FF00]{0}[-]");
 			}
 			SceneFiller.Set(panel, "star", stars);
+			foreach (string button in new[] { "battleBtn", "backBtn" })
+				((Component)Get(panel, button)).gameObject.AddComponent<BoxCollider>();
 
 			for (int i = 0; i < DifficultyButtons.GetLength(0); i++)
 			{

@@ -70,8 +70,6 @@ namespace Host
 		/// </summary>
 		public static void Fill(SceneFiller filler, Component component, int depth)
 		{
-			string off = Environment.GetEnvironmentVariable("NO_SHOP") ?? "";
-			if (off.Contains(component.GetType().Name + ";")) return;
 			if (component is StorePricesManager)
 				FillPrices((StorePricesManager)component);
 			else if (component is InAppPurchasesManager)

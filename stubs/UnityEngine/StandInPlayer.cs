@@ -82,7 +82,7 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) Frame();
 		}
 
-		// One frame: pending scene load, Start, FixedUpdate, Update, coroutines and Invokes, LateUpdate, end-of-frame coroutines, destroys.
+		// One frame: pending scene load, Start, FixedUpdate, trigger messages, Update, coroutines and Invokes, LateUpdate, end-of-frame coroutines, destroys.
 		public static void Frame()
 		{
 			if (s_InFrame) throw new InvalidOperationException("StandInPlayer.Frame called from inside a frame.");
@@ -98,6 +98,7 @@ namespace UnityEngine
 				}
 				RunStarts();
 				RunPhase(PhaseFixedUpdate);
+				Triggers.Step();
 				RunPhase(PhaseUpdate);
 				Invokes.RunDue();
 				Coroutines.Resume(Coroutine.Wait.NextFrame);
@@ -219,6 +220,7 @@ namespace UnityEngine
 			Lifecycle.ResetAll();
 			Coroutines.Clear();
 			Invokes.Clear();
+			Triggers.Reset();
 			Time.ResetAll();
 			PlayerPrefs.DropCache();
 			Resources.ClearCache();

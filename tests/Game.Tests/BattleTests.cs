@@ -37,22 +37,23 @@ public class BattleTests
 	}
 
 	/// <summary>
-	/// A profile whose first stage has a star, with the second stage selected: the level plays without the tutorial.
+	/// The first stage played again once it has a star: no tutorial, so the start dialog comes first and its ok button
+	/// starts the game.
 	/// </summary>
-	static string SecondStage()
+	static void ReplayFirstStage()
 	{
 		string data = GameRun.Start("Level_001");
-		PlayersManager.Instance.SetStarsForStage("1_1", new[] { true, false, false });
-		AdventureModeManager.SelectedStage = AdventureModeManager.Instance.GetStageSettings(1, 2, StageType.Normal);
-		PlayersManager.SaveProfile();
-		PlayerPrefs.Save();
-		GameRun.Start("Level_003", data);
 		GameRun.Frames(2);
-		foreach (GameObject go in StandInPlayer.AllObjects.Where(o => o.name == "okButton")) Console.WriteLine("DBG " + go.transform.parent.name + " " + go.activeInHierarchy + " " + (go.GetComponent<Collider>() != null) + " " + AdventureModeManager.SelectedStage.Id + " " + TutorialManager.NeedPlayTutorial);
-		Assert.True(GameRun.Until(() => GameRun.Active("okButton") != null && GameRun.Active("okButton").collider.enabled, 60), "the start dialog shows");
-		GameRun.Click("okButton");
+		PlayersManager.Instance.SetStarsForStage("1_1", new[] { true, false, false });
+		PlayersManager.SaveProfile();
+		GameRun.Start("Level_001", data);
+		GameRun.Frames(2);
+		Assert.Null(HeroManager.CurrentHero);
+		UIButton ok = (UIButton)typeof(DialogWindow).GetField("okButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+			.GetValue(UnityEngine.Object.FindObjectOfType<StartDialogWindow>());
+		Assert.True(GameRun.Until(() => ok.collider.enabled, 60), "the start dialog shows");
+		UICamera.Tap(ok.gameObject);
 		Assert.True(GameRun.Until(() => HeroManager.CurrentHero != null, 30), "the hero spawns once the start dialog is closed");
-		return data;
 	}
 
 	[Fact]
@@ -98,7 +99,7 @@ public class BattleTests
 	[Fact]
 	public void DeadHeroRespawnsAfterTheTimerOrForRunesWhenThereAreEnough()
 	{
-		SecondStage();
+		ReplayFirstStage();
 		Hero hero = HeroManager.CurrentHero;
 
 		// The first death costs no runes and lasts 10 s (RespawnPreferences).
@@ -109,14 +110,15 @@ public class BattleTests
 		Assert.True(GameRun.Until(() => !hero.IsDeath, 2 * Second), "respawned when the timer ends");
 		Assert.Equal(hero.MaxHealth, hero.Health);
 
-		// The second costs 5 runes: without them the rune button leaves the hero dead.
+		// The second costs 5 runes: with fewer the rune button leaves the hero dead.
+		Assert.True(PlayersManager.Instance.TryDebitRune(PlayersManager.Instance.Rune - 3, new ReasonChange(PlayersManager.Instance.Rune, 3 - PlayersManager.Instance.Rune)));
 		hero.KillSelf();
 		GameRun.Frames(Second);
-		Assert.Equal(0, PlayersManager.Instance.Rune);
 		Assert.True(GameRun.Click("runeBtn"));
-		Assert.True(hero.IsDeath, "no runes, no respawn");
+		Assert.True(hero.IsDeath, "too few runes, no respawn");
+		Assert.Equal(3, PlayersManager.Instance.Rune);
 
-		PlayersManager.Instance.CreditRune(7, null);
+		PlayersManager.Instance.CreditRune(4, new ReasonChange(3, 4));
 		Assert.True(GameRun.Click("runeBtn"));
 		Assert.False(hero.IsDeath, "respawned for runes at once");
 		Assert.Equal(2, PlayersManager.Instance.Rune);

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Host;
 using Xunit;
 
 public class MapTests
@@ -115,6 +116,21 @@ public class MapTests
 		Assert.True(GameRun.Click("backBtn"));
 		Assert.True(GameRun.Until(() => GameRun.Active("battleBtn") == null));
 		Assert.False(cloud.activeSelf);
+	}
+
+	[Fact]
+	public void TheBonusStagesMapChestIsGrantedOnceWhenThatStageHasItsStars()
+	{
+		Boot();
+		Stars("1_b1", 2);
+		Assert.True(GameRun.Click("mapChest_1_b1"));
+		Assert.Equal(0, PlayersManager.Instance.HowManyChestsIHave(MapScene.BonusChestId));
+
+		Stars("1_b1", 3);
+		Assert.True(GameRun.Click("mapChest_1_b1"));
+		Assert.Equal(1, PlayersManager.Instance.HowManyChestsIHave(MapScene.BonusChestId));
+		Assert.Null(GameRun.Active("mapChest_1_b1"));
+		Assert.Equal(MapScene.BonusChestId + "%True", PlayersManager.Instance.MapChests);
 	}
 
 	[Fact]

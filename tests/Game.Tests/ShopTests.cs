@@ -189,7 +189,7 @@ public class ShopTests
 		Assert.Contains(rewards, r => r.type == ChestRewardType.Thing);
 		Assert.All(rewards.Where(r => r.type == ChestRewardType.Thing), r => Assert.Contains(r.thingId, table));
 
-		// Each reward is claimed by tapping its view; a second tap gives nothing more.
+		// Each reward is claimed by tapping its view, and tapped again while the view still stands.
 		int goldRewards = rewards.Where(r => r.type == ChestRewardType.Gold).Sum(r => r.amount);
 		int runeRewards = rewards.Where(r => r.type == ChestRewardType.Rune).Sum(r => r.amount);
 		int rune = Player.Rune;
