@@ -8,8 +8,9 @@ namespace Host
 {
 	/// <summary>
 	/// What the demonstration scene file holds (the heroes and bosses on show, each with its demo animation, effects and
-	/// sounds, the target they aim at, the camera's destination) and the debug tools the menu scene holds (the cheats
-	/// panel with a button a cheat, the button that opens it, the FPS display).
+	/// sounds, the target they aim at, the camera's destination) and the debug tools the scenes hold: in the menu the
+	/// cheats panel with a button a cheat, the button that opens it and the FPS display; in a level the developer's
+	/// Tester on a sprite (it removes itself in its first frame).
 	/// </summary>
 	public static class DemoScene
 	{
@@ -46,6 +47,8 @@ namespace Host
 				Demonstration(filler, holder);
 			else if (StandInPlayer.SceneName == "MenuScene")
 				DebugTools(filler, holder);
+			else if (StandInPlayer.SceneName.StartsWith("Level_", StringComparison.Ordinal))
+				Root<Tester>(filler, holder).gameObject.AddComponent<UISprite>();
 		}
 
 		/// <summary>
@@ -65,12 +68,13 @@ namespace Host
 
 			DemonstrationCameraControl camera = Find<DemonstrationCameraControl>(holder);
 			camera.transform.position = CameraStart;
+			UnityEngine.Object.DestroyImmediate(((Transform)Get(camera, "destination")).gameObject);
 			camera.gameObject.AddComponent<Camera>().tag = "MainCamera";
 			GameObject place = Child(holder, "CameraPlace");
 			place.transform.position = CameraPlace;
 			Set(camera, "destination", place.transform);
 
-			DemoShooter target = Target(filler, holder);
+			DemoShooter target = Target(holder);
 			var persons = (List<Transform>)Get(Find<DemonstrationManager>(holder), "persons");
 			for (int i = 0; i < Persons.Length; i++)
 			{
@@ -78,13 +82,50 @@ namespace Host
 				person.transform.position = new Vector3(-4f * (i + 1), 0f, -6f);
 				person.SetActive(false);
 				persons.Add(person.transform);
+				Log(person.GetComponent<DemoAnimation>());
 			}
+			Find<DemonstrationManager>(holder).CurrentPersonChanged += delegate(Transform person)
+			{
+				Console.WriteLine("Showing {0}", person.name);
+			};
+		}
+
+		/// <summary>
+		/// Tells on the console what the person on show does: its abilities, attacks, death and stun as they start, and
+		/// whether it walks or stands (from its step and idle sounds' events).
+		/// </summary>
+		static void Log(DemoAnimation animation)
+		{
+			string name = animation.name;
+			string doing = null;
+			Action<string> tell = delegate(string what)
+			{
+				if (what != doing)
+					Console.WriteLine("{0} {1}", name, what);
+				doing = what;
+			};
+			animation.OnFirstAbilityStarted += () => tell("uses ability 1");
+			animation.OnSecondAbilityStarted += () => tell("uses ability 2");
+			animation.OnThirdAbilityStarted += () => tell("uses ability 3");
+			animation.OnAttackStarted += () => tell("attacks");
+			animation.OnDeadStarted += () => tell("dies");
+			animation.OnStunStarted += () => tell("turns to stone");
+			animation.OnStepSound += delegate
+			{
+				if (animation.CurrentState == State.Walk)
+					tell("walks");
+			};
+			animation.OnIdleSound += delegate
+			{
+				if (animation.CurrentState == State.Idle)
+					tell("stands");
+			};
 		}
 
 		/// <summary>
 		/// The target the shots fly to and the bosses' effects land on: a demo person standing still opposite the pivot.
 		/// </summary>
-		static DemoShooter Target(SceneFiller filler, GameObject holder)
+		static DemoShooter Target(GameObject holder)
 		{
 			GameObject target = Child(holder, "Target");
 			target.transform.position = TargetPlace;
@@ -186,7 +227,8 @@ namespace Host
 		/// <summary>
 		/// The level's animator controller with the events the demo's effects and sounds listen to: ability N raises
 		/// custom call N with its effect and sound (as the heroes' abilities pair them: the first ability on custom call
-		/// one...), the attack its sound and the shooter's shot, the locomotion steps and the idle sound, death its sound.
+		/// one...), the attack its sound and the shooter's shot, the locomotion steps and the idle sound, death its sound,
+		/// the stun its start.
 		/// </summary>
 		static StandInAnimatorController Controller(StandInAnimatorController c)
 		{
@@ -200,6 +242,7 @@ namespace Host
 			c.Find("Attack").AddEvent(0.1f, "AnimAttackSound").AddEvent(0.5f, "AnimAttackRunHit");
 			c.Find("Locomotion").AddEvent(0.25f, "AnimStep").AddEvent(0.5f, "AnimIdleSound").AddEvent(0.75f, "AnimStep");
 			c.Find("Dead").AddEvent(0f, "AnimDeadSound");
+			c.Find("Stun").AddEvent(0f, "AnimStunBegin");
 			return c;
 		}
 
@@ -263,18 +306,18 @@ namespace Host
 			{
 				if (cheat.Name == "ShowTrigger" || cheat.ReturnType != typeof(void) || cheat.GetParameters().Length > 0)
 					continue;
-				UIButton button = Button(body, cheat.Name, panel);
+				UIButton button = Button(body, cheat.Name, panel, cheat.Name);
 				// The FPS button's title tells what its next press does.
 				if (cheat.Name == "ShowFPSTrigger")
 					((UILabel)Get(panel, "fpsButtonTile")).transform.parent = button.transform;
 			}
-			Button(holder, "cheatsBtn", panel).onClick[0] = new EventDelegate(panel, "ShowTrigger");
+			Button(holder, "cheatsBtn", panel, "ShowTrigger");
 		}
 
-		static UIButton Button(GameObject parent, string name, CheatsPanelControl panel)
+		static UIButton Button(GameObject parent, string name, CheatsPanelControl panel, string method)
 		{
 			UIButton button = Child(parent, name).AddComponent<UIButton>();
-			button.onClick.Add(new EventDelegate(panel, name));
+			button.onClick.Add(new EventDelegate(panel, method));
 			return button;
 		}
 

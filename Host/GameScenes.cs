@@ -15,7 +15,7 @@ namespace Host
 	{
 		public const string BootScene = "Boot";
 
-		static readonly Type[] Loading = { typeof(LoadingLevelManager), typeof(AtlasesManager) };
+		static readonly Type[] Loading = { typeof(LoadingLevelManager), typeof(AtlasesManager), typeof(PlayersManager) };
 
 		static readonly Type[] Menu =
 		{
@@ -36,10 +36,10 @@ namespace Host
 			typeof(StarQuestsManager), typeof(StarStatisticsManager), typeof(DailyStatisticsManager), typeof(DifficultyManager),
 			typeof(UIGameManager), typeof(CameraManager), typeof(InputManager), typeof(TimerManager), typeof(LoadingLevelManager),
 			typeof(PlayersManager), typeof(ThingsManager), typeof(RequestManager), typeof(DialogWindowManager), typeof(AtlasesManager),
-			typeof(InAppPurchasesManager)
+			typeof(InAppPurchasesManager), typeof(BoostsManager)
 		};
 
-		static readonly Type[] Multiplayer = Level.Concat(new[] { typeof(MultiplayerModeManager) }).Where(t => t != typeof(AdventureModeManager)).ToArray();
+		static readonly Type[] Multiplayer = Level.Concat(new[] { typeof(MultiplayerModeManager), typeof(SocketIONetworkConnection), typeof(TroublesManager), typeof(AutoStartPanelControl), typeof(MultiplayerAbilitiesPanelControl), typeof(UseProblemPanel), typeof(OpponentIconHUDcontrol) }).Where(t => t != typeof(AdventureModeManager)).ToArray();
 
 		static readonly Type[] Cooperative = Level.Concat(new[] { typeof(CooperativeModeManager) }).Where(t => t != typeof(AdventureModeManager)).ToArray();
 
@@ -61,6 +61,7 @@ namespace Host
 			scenes.Add("Level_test", Level);
 			scenes.Add("MultiplayerScene", Multiplayer);
 			scenes.Add("CooperativeScene", Cooperative);
+			scenes.Add(DemoScene.Name, DemoScene.Roots);
 			return scenes;
 		}
 
@@ -136,7 +137,11 @@ namespace Host
 			MapScene.Wire(this, holder);
 			LevelUIScene.Wire(this, holder);
 			QuestScene.Prepare(this, holder);
+			AbilityScene.Prepare(this, holder);
 			LevelScene.Prepare(this, holder);
+			TutorialScene.Prepare(this, holder);
+			MultiplayerScene.Prepare(this, holder);
+			DemoScene.Prepare(this, holder);
 			holder.SetActive(true);
 			foreach (Transform root in holder.transform.Cast<Transform>().ToList())
 				root.parent = null;
@@ -170,6 +175,8 @@ namespace Host
 				return;
 			HeroScene.Fill(this, component, depth);
 			ShopScene.Fill(this, component, depth);
+			AbilityScene.Fill(this, component, depth);
+			MultiplayerScene.Fill(this, component, depth);
 			for (Type type = component.GetType(); type != null && type.Assembly == Game; type = type.BaseType)
 			{
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

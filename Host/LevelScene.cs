@@ -43,7 +43,8 @@ namespace Host
 			UsePrefabs();
 
 			GameModeManager mode = Root<GameModeManager>(filler, holder);
-			Set(mode, "currentMode", GameModeEnum.Adventure);
+			if (Find<AdventureModeManager>(holder) != null)
+				Set(mode, "currentMode", GameModeEnum.Adventure);
 			Set(Find<WavesManager>(holder), "wavesScenarioPath", "waves_scenario");
 			Set(Find<NeutralsManager>(holder), "neutralPresetsPath", "neutral_presets");
 			StorePricesManager prices = Root<StorePricesManager>(filler, holder);
@@ -82,10 +83,6 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The project's script order: the adventure manager, whose Start may start the game at once (when the
-		/// tutorial's stage is played), starts after the managers that listen for the game's start.
-		/// </summary>
-		/// <summary>
 		/// Where a world point shows on the screen (for the touch command).
 		/// </summary>
 		static string Screen(Vector3 position)
@@ -99,6 +96,10 @@ namespace Host
 			return person.Parent.name.Replace("(Clone)", string.Empty) + " " + person.name.Split(' ').Last();
 		}
 
+		/// <summary>
+		/// The project's script order: the adventure manager, whose Start may start the game at once (when the
+		/// tutorial's stage is played), starts after the managers that listen for the game's start.
+		/// </summary>
 		static void StartsLast(SceneFiller filler, AdventureModeManager adventure)
 		{
 			GameObject go = adventure.gameObject;
@@ -162,7 +163,7 @@ namespace Host
 			};
 			GameManager.OnGameOver += delegate
 			{
-				RewardContainer reward = AdventureModeManager.Instance.CurrentReward;
+				RewardContainer reward = AdventureModeManager.DoesInstanceExist() ? AdventureModeManager.Instance.CurrentReward : null;
 				if (GameManager.ResultGame == GameResultEnum.Win && reward != null)
 					Console.WriteLine("Result: Win; stars {0}; gold +{1}, experience +{2}", string.Join(" ", reward.stars.Select(s => s ? "*" : "-")), reward.awardGold, reward.awardExperience);
 				else
@@ -335,7 +336,7 @@ namespace Host
 		};
 
 		/// <summary>
-		/// Each dialog template knows its type, fades as a widget and has a collider on its ok button.
+		/// Each dialog template knows its type, fades as a widget and has colliders on its buttons.
 		/// </summary>
 		static void Dialogs(DialogWindowManager manager)
 		{
@@ -346,9 +347,9 @@ namespace Host
 					Set(window, "type", type);
 				if (window.GetComponent<UIWidget>() == null)
 					window.gameObject.AddComponent<UIWidget>();
-				UIButton ok = (UIButton)Get(window, "okButton");
-				if (ok != null && ok.GetComponent<Collider>() == null)
-					ok.gameObject.AddComponent<BoxCollider>();
+				foreach (UIButton button in window.GetComponentsInChildren<UIButton>(true))
+					if (button.GetComponent<Collider>() == null)
+						button.gameObject.AddComponent<BoxCollider>();
 			}
 		}
 
@@ -466,7 +467,7 @@ namespace Host
 			Sensor(body, typeof(HeroSensor), "VisibleZone", 8f);
 			Sensor(body, typeof(HeroSensor), "AttackZone", 4f);
 			foreach (FieldInfo field in Fields(HeroClasses[type]).Where(f => f.FieldType == typeof(AbilitiesParticleSystem)))
-				field.SetValue(body.GetComponent<Hero>(), Child(body, field.Name).AddComponent<AbilitiesParticleSystem>());
+				field.SetValue(body.GetComponent<Hero>(), AbilityScene.Effect(body, field.Name, type));
 			Agent(root, typeof(HeroMovementAgent), body);
 			return root;
 		}
@@ -559,7 +560,7 @@ namespace Host
 		/// (Locomotion, AttackAnimation, AbilityAnimation, Death), the parameters that move between them (isAttack,
 		/// isActivatedAbility with abilityNumber, isDie, isStun, isRestart, win) and the events the code listens to.
 		/// </summary>
-		static StandInAnimatorController Controller(string attackHitEvent)
+		static StandInAnimatorController Controller(string attackHitEvent, bool hero = false)
 		{
 			var c = new StandInAnimatorController();
 			c.AddState("Locomotion", "Locomotion", 1f, true).AddEvent(0f, "AnimIdleBegin").AddEvent(1f, "AnimIdleEnd");
@@ -574,9 +575,20 @@ namespace Host
 					.When("isActivatedAbility", StandInAnimatorController.ConditionMode.If)
 					.When("abilityNumber", StandInAnimatorController.ConditionMode.Equals, number);
 			}
-			c.Find("Ability_1").AddEvent(0.5f, "AnimAttackHit").AddEvent(0.5f, "AnimFirstAbilityStart");
-			c.Find("Ability_2").AddEvent(0.5f, "AnimCustomOne").AddEvent(0.5f, "AnimCustomOneEffect").AddEvent(0.5f, "AnimSecondAbilityStart");
-			c.Find("Ability_3").AddEvent(0.5f, "AnimCustomTwo").AddEvent(0.5f, "AnimThirdAbilityStart");
+			if (hero)
+			{
+				// A hero's ability N (AttackTypeEnum First..Third) starts its effect, then hits with AnimCustomN (One..Three).
+				string[] numbers = { "One", "Two", "Three" }, ordinals = { "First", "Second", "Third" };
+				for (int number = 1; number <= 3; number++)
+					c.Find("Ability_" + number).AddEvent(0f, "Anim" + ordinals[number - 1] + "AbilityStart")
+						.AddEvent(0.5f, "AnimCustom" + numbers[number - 1]).AddEvent(0.5f, "AnimCustom" + numbers[number - 1] + "Effect");
+			}
+			else
+			{
+				c.Find("Ability_1").AddEvent(0.5f, "AnimAttackHit").AddEvent(0.5f, "AnimFirstAbilityStart");
+				c.Find("Ability_2").AddEvent(0.5f, "AnimCustomOne").AddEvent(0.5f, "AnimCustomOneEffect").AddEvent(0.5f, "AnimSecondAbilityStart");
+				c.Find("Ability_3").AddEvent(0.5f, "AnimCustomTwo").AddEvent(0.5f, "AnimThirdAbilityStart");
+			}
 			c.Find("Locomotion").AddTransition("Attack").When("isAttack", StandInAnimatorController.ConditionMode.If);
 			c.AddState("Dead", "Death", 2f).AddEvent(0f, "AnimDeadBegin").AddEvent(1f, "AnimDeadEnd");
 			c.AddAnyStateTransition("Dead").When("isDie", StandInAnimatorController.ConditionMode.If);
@@ -593,7 +605,7 @@ namespace Host
 
 		public static StandInAnimatorController HeroController()
 		{
-			StandInAnimatorController c = Controller("AnimAttackHit");
+			StandInAnimatorController c = Controller("AnimAttackHit", true);
 			c.AddState("Win", "Win", 5f).AddEvent(0f, "AnimWinBegin");
 			c.AddAnyStateTransition("Win").When("win", StandInAnimatorController.ConditionMode.If);
 			return c;

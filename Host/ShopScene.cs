@@ -132,7 +132,7 @@ namespace Host
 		static DropChest Chest(GameObject go, string id, DropChestType type, int rewards)
 		{
 			DropChest chest = go.AddComponent<DropChest>();
-			Set(chest, "id", id, "chestName", "chest_name_" + id, "type", type, "presetName", id, "rewardCount", rewards, "dropChestPercent", 10f);
+			Set(chest, "id", id, "chestName", "chest_name_" + id, "type", type, "presetName", id, "rewardCount", rewards, "dropChestPercent", 0.1f);
 			Set(chest, "bottleChance", 1f, "bottleFrom", 1, "bottleTo", 2, "scrollChance", 1f, "scrollFrom", 1, "scrollTo", 2, "thingChance", 2f);
 			Set(chest, "goldChance", 1f, "goldFrom", 20, "goldTo", 60, "runeChance", 0.5f, "runeFrom", 1, "runeTo", 2);
 			return chest;

@@ -558,7 +558,7 @@ public class GlobalMapPanelControl : PanelControl, ICounterControl
         }
         else
         {
-            MenuManager.Instance.OnShowCooperative();
+            MenuManager.Instance.OnShowMultiplayer();
         }
     }
 

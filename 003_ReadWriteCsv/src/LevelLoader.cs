@@ -281,6 +281,10 @@ public class LevelLoader : MonoBehaviour
 				scene = Scenes.Cooperative;
 				break;
 				
+			case "DemonstrationScene":
+				scene = Scenes.Demostration;
+				break;
+				
 			default:
 				scene = Scenes.Menu;
 				break;

@@ -1,6 +1,6 @@
 /// <summary>
 /// The game's scenes. LevelLoader maps them to and from the scene names (LoadScene, MenuScene,
-/// Level_001 ... Level_011, Level_001_winter ..., Level_test, MultiplayerScene, CooperativeScene).
+/// Level_001 ... Level_011, Level_001_winter ..., Level_test, MultiplayerScene, CooperativeScene, DemonstrationScene).
 /// </summary>
 public enum Scenes
 {

@@ -73,7 +73,7 @@ namespace GameServer
 			handlers.Add("tryActivateTrouble", ActivateTrouble);
 			handlers.Add("baseHasBeenDestroyed", (c, p) => End(c, "base destroyed", false));
 			handlers.Add("gameSessionComplete", (c, p) => End(c, "completed", true));
-			handlers.Add("gameSessionLeave", (c, p) => End(c, "left", false));
+			handlers.Add("gameSessionLeave", (c, p) => End(c, "left", false, false));
 			foreach (KeyValuePair<string, string> relay in Relays)
 			{
 				string target = relay.Value;
@@ -147,6 +147,12 @@ namespace GameServer
 			Match match;
 			if (!matches.TryGetValue(connection, out match) || match.Started)
 				return;
+			int gameId = Proto.Decode<OutProtoReadyToStart>(payload).gameId;
+			if (gameId != match.Id)
+			{
+				Console.WriteLine("socket: " + Who(connection) + " is ready for game " + gameId + ", not its game " + match.Id);
+				return;
+			}
 			match.Ready.Add(connection);
 			if (match.Ready.Count < match.Players.Count)
 				return;
@@ -196,15 +202,21 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Ends the connection's match: won says whether this player won (a cooperative match is won or lost by all).
+		/// Ends the connection's match: won says whether this player won (a cooperative match is won or lost by all);
+		/// a player who left has already ended its game and is not told the result.
 		/// </summary>
-		void End(Connection connection, string how, bool won)
+		void End(Connection connection, string how, bool won, bool tellEnder = true)
 		{
 			Match match;
 			if (!matches.TryGetValue(connection, out match))
 				return;
 			foreach (Connection player in match.Players)
 			{
+				if (player == connection && !tellEnder)
+				{
+					matches.Remove(player);
+					continue;
+				}
 				bool winner = match.Cooperative || player == connection ? won : !won;
 				if (winner)
 				{

@@ -37,17 +37,23 @@ public class BattleTests
 	}
 
 	/// <summary>
-	/// The first stage played again once it has a star: no tutorial, so the start dialog comes first and its ok button
-	/// starts the game.
+	/// A player past the tutorial (stages 1 to 4 of episode 1 won with three stars) plays the fifth stage: the start
+	/// dialog comes first and its ok button starts the game. Winning it opens episode 2 (10 stars of episode 1 and a
+	/// star on stage 5).
 	/// </summary>
-	static void ReplayFirstStage()
+	static void PlayFifthStage()
 	{
 		string data = GameRun.Start("Level_001");
 		GameRun.Frames(2);
-		PlayersManager.Instance.SetStarsForStage("1_1", new[] { true, false, false });
+		for (int stage = 1; stage <= 4; stage++)
+			PlayersManager.Instance.SetStarsForStage("1_" + stage, new[] { true, true, true });
+		AdventureModeManager.SelectedStage = AdventureModeManager.Instance.GetStageSettings(1, 5, StageType.Normal);
 		PlayersManager.SaveProfile();
-		GameRun.Start("Level_001", data);
+		PlayerPrefs.Save();
+
+		GameRun.Start("Level_007", data);
 		GameRun.Frames(2);
+		Assert.Equal("1_5", AdventureModeManager.SelectedStage.Id);
 		Assert.Null(HeroManager.CurrentHero);
 		UIButton ok = (UIButton)typeof(DialogWindow).GetField("okButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
 			.GetValue(UnityEngine.Object.FindObjectOfType<StartDialogWindow>());
@@ -56,15 +62,17 @@ public class BattleTests
 		Assert.True(GameRun.Until(() => HeroManager.CurrentHero != null, 30), "the hero spawns once the start dialog is closed");
 	}
 
+	static bool EpisodeTwoOpen
+	{
+		get { return AdventureModeManager.Instance.GetStageSettings(2, 1, StageType.Normal).ConditionUnlock.IsDone(); }
+	}
+
 	[Fact]
 	public void StagePlayedToTheLastWaveIsWonWithStarsGoldAndTheNextStageUnlocked()
 	{
-		GameRun.Start("Level_001");
-		GameRun.Frames(2);
-		Assert.Equal("1_1", AdventureModeManager.SelectedStage.Id);
-		Assert.NotNull(HeroManager.CurrentHero);
+		PlayFifthStage();
 		int goldBefore = PlayersManager.Instance.Gold;
-		Assert.False(AdventureModeManager.Instance.GetStageSettings(1, 2, StageType.Normal).ConditionUnlock.IsDone());
+		Assert.False(EpisodeTwoOpen);
 
 		Assert.True(Fight(() => GameManager.IsGameOver, 200 * Second), "the stage ends");
 
@@ -72,15 +80,15 @@ public class BattleTests
 		Assert.Equal(0, WavesManager.Instance.UnusedEnemiesCount);
 		RewardContainer reward = AdventureModeManager.Instance.CurrentReward;
 		Assert.True(reward.stars[0]);
-		Assert.Equal(reward.stars, PlayersManager.Instance.GetAdventureStars("1_1"));
+		Assert.Equal(reward.stars, PlayersManager.Instance.GetAdventureStars("1_5"));
 		Assert.True(PlayersManager.Instance.Gold >= goldBefore + reward.awardGold, "the reward gold is credited on top of the gold for kills");
-		Assert.True(AdventureModeManager.Instance.GetStageSettings(1, 2, StageType.Normal).ConditionUnlock.IsDone(), "the next stage is unlocked");
+		Assert.True(EpisodeTwoOpen, "the next stage is unlocked");
 	}
 
 	[Fact]
 	public void StageWhoseAltarFallsIsLostWithNothingUnlocked()
 	{
-		string data = GameRun.Start("Level_001");
+		PlayFifthStage();
 		// The player walks the hero away from the route, and the enemies reach the altar.
 		for (int i = 0; i < 3; i++)
 		{
@@ -92,14 +100,14 @@ public class BattleTests
 
 		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
 		Assert.Null(AdventureModeManager.Instance.CurrentReward);
-		Assert.DoesNotContain(true, PlayersManager.Instance.GetAdventureStars("1_1"));
-		Assert.False(AdventureModeManager.Instance.GetStageSettings(1, 2, StageType.Normal).ConditionUnlock.IsDone());
+		Assert.DoesNotContain(true, PlayersManager.Instance.GetAdventureStars("1_5"));
+		Assert.False(EpisodeTwoOpen);
 	}
 
 	[Fact]
 	public void DeadHeroRespawnsAfterTheTimerOrForRunesWhenThereAreEnough()
 	{
-		ReplayFirstStage();
+		PlayFifthStage();
 		Hero hero = HeroManager.CurrentHero;
 
 		// The first death costs no runes and lasts 10 s (RespawnPreferences).

@@ -1,0 +1,229 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Facebook;
+using ProtoSerializableClasses;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The 1v1 match against the game server stand-in: the first player's game runs in the test (GameRun), the second's
+/// in a Host process of its own (SecondClient), both signed in to Facebook as users of their own.
+/// </summary>
+public class MultiplayerTests : IDisposable
+{
+	const string SettingsUrl = "GAME_SETTINGS_URL";
+
+	readonly GameServer.Server server;
+
+	readonly string settings;
+
+	readonly string user = "fb-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	readonly string oldSettingsUrl = Environment.GetEnvironmentVariable(SettingsUrl);
+
+	readonly string oldUser = Environment.GetEnvironmentVariable(FB.UserIdSetting);
+
+	SecondClient opponent;
+
+	public MultiplayerTests()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = new GameServer.Server(port, Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
+		server.Start();
+		settings = server.Url + "/get-settings?time={0}&filename=release/{1}/{2}";
+		Environment.SetEnvironmentVariable(SettingsUrl, settings);
+		Environment.SetEnvironmentVariable(FB.UserIdSetting, user);
+	}
+
+	public void Dispose()
+	{
+		if (opponent != null)
+			opponent.Dispose();
+		StandInPlayer.Quit();
+		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
+		Environment.SetEnvironmentVariable(FB.UserIdSetting, oldUser);
+		server.Dispose();
+	}
+
+	#region Playing
+
+	/// <summary>
+	/// Runs frames until the condition holds, giving the socket threads real time between frames (up to about 20 s).
+	/// </summary>
+	static bool Until(Func<bool> condition, int frames = 2000)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			if (condition())
+				return true;
+			GameRun.Frames(1);
+			System.Threading.Thread.Sleep(10);
+		}
+		return condition();
+	}
+
+	bool Handled(string eventName, string who)
+	{
+		return server.Sockets.Handled().Contains(eventName + " " + who);
+	}
+
+	/// <summary>
+	/// Boots this player's game on the map, connected to the server.
+	/// </summary>
+	static void Boot()
+	{
+		GameRun.Start();
+		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		Assert.True(Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
+	}
+
+	protected void DebugBoot() { Boot(); SignIn(); }
+
+	void SignIn()
+	{
+		Assert.True(FacebookManager.TryLogin("test"));
+		Assert.True(Until(() => RequestManager.IsLoggedIn && server.Sockets.Profile(user) != null));
+	}
+
+	/// <summary>
+	/// The opponent signs in on its Host and looks for a match; this player signs in, opens the multiplayer panel and
+	/// looks for one too: both are paired, load the match, count down and start.
+	/// </summary>
+	void StartMatch()
+	{
+		opponent = new SecondClient(settings, "fb-b-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+		opponent.SignInAndReturnToMap();
+		Boot();
+		SignIn();
+		Assert.True(opponent.Click("multiplayerBtn") && opponent.Click("battleBtn"), opponent.Tail);
+		Assert.True(opponent.WaitFor("Find game"), opponent.Tail);
+
+		Assert.True(GameRun.Click("multiplayerBtn"));
+		Assert.True(GameRun.Click("battleBtn"));
+		Assert.True(Until(() => StandInPlayer.SceneName == MultiplayerScene && GameManager.CurrentState == GameStateEnum.Game), "this player's match starts: " + StandInPlayer.SceneName + " " + RequestManager.GameId + " " + string.Join(", ", server.Sockets.Handled()) + "\n" + opponent.Tail);
+		Assert.True(opponent.WaitFor("Game started"), "the opponent's match starts");
+	}
+
+	const string MultiplayerScene = "MultiplayerScene";
+
+	/// <summary>
+	/// Holds the finger on the button for a few frames, then lifts it (a tap, not a long press).
+	/// </summary>
+	static void Press(string name)
+	{
+		GameObject button = GameRun.Active(name);
+		Assert.NotNull(button);
+		UICamera.Notify(button, "OnPress", true);
+		GameRun.Frames(3);
+		UICamera.Notify(button, "OnPress", false);
+		GameRun.Frames(2);
+	}
+
+	#endregion
+
+	[Fact]
+	public void TwoPlayersLookingForAMatchArePairedInOneGameAndStartItSeeingEachOther()
+	{
+		StartMatch();
+
+		// Each said it was ready for the game id it was given, which the server starts only for the players of that game.
+		Assert.NotNull(RequestManager.GameId);
+		Assert.True(Handled("readyToStartGame", user) && Handled("readyToStartGame", opponent.User));
+		Assert.Equal(HeroType.Lion, RequestManager.MultiplayerSettings.OpponentHeroType);
+
+		// This player's hero and altar appear in the opponent's game, and the opponent's here.
+		Assert.True(opponent.WaitFor("Opponent Hero"), "the opponent sees this player's hero");
+		Assert.True(opponent.WaitFor("Opponent Altar"), "the opponent sees this player's altar");
+		var seen = new System.Collections.Generic.List<PersonInfo>();
+		MultiplayerModeManager.OnOpponentPersonsPositionChangedOnMap += seen.AddRange;
+		Assert.True(Until(() => seen.Any(p => p.type == PersonType.Hero)), "the opponent's hero moves here");
+	}
+
+	[Fact]
+	public void ATroubleSentByOnePlayerRunsInTheOthersGame()
+	{
+		StartMatch();
+
+		// The opponent sends the first trouble of its panel: it runs here.
+		Assert.True(opponent.Click("troublesBtn") && opponent.Click("problemBtn1"));
+		TroubleBase trouble = TroublesManager.Instance.GetTroubleById<TroubleBase>("wave_health");
+		Assert.True(Until(() => trouble.UseCount == 1), "the opponent's trouble runs here");
+
+		// This player uses an ability: its trouble runs in the opponent's game.
+		MultiplayerAbilityBase creation = MultiplayerModeManager.Instance.GetAbilityBy("creation");
+		Assert.True(Until(() => creation.EnoughMana));
+		Press("creationBtn");
+		Assert.True(creation.IsActive);
+		Assert.True(opponent.WaitFor("Trouble creation from the opponent runs"), "this player's trouble runs in the opponent's game");
+	}
+
+	[Fact]
+	public void ADestroyedBaseLosesTheMatchTheOtherWinsAndBothProfilesKeepTheResult()
+	{
+		StartMatch();
+		string other = opponent.User;
+
+		MultiplayerModeManager.Instance.GetComponentInChildren<AltarHero>(true).KillSelf();
+		Assert.True(Until(() => GameManager.IsGameOver), "the match ends here");
+		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
+		Assert.True(opponent.WaitFor("You are WIN!"), "the opponent wins");
+
+		Assert.Equal(1, PlayersManager.Instance.MultiplayerModeGamesLosses);
+		Assert.True(Until(() => server.Sockets.Profile(user).multiplayerModeGamesLosses == 1), "this player's profile keeps the loss");
+		Assert.True(Until(() => server.Sockets.Profile(other).multiplayerModeGamesWinned == 1), "the opponent's profile keeps the win");
+	}
+
+	[Fact]
+	public void APlayerWhoLeavesLosesAndTheOtherWinsWithItsNewRankShown()
+	{
+		StartMatch();
+
+		Assert.True(opponent.Click("pauseBtn") && opponent.Click("giveUpBtn"));
+		Assert.True(Until(() => GameManager.IsGameOver), "the match ends here");
+		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
+		Assert.Equal(1, MultiplayerModeManager.Instance.EndGameResult.currentMultiplayerRank);
+		Assert.True(Until(() => PlayersManager.MultiplayerRank == 1));
+		Assert.Equal("1", GameRun.Active("rankLbl").GetComponent<UILabel>().text);
+		Assert.Equal(1, PlayersManager.Instance.MultiplayerModeGamesWinned);
+
+		// The one who left has ended its game: it is not told a result again.
+		Assert.True(opponent.WaitFor("Result: Leave"));
+		Assert.True(Until(() => server.Sockets.Profile(user).multiplayerModeGamesWinned == 1));
+		Assert.False(opponent.Printed("You are LOSE!"));
+	}
+
+	[Fact]
+	public void ASearchCancelledBeforeAPartnerIsFoundIsDroppedAndThePanelComesBack()
+	{
+		Boot();
+		SignIn();
+		Assert.True(GameRun.Click("multiplayerBtn"));
+		Assert.True(GameRun.Click("battleBtn"));
+		Assert.True(Until(() => Handled("fastStartMultiplayerGame", user)));
+
+		Assert.True(GameRun.Click("cancelBtn"));
+		Assert.True(Until(() => Handled("cancelFastStartMultiplayerGame", user)));
+		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().Any(p => p.IsShow)));
+		Assert.Null(RequestManager.GameId);
+	}
+
+	[Fact]
+	public void WithoutASignInTheMultiplayerButtonAsksForOneAndOpensThePanelAfterIt()
+	{
+		Boot();
+		Assert.True(GameRun.Click("multiplayerBtn"));
+		NeedLoginFBControl login = UnityEngine.Object.FindObjectsOfType<NeedLoginFBControl>().FirstOrDefault(p => p.gameObject.activeInHierarchy);
+		Assert.NotNull(login);
+		Assert.False(UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().Any(p => p.gameObject.activeInHierarchy && p.IsShow));
+
+		UICamera.Tap(login.transform.Find("loginToFbBtn").gameObject);
+		Assert.True(Until(() => RequestManager.IsLoggedIn));
+		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().Any(p => p.IsShow)));
+	}
+}
