@@ -83,8 +83,6 @@ public class MultiplayerTests : IDisposable
 		Assert.True(Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
 	}
 
-	protected void DebugBoot() { Boot(); SignIn(); }
-
 	void SignIn()
 	{
 		Assert.True(FacebookManager.TryLogin("test"));
@@ -104,13 +102,27 @@ public class MultiplayerTests : IDisposable
 		Assert.True(opponent.Click("multiplayerBtn") && opponent.Click("battleBtn"), opponent.Tail);
 		Assert.True(opponent.WaitFor("Find game"), opponent.Tail);
 
-		Assert.True(GameRun.Click("multiplayerBtn"));
+		OpenMultiplayerPanel();
 		Assert.True(GameRun.Click("battleBtn"));
 		Assert.True(Until(() => StandInPlayer.SceneName == MultiplayerScene && GameManager.CurrentState == GameStateEnum.Game), "this player's match starts: " + StandInPlayer.SceneName + " " + RequestManager.GameId + " " + string.Join(", ", server.Sockets.Handled()) + "\n" + opponent.Tail);
 		Assert.True(opponent.WaitFor("Game started"), "the opponent's match starts");
 	}
 
 	const string MultiplayerScene = "MultiplayerScene";
+
+	static bool MultiplayerPanelShown()
+	{
+		return UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().Any(p => p.IsShow);
+	}
+
+	/// <summary>
+	/// The map's multiplayer button opens the multiplayer panel (it takes a few frames to fade in).
+	/// </summary>
+	static void OpenMultiplayerPanel()
+	{
+		Assert.True(GameRun.Click("multiplayerBtn"));
+		Assert.True(Until(MultiplayerPanelShown));
+	}
 
 	/// <summary>
 	/// Holds the finger on the button for a few frames, then lifts it (a tap, not a long press).
@@ -203,13 +215,13 @@ public class MultiplayerTests : IDisposable
 	{
 		Boot();
 		SignIn();
-		Assert.True(GameRun.Click("multiplayerBtn"));
+		OpenMultiplayerPanel();
 		Assert.True(GameRun.Click("battleBtn"));
 		Assert.True(Until(() => Handled("fastStartMultiplayerGame", user)));
 
 		Assert.True(GameRun.Click("cancelBtn"));
 		Assert.True(Until(() => Handled("cancelFastStartMultiplayerGame", user)));
-		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().Any(p => p.IsShow)));
+		Assert.True(Until(() => MultiplayerPanelShown()));
 		Assert.Null(RequestManager.GameId);
 	}
 
@@ -224,6 +236,6 @@ public class MultiplayerTests : IDisposable
 
 		UICamera.Tap(login.transform.Find("loginToFbBtn").gameObject);
 		Assert.True(Until(() => RequestManager.IsLoggedIn));
-		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().Any(p => p.IsShow)));
+		Assert.True(Until(() => MultiplayerPanelShown()));
 	}
 }
