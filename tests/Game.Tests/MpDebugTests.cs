@@ -30,6 +30,7 @@ public class MpDebugTests : IDisposable
 		Assert.True(Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
 		output.WriteLine("logged " + FacebookManager.IsLoggedIn + " " + RequestManager.IsLoggedIn + " avail " + SocketIONetworkConnection.IsServerAvaliable);
 		output.WriteLine("locked " + typeof(UIMenuManager).GetField("lockedButtons", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance).GetValue(UIMenuManager.Instance));
+		foreach (var p in UnityEngine.Object.FindObjectsOfType<PanelControl>(true)) { var f = typeof(PanelControl).GetField("OnStateChanged", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Instance); var d = (Delegate)f.GetValue(p); if (d != null) foreach (var m in d.GetInvocationList()) output.WriteLine("sub " + p.name + " " + p.GetType().Name + " " + p.State + " " + m.Method.Name + " active " + p.gameObject.activeInHierarchy); }
 		var ev = typeof(MenuManager).GetField("NeedShowNeedLoginFB", System.Reflection.BindingFlags.NonPublic|System.Reflection.BindingFlags.Static).GetValue(null);
 		output.WriteLine("ev " + (ev == null ? "null" : ((Delegate)ev).GetInvocationList().Length.ToString()));
 		output.WriteLine("click " + GameRun.Click("multiplayerBtn"));
