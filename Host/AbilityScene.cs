@@ -115,6 +115,8 @@ namespace Host
 				FillTalentTree(filler, component, "parametrButtons");
 			else if (component is StartStagePanelControl)
 				FillBoosters((StartStagePanelControl)component);
+			else if (component is DisplayedEffectsPanelControl)
+				FillEffects(filler, (DisplayedEffectsPanelControl)component);
 		}
 
 		#endregion
@@ -230,7 +232,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The talent node under an ability: three levels, each raising the ability's first value by a quarter; it opens
+		/// The talent node under an ability: three levels, each raising the ability's first value by a quarter (whole
+		/// numbers rounded up); it opens
 		/// once the ability itself is learned.
 		/// </summary>
 		static AbilityParameters Parameter(GameObject ability, string node, ILevel parent, string values)
@@ -250,7 +253,8 @@ namespace Host
 			for (int level = 1; level <= ParameterMaxLevel; level++)
 			{
 				float factor = 1f + 0.25f * level;
-				string raised = string.Join(",", numbers.Select(n => (float.Parse(n, CultureInfo.InvariantCulture) * factor).ToString(CultureInfo.InvariantCulture)));
+				// Whole numbers (a count of enemies) stay whole.
+				string raised = string.Join(",", numbers.Select(n => n.Contains(".") ? (float.Parse(n, CultureInfo.InvariantCulture) * factor).ToString(CultureInfo.InvariantCulture) : ((int)Math.Ceiling(int.Parse(n) * factor)).ToString()));
 				levels[level - 1] = Values(key + "=" + raised);
 			}
 			Set(parameter, "values", levels);
@@ -432,8 +436,13 @@ namespace Host
 				description = SceneFiller.Add(Child(tree.gameObject, descriptionField.Name), descriptionField.FieldType);
 				descriptionField.SetValue(tree, description);
 			}
-			description.gameObject.AddComponent<UIWidget>();
+			if (description.GetComponent<UIWidget>() == null)
+				description.gameObject.AddComponent<UIWidget>();
 			Own(filler, description);
+			// A toggle that moves a widget's anchors stands on that widget.
+			foreach (AncherToggle toggle in description.GetComponentsInChildren<AncherToggle>(true))
+				if (toggle.GetComponent<UIWidget>() == null)
+					toggle.gameObject.AddComponent<UIWidget>();
 			foreach (string button in new[] { "upgradeBtn", "backBtn" })
 			{
 				Component control = (Component)Get(description, button);
@@ -447,6 +456,25 @@ namespace Host
 				go.AddComponent<BoxCollider>();
 				close.SetValue(tree, go.AddComponent<UIEventListener>());
 			}
+		}
+
+		/// <summary>
+		/// A list of the hero's shown effects (abilities, boosts, things): the item it clones a effect, the talent tree's
+		/// with the effect's name, the HUD's an icon.
+		/// </summary>
+		static void FillEffects(SceneFiller filler, DisplayedEffectsPanelControl panel)
+		{
+			if (Get(panel, "itemTemplate") as UnityEngine.Object)
+				return;
+			bool inTree = false;
+			for (Transform t = panel.transform; t != null; t = t.parent)
+				inTree |= t.GetComponent<TalentTreePanelControl>() != null;
+			GameObject prefab = StandInPlayer.CreatePrefab("effectItem");
+			Component item = prefab.AddComponent(inTree ? typeof(TalentTreeDisplayedEffectsPanelItem) : typeof(HudDisplayedEffectsPanelItem));
+			Set(item, "iconSprt", Child(prefab, "icon").AddComponent<UISprite>());
+			if (inTree)
+				Set(item, "nameLbl", Child(prefab, "name").AddComponent<UILabel>());
+			Set(panel, "itemTemplate", item);
 		}
 
 		/// <summary>

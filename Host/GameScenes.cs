@@ -141,6 +141,7 @@ namespace Host
 			LevelScene.Prepare(this, holder);
 			TutorialScene.Prepare(this, holder);
 			MultiplayerScene.Prepare(this, holder);
+			CooperativeScene.Prepare(this, holder);
 			DemoScene.Prepare(this, holder);
 			holder.SetActive(true);
 			foreach (Transform root in holder.transform.Cast<Transform>().ToList())

@@ -38,7 +38,7 @@ namespace Host
 		/// </summary>
 		public static void Prepare(SceneFiller filler, GameObject holder)
 		{
-			if (!StandInPlayer.SceneName.StartsWith("Level_", StringComparison.Ordinal) && StandInPlayer.SceneName != MultiplayerScene.Name)
+			if (!StandInPlayer.SceneName.StartsWith("Level_", StringComparison.Ordinal) && StandInPlayer.SceneName != MultiplayerScene.Name && StandInPlayer.SceneName != CooperativeScene.Name)
 				return;
 			UsePrefabs();
 

@@ -60,8 +60,10 @@ namespace Host
 		{
 			if (component is MenuPanels)
 			{
-				Panel(filler, component, "multiplayerPanel", typeof(MultiplayerMainInfoPanelControl), depth);
-				Panel(filler, component, "findMultiplayerTimerPanel", typeof(MultiplayerTimerPanelControl), depth);
+				// Filled once the menu's own panels are made (Prepare): the sign-in and no-server panels it opens are
+				// the menu's, not its own.
+				pending.Add(Panel(component, "multiplayerPanel", typeof(MultiplayerMainInfoPanelControl)));
+				pending.Add(Panel(component, "findMultiplayerTimerPanel", typeof(MultiplayerTimerPanelControl)));
 			}
 			else if (component is MultiplayerTimerPanelControl)
 			{
@@ -87,8 +89,8 @@ namespace Host
 			}
 			else if (component is GamePanels && StandInPlayer.SceneName == Name)
 			{
-				Panel(filler, component, "endGamePanel", typeof(WinMultiplayerGamePanelConrol), depth);
-				Panel(filler, component, "pausePanel", typeof(MultiplayerPausePanelControl), depth);
+				filler.Fill(Panel(component, "endGamePanel", typeof(WinMultiplayerGamePanelConrol)), depth + 1);
+				filler.Fill(Panel(component, "pausePanel", typeof(MultiplayerPausePanelControl)), depth + 1);
 			}
 		}
 
@@ -98,6 +100,16 @@ namespace Host
 		/// </summary>
 		public static void Prepare(SceneFiller filler, GameObject holder)
 		{
+			foreach (Component panel in pending)
+				filler.Fill(panel, 1);
+			pending.Clear();
+			if (StandInPlayer.SceneName == "MenuScene")
+			{
+				// The sign-in and no-server panels open only through their Show, which wakes them; until then their
+				// buttons are not there to press.
+				foreach (PanelControl panel in holder.GetComponentsInChildren<PanelControl>(true).Where(p => p is NeedLoginFBControl || p is ServerDoesntAvaliableControl))
+					panel.gameObject.SetActive(false);
+			}
 			if (StandInPlayer.SceneName != Name)
 				return;
 			Set(Find<GameModeManager>(holder), "currentMode", GameModeEnum.Multiplayer);
@@ -204,13 +216,19 @@ namespace Host
 
 		#region Helpers
 
-		static void Panel(SceneFiller filler, Component owner, string field, Type type, int depth)
+		static readonly List<Component> pending = new List<Component>();
+
+		/// <summary>
+		/// The panel a field of the owner holds, of the given kind (made when the field is unset).
+		/// </summary>
+		static Component Panel(Component owner, string field, Type type)
 		{
-			if (Get(owner, field) as UnityEngine.Object)
-				return;
+			Component existing = Get(owner, field) as Component;
+			if (existing)
+				return existing;
 			Component made = SceneFiller.Add(Child(owner.gameObject, field), type);
-			filler.Fill(made, depth + 1);
 			Set(owner, field, made);
+			return made;
 		}
 
 		static T Find<T>(GameObject holder) where T : Component

@@ -30,7 +30,6 @@ namespace Host
 		/// </summary>
 		public static void Prepare(SceneFiller filler, GameObject holder)
 		{
-			if (Environment.GetEnvironmentVariable("NO_TUT") == "1") return; // TEMP
 			AdventureModeManager adventure = holder.GetComponentInChildren<AdventureModeManager>(true);
 			if (adventure == null || !StandInPlayer.SceneName.StartsWith("Level_", StringComparison.Ordinal))
 				return;

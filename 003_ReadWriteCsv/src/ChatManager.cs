@@ -39,6 +39,7 @@ public class ChatManager : SingletonMonoBehaviour<ChatManager>
     public void Say(ChatMessages msgType)
     {
         this.Hear(msgType);
+        SingletonMonoBehaviour<RequestManager>.Instance.SendChatMessage(PlayersManager.UserName, this.GetMsgTextByType(msgType));
     }
 
     private void Hear(ChatMessages msgType)

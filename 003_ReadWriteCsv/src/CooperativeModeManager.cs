@@ -138,6 +138,8 @@ public class CooperativeModeManager : SingletonMonoBehaviour<CooperativeModeMana
         GameManager.OnGameOver += GameOver;
 
         GamePersonInfoPanelControl.OnShowInfo += NeedShowAttackResult;
+
+        InitStartGameSession();
     }
 
     /// <summary>

@@ -767,11 +767,11 @@ public class RequestManager : SingletonMonoBehaviour<RequestManager>
     static void RunCooperativeGame(IMessage msg)
     {
         var data = ProtoLoader.Deserialize<InProtoRunCooperativeGame>(msg.GetData());
-        Debugging.DebugLog("RequestManager class", "RunCooperativeGame()", "Run game with", data.alliesInfo.Length, "allies", data.opponentsInfo.Length, "opponents, I is game server -", data.isGameServer);
         // The id and settings are stored before the event, so subscribers can read GameId and
         // CooperativeSettings right away.
         gameId = data.gameId;
         CooperativeSettings.Init(data);
+        Debugging.DebugLog("RequestManager class", "RunCooperativeGame()", "Run game with", CooperativeSettings.Allies.Length, "allies", CooperativeSettings.Opponents.Length, "opponents, I is game server -", data.isGameServer);
 
         if (OnRunCooperativeGame != null)
             OnRunCooperativeGame();

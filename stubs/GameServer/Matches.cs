@@ -81,6 +81,7 @@ namespace GameServer
 			}
 			foreach (string log in LogEvents)
 				handlers.Add(log, (c, p) => { });
+			AddCooperativeHandlers();
 		}
 
 		void Find(Connection connection, bool cooperative, ProtoUserInfo info)
@@ -169,6 +170,8 @@ namespace GameServer
 					Send(player, "needSpawnMainHero", new InProtoSpawnMainHero { uniquePersonId = ++lastPersonId });
 				}
 			}
+			if (match.Cooperative)
+				StartCooperativeWave(match);
 			Console.WriteLine("socket: game " + match.Id + " started");
 		}
 

@@ -149,8 +149,12 @@ public class AbilityTests
 		Assert.Equal(2, hero.Things.Count(t => t.Id == "bottle_life_1"));
 		Assert.True(GameRun.Until(() => EnemyManager.Instance.EnemiesInGame.Length > 0, 30 * Second));
 		Enemy enemy = EnemyManager.Instance.EnemiesInGame[0];
-		while (hero.Health > hero.MaxHealth / 2)
+		Assert.True(GameRun.Until(() =>
+		{
 			AttackManager.Instance.Hit(enemy, hero, DamageTypeEnum.Physics, 50f);
+			return hero.Health < hero.MaxHealth / 2;
+		}, 60), "the enemy's hits wound the hero");
+		GameRun.Frames(1);
 		int health = hero.Health;
 
 		Assert.True(GameRun.Click("thing1Btn"));
@@ -161,6 +165,7 @@ public class AbilityTests
 
 		// The second bottle waits for the cooldown (30 s).
 		AttackManager.Instance.Hit(enemy, hero, DamageTypeEnum.Physics, 50f);
+		GameRun.Frames(1);
 		Assert.True(GameRun.Click("thing1Btn"));
 		Assert.Equal(1, hero.Things.Count(t => t.Id == "bottle_life_1"));
 		Assert.True(GameRun.Until(() => ThingsManager.Instance.GetLockedThing("bottle_life_1") == null, 31 * Second));

@@ -81,6 +81,8 @@ public class MultiplayerTests : IDisposable
 		GameRun.Start();
 		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		Assert.True(Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
+		// The map's buttons answer once the map has faded in.
+		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<GlobalMapPanelControl>().Any(p => p.IsShow)));
 	}
 
 	void SignIn()
@@ -105,7 +107,7 @@ public class MultiplayerTests : IDisposable
 		OpenMultiplayerPanel();
 		Assert.True(GameRun.Click("battleBtn"));
 		Assert.True(Until(() => StandInPlayer.SceneName == MultiplayerScene && GameManager.CurrentState == GameStateEnum.Game), "this player's match starts: " + StandInPlayer.SceneName + " " + RequestManager.GameId + " " + string.Join(", ", server.Sockets.Handled()) + "\n" + opponent.Tail);
-		Assert.True(opponent.WaitFor("Game started"), "the opponent's match starts");
+		Assert.True(Until(() => opponent.Printed("Game started")), "the opponent's match starts");
 	}
 
 	const string MultiplayerScene = "MultiplayerScene";
@@ -150,8 +152,8 @@ public class MultiplayerTests : IDisposable
 		Assert.Equal(HeroType.Lion, RequestManager.MultiplayerSettings.OpponentHeroType);
 
 		// This player's hero and altar appear in the opponent's game, and the opponent's here.
-		Assert.True(opponent.WaitFor("Opponent Hero"), "the opponent sees this player's hero");
-		Assert.True(opponent.WaitFor("Opponent Altar"), "the opponent sees this player's altar");
+		Assert.True(Until(() => opponent.Printed("Opponent Hero")), "the opponent sees this player's hero");
+		Assert.True(Until(() => opponent.Printed("Opponent Altar")), "the opponent sees this player's altar");
 		var seen = new System.Collections.Generic.List<PersonInfo>();
 		MultiplayerModeManager.OnOpponentPersonsPositionChangedOnMap += seen.AddRange;
 		Assert.True(Until(() => seen.Any(p => p.type == PersonType.Hero)), "the opponent's hero moves here");
@@ -172,7 +174,7 @@ public class MultiplayerTests : IDisposable
 		Assert.True(Until(() => creation.EnoughMana));
 		Press("creationBtn");
 		Assert.True(creation.IsActive);
-		Assert.True(opponent.WaitFor("Trouble creation from the opponent runs"), "this player's trouble runs in the opponent's game");
+		Assert.True(Until(() => opponent.Printed("Trouble creation from the opponent runs")), "this player's trouble runs in the opponent's game");
 	}
 
 	[Fact]
@@ -181,10 +183,10 @@ public class MultiplayerTests : IDisposable
 		StartMatch();
 		string other = opponent.User;
 
-		MultiplayerModeManager.Instance.GetComponentInChildren<AltarHero>(true).KillSelf();
+		UnityEngine.Object.FindObjectOfType<AltarHero>().KillSelf();
 		Assert.True(Until(() => GameManager.IsGameOver), "the match ends here");
 		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
-		Assert.True(opponent.WaitFor("You are WIN!"), "the opponent wins");
+		Assert.True(Until(() => opponent.Printed("You are WIN!")), "the opponent wins");
 
 		Assert.Equal(1, PlayersManager.Instance.MultiplayerModeGamesLosses);
 		Assert.True(Until(() => server.Sockets.Profile(user).multiplayerModeGamesLosses == 1), "this player's profile keeps the loss");
@@ -205,7 +207,7 @@ public class MultiplayerTests : IDisposable
 		Assert.Equal(1, PlayersManager.Instance.MultiplayerModeGamesWinned);
 
 		// The one who left has ended its game: it is not told a result again.
-		Assert.True(opponent.WaitFor("Result: Leave"));
+		Assert.True(Until(() => opponent.Printed("Result: Leave")));
 		Assert.True(Until(() => server.Sockets.Profile(user).multiplayerModeGamesWinned == 1));
 		Assert.False(opponent.Printed("You are LOSE!"));
 	}

@@ -1,0 +1,120 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+	/// <summary>
+	/// What the scene files hold for the cooperative match. In the menu: the cooperative panel (its battle button) and
+	/// the search timer with its background light template. In CooperativeScene (built on the level's setup,
+	/// LevelScene.Prepare): the cooperative mode, the chat (ChatManager with its message lines, the chat panel's
+	/// buttons firstBtn..sixthBtn opened by openMessagesBtn) and the pause panel with its give-up button.
+	/// </summary>
+	public static class CooperativeScene
+	{
+		public const string Name = "CooperativeScene";
+
+		/// <summary>
+		/// The chat lines ChatManager shows.
+		/// </summary>
+		const int ChatLines = 3;
+
+		/// <summary>
+		/// Called by the scene filler once the roots of a scene are made and filled, before they wake.
+		/// </summary>
+		public static void Prepare(SceneFiller filler, GameObject holder)
+		{
+			MenuPanels menu = Find<MenuPanels>(holder);
+			if (menu != null)
+			{
+				Panel(filler, menu, "cooperativePanel", typeof(CooperativeMainInfoPanelControl));
+				CooperativeTimerPanelControl timer = (CooperativeTimerPanelControl)Panel(filler, menu, "findCooperativeTimerPanel", typeof(CooperativeTimerPanelControl));
+				GameObject light = StandInPlayer.CreatePrefab("LightEffectOnTimerBackground");
+				light.AddComponent<UISprite>();
+				Set(light.AddComponent<LightEffectOnTimerBackground>(), "curve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+				Set(timer, "lightTemplates", light);
+				Set(timer, "searchingInfoKey", "{0} s / {1} s");
+			}
+			if (StandInPlayer.SceneName != Name)
+				return;
+			Set(Find<GameModeManager>(holder), "currentMode", GameModeEnum.Cooperative);
+
+			GameObject chat = new GameObject("ChatManager");
+			chat.transform.parent = holder.transform;
+			ChatManager manager = chat.AddComponent<ChatManager>();
+			var lines = (System.Collections.Generic.List<UILabel>)Get(manager, "messageLbls");
+			for (int i = 0; i < ChatLines; i++)
+				lines.Add(Child(chat, "messageLbl" + (i + 1)).AddComponent<UILabel>());
+
+			GamePanels panels = Find<GamePanels>(holder);
+			if (panels != null)
+				Panel(filler, panels, "pausePanel", typeof(CooperativePausePanelControl));
+			Log();
+		}
+
+		/// <summary>
+		/// Tells on the console how the match goes: the role, the start, the base, heroes and enemies, chat lines, the result.
+		/// </summary>
+		static void Log()
+		{
+			Console.WriteLine("Cooperative game {0}, game server: {1}", RequestManager.GameId, RequestManager.CooperativeSettings.IsGameServer);
+			RequestManager.OnStartGame += () => Console.WriteLine("Cooperative game started");
+			RequestManager.OnGameServerChanged += server => Console.WriteLine("Game server now: {0}", server);
+			RequestManager.OnNeedSpawnMainBase += id => Console.WriteLine("Cooperative base {0}", id);
+			RequestManager.OnNeedSpawnAllyHero += ally => Console.WriteLine("Ally hero {0} appeared", ally.uniquePersonId);
+			RequestManager.OnNeedSpawnEnemy += enemy => Console.WriteLine("Cooperative enemy {0} appeared: {1}", enemy.uniquePersonId, enemy.enemyData);
+			RequestManager.OnNeedDestroyEnemy += id => Console.WriteLine("Cooperative enemy {0} died on the other side", id);
+			RequestManager.OnUpdateChatActivity += line => Console.WriteLine("Chat from {0}: {1}", line.userName, line.message);
+			EnemyManager.OnEnemyKilled += enemy => Console.WriteLine("Cooperative enemy {0} killed", enemy.PersonId);
+		}
+
+		#region Helpers
+
+		static Component Panel(SceneFiller filler, Component owner, string field, Type type)
+		{
+			Component existing = Get(owner, field) as Component;
+			if (existing != null && existing.GetType() == type)
+				return existing;
+			Component made = SceneFiller.Add(Child(owner.gameObject, field), type);
+			filler.Fill(made, 1);
+			Set(owner, field, made);
+			return made;
+		}
+
+		static T Find<T>(GameObject holder) where T : Component
+		{
+			return holder.GetComponentsInChildren<T>(true).FirstOrDefault();
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = parent.transform;
+			return child;
+		}
+
+		static FieldInfo Field(object target, string name)
+		{
+			for (Type type = target.GetType(); type != null && type != typeof(object); type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (field != null)
+					return field;
+			}
+			throw new MissingFieldException(target.GetType().Name, name);
+		}
+
+		static void Set(object target, string name, object value)
+		{
+			Field(target, name).SetValue(target, value);
+		}
+
+		static object Get(object target, string name)
+		{
+			return Field(target, name).GetValue(target);
+		}
+
+		#endregion
+	}
+}
