@@ -521,11 +521,15 @@ namespace Host
 			};
 			AbilitiesManager.OnAbilitySelected += delegate(AbilityBase ability, Hero hero)
 			{
+				if (ability == null || hero == null)
+					return;
 				Snapshot();
 				Console.WriteLine("Ability {0} of {1} selected: touch its target", ability.Id, hero.Type);
 			};
 			AbilitiesManager.OnAbilityActivated += delegate(AbilityBase ability, Hero hero)
 			{
+				if (ability == null || hero == null)
+					return;
 				AbilityCooldownBase cooldown = ability as AbilityCooldownBase;
 				Console.WriteLine("Ability {0} of {1} used: mana {2}/{3}{4}", ability.Id, hero.Type, hero.Mana, hero.MaxMana,
 					cooldown != null && cooldown.CooldownTimer.IsStarted ? ", cooling down" : string.Empty);
@@ -533,6 +537,8 @@ namespace Host
 			};
 			AbilitiesManager.OnAbilityLevelChanged += delegate(AbilityBase ability, Hero hero)
 			{
+				if (ability == null || hero == null)
+					return;
 				Console.WriteLine("Talent {0} of {1}: level {2}; free points {3}", ability.Id, hero.Type, ability.LevelSum, hero.UpgradeFreePoints);
 			};
 			ThingBottle.OnUseThingBottle += delegate(ThingBottle bottle)

@@ -39,6 +39,21 @@ namespace Host
 			if (StandInPlayer.SceneName != Name)
 				return;
 			Set(Find<GameModeManager>(holder), "currentMode", GameModeEnum.Cooperative);
+			// The server tells when the hero spawns (needSpawnMainHero) and spawns the enemies: the scene's own waves and
+			// its hero at the game's start stay off.
+			Set(Find<HeroManager>(holder), "spawnHeroByStartGameEvent", false);
+			Find<WavesManager>(holder).ManualMode = true;
+
+			// The match's route and spawn point are the level's (LevelScene.Prepare), not blank ones of their own.
+			CooperativeModeManager cooperative = Find<CooperativeModeManager>(holder);
+			foreach (string field in new[] { "route", "spawnPoint" })
+			{
+				Component own = (Component)Get(cooperative, field);
+				if (own != null && own.transform.parent == cooperative.transform)
+					UnityEngine.Object.DestroyImmediate(own.gameObject);
+			}
+			Set(cooperative, "route", holder.transform.Find("Route_1").GetComponent<Route>());
+			Set(cooperative, "spawnPoint", holder.transform.Find("SpawnPoint_1").GetComponent<SpawnPoint>());
 
 			GameObject chat = new GameObject("ChatManager");
 			chat.transform.parent = holder.transform;

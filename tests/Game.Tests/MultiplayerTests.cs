@@ -101,7 +101,10 @@ public class MultiplayerTests : IDisposable
 		opponent.SignInAndReturnToMap();
 		Boot();
 		SignIn();
-		Assert.True(opponent.Click("multiplayerBtn") && opponent.Click("battleBtn"), opponent.Tail);
+		// The multiplayer panel's buttons answer once it has faded in: the player taps again until the search begins.
+		Assert.True(opponent.Click("multiplayerBtn"), opponent.Tail);
+		for (int i = 0; i < 10 && !opponent.Printed("Find game"); i++)
+			opponent.Click("battleBtn");
 		Assert.True(opponent.WaitFor("Find game"), opponent.Tail);
 
 		OpenMultiplayerPanel();
@@ -154,9 +157,8 @@ public class MultiplayerTests : IDisposable
 		// This player's hero and altar appear in the opponent's game, and the opponent's here.
 		Assert.True(Until(() => opponent.Printed("Opponent Hero")), "the opponent sees this player's hero");
 		Assert.True(Until(() => opponent.Printed("Opponent Altar")), "the opponent sees this player's altar");
-		var seen = new System.Collections.Generic.List<PersonInfo>();
-		MultiplayerModeManager.OnOpponentPersonsPositionChangedOnMap += seen.AddRange;
-		Assert.True(Until(() => seen.Any(p => p.type == PersonType.Hero)), "the opponent's hero moves here");
+		UILabel opponentLevel = UnityEngine.Object.FindObjectOfType<OpponentIconHUDcontrol>().transform.Find("levelLbl").GetComponent<UILabel>();
+		Assert.True(Until(() => opponentLevel.text == "1"), "the opponent's hero shows here");
 	}
 
 	[Fact]
@@ -220,6 +222,7 @@ public class MultiplayerTests : IDisposable
 		OpenMultiplayerPanel();
 		Assert.True(GameRun.Click("battleBtn"));
 		Assert.True(Until(() => Handled("fastStartMultiplayerGame", user)));
+		Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<MultiplayerTimerPanelControl>().IsShow));
 
 		Assert.True(GameRun.Click("cancelBtn"));
 		Assert.True(Until(() => Handled("cancelFastStartMultiplayerGame", user)));
@@ -236,6 +239,7 @@ public class MultiplayerTests : IDisposable
 		Assert.NotNull(login);
 		Assert.False(UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().Any(p => p.gameObject.activeInHierarchy && p.IsShow));
 
+		Assert.True(Until(() => login.IsShow));
 		UICamera.Tap(login.transform.Find("loginToFbBtn").gameObject);
 		Assert.True(Until(() => RequestManager.IsLoggedIn));
 		Assert.True(Until(() => MultiplayerPanelShown()));
