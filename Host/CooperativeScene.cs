@@ -62,6 +62,22 @@ namespace Host
 			for (int i = 0; i < ChatLines; i++)
 				lines.Add(Child(chat, "messageLbl" + (i + 1)).AddComponent<UILabel>());
 
+			// The match's HUD shows the shared base's health, not the waves' progress.
+			foreach (GamePanelControl game in holder.GetComponentsInChildren<GamePanelControl>(true))
+			{
+				HUDPanelControl old = Get(game, "hudPanel") as HUDPanelControl;
+				if (old == null || old is CooperativeHUDPanelControl)
+					continue;
+				CooperativeHUDPanelControl hud = old.gameObject.AddComponent<CooperativeHUDPanelControl>();
+				for (Type type = typeof(HUDPanelControl); type != null && type.Assembly == typeof(HUDPanelControl).Assembly; type = type.BaseType)
+					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						field.SetValue(hud, field.GetValue(old));
+				UnityEngine.Object.DestroyImmediate(old);
+				Set(hud, "altar", Get(cooperative, "altar"));
+				filler.Fill(hud, 2);
+				Set(game, "hudPanel", hud);
+			}
+
 			GamePanels panels = Find<GamePanels>(holder);
 			if (panels != null)
 				Panel(filler, panels, "pausePanel", typeof(CooperativePausePanelControl));

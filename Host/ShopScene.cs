@@ -48,6 +48,11 @@ namespace Host
 		static readonly string[] ThingGroups = { "Items", "Consumables" };
 
 		/// <summary>
+		/// Boosts for sale, one price a boost template of BoostsManager (price id = boost id), bought for runes.
+		/// </summary>
+		static readonly string[] Boosts = { "boost_luck", "boost_rage", "boost_second_chance" };
+
+		/// <summary>
 		/// The shop's equipment slots, in the order of ThingsManager's inventory, and their masks.
 		/// </summary>
 		static readonly string[] InventorySlots = { "shopWeaponSlot", "shopClothesSlot", "shopArmorSlot", "shopJewelSlot", "shopShoesSlot", "shopConsumableSlot1", "shopConsumableSlot2" };
@@ -98,6 +103,8 @@ namespace Host
 			SceneFiller.Set(Price<StoreChestPrice>(go, "silver_chest", "Chests/Silver"), "chestId", "silver");
 			SceneFiller.Set(Price<StoreChestPrice>(go, "gold_chest", "Chests/Gold"), "chestId", "gold");
 			Price<StoreHeroRespawnPrice>(go, "hero_respawn", "Heroes/Respawn");
+			foreach (string boost in Boosts)
+				SceneFiller.Set(Price<StoreBoostPrice>(go, boost, "Boosts/Boosts"), "boostId", boost);
 			SceneFiller.Set(Price<StoreGoldPackPrice>(go, "gold_pack_1", "Gold/Packs"), "itemIconName", "gold_pack_1_icon");
 			StoreRunePackPrice runePack = Price<StoreRunePackPrice>(go, "rune_pack_1", "Rune/Packs");
 			SceneFiller.Set(runePack, "itemIconName", "rune_pack_1_icon");
@@ -179,7 +186,7 @@ namespace Host
 			{
 				TabButton(go, "specialTab", ShopType.Special, ItemsTab<ShopItemsTab>(filler, go, "itemsTab", ShopType.Special, description, exchange)),
 				TabButton(go, "recommendTab", ShopType.Recommend, ItemsTab<ShopRecommendTab>(filler, go, "recommendedTab", ShopType.Recommend, description, exchange)),
-				TabButton(go, "boostersTab", ShopType.Boosters, Own(filler, Tab<ShopBoostersTab>(filler, go, "boostsTab", ShopType.Boosters))),
+				TabButton(go, "boostersTab", ShopType.Boosters, BoostersTab(filler, go)),
 				TabButton(go, "chestsTab", ShopType.Chests, ChestsTab(filler, panel, description))
 			};
 			SceneFiller.Set(panel, "tabsButtons", buttons);
@@ -250,6 +257,26 @@ namespace Host
 			SceneFiller.Set(tab, "itemTemplate", item);
 			Own(filler, tab, 0);
 			return tab;
+		}
+
+		/// <summary>
+		/// The boosters tab: one item a boost, each with its own info panel; the item's buy button is "{boostId}BuyBtn".
+		/// </summary>
+		static ShopBoostersTab BoostersTab(SceneFiller filler, GameObject parent)
+		{
+			ShopBoostersTab tab = Tab<ShopBoostersTab>(filler, parent, "boostsTab", ShopType.Boosters);
+			var items = new ShopBoostItem[Boosts.Length];
+			for (int i = 0; i < items.Length; i++)
+			{
+				items[i] = Child(tab.gameObject, Boosts[i]).AddComponent<ShopBoostItem>();
+				Set(items[i], "priceId", Boosts[i], "costPrefix", "(rune) ", "countTitleLocalization", "MS_Shop_boost_count", "flyEffectIds", new string[0]);
+				GameObject buy = Child(items[i].gameObject, Boosts[i] + "BuyBtn");
+				buy.AddComponent<BoxCollider>();
+				SceneFiller.Set(items[i], "buyButton", buy.AddComponent<UIButton>());
+				Own(filler, items[i], 0);
+			}
+			SceneFiller.Set(tab, "items", items);
+			return Own(filler, tab);
 		}
 
 		static ShopChestsTab ChestsTab(SceneFiller filler, ShopPanelControl panel, ThingDescriptionControl description)

@@ -122,6 +122,33 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void BuyingABoostDebitsItsRunesForOneMoreAndTooFewRunesAreRefused()
+	{
+		Boot();
+		SetRune(7);
+		OpenShop();
+		Assert.True(GameRun.Click("boostersTab"));
+		GameRun.Frames(5);
+		int owned = Player.HowManyBoostsIHave("boost_luck");
+
+		// boost_luck costs 5 runes (PricePreferences); the item's count shows the boosts owned.
+		Assert.True(GameRun.Click("boost_luckBuyBtn"));
+		Assert.Equal(2, Player.Rune);
+		Assert.Equal(owned + 1, Player.HowManyBoostsIHave("boost_luck"));
+		Assert.StartsWith("StoreBoostPrice+BuyBoosReasonChange,7,-5,boost_luck", Reasons("rune").Last());
+		ShopBoostItem item = UnityEngine.Object.FindObjectsOfType<ShopBoostItem>().Single(i => i.name == "boost_luck");
+		Assert.Equal((owned + 1).ToString(), ((UILabel)Field(item, "count")).text);
+
+		// Two runes are short of another: nothing is debited or added, and the rune store opens instead.
+		int reasons = Reasons("rune").Length;
+		Assert.True(GameRun.Click("boost_luckBuyBtn"));
+		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectOfType<GameStorePanelControl>().IsShow));
+		Assert.Equal(2, Player.Rune);
+		Assert.Equal(owned + 1, Player.HowManyBoostsIHave("boost_luck"));
+		Assert.Equal(reasons, Reasons("rune").Length);
+	}
+
+	[Fact]
 	public void SellingAThingFromTheBagCreditsItsSellPrice()
 	{
 		string data = Boot();

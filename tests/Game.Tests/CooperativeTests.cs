@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Facebook;
+using ProtoSerializableClasses;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The cooperative match against the game server stand-in: this player's game runs in the test (GameRun), the partner's
+/// in a Host process of its own (SecondClient). The partner looks for a game first, so the server makes it the game
+/// server.
+/// </summary>
+public class CooperativeTests : IDisposable
+{
+	const string SettingsUrl = "GAME_SETTINGS_URL";
+
+	const string Scene = "CooperativeScene";
+
+	readonly GameServer.Server server;
+
+	readonly string settings;
+
+	readonly string user = "fb-c-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+	readonly string oldSettingsUrl = Environment.GetEnvironmentVariable(SettingsUrl);
+
+	readonly string oldUser = Environment.GetEnvironmentVariable(FB.UserIdSetting);
+
+	SecondClient partner;
+
+	public CooperativeTests()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = new GameServer.Server(port, Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
+		server.Start();
+		settings = server.Url + "/get-settings?time={0}&filename=release/{1}/{2}";
+		Environment.SetEnvironmentVariable(SettingsUrl, settings);
+		Environment.SetEnvironmentVariable(FB.UserIdSetting, user);
+	}
+
+	public void Dispose()
+	{
+		if (partner != null)
+			partner.Dispose();
+		StandInPlayer.Quit();
+		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
+		Environment.SetEnvironmentVariable(FB.UserIdSetting, oldUser);
+		server.Dispose();
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds, giving the socket threads real time between frames (up to about 10 s).
+	/// </summary>
+	static bool Until(Func<bool> condition, int frames = 1000)
+	{
+		for (int i = 0; i < frames; i++)
+		{
+			if (condition())
+				return true;
+			GameRun.Frames(1);
+			System.Threading.Thread.Sleep(10);
+		}
+		return condition();
+	}
+
+	bool Handled(string eventName, string who)
+	{
+		return server.Sockets.Handled().Contains(eventName + " " + who);
+	}
+
+	/// <summary>
+	/// The partner signs in on its Host and looks for a cooperative game from the map's cooperative panel; this player
+	/// boots, signs in and does the same: both are paired in one game, load it, say they are ready and start it.
+	/// </summary>
+	void StartMatch()
+	{
+		partner = new SecondClient(settings, "fb-d-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+		partner.SignInAndReturnToMap();
+		Assert.True(partner.Click("cooperativeBtn") && partner.Click("battleBtn"), partner.Tail);
+		Assert.True(partner.WaitFor("FindCooperativeGame()"), partner.Tail);
+
+		GameRun.Start();
+		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && RequestManager.CanDoRequest && FacebookManager.IsInitialized));
+		Assert.True(FacebookManager.TryLogin("test"));
+		Assert.True(Until(() => RequestManager.IsLoggedIn));
+		Assert.True(GameRun.Click("cooperativeBtn"));
+		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<CooperativeMainInfoPanelControl>().Any(p => p.IsShow)));
+		Assert.True(GameRun.Click("battleBtn"));
+		Assert.True(Until(() => StandInPlayer.SceneName == Scene && GameManager.CurrentState == GameStateEnum.Game), "this player's match starts\n" + partner.Tail);
+		Assert.True(partner.WaitFor("Cooperative game started", 10), "the partner's match starts\n" + partner.Tail);
+	}
+
+	[Fact]
+	public void TwoPlayersLookingForACooperativeGameJoinOneWithTheFirstAsItsGameServer()
+	{
+		StartMatch();
+
+		Assert.NotNull(RequestManager.GameId);
+		Assert.True(partner.Printed("Cooperative game " + RequestManager.GameId + ", game server: True"), partner.Tail);
+		Assert.False(RequestManager.CooperativeSettings.IsGameServer);
+		Assert.Single(RequestManager.CooperativeSettings.Allies);
+		Assert.Empty(RequestManager.CooperativeSettings.Opponents);
+		Assert.True(Handled("readyToStartGame", user) && Handled("readyToStartGame", partner.User));
+
+		// The server's hero id is this player's hero's, and the hero is reported to the partner, whose ally it is there.
+		Assert.True(Until(() => HeroManager.Instance.CurrentHero != null));
+		Assert.True(partner.WaitFor("Ally hero " + HeroManager.Instance.CurrentHero.PersonId + " appeared", 10), partner.Tail);
+	}
+
+	[Fact]
+	public void AnEnemySpawnedOnTheGameServerAppearsHereAndItsDeathHereIsReportedBack()
+	{
+		StartMatch();
+
+		Enemy enemy = null;
+		Assert.True(Until(() => (enemy = EnemyManager.Instance.EnemiesInGame.FirstOrDefault()) != null), "an enemy appears here");
+		Assert.True(partner.Printed("Cooperative enemy " + enemy.PersonId + " appeared"), partner.Tail);
+		// The game server is told the enemies' moves; this client plays them.
+		Assert.True(enemy.IsClientControlled);
+
+		enemy.KillSelf();
+		Assert.True(Until(() => Handled("enemyIsDead", user)));
+		Assert.True(partner.WaitFor("Cooperative enemy " + enemy.PersonId + " died on the other side", 10), partner.Tail);
+		Assert.True(partner.WaitFor("Cooperative enemy " + enemy.PersonId + " killed", 10), partner.Tail);
+	}
+
+	[Fact]
+	public void AChatLineSaidByThePartnerIsKeptHere()
+	{
+		StartMatch();
+
+		Assert.True(partner.Click("openMessagesBtn") && partner.Click("secondBtn"), partner.Tail);
+		Assert.True(Until(() => RequestManager.CooperativeSettings.Chat.Any(line => line.message == "Go! Go! Go!")), "the line reaches this player");
+	}
+}
