@@ -199,8 +199,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Tells on the console how the match goes: the search, the start, the opponent's persons and values, troubles
-		/// sent and received, the result and the rank.
+		/// Tells on the console how the match goes: the opponent's persons and values, the abilities used and the troubles
+		/// received (the search, the start, the result and the rank are logged by the game itself).
 		/// </summary>
 		static void Log()
 		{

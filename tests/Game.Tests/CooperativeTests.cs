@@ -109,8 +109,8 @@ public class CooperativeTests : IDisposable
 		Assert.True(Handled("readyToStartGame", user) && Handled("readyToStartGame", partner.User));
 
 		// The server's hero id is this player's hero's, and the hero is reported to the partner, whose ally it is there.
-		Assert.True(Until(() => HeroManager.Instance.CurrentHero != null));
-		Assert.True(partner.WaitFor("Ally hero " + HeroManager.Instance.CurrentHero.PersonId + " appeared", 10), partner.Tail);
+		Assert.True(Until(() => HeroManager.CurrentHero != null));
+		Assert.True(partner.WaitFor("Ally hero " + HeroManager.CurrentHero.PersonId + " appeared", 10), partner.Tail);
 	}
 
 	[Fact]

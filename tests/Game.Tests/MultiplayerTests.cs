@@ -237,7 +237,7 @@ public class MultiplayerTests : IDisposable
 		Assert.True(GameRun.Click("multiplayerBtn"));
 		NeedLoginFBControl login = UnityEngine.Object.FindObjectsOfType<NeedLoginFBControl>().FirstOrDefault(p => p.gameObject.activeInHierarchy);
 		Assert.NotNull(login);
-		Assert.False(UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().Any(p => p.gameObject.activeInHierarchy && p.IsShow));
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>(), p => p.gameObject.activeInHierarchy && p.IsShow);
 
 		Assert.True(Until(() => login.IsShow));
 		UICamera.Tap(login.transform.Find("loginToFbBtn").gameObject);
