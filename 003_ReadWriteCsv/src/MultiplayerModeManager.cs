@@ -239,6 +239,13 @@ public class MultiplayerModeManager : SingletonMonoBehaviour<MultiplayerModeMana
 	{
 		t.OnTimeOutTick -= SendPositions;
 
+		// Each tracked person's current place goes in the batch.
+		foreach (GamePerson person in personsInGame)
+		{
+			if (person != null)
+				positions.Add(new ProtoPersonPosition(person.PersonId, person.Position, person.MoveSpeed, person.MoveSpeed));
+		}
+
 		if (positions.Count > 0)
 		{
 			SingletonMonoBehaviour<RequestManager>.Instance.UpdatePositions(positions.ToArray());
