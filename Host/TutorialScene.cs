@@ -14,15 +14,20 @@ namespace Host
 	/// Part 1 (stage 1): walk to the portal, fight the first wave, defend the altar from the second.
 	/// Part 2 (stage 2): fight a wave, watch the next one come. Part 3 (stage 3): the trolls at their portal, watch the
 	/// next wave come, the boss behind the barrier. Part 4 (stage 4): two waves in turn.
-	/// The Host tells on the console each quest as it starts and ends, where the portal shows on the screen, and
-	/// the end of the part; a quest's dialog is answered with `click okButton`.
+	/// The Host tells on the console each quest as it starts and ends, where the portal shows on the screen, where the
+	/// enemies left stand once a quest ends (the cut scenes move the camera), and the end of the part; a quest's dialog
+	/// is answered with `click okButton`.
 	/// </summary>
 	public static class TutorialScene
 	{
 		public static readonly Vector3 PortalPosition = new Vector3(10f, 0f, -4f);
 		static readonly Vector3[] FlyOver = { new Vector3(16f, 0f, 0f), new Vector3(24f, 0f, 0f) };
 		static readonly Vector3 AltarView = new Vector3(18f, 0f, 0f);
-		static readonly string[] Presets = { "tutorial_1", "tutorial_2" };
+		// The waves of each part; part 3's second wave brings the boss.
+		static readonly string[][] Presets =
+		{
+			new[] { "tutorial_1", "tutorial_2" }, new[] { "tutorial_1", "tutorial_2" }, new[] { "tutorial_1", "tutorial_3" }, new[] { "tutorial_1", "tutorial_2" }
+		};
 
 		/// <summary>
 		/// Called by the scene filler once the roots of a scene are made and filled, before they wake; only the
@@ -56,13 +61,19 @@ namespace Host
 			for (int part = 0; part < parts.Count; part++)
 			{
 				object set = Activator.CreateInstance(setType, true);
-				Set(set, "wavePresets", Presets.ToArray());
+				Set(set, "wavePresets", Presets[part].ToArray());
 				Set(set, "quests", parts[part]);
 				sets.SetValue(set, part);
 				foreach (TutorialQuest quest in parts[part])
 					quest.OnQuestDone += delegate(TutorialQuest done)
 					{
 						Console.WriteLine("Tutorial quest {0} done", done.Id);
+						// The cut scenes move the camera: where the enemies left standing show now.
+						foreach (Enemy enemy in EnemyManager.Instance.EnemiesInGame.Where(e => !e.IsDeath))
+						{
+							Vector3 screen = Camera.main.WorldToScreenPoint(enemy.Position);
+							Console.WriteLine("Enemy {0} {1} stands at {2}, screen ({3:0} {4:0})", enemy.Parent.name.Replace("(Clone)", string.Empty), enemy.name.Split(' ').Last(), enemy.Position, screen.x, screen.y);
+						}
 					};
 			}
 			Set(manager, "sets", sets);

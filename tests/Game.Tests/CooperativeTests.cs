@@ -82,8 +82,10 @@ public class CooperativeTests : IDisposable
 	{
 		partner = new SecondClient(settings, "fb-d-" + Guid.NewGuid().ToString("N").Substring(0, 8));
 		partner.SignInAndReturnToMap();
-		Assert.True(partner.Click("cooperativeBtn") && partner.Click("battleBtn"), partner.Tail);
-		Assert.True(partner.WaitFor("FindCooperativeGame()"), partner.Tail);
+		// The panel takes a moment to come in before its battle button answers.
+		Assert.True(partner.Click("cooperativeBtn"), partner.Tail);
+		System.Threading.Thread.Sleep(600);
+		Assert.True(partner.Click("battleBtn") && partner.WaitFor("FindCooperativeGame()", 5), partner.Tail);
 
 		GameRun.Start();
 		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && RequestManager.CanDoRequest && FacebookManager.IsInitialized));
@@ -109,7 +111,7 @@ public class CooperativeTests : IDisposable
 		Assert.True(Handled("readyToStartGame", user) && Handled("readyToStartGame", partner.User));
 
 		// The server's hero id is this player's hero's, and the hero is reported to the partner, whose ally it is there.
-		Assert.True(Until(() => HeroManager.CurrentHero != null));
+		Assert.True(Until(() => Handled("mainHeroSpawned", user)));
 		Assert.True(partner.WaitFor("Ally hero " + HeroManager.CurrentHero.PersonId + " appeared", 10), partner.Tail);
 	}
 
