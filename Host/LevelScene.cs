@@ -358,7 +358,7 @@ namespace Host
 		#region Prefabs
 
 		/// <summary>
-		/// Enemy and hero models for their Resources paths; other paths go to the provider set before (or a blank placeholder).
+		/// Enemy, hero and ally hero models for their Resources paths; other paths go to the provider set before (or a blank placeholder).
 		/// </summary>
 		static void UsePrefabs()
 		{
@@ -379,6 +379,8 @@ namespace Host
 				prefab = EnemyModel(parts[1]);
 			else if (parts.Length == 2 && parts[0] == "HeroModels")
 				prefab = HeroModel(parts[1]);
+			else if (parts.Length == 2 && parts[0] == "HeroAllyModels")
+				prefab = HeroAllyModel(parts[1]);
 			if (prefab != null)
 			{
 				prefabs[path] = prefab;
@@ -473,6 +475,30 @@ namespace Host
 		}
 
 		/// <summary>
+		/// The partner's hero in a cooperative match (NAMEHeroAlly): moved and animated by what the other side reports,
+		/// so no mind; its ability effects are children of the body (the aura starts off).
+		/// </summary>
+		static GameObject HeroAllyModel(string name)
+		{
+			Type ally = typeof(Ally).Assembly.GetType(name + "HeroAlly");
+			if (ally == null || !typeof(Ally).IsAssignableFrom(ally))
+				return null;
+			GameObject root = StandInPlayer.CreatePrefab(name);
+			GameObject body = Body(root, ally, typeof(AllyAnimation), "Hero", null, HeroController());
+			foreach (FieldInfo field in Fields(ally).Where(f => f.DeclaringType == ally))
+				if (field.FieldType == typeof(ParticleSystem))
+					field.SetValue(body.GetComponent<Ally>(), Child(body, field.Name).AddComponent<ParticleSystem>());
+				else if (field.FieldType == typeof(GameObject))
+				{
+					GameObject effect = Child(body, field.Name);
+					effect.SetActive(false);
+					field.SetValue(body.GetComponent<Ally>(), effect);
+				}
+			Agent(root, typeof(AllyMovementAgent), body);
+			return root;
+		}
+
+		/// <summary>
 		/// A character class prefab with its base values (the per-level values stay at the class's defaults).
 		/// </summary>
 		static CharacterClass Parameters(string name, Type type, int health, float damage, float moveSpeed, float attackSpeed, float visualRange, int attackRange)
@@ -491,7 +517,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// The character's body: its person, animation, animator, mind and collider, with the pivots and mesh it shows.
+		/// The character's body: its person, animation, animator, mind (when it has a tree) and collider, with the pivots
+		/// and mesh it shows.
 		/// </summary>
 		static GameObject Body(GameObject root, Type person, Type animation, string layer, AIAsset tree, StandInAnimatorController controller)
 		{
@@ -500,8 +527,8 @@ namespace Host
 			body.AddComponent<CapsuleCollider>();
 			body.AddComponent<Animator>().runtimeAnimatorController = controller;
 			body.AddComponent(animation);
-			Mind mind = body.AddComponent<Mind>();
-			Set(mind, "aiTree", tree);
+			if (tree != null)
+				Set(body.AddComponent<Mind>(), "aiTree", tree);
 			GamePerson component = (GamePerson)body.AddComponent(person);
 			component.infoBarPivot = Child(body, "infoBarPivot").transform;
 			component.titleBarPivot = Child(body, "titleBarPivot").transform;

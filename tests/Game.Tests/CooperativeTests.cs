@@ -113,6 +113,8 @@ public class CooperativeTests : IDisposable
 		// The server's hero id is this player's hero's, and the hero is reported to the partner, whose ally it is there.
 		Assert.True(Until(() => Handled("mainHeroSpawned", user)));
 		Assert.True(partner.WaitFor("Ally hero " + HeroManager.CurrentHero.PersonId + " appeared", 10), partner.Tail);
+		// The partner's hero appears here as an ally.
+		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<Ally>().Any(a => !a.IsDeath && a.PersonId != HeroManager.CurrentHero.PersonId)), partner.Tail);
 	}
 
 	[Fact]
