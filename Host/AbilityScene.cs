@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -587,20 +588,6 @@ namespace Host
 		#endregion
 
 		#region Helpers
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
-		}
-
-		static IEnumerable<FieldInfo> Fields(Type type)
-		{
-			for (; type != null && type != typeof(object); type = type.BaseType)
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					yield return field;
-		}
 
 		static FieldInfo Field(object target, string name)
 		{

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -111,18 +112,6 @@ namespace Host
 			filler.Fill(made, 1);
 			Set(owner, field, made);
 			return made;
-		}
-
-		static T Find<T>(GameObject holder) where T : Component
-		{
-			return holder.GetComponentsInChildren<T>(true).FirstOrDefault();
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
 		}
 
 		static FieldInfo Field(object target, string name)

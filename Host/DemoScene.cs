@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -325,11 +326,6 @@ namespace Host
 
 		#region Helpers
 
-		static T Find<T>(GameObject holder) where T : Component
-		{
-			return holder.GetComponentsInChildren<T>(true).FirstOrDefault();
-		}
-
 		/// <summary>
 		/// A root of the scene beside those of the shared list, filled as they are.
 		/// </summary>
@@ -338,13 +334,6 @@ namespace Host
 			T made = (T)SceneFiller.Add(Child(holder, typeof(T).Name), typeof(T));
 			filler.Fill(made, 0);
 			return made;
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
 		}
 
 		static FieldInfo Field(object target, string name)

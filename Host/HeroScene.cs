@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -287,43 +288,9 @@ namespace Host
 			Own(filler, slot, 0);
 		}
 
-		/// <summary>
-		/// A tweens player whose colour parameter tints the widget of its owner.
-		/// </summary>
-		static TweensPlayer ColorTween(GameObject owner, string name)
-		{
-			GameObject go = Child(owner, name);
-			TweensPlayer player = go.AddComponent<TweensPlayer>();
-			ColorTweening color = go.AddComponent<ColorTweening>();
-			UIWidget widget = owner.GetComponent<UIWidget>() ?? go.AddComponent<UIWidget>();
-			SceneFiller.Set(color, "target", widget);
-			return player;
-		}
-
-		/// <summary>
-		/// Each unset field holding a game component gets an object of its own (a slot's counter bar and selector are not
-		/// its neighbour's); the scene filler fills the rest.
-		/// </summary>
 		static void Own(SceneFiller filler, Component component, int depth)
 		{
-			for (Type type = component.GetType(); type != null && type.Assembly == typeof(GameManager).Assembly; type = type.BaseType)
-			{
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					Type fieldType = field.FieldType;
-					if (field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField), true)))
-						continue;
-					if (!typeof(Component).IsAssignableFrom(fieldType) || fieldType.IsAbstract || fieldType.Assembly != typeof(GameManager).Assembly || depth >= 3)
-						continue;
-					object value = field.GetValue(component);
-					if (value != null && (UnityEngine.Object)value != null)
-						continue;
-					Component part = SceneFiller.Add(Child(component.gameObject, field.Name), fieldType);
-					field.SetValue(component, part);
-					Own(filler, part, depth + 1);
-				}
-			}
-			filler.Fill(component, 0);
+			SceneParts.Own(filler, component, depth, 0);
 		}
 
 		static object Get(object target, string field)
@@ -331,25 +298,5 @@ namespace Host
 			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 		}
 
-		static void SetInherited(object target, string field, object value)
-		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (info != null)
-				{
-					info.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException(target.GetType().Name, field);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
-		}
 	}
 }

@@ -7,6 +7,7 @@ using Apex.Steering;
 using Apex.Steering.Components;
 using Apex.Units;
 using Apex.WorldGeometry;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -172,11 +173,6 @@ namespace Host
 		}
 
 		#region Scene
-
-		static T Find<T>(GameObject holder) where T : Component
-		{
-			return holder.GetComponentsInChildren<T>(true).FirstOrDefault();
-		}
 
 		/// <summary>
 		/// A root the scene holds beside those of the shared list (made once).
@@ -641,20 +637,6 @@ namespace Host
 		#endregion
 
 		#region Helpers
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
-		}
-
-		static IEnumerable<FieldInfo> Fields(Type type)
-		{
-			for (; type != null && type != typeof(object); type = type.BaseType)
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					yield return field;
-		}
 
 		static FieldInfo Field(object target, string name)
 		{

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -118,26 +119,10 @@ namespace Host
 			return made;
 		}
 
-		static ColorToggle Toggle<TWidget>(GameObject parent, string name) where TWidget : UIWidget
-		{
-			GameObject go = Child(parent, name);
-			go.AddComponent<TWidget>();
-			ColorToggle toggle = go.AddComponent<ColorToggle>();
-			SceneFiller.Set(toggle, "normalColor", Color.white);
-			SceneFiller.Set(toggle, "activeColor", Color.green);
-			return toggle;
-		}
-
 		static object Get(object target, string field)
 		{
 			return target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
 		}
 
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
-		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -193,26 +194,9 @@ namespace Host
 			}
 		}
 
-		static ColorToggle Toggle<TWidget>(GameObject parent, string name) where TWidget : UIWidget
-		{
-			GameObject go = Child(parent, name);
-			go.AddComponent<TWidget>();
-			ColorToggle toggle = go.AddComponent<ColorToggle>();
-			SceneFiller.Set(toggle, "normalColor", Color.white);
-			SceneFiller.Set(toggle, "activeColor", Color.green);
-			return toggle;
-		}
-
 		static object Get(object target, string field)
 		{
 			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
 		}
 
 		struct StagePoint

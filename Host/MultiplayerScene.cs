@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -229,18 +230,6 @@ namespace Host
 			Component made = SceneFiller.Add(Child(owner.gameObject, field), type);
 			Set(owner, field, made);
 			return made;
-		}
-
-		static T Find<T>(GameObject holder) where T : Component
-		{
-			return holder.GetComponentsInChildren<T>(true).FirstOrDefault();
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
 		}
 
 		static FieldInfo Field(object target, string name)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -62,11 +63,5 @@ namespace Host
 			return item;
 		}
 
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
-		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -473,45 +474,15 @@ namespace Host
 			Own(filler, slot, 0);
 		}
 
-		static TweensPlayer ColorTween(GameObject owner, string name)
-		{
-			GameObject go = Child(owner, name);
-			TweensPlayer player = go.AddComponent<TweensPlayer>();
-			ColorTweening color = go.AddComponent<ColorTweening>();
-			UIWidget widget = owner.GetComponent<UIWidget>() ?? go.AddComponent<UIWidget>();
-			SceneFiller.Set(color, "target", widget);
-			return player;
-		}
-
 		static T Own<T>(SceneFiller filler, T component) where T : Component
 		{
 			Own(filler, component, 0);
 			return component;
 		}
 
-		/// <summary>
-		/// Each unset field holding a game component gets an object of its own; the scene filler fills the rest.
-		/// </summary>
 		static void Own(SceneFiller filler, Component component, int depth)
 		{
-			for (Type type = component.GetType(); type != null && type.Assembly == typeof(GameManager).Assembly; type = type.BaseType)
-			{
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					Type fieldType = field.FieldType;
-					if (field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField), true)))
-						continue;
-					if (!typeof(Component).IsAssignableFrom(fieldType) || fieldType.IsAbstract || fieldType.Assembly != typeof(GameManager).Assembly || depth >= 3)
-						continue;
-					object value = field.GetValue(component);
-					if (value != null && (UnityEngine.Object)value != null)
-						continue;
-					Component part = SceneFiller.Add(Child(component.gameObject, field.Name), fieldType);
-					field.SetValue(component, part);
-					Own(filler, part, depth + 1);
-				}
-			}
-			filler.Fill(component, 1);
+			SceneParts.Own(filler, component, depth, 1);
 		}
 
 		static void Set(object target, params object[] fieldsAndValues)
@@ -531,25 +502,5 @@ namespace Host
 			throw new MissingFieldException(target.GetType().Name, field);
 		}
 
-		static void SetInherited(object target, string field, object value)
-		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (info != null)
-				{
-					info.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException(target.GetType().Name, field);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
-		}
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using static Host.SceneParts;
 
 namespace Host
 {
@@ -263,13 +264,6 @@ namespace Host
 			{
 				Console.WriteLine("Tutorial part {0} done", TutorialManager.TutorialNumber + 1);
 			};
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
 		}
 
 		static FieldInfo Field(object target, string name)
