@@ -13,45 +13,19 @@ using Xunit;
 /// in a Host process of its own (SecondClient). The partner looks for a game first, so the server makes it the game
 /// server.
 /// </summary>
-public class CooperativeTests : IDisposable
+public class CooperativeTests : TwoPlayers
 {
-	const string SettingsUrl = "GAME_SETTINGS_URL";
-
 	const string Scene = "CooperativeScene";
-
-	readonly GameServer.Server server;
-
-	readonly string settings;
-
-	readonly string user = "fb-c-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-
-	readonly string oldSettingsUrl = Environment.GetEnvironmentVariable(SettingsUrl);
-
-	readonly string oldUser = Environment.GetEnvironmentVariable(FB.UserIdSetting);
 
 	SecondClient partner;
 
-	public CooperativeTests()
+	public CooperativeTests() : base("fb-c-")
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server = new GameServer.Server(port, Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
-		server.Start();
-		settings = server.Url + "/get-settings?time={0}&filename=release/{1}/{2}";
-		Environment.SetEnvironmentVariable(SettingsUrl, settings);
-		Environment.SetEnvironmentVariable(FB.UserIdSetting, user);
 	}
 
-	public void Dispose()
+	protected override SecondClient Other
 	{
-		if (partner != null)
-			partner.Dispose();
-		StandInPlayer.Quit();
-		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
-		Environment.SetEnvironmentVariable(FB.UserIdSetting, oldUser);
-		server.Dispose();
+		get { return partner; }
 	}
 
 	/// <summary>

@@ -12,43 +12,17 @@ using Xunit;
 /// The 1v1 match against the game server stand-in: the first player's game runs in the test (GameRun), the second's
 /// in a Host process of its own (SecondClient), both signed in to Facebook as users of their own.
 /// </summary>
-public class MultiplayerTests : IDisposable
+public class MultiplayerTests : TwoPlayers
 {
-	const string SettingsUrl = "GAME_SETTINGS_URL";
-
-	readonly GameServer.Server server;
-
-	readonly string settings;
-
-	readonly string user = "fb-a-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-
-	readonly string oldSettingsUrl = Environment.GetEnvironmentVariable(SettingsUrl);
-
-	readonly string oldUser = Environment.GetEnvironmentVariable(FB.UserIdSetting);
-
 	SecondClient opponent;
 
-	public MultiplayerTests()
+	public MultiplayerTests() : base("fb-a-")
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server = new GameServer.Server(port, Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
-		server.Start();
-		settings = server.Url + "/get-settings?time={0}&filename=release/{1}/{2}";
-		Environment.SetEnvironmentVariable(SettingsUrl, settings);
-		Environment.SetEnvironmentVariable(FB.UserIdSetting, user);
 	}
 
-	public void Dispose()
+	protected override SecondClient Other
 	{
-		if (opponent != null)
-			opponent.Dispose();
-		StandInPlayer.Quit();
-		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
-		Environment.SetEnvironmentVariable(FB.UserIdSetting, oldUser);
-		server.Dispose();
+		get { return opponent; }
 	}
 
 	#region Playing

@@ -207,3 +207,48 @@ public sealed class SecondClient : IDisposable
 		}
 	}
 }
+
+/// <summary>
+/// A match between this test's game and a second client: a game server stand-in on a free port, the settings address
+/// pointed at it and a Facebook user of this player's own; all put back, the second client ended, when done.
+/// </summary>
+public abstract class TwoPlayers : IDisposable
+{
+	protected const string SettingsUrl = "GAME_SETTINGS_URL";
+
+	protected readonly GameServer.Server server;
+
+	protected readonly string settings;
+
+	protected readonly string user;
+
+	readonly string oldSettingsUrl = Environment.GetEnvironmentVariable(SettingsUrl);
+
+	readonly string oldUser = Environment.GetEnvironmentVariable(Facebook.FB.UserIdSetting);
+
+	protected TwoPlayers(string userPrefix)
+	{
+		user = userPrefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		server = new GameServer.Server(port, Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
+		server.Start();
+		settings = server.Url + "/get-settings?time={0}&filename=release/{1}/{2}";
+		Environment.SetEnvironmentVariable(SettingsUrl, settings);
+		Environment.SetEnvironmentVariable(Facebook.FB.UserIdSetting, user);
+	}
+
+	protected abstract SecondClient Other { get; }
+
+	public void Dispose()
+	{
+		if (Other != null)
+			Other.Dispose();
+		UnityEngine.StandInPlayer.Quit();
+		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
+		Environment.SetEnvironmentVariable(Facebook.FB.UserIdSetting, oldUser);
+		server.Dispose();
+	}
+}
