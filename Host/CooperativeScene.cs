@@ -10,7 +10,8 @@ namespace Host
 	/// What the scene files hold for the cooperative match. In the menu: the cooperative panel (its battle button) and
 	/// the search timer with its background light template. In CooperativeScene (built on the level's setup,
 	/// LevelScene.Prepare): the cooperative mode, the chat (ChatManager with its message lines, the chat panel's
-	/// buttons firstBtn..sixthBtn opened by openMessagesBtn) and the pause panel with its give-up button.
+	/// buttons firstBtn..sixthBtn opened by openMessagesBtn), the pause panel with its give-up button and the end panel
+	/// (won or lost).
 	/// </summary>
 	public static class CooperativeScene
 	{
@@ -81,7 +82,17 @@ namespace Host
 
 			GamePanels panels = Find<GamePanels>(holder);
 			if (panels != null)
+			{
 				Panel(filler, panels, "pausePanel", typeof(CooperativePausePanelControl));
+				// The match's end panel shows a won or lost panel (the level's reads the adventure's stage and reward).
+				Component end = Panel(filler, panels, "endGamePanel", typeof(EndGamePanelControl));
+				foreach (string field in new[] { "winPanel", "losePanel" })
+				{
+					Component result = SceneFiller.Add(Child(end.gameObject, field), typeof(PanelControl));
+					filler.Fill(result, 2);
+					Set(end, field, result);
+				}
+			}
 			Log();
 		}
 
