@@ -18,6 +18,8 @@ public static class GameRun
 	{
 		StandInPlayer.Reset();
 		Statics.Restore();
+		// Each run draws the same random numbers, so a test's outcome doesn't hang on the dice.
+		UnityEngine.Random.seed = 1;
 		dataFolder = dataFolder ?? NewDataFolder();
 		Host.Program.Boot(dataFolder, scene);
 		return dataFolder;
