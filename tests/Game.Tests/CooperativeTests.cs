@@ -98,7 +98,7 @@ public class CooperativeTests : TwoPlayers
 
 		Enemy enemy = null;
 		Assert.True(Until(() => (enemy = EnemyManager.Instance.EnemiesInGame.FirstOrDefault()) != null), "an enemy appears here");
-		Assert.True(partner.Printed("Cooperative enemy " + enemy.PersonId + " appeared"), partner.Tail);
+		Assert.True(partner.WaitFor("Cooperative enemy " + enemy.PersonId + " appeared", 10), partner.Tail);
 		// The game server is told the enemies' moves; this client plays them.
 		Assert.True(enemy.IsClientControlled);
 
