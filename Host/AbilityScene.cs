@@ -219,9 +219,9 @@ namespace Host
 				Set(ability, "nodeId", node);
 				Set(ability, "priority", i + 1);
 				Set(ability, "abilityName", "ability_name_" + abilities[i][0]);
-				if (Field(ability, "abilityDescription") != null)
+				if (FindField(ability, "abilityDescription") != null)
 					Set(ability, "abilityDescription", "ability_description_" + abilities[i][0]);
-				if (Field(ability, "abilityIconName") != null)
+				if (FindField(ability, "abilityIconName") != null)
 					Set(ability, "abilityIconName", "ability_icon_" + abilities[i][0]);
 				Set(ability, "conditions", new LevelCondition[0]);
 				Set(ability, "baseValue", Values(abilities[i][1]));
@@ -268,8 +268,8 @@ namespace Host
 		static Parameters Values(string values)
 		{
 			Parameters parameters = new Parameters();
-			var keys = (List<ParameterEnum>)Field(parameters, "keys").GetValue(parameters);
-			var texts = (List<string>)Field(parameters, "values").GetValue(parameters);
+			var keys = (List<ParameterEnum>)FindField(parameters, "keys").GetValue(parameters);
+			var texts = (List<string>)FindField(parameters, "values").GetValue(parameters);
 			foreach (string pair in values.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] parts = pair.Split('=');
@@ -430,10 +430,10 @@ namespace Host
 				}
 			}
 			Set(tree, field, buttons);
-			Component description = (Component)(Field(tree, "parameterDescription") ?? Field(tree, "description")).GetValue(tree);
+			Component description = (Component)(FindField(tree, "parameterDescription") ?? FindField(tree, "description")).GetValue(tree);
 			if (!(description as UnityEngine.Object))
 			{
-				FieldInfo descriptionField = Field(tree, "parameterDescription") ?? Field(tree, "description");
+				FieldInfo descriptionField = FindField(tree, "parameterDescription") ?? FindField(tree, "description");
 				description = SceneFiller.Add(Child(tree.gameObject, descriptionField.Name), descriptionField.FieldType);
 				descriptionField.SetValue(tree, description);
 			}
@@ -450,7 +450,7 @@ namespace Host
 				if (control != null && control.GetComponent<Collider>() == null)
 					control.gameObject.AddComponent<BoxCollider>();
 			}
-			FieldInfo close = Field(tree, "closeButton") ?? Field(tree, "backBtn");
+			FieldInfo close = FindField(tree, "closeButton") ?? FindField(tree, "backBtn");
 			if (close.GetValue(tree) as UnityEngine.Object == null)
 			{
 				GameObject go = Child(tree.gameObject, "closeTalentTreeBtn");
@@ -588,21 +588,6 @@ namespace Host
 		#endregion
 
 		#region Helpers
-
-		static FieldInfo Field(object target, string name)
-		{
-			return Fields(target.GetType()).FirstOrDefault(f => f.Name == name);
-		}
-
-		static void Set(object target, string name, object value)
-		{
-			Field(target, name).SetValue(target, value);
-		}
-
-		static object Get(object target, string name)
-		{
-			return Field(target, name).GetValue(target);
-		}
 
 		#endregion
 	}

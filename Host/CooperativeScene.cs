@@ -125,27 +125,6 @@ namespace Host
 			return made;
 		}
 
-		static FieldInfo Field(object target, string name)
-		{
-			for (Type type = target.GetType(); type != null && type != typeof(object); type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (field != null)
-					return field;
-			}
-			throw new MissingFieldException(target.GetType().Name, name);
-		}
-
-		static void Set(object target, string name, object value)
-		{
-			Field(target, name).SetValue(target, value);
-		}
-
-		static object Get(object target, string name)
-		{
-			return Field(target, name).GetValue(target);
-		}
-
 		#endregion
 	}
 }

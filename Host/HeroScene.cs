@@ -100,8 +100,8 @@ namespace Host
 				Component parameters = prefab.AddComponent((Type)hero[1]);
 				string[] fields = { "baseStrength", "baseAgility", "baseIntelligence", "baseMaxHealth", "baseMaxMana", "baseDamage", "baseMoveSpeed", "baseAttackSpeed", "strengthPerLevel", "agilityPerLevel", "intelligencePerLevel" };
 				for (int i = 0; i < fields.Length; i++)
-					SetInherited(parameters, fields[i], hero[i + 2]);
-				SetInherited(parameters, "damageType", parameters is Mage ? DamageTypeEnum.Magic : DamageTypeEnum.Physics);
+					Set(parameters, fields[i], hero[i + 2]);
+				Set(parameters, "damageType", parameters is Mage ? DamageTypeEnum.Magic : DamageTypeEnum.Physics);
 
 				var info = new SelectHeroManager.HeroInfoContainer();
 				SceneFiller.Set(info, "heroType", type);
@@ -123,11 +123,11 @@ namespace Host
 			{
 				string id = (string)thing[0];
 				Component template = Child(things, id).AddComponent((Type)thing[1]);
-				SetInherited(template, "thingId", id);
-				SetInherited(template, "thingName", "thing_name_" + id);
-				SetInherited(template, "description", "thing_description_" + id);
-				SetInherited(template, "iconName", id + "_icon");
-				SetInherited(template, "thingType", thing[2]);
+				Set(template, "thingId", id);
+				Set(template, "thingName", "thing_name_" + id);
+				Set(template, "description", "thing_description_" + id);
+				Set(template, "iconName", id + "_icon");
+				Set(template, "thingType", thing[2]);
 			}
 			var classes = (List<ThingClassData>)Get(manager, "classDataList");
 			if (classes.Count > 0)
@@ -291,11 +291,6 @@ namespace Host
 		static void Own(SceneFiller filler, Component component, int depth)
 		{
 			SceneParts.Own(filler, component, depth, 0);
-		}
-
-		static object Get(object target, string field)
-		{
-			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 		}
 
 	}

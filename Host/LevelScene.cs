@@ -638,24 +638,6 @@ namespace Host
 
 		#region Helpers
 
-		static FieldInfo Field(object target, string name)
-		{
-			return Fields(target.GetType()).FirstOrDefault(f => f.Name == name);
-		}
-
-		/// <summary>
-		/// Sets a serialized field (also one declared by a base class), as the scene or prefab file would.
-		/// </summary>
-		static void Set(object target, string name, object value)
-		{
-			Field(target, name).SetValue(target, value);
-		}
-
-		static object Get(object target, string name)
-		{
-			return Field(target, name).GetValue(target);
-		}
-
 		#endregion
 	}
 }

@@ -119,10 +119,5 @@ namespace Host
 			return made;
 		}
 
-		static object Get(object target, string field)
-		{
-			return target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
-		}
-
 	}
 }

@@ -194,11 +194,6 @@ namespace Host
 			}
 		}
 
-		static object Get(object target, string field)
-		{
-			return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-		}
-
 		struct StagePoint
 		{
 			public readonly int Episode;

@@ -335,25 +335,5 @@ namespace Host
 
 		#endregion
 
-		static FieldInfo Field(object target, string name)
-		{
-			foreach (FieldInfo field in Fields(target.GetType()))
-				if (field.Name == name)
-					return field;
-			throw new MissingFieldException(target.GetType().Name, name);
-		}
-
-		static object Get(object target, string name)
-		{
-			return Field(target, name).GetValue(target);
-		}
-
-		/// <summary>
-		/// Sets a serialized field, private ones of base classes included.
-		/// </summary>
-		static void Set(object target, string name, object value)
-		{
-			Field(target, name).SetValue(target, value);
-		}
 	}
 }

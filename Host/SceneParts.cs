@@ -30,18 +30,33 @@ namespace Host
 					yield return field;
 		}
 
-		public static void SetInherited(object target, string field, object value)
+		/// <summary>
+		/// The field of that name on the object's type or a base type (private ones included), or null.
+		/// </summary>
+		public static FieldInfo FindField(object target, string name)
 		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (info != null)
-				{
-					info.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException(target.GetType().Name, field);
+			return Fields(target.GetType()).FirstOrDefault(f => f.Name == name);
+		}
+
+		static FieldInfo Field(object target, string name)
+		{
+			FieldInfo field = FindField(target, name);
+			if (field == null)
+				throw new MissingFieldException(target.GetType().Name, name);
+			return field;
+		}
+
+		/// <summary>
+		/// Sets a serialized field, private ones of base classes included.
+		/// </summary>
+		public static void Set(object target, string name, object value)
+		{
+			Field(target, name).SetValue(target, value);
+		}
+
+		public static object Get(object target, string name)
+		{
+			return Field(target, name).GetValue(target);
 		}
 
 		public static ColorToggle Toggle<TWidget>(GameObject parent, string name) where TWidget : UIWidget

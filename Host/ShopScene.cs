@@ -111,16 +111,16 @@ namespace Host
 			SceneFiller.Set(runePack, "itemIconName", "rune_pack_1_icon");
 			Price real = new Price(PriceTypeEnum.Real);
 			SceneFiller.Set(real, "androidProductId", RunePackProduct);
-			SetInherited(runePack, "buyPrices", new[] { real });
+			SceneParts.Set(runePack, "buyPrices", new[] { real });
 		}
 
 		static T Price<T>(GameObject go, string id, string group) where T : StorePrice
 		{
 			T price = go.AddComponent<T>();
-			SetInherited(price, "id", id);
-			SetInherited(price, "groupAndSubgrounp", group);
-			SetInherited(price, "itemName", "store_name_" + id);
-			SetInherited(price, "itemDescription", "store_description_" + id);
+			SceneParts.Set(price, "id", id);
+			SceneParts.Set(price, "groupAndSubgrounp", group);
+			SceneParts.Set(price, "itemName", "store_name_" + id);
+			SceneParts.Set(price, "itemDescription", "store_description_" + id);
 			return price;
 		}
 
@@ -197,8 +197,8 @@ namespace Host
 		{
 			T tab = Child(parent, name).AddComponent<T>();
 			tab.gameObject.AddComponent<UIWidget>();
-			SetInherited(tab, "type", type);
-			SetInherited(tab, "content", Child(tab.gameObject, "content").AddComponent<TweensPlayer>());
+			SceneParts.Set(tab, "type", type);
+			SceneParts.Set(tab, "content", Child(tab.gameObject, "content").AddComponent<TweensPlayer>());
 			return tab;
 		}
 
@@ -338,7 +338,7 @@ namespace Host
 			go.AddComponent<UIWidget>().alpha = 0f;
 			go.AddComponent<BoxCollider>().enabled = false;
 			T view = go.AddComponent<T>();
-			SetInherited(view, "viewFor", type);
+			SceneParts.Set(view, "viewFor", type);
 			return view;
 		}
 
@@ -384,11 +384,11 @@ namespace Host
 			GameObject go = Child(parent, name);
 			go.AddComponent<UIWidget>();
 			T tab = go.AddComponent<T>();
-			SetInherited(tab, "type", type);
+			SceneParts.Set(tab, "type", type);
 			GameObject show = Child(go, name + "Btn");
 			show.AddComponent<BoxCollider>();
-			SetInherited(tab, "showListener", show.AddComponent<UIEventListener>());
-			SetInherited(tab, "items", new[] { item });
+			SceneParts.Set(tab, "showListener", show.AddComponent<UIEventListener>());
+			SceneParts.Set(tab, "items", new[] { item });
 			item.transform.parent = go.transform;
 			return tab;
 		}
@@ -399,10 +399,10 @@ namespace Host
 		static T StoreItem<T>(SceneFiller filler, GameObject parent, string name, string priceId) where T : StoreItem
 		{
 			T item = Child(parent, name).AddComponent<T>();
-			SetInherited(item, "priceId", priceId);
+			SceneParts.Set(item, "priceId", priceId);
 			GameObject buy = Child(item.gameObject, name + "BuyBtn");
 			buy.AddComponent<BoxCollider>();
-			SetInherited(item, "buyButton", buy.AddComponent<UIButton>());
+			SceneParts.Set(item, "buyButton", buy.AddComponent<UIButton>());
 			Own(filler, item, 0);
 			return item;
 		}
@@ -489,17 +489,6 @@ namespace Host
 		{
 			for (int i = 0; i < fieldsAndValues.Length; i += 2)
 				SceneFiller.Set(target, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
-		}
-
-		static object Get(object target, string field)
-		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-				if (info != null)
-					return info.GetValue(target);
-			}
-			throw new MissingFieldException(target.GetType().Name, field);
 		}
 
 	}
