@@ -43,11 +43,6 @@ public class CooperativeTests : TwoPlayers
 		return condition();
 	}
 
-	bool Handled(string eventName, string who)
-	{
-		return server.Sockets.Handled().Contains(eventName + " " + who);
-	}
-
 	/// <summary>
 	/// The partner signs in on its Host and looks for a cooperative game from the map's cooperative panel; this player
 	/// boots, signs in and does the same: both are paired in one game, load it, say they are ready and start it.

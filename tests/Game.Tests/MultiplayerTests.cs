@@ -42,11 +42,6 @@ public class MultiplayerTests : TwoPlayers
 		return condition();
 	}
 
-	bool Handled(string eventName, string who)
-	{
-		return server.Sockets.Handled().Contains(eventName + " " + who);
-	}
-
 	/// <summary>
 	/// Boots this player's game on the map, connected to the server.
 	/// </summary>

@@ -242,6 +242,14 @@ public abstract class TwoPlayers : IDisposable
 
 	protected abstract SecondClient Other { get; }
 
+	/// <summary>
+	/// Whether the server stand-in has handled that event from that user.
+	/// </summary>
+	protected bool Handled(string eventName, string who)
+	{
+		return server.Sockets.Handled().Contains(eventName + " " + who);
+	}
+
 	public void Dispose()
 	{
 		if (Other != null)
