@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A player's key-value store kept in a file (TXTStorageData, ProtoStorageData). Get without a
 /// default returns the type's default for a missing key.
@@ -10,8 +8,6 @@ public interface IStorageData
 	/// Whether this store reads and writes the file of that name.
 	/// </summary>
 	bool IsCurrentFileNameEqual(string fileName);
-
-	void DestroyFile();
 
 	/// <summary>
 	/// Writes the values to the store's file.
@@ -41,69 +37,11 @@ public interface IStorageData
 
 	int GetInt(string key, int defaultValue);
 
-	void SetLong(string key, long value);
-
-	long GetLong(string key);
-
-	long GetLong(string key, long defaultValue);
-
 	void SetFloat(string key, float value);
-
-	float GetFloat(string key);
 
 	float GetFloat(string key, float defaultValue);
 
-	void SetDouble(string key, double value);
-
-	double GetDouble(string key);
-
-	double GetDouble(string key, double defaultValue);
-
 	void SetBool(string key, bool value);
 
-	bool GetBool(string key);
-
 	bool GetBool(string key, bool defaultValue);
-
-	void SetBytes(string key, byte[] value);
-
-	byte[] GetBytes(string key);
-
-	byte[] GetBytes(string key, byte[] defaultValue);
-
-	void SetVector2(string key, Vector2 value);
-
-	Vector2 GetVector2(string key);
-
-	Vector2 GetVector2(string key, Vector2 defaultValue);
-
-	void SetVector3(string key, Vector3 value);
-
-	Vector3 GetVector3(string key);
-
-	Vector3 GetVector3(string key, Vector3 defaultValue);
-
-	void SetVector4(string key, Vector4 value);
-
-	Vector4 GetVector4(string key);
-
-	Vector4 GetVector4(string key, Vector4 defaultValue);
-
-	void SetQuaternion(string key, Quaternion value);
-
-	Quaternion GetQuaternion(string key);
-
-	Quaternion GetQuaternion(string key, Quaternion defaultValue);
-
-	void SetColor(string key, Color value);
-
-	Color GetColor(string key);
-
-	Color GetColor(string key, Color defaultValue);
-
-	bool SetObject<T>(string key, T value);
-
-	T GetObject<T>(string key);
-
-	T GetObject<T>(string key, T defaultValue);
 }

@@ -91,17 +91,6 @@ namespace Apex.Steering.Components
 			}
 		}
 
-		/// <summary>
-		/// True while there is somewhere left to go.
-		/// </summary>
-		public bool isMoving
-		{
-			get
-			{
-				return waypoints.Count > 0 || requestedDestinations.Count > 0;
-			}
-		}
-
 		private UnitComponent Unit
 		{
 			get

@@ -64,8 +64,6 @@ public class AudioController : MonoBehaviour
 
 	private static PlayingSound currentMusic;
 
-	private static string currentPlaylist;
-
 	/// <summary>
 	/// Tracks of the default playlist, as set in the inspector of the scene's controller.
 	/// </summary>
@@ -166,19 +164,16 @@ public class AudioController : MonoBehaviour
 	public static bool PlayMusic(string audioID)
 	{
 		StopMusicOnly();
-		currentPlaylist = null;
 		currentMusic = Start(GetAudioItem(audioID), 1f, Vector3.zero, null, null);
 		return currentMusic != null;
 	}
 
 	/// <summary>
-	/// Plays the controller's playlist from its first track. With no tracks set, the playlist counts as
-	/// playing but no music sounds.
+	/// Plays the controller's playlist from its first track; with no tracks set, no music sounds.
 	/// </summary>
 	public static bool PlayMusicPlaylist(string playlistName = DefaultPlaylist)
 	{
 		StopMusicOnly();
-		currentPlaylist = playlistName;
 
 		var tracks = current != null ? current.musicPlaylist : null;
 		if (tracks == null || tracks.Length == 0)
@@ -188,29 +183,9 @@ public class AudioController : MonoBehaviour
 		return currentMusic != null;
 	}
 
-	public static bool IsPlaylistPlaying()
-	{
-		return currentPlaylist != null;
-	}
-
-	public static string GetCurrentPlaylist()
-	{
-		return currentPlaylist;
-	}
-
-	/// <summary>
-	/// The name of the music playing now, or null.
-	/// </summary>
-	public static string GetCurrentMusicName()
-	{
-		Refresh();
-		return currentMusic != null ? currentMusic.AudioID : null;
-	}
-
 	public static void StopMusic()
 	{
 		StopMusicOnly();
-		currentPlaylist = null;
 	}
 
 	public static bool IsPlaying(string audioID)
@@ -240,7 +215,6 @@ public class AudioController : MonoBehaviour
 			sound.StopAt(Now);
 		}
 		Refresh();
-		currentPlaylist = null;
 	}
 
 	/// <summary>
@@ -254,15 +228,6 @@ public class AudioController : MonoBehaviour
 			if (sound.Category == category)
 				sound.StopAt(Now + Mathf.Max(0f, fadeOutLength));
 		}
-	}
-
-	/// <summary>
-	/// The names of the sounds playing now.
-	/// </summary>
-	public static List<string> GetPlayingAudioIDs()
-	{
-		Refresh();
-		return playing.ConvertAll(o => o.AudioID);
 	}
 
 	private static PlayingSound Start(AudioItem item, float volume, Vector3 worldPosition, Transform parentObj, AudioObject owner, float delay = 0f, float startTime = 0f)
@@ -303,11 +268,6 @@ public class AudioController : MonoBehaviour
 		playing.RemoveAll(o => !o.IsPlayingAt(now));
 		if (currentMusic != null && !currentMusic.IsPlayingAt(now))
 			currentMusic = null;
-	}
-
-	internal static float EffectiveVolume(PlayingSound sound)
-	{
-		return sound.Volume * GetCategoryVolume(sound.Category) * globalVolume;
 	}
 
 	internal static float CurrentTime

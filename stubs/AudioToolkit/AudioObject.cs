@@ -72,17 +72,6 @@ public class AudioObject : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// The volume it plays at: its own times its category's times the global volume.
-	/// </summary>
-	public float volumeTotal
-	{
-		get
-		{
-			return Sound != null ? AudioController.EffectiveVolume(Sound) : 0f;
-		}
-	}
-
 	public bool IsPlaying()
 	{
 		return Sound != null && Sound.IsPlayingAt(AudioController.CurrentTime);

@@ -62,7 +62,6 @@ namespace Facebook
 		private static string userId = string.Empty;
 		private static string accessToken = string.Empty;
 		private static DateTime accessTokenExpiresAt = DateTime.MinValue;
-		private static string grantedScope = string.Empty;
 
 		public static bool IsInitialized { get { return isInitialized; } }
 
@@ -73,11 +72,6 @@ namespace Facebook
 		public static string AccessToken { get { return accessToken; } }
 
 		public static DateTime AccessTokenExpiresAt { get { return accessTokenExpiresAt; } }
-
-		/// <summary>
-		/// The permissions asked for at the last login (comma separated).
-		/// </summary>
-		public static string GrantedScope { get { return grantedScope; } }
 
 		public static string AppId { get { return "local-app"; } }
 
@@ -110,7 +104,6 @@ namespace Facebook
 				userId = string.IsNullOrEmpty(configuredId) ? DefaultUserId : configuredId;
 				accessToken = "local-token-" + Guid.NewGuid().ToString("N");
 				accessTokenExpiresAt = DateTime.Now.AddDays(60);
-				grantedScope = scope ?? string.Empty;
 				isLoggedIn = true;
 				Console.WriteLine("Facebook: logged in local user " + userId);
 
@@ -127,7 +120,6 @@ namespace Facebook
 			userId = string.Empty;
 			accessToken = string.Empty;
 			accessTokenExpiresAt = DateTime.MinValue;
-			grantedScope = string.Empty;
 		}
 
 		public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)

@@ -14,11 +14,6 @@ public class UIAtlas : MonoBehaviour
 	/// </summary>
 	public List<string> spriteList = new List<string>();
 
-	public float pixelSize
-	{
-		get { return SharePixelSize; }
-	}
-
 	/// <summary>
 	/// Sprite names containing `match`, sorted by name (all names when match is empty).
 	/// </summary>

@@ -71,16 +71,6 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// A full tap on `go`: OnPress(true), OnPress(false), then OnClick.
-	/// </summary>
-	public static void Tap(GameObject go)
-	{
-		Notify(go, "OnPress", true);
-		Notify(go, "OnPress", false);
-		Notify(go, "OnClick", null);
-	}
-
 	protected virtual void OnEnable()
 	{
 		if (!list.Contains(this))

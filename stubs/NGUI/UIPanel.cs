@@ -120,11 +120,6 @@ public class UIPanel : UIRect
 		}
 	}
 
-	public void RemoveWidget(UIWidget w)
-	{
-		widgets.Remove(w);
-	}
-
 	/// <summary>
 	/// How far content spanning min..max must move to lie inside the clip rectangle (content
 	/// larger than the rectangle is kept covering it).

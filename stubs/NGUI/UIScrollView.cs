@@ -38,11 +38,6 @@ public class UIScrollView : MonoBehaviour
 		}
 	}
 
-	public bool isDragging
-	{
-		get { return mPressed; }
-	}
-
 	public bool canMoveHorizontally
 	{
 		get { return movement == Movement.Horizontal || movement == Movement.Unrestricted; }

@@ -27,7 +27,6 @@ public abstract class UITweener : MonoBehaviour
 	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
-	public int tweenGroup = 0;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	private bool mStarted = false;
@@ -55,11 +54,6 @@ public abstract class UITweener : MonoBehaviour
 	{
 		get { return mFactor; }
 		set { mFactor = Mathf.Clamp01(value); }
-	}
-
-	public bool isPlayingForward
-	{
-		get { return amountPerDelta >= 0f; }
 	}
 
 	/// <summary>

@@ -15,11 +15,6 @@ namespace UnityEngine
 			get { return StandInPlayer.Platform; }
 		}
 
-		public static bool isEditor
-		{
-			get { return false; }
-		}
-
 		public static NetworkReachability internetReachability
 		{
 			get { return StandInPlayer.InternetReachability; }

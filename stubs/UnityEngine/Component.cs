@@ -104,11 +104,6 @@ namespace UnityEngine
 		internal virtual void OnEnabledChanged()
 		{
 		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
-		}
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -168,12 +163,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			Invokes.Add(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Invokes.Add(this, methodName, time, repeatRate);
+			Invokes.Add(this, methodName, time);
 		}
 
 		public void CancelInvoke()

@@ -263,16 +263,15 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public string Method;
 			public float Due;
-			public float Rate;
 			public bool Cancelled;
 		}
 
 		static readonly List<Entry> s_Entries = new List<Entry>();
 
-		internal static void Add(MonoBehaviour owner, string methodName, float delay, float rate)
+		internal static void Add(MonoBehaviour owner, string methodName, float delay)
 		{
 			if (owner.m_Destroyed) return;
-			s_Entries.Add(new Entry { Owner = owner, Method = methodName, Due = Time.time + Math.Max(0f, delay), Rate = rate });
+			s_Entries.Add(new Entry { Owner = owner, Method = methodName, Due = Time.time + Math.Max(0f, delay) });
 		}
 
 		internal static void Cancel(MonoBehaviour owner, string methodName)
@@ -309,8 +308,7 @@ namespace UnityEngine
 					s_Entries.Remove(e);
 					continue;
 				}
-				if (e.Rate > 0f) e.Due += e.Rate;
-				else s_Entries.Remove(e);
+				s_Entries.Remove(e);
 				if (e.Owner.m_GameObject != null && e.Owner.m_GameObject.activeInHierarchy) Messages.CallByName(e.Owner, e.Method, null);
 			}
 		}

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float depth;
@@ -84,11 +83,6 @@ namespace UnityEngine
 			return ViewportToScreenPoint(vp);
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(ScreenToViewportPoint(position));
-		}
-
 		internal Vector3 ScreenToViewportPoint(Vector3 position)
 		{
 			Rect pr = pixelRect;
@@ -141,12 +135,6 @@ namespace UnityEngine
 				if (m_Materials.Length == 0) m_Materials = new Material[1];
 				m_Materials[0] = value;
 			}
-		}
-
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])m_Materials.Clone(); }
-			set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; }
 		}
 
 		// First access gives this renderer its own copies of the materials, as the engine does.

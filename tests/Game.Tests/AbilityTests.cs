@@ -38,7 +38,7 @@ public class AbilityTests
 		UIButton ok = (UIButton)typeof(DialogWindow).GetField("okButton", BindingFlags.Instance | BindingFlags.NonPublic)
 			.GetValue(UnityEngine.Object.FindObjectOfType<StartDialogWindow>());
 		Assert.True(GameRun.Until(() => ok.collider.enabled, 60), "the start dialog shows");
-		UICamera.Tap(ok.gameObject);
+		Host.Program.Click(ok.gameObject);
 		Assert.True(GameRun.Until(() => HeroManager.CurrentHero != null, 30));
 		return HeroManager.CurrentHero;
 	}
@@ -176,7 +176,6 @@ public class AbilityTests
 	[Fact]
 	public void ABoostPickedForAGameOnTheStartPanelIsUsedUpAtTheHeroSpawn()
 	{
-		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		GameRun.Start();
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist() && GameRun.Active("stagePoint_1_1") != null));
 		PlayersManager.Instance.AddBoost("boost_rage", 2);

@@ -58,7 +58,7 @@ public class BattleTests
 		UIButton ok = (UIButton)typeof(DialogWindow).GetField("okButton", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
 			.GetValue(UnityEngine.Object.FindObjectOfType<StartDialogWindow>());
 		Assert.True(GameRun.Until(() => ok.collider.enabled, 60), "the start dialog shows");
-		UICamera.Tap(ok.gameObject);
+		Host.Program.Click(ok.gameObject);
 		Assert.True(GameRun.Until(() => HeroManager.CurrentHero != null, 30), "the hero spawns once the start dialog is closed");
 	}
 

@@ -13,7 +13,6 @@ public class DemoTests
 	/// </summary>
 	static void BootToMenu()
 	{
-		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		GameRun.Start();
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		GameRun.Frames(5);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,7 +11,6 @@ public class HeroTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		dataFolder = GameRun.Start(null, dataFolder);
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		// The map is up, and the menu takes taps, once its panel has faded in.

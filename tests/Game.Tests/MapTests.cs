@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Host;
 using Xunit;
@@ -11,7 +10,6 @@ public class MapTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		dataFolder = GameRun.Start(null, dataFolder);
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		Assert.True(GameRun.Until(() => Object.FindObjectOfType<GlobalMapPanelControl>().IsShow && !UIMenuManager.Instance.GlobalMapIsMoving && !UIMenuManager.Instance.GlobalMapIsZooming));

@@ -209,7 +209,7 @@ public class MultiplayerTests : TwoPlayers
 		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>(), p => p.gameObject.activeInHierarchy && p.IsShow);
 
 		Assert.True(Until(() => login.IsShow));
-		UICamera.Tap(login.transform.Find("loginToFbBtn").gameObject);
+		Host.Program.Click(login.transform.Find("loginToFbBtn").gameObject);
 		Assert.True(Until(() => RequestManager.IsLoggedIn));
 		Assert.True(Until(() => MultiplayerPanelShown()));
 	}

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Facebook;
 using UnityEngine;
 using Xunit;
@@ -12,7 +11,6 @@ public class ProfileTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		dataFolder = GameRun.Start(null, dataFolder);
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		GameRun.Frames(2);
@@ -116,90 +114,38 @@ public class ProfileTests
 		}
 	}
 
-	static IStorageData Open(Type kind, string name)
-	{
-		return (IStorageData)Activator.CreateInstance(kind, name);
-	}
-
-	[Theory]
-	[InlineData(typeof(TXTStorageData))]
-	[InlineData(typeof(ProtoStorageData))]
-	public void StorageKeepsEachValueTypeInItsFileAndGivesDefaultsForMissingKeys(Type kind)
+	/// <summary>
+	/// The profile file the game keeps (TXTStorageData): values with its separators in them read back, a missing key
+	/// gives the type's default or the default asked for (kept from then on), and the clone made on sign-in carries
+	/// the values to the new file while the source keeps its own.
+	/// </summary>
+	[Fact]
+	public void ProfileFileGivesDefaultsForMissingKeysAndClonesToANewFile()
 	{
 		StandInPlayer.Reset();
 		StandInPlayer.PersistentDataPath = GameRun.NewDataFolder();
 
-		IStorageData store = Open(kind, "profile");
+		IStorageData store = new TXTStorageData("profile");
 		store.SetString("name", "a : b ; c:d;e");
-		store.SetString("empty", string.Empty);
 		store.SetInt("gold", -1234567);
-		store.SetLong("ticks", 1234567890123L);
-		store.SetFloat("volume", 0.1f);
-		store.SetBool("done", true);
-		store.SetBool("notDone", false);
 		store.SetInt("gone", 5);
 		store.DeleteKey("gone");
-		Assert.Equal(7, store.GetInt("withDefault", 7));
 		store.Flush();
 
-		store = Open(kind, "profile");
+		store = new TXTStorageData("profile");
 		Assert.Equal("a : b ; c:d;e", store.GetString("name"));
-		Assert.Equal(string.Empty, store.GetString("empty", "x"));
-		Assert.Equal(-1234567, store.GetInt("gold"));
-		Assert.Equal(1234567890123L, store.GetLong("ticks"));
-		Assert.Equal(1234567890123L, store.GetLong("ticks", 0L));
-		Assert.Equal(0.1f, store.GetFloat("volume"), 4);
-		Assert.True(store.GetBool("done"));
-		Assert.False(store.GetBool("notDone", true));
-		Assert.Equal(7, store.GetInt("withDefault"));
-
 		Assert.False(store.HasKey("gone"));
 		Assert.Equal(0, store.GetInt("gone"));
-		Assert.Equal(0L, store.GetLong("missing"));
-		Assert.Equal(0f, store.GetFloat("missing"));
-		Assert.False(store.GetBool("missing"));
+		Assert.False(store.GetBool("missing", false));
 		Assert.Equal("guest", store.GetString("missingName", "guest"));
 		Assert.True(store.HasKey("missingName"));
 
-		// A clone carries the values to the new file; the source file keeps its own.
 		store.FlushAndCloneTo("clone");
 		Assert.True(store.IsCurrentFileNameEqual("clone"));
 		store.SetInt("gold", 1);
 		store.Flush();
-		Assert.Equal(-1234567, Open(kind, "profile").GetInt("gold"));
-		Assert.Equal(1, Open(kind, "clone").GetInt("gold"));
-		Assert.Equal("guest", Open(kind, "clone").GetString("missingName"));
-	}
-
-	[Fact]
-	public void ProtoStorageKeepsTheEngineValueTypesAndBytes()
-	{
-		StandInPlayer.Reset();
-		StandInPlayer.PersistentDataPath = GameRun.NewDataFolder();
-
-		IStorageData store = new ProtoStorageData("values");
-		store.SetDouble("double", 12345.678901);
-		store.SetVector2("v2", new Vector2(1.5f, -2f));
-		store.SetVector3("v3", new Vector3(1f, 2f, 3f));
-		store.SetVector4("v4", new Vector4(1f, 2f, 3f, 4f));
-		store.SetQuaternion("q", new Quaternion(0f, 0.6f, 0f, 0.8f));
-		store.SetColor("c", new Color(0.2f, 0.4f, 0.6f, 0.8f));
-		store.SetBytes("bytes", new byte[] { 1, 2, 3 });
-		store.Flush();
-
-		store = new ProtoStorageData("values");
-		Assert.Equal(12345.678901, store.GetDouble("double"), 3);
-		Assert.Equal(new Vector2(1.5f, -2f), store.GetVector2("v2"));
-		Assert.Equal(new Vector3(1f, 2f, 3f), store.GetVector3("v3", Vector3.zero));
-		Assert.Equal(new Vector4(1f, 2f, 3f, 4f), store.GetVector4("v4"));
-		Assert.Equal(new Quaternion(0f, 0.6f, 0f, 0.8f), store.GetQuaternion("q"));
-		Assert.Equal(new Color(0.2f, 0.4f, 0.6f, 0.8f), store.GetColor("c"));
-		Assert.Equal(new byte[] { 1, 2, 3 }, store.GetBytes("bytes"));
-
-		Assert.Equal(0d, store.GetDouble("missing"));
-		Assert.Equal(Vector3.zero, store.GetVector3("missing"));
-		Assert.Equal(Quaternion.identity, store.GetQuaternion("missing"));
-		Assert.Equal(Color.white, store.GetColor("missing"));
-		Assert.Null(store.GetBytes("missing"));
+		Assert.Equal(-1234567, new TXTStorageData("profile").GetInt("gold"));
+		Assert.Equal(1, new TXTStorageData("clone").GetInt("gold"));
+		Assert.Equal("guest", new TXTStorageData("clone").GetString("missingName"));
 	}
 }

@@ -11,7 +11,6 @@ public class QuestTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		dataFolder = GameRun.Start(null, dataFolder);
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		GameRun.Frames(30);
@@ -82,9 +81,9 @@ public class QuestTests
 		Assert.True(GameRun.Click("dailyTask1Btn"));
 		GameRun.Frames(10);
 		GameObject getAward = GameRun.Active("getAward");
-		UICamera.Tap(getAward);
+		Host.Program.Click(getAward);
 		GameRun.Frames(30);
-		UICamera.Tap(getAward);
+		Host.Program.Click(getAward);
 		GameRun.Frames(30);
 		Assert.Equal(before + quest.Award, Balance(quest.AwardType));
 		Assert.DoesNotContain(id, DailyQuestsManager.CurrentQuestIds);

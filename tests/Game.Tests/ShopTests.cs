@@ -31,7 +31,6 @@ public class ShopTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		typeof(PlayersManager).GetField("currentPlayer", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		dataFolder = GameRun.Start(null, dataFolder);
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
 		GameRun.Frames(5);
@@ -84,7 +83,7 @@ public class ShopTests
 	{
 		ShopScrollThingPriceSubItem item = UnityEngine.Object.FindObjectsOfType<ShopScrollThingPriceSubItem>()
 			.First(i => i.GetComponentInParent<ShopItemsTab>() != null && ((StoreThingPrice)Field(i, "price")).ThingId == thingId);
-		UICamera.Tap(item.gameObject);
+		Host.Program.Click(item.gameObject);
 		GameRun.Frames(10);
 		Assert.True(GameRun.Click("buyBtn"));
 		GameRun.Frames(10);
@@ -225,10 +224,10 @@ public class ShopTests
 		foreach (ShopChestRewardView view in views)
 		{
 			GameObject target = view.gameObject;
-			UICamera.Tap(target);
+			Host.Program.Click(target);
 			GameRun.Frames(2);
 			if (target != null)
-				UICamera.Tap(target);
+				Host.Program.Click(target);
 			GameRun.Frames(30);
 		}
 		Assert.Equal(gold + goldRewards, Player.Gold);

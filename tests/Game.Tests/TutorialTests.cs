@@ -23,7 +23,7 @@ public class TutorialTests
 	{
 		UIButton ok = (UIButton)OkButton.GetValue(DialogWindowManager.Instance.GetComponentsInChildren<TutorialDialogWindow>(true).First());
 		Assert.True(GameRun.Until(() => ok.gameObject.activeInHierarchy && ok.collider.enabled, 10 * Second), "the quest's dialog shows");
-		UICamera.Tap(ok.gameObject);
+		Host.Program.Click(ok.gameObject);
 	}
 
 	static void Tap(Vector3 world)
