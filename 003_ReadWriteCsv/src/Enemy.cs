@@ -38,6 +38,11 @@ public abstract class Enemy : GamePerson
         get { return this.mind ?? (this.mind = GetComponent<Mind>()); }
     }
 
+    public override EffectsContainer EffectsContainer
+    {
+        get { return this.effectsContainer ?? (this.effectsContainer = new EffectsContainer(this, WithTroubles("wave", BaseParameters))); }
+    }
+
     public override ControlTypeEnum ControlType
     {
         protected get { return base.ControlType; }

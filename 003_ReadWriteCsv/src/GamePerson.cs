@@ -194,6 +194,45 @@ public abstract class GamePerson : CachedMonoBehaviour, IMovement, IAttack, IGam
         }
     }
 
+    /// <summary>
+    /// In a match with a TroublesManager the parameters are read through a TroublesContainer that
+    /// holds the group's active troubles, kept current as they start and end; elsewhere as they are.
+    /// A trouble without an activity timer acts from its first use on.
+    /// </summary>
+    protected IParametersContainer WithTroubles(string group, IParametersContainer parameters)
+    {
+        if (!SingletonMonoBehaviour<TroublesManager>.DoesInstanceExist())
+        {
+            return parameters;
+        }
+        TroublesContainer troubles = new TroublesContainer(parameters);
+        foreach (TroubleBase trouble in SingletonMonoBehaviour<TroublesManager>.Instance.GetTroublesByGroup(group))
+        {
+            if (trouble.UseCount > 0 && trouble.IsActive)
+            {
+                troubles.Add(trouble);
+            }
+        }
+        Action<TroubleBase> troublesActivityChanged = (trouble) =>
+        {
+            if (trouble.Group.Equals(group))
+            {
+                if (trouble.IsActive)
+                {
+                    troubles.Add(trouble);
+                }
+                else
+                {
+                    troubles.Remove(trouble);
+                }
+                UnityDebugging.Debugging.DebugLog(Parent.name, name, "trouble", trouble.Id, trouble.IsActive ? "active:" : "ended:", "max health", parameters.MaxHealth, "->", troubles.MaxHealth, "damage", parameters.Damage, "->", troubles.Damage, "attack speed", parameters.AttackSpeed, "->", troubles.AttackSpeed, "move speed", parameters.MoveSpeed, "->", troubles.MoveSpeed, "physics resist", parameters.PhysicsResist, "->", troubles.PhysicsResist, "strength", parameters.Strength, "->", troubles.Strength);
+            }
+        };
+        TroublesManager.OnTroublesActivityChanged += troublesActivityChanged;
+        OnObjectDestroyed += (person) => TroublesManager.OnTroublesActivityChanged -= troublesActivityChanged;
+        return troubles;
+    }
+
     public EffectBase[] Effects
     {
         get

@@ -84,7 +84,7 @@ public abstract class Hero : GamePerson
     {
         get
         {
-            return effectsContainer ?? (effectsContainer = new EffectsContainer(this, AbilitiesContainer));
+            return effectsContainer ?? (effectsContainer = new EffectsContainer(this, WithTroubles("hero", AbilitiesContainer)));
         }
     }
     public AbilityBase[] Abilities

@@ -227,6 +227,23 @@ public class WavesManager : SingletonMonoBehaviour<WavesManager>
 
         // готовимся окончить уровень
         LevelLoader.OnNeedPrepareToRelease += ReleaseActivetedWave;
+
+        // проблемы от соперника
+        TroublesManager.OnTroublesActivityChanged += ApplyTrouble;
+    }
+
+    /// <summary>
+    /// An active WaveSpawnTimeTrouble changes the interval between the spawns of the waves' enemies.
+    /// </summary>
+    private void ApplyTrouble(TroubleBase trouble)
+    {
+        if (trouble is WaveSpawnTimeTrouble)
+        {
+            foreach (WavesPack.WaveData waveData in wavesPack.Waves)
+            {
+                waveData.ApplyTrouble((WaveTroubleBase)trouble);
+            }
+        }
     }
 
     /// <summary>
@@ -436,6 +453,9 @@ public class WavesManager : SingletonMonoBehaviour<WavesManager>
 
         // обнуляем события на подготовку к релизу
         LevelLoader.OnNeedPrepareToRelease -= ReleaseActivetedWave;
+
+        // обнуляем реакцию на проблемы
+        TroublesManager.OnTroublesActivityChanged -= ApplyTrouble;
 
         // Clears subscribers left by other objects, since static events outlive this instance.
         OnStartWave = null;

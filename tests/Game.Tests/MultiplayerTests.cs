@@ -135,10 +135,16 @@ public class MultiplayerTests : TwoPlayers
 	{
 		StartMatch();
 
-		// The opponent sends the first trouble of its panel: it runs here.
+		// The opponent sends the first trouble of its panel: it runs here, and an enemy that spawns here after it has its
+		// max health raised by the trouble's coefficient.
 		Assert.True(opponent.Click("troublesBtn") && opponent.Click("problemBtn1"));
-		TroubleBase trouble = TroublesManager.Instance.GetTroubleById<TroubleBase>("wave_health");
+		WaveHealthTrouble trouble = TroublesManager.Instance.GetTroubleById<WaveHealthTrouble>("wave_health");
 		Assert.True(Until(() => trouble.UseCount == 1), "the opponent's trouble runs here");
+		Enemy spawned = null;
+		WavesManager.OnSpawnEnemy += (wave, enemy) => spawned = (Enemy)enemy;
+		Assert.True(Until(() => spawned != null), "an enemy spawns here");
+		int baseHealth = spawned.GetComponentInChildren<CharacterClass>().MaxHealth;
+		Assert.Equal(baseHealth + (int)(baseHealth * trouble.HealthCoef + 0.5f), spawned.MaxHealth);
 
 		// This player uses an ability: its trouble runs in the opponent's game.
 		MultiplayerAbilityBase creation = MultiplayerModeManager.Instance.GetAbilityBy("creation");
