@@ -36,7 +36,7 @@ namespace Host
 			typeof(StarQuestsManager), typeof(StarStatisticsManager), typeof(DailyStatisticsManager), typeof(DifficultyManager),
 			typeof(UIGameManager), typeof(CameraManager), typeof(InputManager), typeof(TimerManager), typeof(LoadingLevelManager),
 			typeof(PlayersManager), typeof(ThingsManager), typeof(RequestManager), typeof(DialogWindowManager), typeof(AtlasesManager),
-			typeof(InAppPurchasesManager), typeof(BoostsManager)
+			typeof(InAppPurchasesManager), typeof(BoostsManager), typeof(AchievementsManager), typeof(DailyQuestsManager), typeof(NotificationManager)
 		};
 
 		static readonly Type[] Multiplayer = Level.Concat(new[] { typeof(MultiplayerModeManager), typeof(SocketIONetworkConnection), typeof(TroublesManager), typeof(AutoStartPanelControl), typeof(MultiplayerAbilitiesPanelControl), typeof(UseProblemPanel), typeof(OpponentIconHUDcontrol) }).Where(t => t != typeof(AdventureModeManager)).ToArray();

@@ -9,8 +9,8 @@ namespace Host
 	/// <summary>
 	/// What the scene files hold for the quests, achievements and leaderboard jobs, set before the scene wakes:
 	/// the daily quests with their conditions and local notification, the star quests named by LevelPreferences
-	/// (star_quest_1..3), the achievements on AchievementsManager, the daily tasks panel's rows and the map's quest
-	/// strip, and the leaderboard panel's three tabs with their row templates.
+	/// (star_quest_1..3), the achievements on AchievementsManager, the achievements panel's row template, the daily tasks
+	/// panel's rows and the map's quest strip, and the leaderboard panel's three tabs with their row templates.
 	/// </summary>
 	public static class QuestScene
 	{
@@ -32,6 +32,8 @@ namespace Host
 				DailyTasks(filler, panel, map);
 			foreach (LeaderboardPanelControl panel in scene.GetComponentsInChildren<LeaderboardPanelControl>(true))
 				Leaderboard(filler, panel);
+			foreach (AchievementsPanelControl panel in scene.GetComponentsInChildren<AchievementsPanelControl>(true))
+				AchievementsPanel(panel);
 		}
 
 		#region Daily quests
@@ -169,6 +171,31 @@ namespace Host
 			achievement.SetRuneReward(rune);
 			achievement.SetMaxRank(1);
 			return achievement;
+		}
+
+		#endregion
+
+		#region Achievements panel
+
+		/// <summary>
+		/// The panel's rows: a column grid and the row template (inactive, with three rank stars) they are made from.
+		/// The console is told each row's progress when the panel has opened.
+		/// </summary>
+		static void AchievementsPanel(AchievementsPanelControl panel)
+		{
+			UIGrid grid = (UIGrid)Get(panel, "grid");
+			grid.arrangement = UIGrid.Arrangement.Vertical;
+			AchievementItem template = (AchievementItem)Get(panel, "itemTemplate");
+			template.gameObject.SetActive(false);
+			var stars = (List<UISprite>)Get(template, "stars");
+			for (int i = 1; i <= 3; i++)
+				stars.Add(Child(template.gameObject, "star" + i).AddComponent<UISprite>());
+			panel.OnStateChanged += delegate(PanelControl shown)
+			{
+				if (shown.State == PanelControl.VisualState.Show)
+					foreach (Transform row in grid.transform)
+						Console.WriteLine("Achievement {0}: {1}", row.name, row.Find("progressValueLbl").GetComponent<UILabel>().text);
+			};
 		}
 
 		#endregion

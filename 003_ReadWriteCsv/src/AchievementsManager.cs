@@ -75,6 +75,11 @@ public class AchievementsManager : SingletonMonoBehaviour<AchievementsManager>
 		AchievementsManager.OnOpponentWasDefeated = null;
 		AchievementsManager.OnLevelUpPlayer = null;
 		AchievementsManager.OnGameWinned = null;
+		// The next scene's manager counts from here on, so this one stops hearing the other managers.
+		AdventureModeManager.OnCompleteAdventure -= AdventureComplete;
+		EnemyManager.OnEnemyKilled -= EnemyKilled;
+		PlayersManager.OnGoldCountChanged -= GoldChanged;
+		PlayersManager.OnUserLevelChanged -= LevelChanged;
 		base.OnDestroy();
 	}
 

@@ -1,9 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class AchievementsPanelControl : PanelControl
 {
     [SerializeField]
     private UIEventListener closeBtn;
+    [SerializeField]
+    private UIGrid grid;
+    [SerializeField]
+    private AchievementItem itemTemplate;
+
+    private List<AchievementItem> items = new List<AchievementItem>();
 
     public override void Show()
     {
@@ -13,6 +20,21 @@ public class AchievementsPanelControl : PanelControl
 
     private void InitItems()
     {
+        // Rows are made on the first Show and filled again on every Show, so each shows the current progress.
+        List<AchievementBase> achievements = SingletonMonoBehaviour<AchievementsManager>.Instance.GetAchievements();
+        for (int i = 0; i < achievements.Count; i++)
+        {
+            if (i == items.Count)
+            {
+                AchievementItem item = ((GameObject)Instantiate(itemTemplate.gameObject)).GetComponent<AchievementItem>();
+                item.gameObject.SetActive(true);
+                item.name = achievements[i].id;
+                grid.AddChild(item.CachedTransform);
+                item.CachedTransform.localScale = Vector3.one;
+                items.Add(item);
+            }
+            items[i].Init((AchievementTargetValue)achievements[i]);
+        }
     }
 
     protected override void Init()

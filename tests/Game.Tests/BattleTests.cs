@@ -83,6 +83,16 @@ public class BattleTests
 		Assert.Equal(reward.stars, PlayersManager.Instance.GetAdventureStars("1_5"));
 		Assert.True(PlayersManager.Instance.Gold >= goldBefore + reward.awardGold, "the reward gold is credited on top of the gold for kills");
 		Assert.True(EpisodeTwoOpen, "the next stage is unlocked");
+
+		// Back on the map, the achievements panel has a row for each achievement; the gold one counts the stage's gold.
+		int earned = PlayersManager.Instance.Gold - goldBefore;
+		Assert.True(GameRun.Until(() => GameRun.Click("continueBtn"), 10 * Second));
+		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && UnityEngine.Object.FindObjectOfType<GlobalMapPanelControl>().IsShow, 30 * Second));
+		Assert.True(GameRun.Click("achievementsBtn"));
+		GameRun.Frames(10);
+		Transform rows = GameRun.Active("achievementsPanel").transform.Find("grid");
+		Assert.Equal(AchievementsManager.Instance.GetAchievements().Select(a => a.id), rows.Cast<Transform>().Select(t => t.name));
+		Assert.Equal(earned + "/1000", rows.Find("ach_gold_1000/progressValueLbl").GetComponent<UILabel>().text);
 	}
 
 	[Fact]

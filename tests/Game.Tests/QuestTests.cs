@@ -72,6 +72,7 @@ public class QuestTests
 			DailyStatisticsManager.Instance.HeroUseAbility();
 		Raise(typeof(AltarHero), "OnAltarDestroyed", UnityEngine.Object.FindObjectOfType<AltarHero>());
 		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
+		Assert.Contains(id, DailyQuestsManager.DoneQuestIds);
 
 		StandInPlayer.Quit();
 		Boot(data);
@@ -180,9 +181,18 @@ public class QuestTests
 		Assert.Equal(1300, AchievementsManager.GoldForAllTime);
 		Assert.Equal(achievement.TargetValue, achievement.CurrentValue);
 
+		// In a stage a kill is counted once, by the level's own manager.
+		StartFirstStage();
+		Delegate killed = (Delegate)typeof(EnemyManager).GetField("OnEnemyKilled", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		foreach (Delegate handler in killed.GetInvocationList())
+			if (handler.Target is AchievementsManager)
+				handler.DynamicInvoke(new object[] { null });
+		Assert.Equal(1, AchievementsManager.EnemiesKilled);
+
 		StandInPlayer.Quit();
 		Boot(data);
 		Assert.Equal(1300, AchievementsManager.GoldForAllTime);
+		Assert.Equal(1, AchievementsManager.EnemiesKilled);
 	}
 
 	[Fact]
