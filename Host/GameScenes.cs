@@ -19,10 +19,11 @@ namespace Host
 
 		static readonly Type[] Menu =
 		{
-			typeof(MenuManager), typeof(UIMenuManager), typeof(GlobalMapPanelControl), typeof(AdventureModeManager), typeof(PlayersManager),
+			// The map chests load their saved state before the menu's Start refreshes the map.
+			typeof(MapChestsManager), typeof(MenuManager), typeof(UIMenuManager), typeof(GlobalMapPanelControl), typeof(AdventureModeManager), typeof(PlayersManager),
 			typeof(RequestManager), typeof(SocketIONetworkConnection), typeof(FacebookManager), typeof(InAppPurchasesManager),
 			typeof(StorePricesManager), typeof(ThingsManager), typeof(ShopsManager), typeof(BoostsManager), typeof(DropChestsManager),
-			typeof(MapChestsManager), typeof(DailyQuestsManager), typeof(AchievementsManager), typeof(LeaderboardManager),
+			typeof(DailyQuestsManager), typeof(AchievementsManager), typeof(LeaderboardManager),
 			typeof(StarQuestsManager), typeof(FirstStartManager), typeof(BuildConfigsManager), typeof(PreloadCSVConfigsManager),
 			typeof(DialogWindowManager), typeof(TimerManager), typeof(AtlasesManager), typeof(GameModeManager),
 			typeof(LoadingLevelManager), typeof(NotificationManager), typeof(FirstLoginFBControl), typeof(SelectHeroManager), typeof(AbilitiesManager)

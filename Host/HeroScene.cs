@@ -188,7 +188,7 @@ namespace Host
 			shadow.AddComponent<BoxCollider>();
 			SceneFiller.Set(panel, "shadow", shadow.AddComponent<UIWidget>());
 
-			ThingDescriptionControl description = Description(filler, go);
+			ThingDescriptionControl description = ThingDescription(filler, go, "thingDescription", null);
 			SceneFiller.Set(panel, "thingDescription", description);
 
 			var inventorySlots = new ChooseHeroInventorySlot[InventorySlots.Length];
@@ -234,39 +234,6 @@ namespace Host
 			SceneFiller.Set(panel, "abilityItems", abilities);
 
 			Own(filler, panel, 0);
-		}
-
-		/// <summary>
-		/// The thing description beside the slots, with its colliders, its tweens' parameters and its alpha tween.
-		/// </summary>
-		static ThingDescriptionControl Description(SceneFiller filler, GameObject parent)
-		{
-			GameObject go = Child(parent, "thingDescription");
-			ThingDescriptionControl description = (ThingDescriptionControl)SceneFiller.Add(go, typeof(ThingDescriptionControl));
-			go.AddComponent<TweenAlpha>();
-
-			GameObject close = Child(go, "closeListener");
-			close.AddComponent<BoxCollider>();
-			SceneFiller.Set(description, "closeListener", close.AddComponent<UIEventListener>());
-
-			GameObject border = Child(go, "border");
-			SceneFiller.Set(description, "border", border.AddComponent<UIWidget>());
-
-			TweensPlayer move = Child(go, "rootMoveTween").AddComponent<TweensPlayer>();
-			SceneFiller.Set(move.gameObject.AddComponent<PositionTweening>(), "target", go.transform);
-			SceneFiller.Set(description, "rootMoveTween", move);
-
-			SceneFiller.Set(description, "glow", ColorTween(go, "glow"));
-
-			foreach (string localized in new[] { "thingRank", "requiredClassTitle" })
-			{
-				GameObject label = Child(go, localized);
-				label.AddComponent<UILabel>();
-				SceneFiller.Set(description, localized, label.AddComponent<UILabelLocalization>());
-			}
-			SceneFiller.Set(description, "lockKey", "MS_Thing_Description_lock_level");
-			Own(filler, description, 0);
-			return description;
 		}
 
 		/// <summary>

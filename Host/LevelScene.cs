@@ -64,6 +64,8 @@ namespace Host
 			Set(Find<DropChestsManager>(holder), "chestTemplate", ChestModel());
 			foreach (EndGamePanel panel in holder.GetComponentsInChildren<EndGamePanel>(true))
 				EndPanel(panel);
+			if (Find<AdventureModeManager>(holder) != null)
+				ResultPanels(filler, Find<GamePanels>(holder));
 			// Each play effect (tap, money, level up, revival...) shows a particle system of one second.
 			foreach (GamePlayEffect effect in Find<GamePlayEffectsManager>(holder).GetComponentsInChildren<GamePlayEffect>(true))
 			{
@@ -278,6 +280,22 @@ namespace Host
 			}
 			Set(panel, "star", stars);
 			Set(panel, "destinations", places);
+		}
+
+		/// <summary>
+		/// A stage's end panel shows the won panel or the lost one, which has the game's restart and continue buttons.
+		/// </summary>
+		static void ResultPanels(SceneFiller filler, GamePanels panels)
+		{
+			Component win = (Component)Get(panels, "endGamePanel");
+			Component end = SceneFiller.Add(Child(panels.gameObject, "endGamePanel"), typeof(EndGamePanelControl));
+			win.transform.parent = end.transform;
+			win.name = "winPanel";
+			Component lose = SceneFiller.Add(Child(end.gameObject, "losePanel"), typeof(EndGamePanel));
+			filler.Fill(lose, 2);
+			Set(end, "winPanel", win);
+			Set(end, "losePanel", lose);
+			Set(panels, "endGamePanel", end);
 		}
 
 		static SpriteToggle Sprite(GameObject parent, string name)

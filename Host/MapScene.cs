@@ -9,9 +9,10 @@ namespace Host
 	/// <summary>
 	/// The global map as the menu scene file holds it: a stage point on the map for each stage of the level preferences
 	/// (the bonus one with its map chest), the map shown from the start while the menu's other panels lie faded out, the
-	/// chest effect that flies an opened chest to the hero icon, and the start stage panel with its star goals and the
-	/// difficulty buttons (normalModeBtn, hardModeBtn, impossibleModeBtn, each running the menu's setter). A stage
-	/// point is clicked by its name (stagePoint_1_2, stagePoint_1_b1), the panel's start by battleBtn.
+	/// chest effect that flies an opened chest to the hero icon, the start stage panel with its star goals and the
+	/// difficulty buttons (normalModeBtn, hardModeBtn, impossibleModeBtn, each running the menu's setter), and the
+	/// first-login panel, faded out, with its own no-server notice. A stage point is clicked by its name (stagePoint_1_2,
+	/// stagePoint_1_b1), the panel's start by battleBtn.
 	/// </summary>
 	public static class MapScene
 	{
@@ -73,6 +74,14 @@ namespace Host
 
 			MapChests(holder);
 			ChestsEffect(holder, map);
+
+			// The first-login panel lies faded out until its Start shows it on a first run; its no-server notice is its own,
+			// beside it (the panel hides itself as the notice shows).
+			FirstLoginFBControl login = holder.GetComponentInChildren<FirstLoginFBControl>(true);
+			login.gameObject.AddComponent<UIPanel>().alpha = 0f;
+			Component notice = SceneFiller.Add(Child(holder, "serverDoesntAvaliablePanel"), typeof(ServerDoesntAvaliableControl));
+			filler.Fill(notice, 1);
+			SceneFiller.Set(login, "serverDoesntAvaliablePanel", notice);
 
 			foreach (MenuPanels panels in holder.GetComponentsInChildren<MenuPanels>(true))
 			{

@@ -80,6 +80,39 @@ namespace Host
 		}
 
 		/// <summary>
+		/// A thing description (the hero choice panel's, the shop's) with its colliders, its tweens' parameters, its counter
+		/// bar and its alpha tween; without an exchange dialog given it gets one of its own.
+		/// </summary>
+		public static ThingDescriptionControl ThingDescription(SceneFiller filler, GameObject parent, string name, FastExchangeControl exchange)
+		{
+			GameObject go = Child(parent, name);
+			ThingDescriptionControl description = (ThingDescriptionControl)SceneFiller.Add(go, typeof(ThingDescriptionControl));
+			go.AddComponent<TweenAlpha>();
+			Set(description, "exchangeDialog", exchange);
+
+			GameObject close = Child(go, "closeListener");
+			close.AddComponent<BoxCollider>();
+			Set(description, "closeListener", close.AddComponent<UIEventListener>());
+			Set(description, "border", Child(go, "border").AddComponent<UIWidget>());
+
+			TweensPlayer move = Child(go, "rootMoveTween").AddComponent<TweensPlayer>();
+			Set(move.gameObject.AddComponent<PositionTweening>(), "target", go.transform);
+			Set(description, "rootMoveTween", move);
+			Set(description, "glow", ColorTween(go, "glow"));
+			Set(description, "counterBar", Child(go, "counterBar").AddComponent<UIWidget>());
+
+			foreach (string localized in new[] { "thingRank", "requiredClassTitle" })
+			{
+				GameObject label = Child(go, localized);
+				label.AddComponent<UILabel>();
+				Set(description, localized, label.AddComponent<UILabelLocalization>());
+			}
+			Set(description, "lockKey", "MS_Thing_Description_lock_level");
+			Own(filler, description, 0, 1);
+			return description;
+		}
+
+		/// <summary>
 		/// Each unset field holding a game component gets an object of its own (a slot's counter bar and selector are
 		/// not its neighbour's); the scene filler fills the rest from fillDepth.
 		/// </summary>

@@ -154,7 +154,7 @@ namespace Host
 
 			FastExchangeControl exchange = Exchange(filler, go);
 			SceneFiller.Set(panel, "exchangeDialog", exchange);
-			ThingDescriptionControl description = Description(filler, go, exchange);
+			ThingDescriptionControl description = ThingDescription(filler, go, "shopThingDescription", exchange);
 			SceneFiller.Set(panel, "thingDescription", description);
 
 			TweensPlayer shadow = Child(go, "shadowFilter").AddComponent<TweensPlayer>();
@@ -427,38 +427,6 @@ namespace Host
 				SceneFiller.Set(exchange, format, "{0}");
 			filler.Fill(exchange, 1);
 			return exchange;
-		}
-
-		/// <summary>
-		/// The shop's own thing description, with its colliders, its tweens' parameters and its alpha tween.
-		/// </summary>
-		static ThingDescriptionControl Description(SceneFiller filler, GameObject parent, FastExchangeControl exchange)
-		{
-			GameObject go = Child(parent, "shopThingDescription");
-			ThingDescriptionControl description = (ThingDescriptionControl)SceneFiller.Add(go, typeof(ThingDescriptionControl));
-			go.AddComponent<TweenAlpha>();
-			SceneFiller.Set(description, "exchangeDialog", exchange);
-
-			GameObject close = Child(go, "closeListener");
-			close.AddComponent<BoxCollider>();
-			SceneFiller.Set(description, "closeListener", close.AddComponent<UIEventListener>());
-			SceneFiller.Set(description, "border", Child(go, "border").AddComponent<UIWidget>());
-
-			TweensPlayer move = Child(go, "rootMoveTween").AddComponent<TweensPlayer>();
-			SceneFiller.Set(move.gameObject.AddComponent<PositionTweening>(), "target", go.transform);
-			SceneFiller.Set(description, "rootMoveTween", move);
-			SceneFiller.Set(description, "glow", ColorTween(go, "glow"));
-			SceneFiller.Set(description, "counterBar", Child(go, "counterBar").AddComponent<UIWidget>());
-
-			foreach (string localized in new[] { "thingRank", "requiredClassTitle" })
-			{
-				GameObject label = Child(go, localized);
-				label.AddComponent<UILabel>();
-				SceneFiller.Set(description, localized, label.AddComponent<UILabelLocalization>());
-			}
-			SceneFiller.Set(description, "lockKey", "MS_Thing_Description_lock_level");
-			Own(filler, description, 0);
-			return description;
 		}
 
 		/// <summary>

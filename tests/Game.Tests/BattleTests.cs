@@ -77,6 +77,7 @@ public class BattleTests
 		Assert.True(Fight(() => GameManager.IsGameOver, 200 * Second), "the stage ends");
 
 		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
+		Assert.True(GameRun.Until(() => GameRun.Active("winPanel") != null, 10 * Second), "the win panel shows");
 		Assert.Equal(0, WavesManager.Instance.UnusedEnemiesCount);
 		RewardContainer reward = AdventureModeManager.Instance.CurrentReward;
 		Assert.True(reward.stars[0]);
@@ -99,6 +100,8 @@ public class BattleTests
 		Assert.True(GameRun.Until(() => GameManager.IsGameOver, 120 * Second), "the stage ends");
 
 		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
+		Assert.True(GameRun.Until(() => GameRun.Active("losePanel") != null, 4 * Second), "the lose panel shows");
+		Assert.Null(GameRun.Active("winPanel"));
 		Assert.Null(AdventureModeManager.Instance.CurrentReward);
 		Assert.DoesNotContain(true, PlayersManager.Instance.GetAdventureStars("1_5"));
 		Assert.False(EpisodeTwoOpen);

@@ -79,6 +79,11 @@ public class HeroTests
 		Assert.True(Bag(1).IsEmpty);
 		Transform panel = UnityEngine.Object.FindObjectOfType<ChooseHeroPanelControl>().transform;
 		Assert.Equal(((int)(strength + 2)).ToString(), panel.Find("strengthLbl").GetComponent<UILabel>().text);
+
+		// Pressing the equipped thing shows its description.
+		Assert.True(GameRun.Click("weaponSlot"));
+		Assert.NotNull(GameRun.Active("thingDescription"));
+		Assert.Equal(ThingsManager.Instance.GetThingName("weapon_1"), panel.Find("thingDescription/nameTitle").GetComponent<UILabel>().text);
 	}
 
 	[Fact]
