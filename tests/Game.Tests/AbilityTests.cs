@@ -55,7 +55,8 @@ public class AbilityTests
 	{
 		Assert.True(GameRun.Click("heroIcon"));
 		Assert.True(GameRun.Click("talent_" + node));
-		Assert.True(GameRun.Click("upgradeBtn"));
+		// The description fades in after a tenth of a second; its button can be tapped once it shows.
+		Assert.True(GameRun.Until(() => GameRun.Click("upgradeBtn"), 30));
 		Assert.True(GameRun.Click("closeTalentTreeBtn"));
 	}
 
