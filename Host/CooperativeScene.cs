@@ -41,10 +41,9 @@ namespace Host
 			if (StandInPlayer.SceneName != Name)
 				return;
 			Set(Find<GameModeManager>(holder), "currentMode", GameModeEnum.Cooperative);
-			// The server tells when the hero spawns (needSpawnMainHero) and spawns the enemies: the scene's own waves and
-			// its hero at the game's start stay off.
+			// The server tells when the hero spawns (needSpawnMainHero) and spawns the enemies (the scene has no waves of its
+			// own): its hero at the game's start stays off.
 			Set(Find<HeroManager>(holder), "spawnHeroByStartGameEvent", false);
-			Find<WavesManager>(holder).ManualMode = true;
 
 			// The match's route and spawn point are the level's (LevelScene.Prepare), not blank ones of their own.
 			CooperativeModeManager cooperative = Find<CooperativeModeManager>(holder);
@@ -105,11 +104,20 @@ namespace Host
 			RequestManager.OnStartGame += () => Console.WriteLine("Cooperative game started");
 			RequestManager.OnGameServerChanged += server => Console.WriteLine("Game server now: {0}", server);
 			RequestManager.OnNeedSpawnMainBase += id => Console.WriteLine("Cooperative base {0}", id);
-			RequestManager.OnNeedSpawnAllyHero += ally => Console.WriteLine("Ally hero {0} appeared", ally.uniquePersonId);
+			// The cooperative mode makes the ally after this handler: it is told a frame later, with its abilities.
+			RequestManager.OnNeedSpawnAllyHero += ally => CooperativeModeManager.Instance.StartCoroutine(AllyAppeared(ally.uniquePersonId));
 			RequestManager.OnNeedSpawnEnemy += enemy => Console.WriteLine("Cooperative enemy {0} appeared: {1}", enemy.uniquePersonId, enemy.enemyData);
 			RequestManager.OnNeedDestroyEnemy += id => Console.WriteLine("Cooperative enemy {0} died on the other side", id);
 			RequestManager.OnUpdateChatActivity += line => Console.WriteLine("Chat from {0}: {1}", line.userName, line.message);
 			EnemyManager.OnEnemyKilled += enemy => Console.WriteLine("Cooperative enemy {0} killed", enemy.PersonId);
+		}
+
+		static System.Collections.IEnumerator AllyAppeared(int id)
+		{
+			yield return null;
+			Ally ally = UnityEngine.Object.FindObjectsOfType<Ally>().FirstOrDefault(a => a.PersonId == id);
+			if (ally != null)
+				Console.WriteLine("Ally hero {0} appeared with abilities: {1}", id, string.Join(", ", ally.Abilities.Select(a => a.Id + "=" + a.LevelData)));
 		}
 
 		#region Helpers

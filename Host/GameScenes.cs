@@ -41,7 +41,7 @@ namespace Host
 
 		static readonly Type[] Multiplayer = Level.Concat(new[] { typeof(MultiplayerModeManager), typeof(SocketIONetworkConnection), typeof(TroublesManager), typeof(AutoStartPanelControl), typeof(MultiplayerAbilitiesPanelControl), typeof(UseProblemPanel), typeof(OpponentIconHUDcontrol) }).Where(t => t != typeof(AdventureModeManager)).ToArray();
 
-		static readonly Type[] Cooperative = Level.Concat(new[] { typeof(CooperativeModeManager), typeof(SocketIONetworkConnection) }).Where(t => t != typeof(AdventureModeManager)).ToArray();
+		static readonly Type[] Cooperative = Level.Concat(new[] { typeof(CooperativeModeManager), typeof(SocketIONetworkConnection) }).Where(t => t != typeof(AdventureModeManager) && t != typeof(WavesManager)).ToArray();
 
 		static readonly Dictionary<string, Type[]> Scenes = CreateScenes();
 

@@ -46,7 +46,8 @@ namespace Host
 			GameModeManager mode = Root<GameModeManager>(filler, holder);
 			if (Find<AdventureModeManager>(holder) != null)
 				Set(mode, "currentMode", GameModeEnum.Adventure);
-			Set(Find<WavesManager>(holder), "wavesScenarioPath", "waves_scenario");
+			if (Find<WavesManager>(holder) != null)
+				Set(Find<WavesManager>(holder), "wavesScenarioPath", "waves_scenario");
 			Set(Find<NeutralsManager>(holder), "neutralPresetsPath", "neutral_presets");
 			StorePricesManager prices = Root<StorePricesManager>(filler, holder);
 			if (prices.GetComponent<StoreHeroRespawnPrice>() == null)

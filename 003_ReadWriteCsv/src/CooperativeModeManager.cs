@@ -187,6 +187,7 @@ public class CooperativeModeManager : SingletonMonoBehaviour<CooperativeModeMana
             allyHeroData.visualRange,
             allyHeroData.spawnPosition.moveSpeed,
             spawnPosition);
+        ally.InitAbilities(SelectHeroManager.AllyHeroe((HeroType)allyHeroData.heroType).AbilitiesKey, allyHeroData.abilitiesData);
     }
 
     /// <summary>

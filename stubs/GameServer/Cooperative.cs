@@ -48,9 +48,15 @@ namespace GameServer
 				Wave wave;
 				if (!waves.TryGetValue(match, out wave))
 					return;
-				if (!match.Players.Any(p => matches.ContainsKey(p) && matches[p] == match) || wave.Spawned == CooperativeWave.Length)
+				if (!match.Players.Any(p => matches.ContainsKey(p) && matches[p] == match))
 				{
 					StopWave(match);
+					return;
+				}
+				// The last enemy has spawned: only the spawning ends; the wave stays until its enemies are dead.
+				if (wave.Spawned == CooperativeWave.Length)
+				{
+					wave.Timer.Dispose();
 					return;
 				}
 				int id = ++lastPersonId;

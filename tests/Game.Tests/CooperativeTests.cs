@@ -86,8 +86,32 @@ public class CooperativeTests : TwoPlayers
 		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<Ally>().Any(a => !a.IsDeath && a.PersonId != HeroManager.CurrentHero.PersonId)), partner.Tail);
 	}
 
+	/// <summary>
+	/// The player's hand at a player's pace: the game runs in its own time (two frames at a time, 1/15 s of real time
+	/// apart); the hero holds its place, and every second the player taps an enemy that attacks it (the hero goes for
+	/// it), until the condition holds (up to about a minute).
+	/// </summary>
+	static bool Play(Func<bool> done)
+	{
+		for (int step = 0; step < 900; step++)
+		{
+			if (done())
+				return true;
+			Hero hero = HeroManager.CurrentHero;
+			Enemy target = EnemyManager.Instance.EnemiesInGame.FirstOrDefault(e => !e.IsDeath && e.LastTarget == hero);
+			if (step % 15 == 0 && target != null && !hero.IsDeath)
+			{
+				Vector3 screen = Camera.main.WorldToScreenPoint(target.Position);
+				Host.Program.Touch(screen.x, screen.y);
+			}
+			GameRun.Frames(2);
+			System.Threading.Thread.Sleep(66);
+		}
+		return done();
+	}
+
 	[Fact]
-	public void AnEnemySpawnedOnTheGameServerAppearsHereAndItsDeathHereIsReportedBack()
+	public void TheServersWaveFoughtAtAPlayersPaceIsWonByBothWithEachHeroAnAllyWithItsAbilitiesOnTheOtherSide()
 	{
 		StartMatch();
 
@@ -97,10 +121,18 @@ public class CooperativeTests : TwoPlayers
 		// The game server is told the enemies' moves; this client plays them.
 		Assert.True(enemy.IsClientControlled);
 
-		enemy.KillSelf();
-		Assert.True(Until(() => Handled("enemyIsDead", user)));
-		Assert.True(partner.WaitFor("Cooperative enemy " + enemy.PersonId + " died on the other side", 10), partner.Tail);
-		Assert.True(partner.WaitFor("Cooperative enemy " + enemy.PersonId + " killed", 10), partner.Tail);
+		// Each player's hero is an ally on the other side with its abilities at its levels (both new heroes of one kind).
+		Hero hero = HeroManager.CurrentHero;
+		Ally ally = null;
+		Assert.True(Until(() => (ally = UnityEngine.Object.FindObjectsOfType<Ally>().FirstOrDefault(a => a.PersonId != hero.PersonId)) != null), partner.Tail);
+		Assert.Equal(hero.AbilityData, ally.Abilities.Select(a => a.Id + "=" + a.LevelData));
+		Assert.True(partner.WaitFor("Ally hero " + hero.PersonId + " appeared with abilities: " + string.Join(", ", hero.AbilityData), 10), partner.Tail);
+
+		// Each enemy's death here ends it on the partner's side; the last one wins the match for both, however long it took.
+		Assert.True(Play(() => GameManager.IsGameOver), "the match ends\n" + partner.Tail);
+		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
+		Assert.True(partner.WaitFor("Result: Win", 10), partner.Tail);
+		Assert.True(partner.Printed("Cooperative enemy " + enemy.PersonId + " died on the other side"), partner.Tail);
 	}
 
 	[Fact]
