@@ -83,10 +83,6 @@ namespace Host
 		};
 
 		static readonly Assembly Game = typeof(GameManager).Assembly;
-		static bool installed;
-		static Func<string, GameObject> nextProvider;
-		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-		static string providing;
 
 		#region Hooks
 
@@ -96,7 +92,7 @@ namespace Host
 		/// </summary>
 		public static void Prepare(SceneFiller filler, GameObject holder)
 		{
-			UsePrefabs();
+			UsePrefabs(AbilityPrefab);
 			if (holder.GetComponentInChildren<HeroManager>(true) != null)
 				Log();
 		}
@@ -125,49 +121,17 @@ namespace Host
 		#region Prefabs
 
 		/// <summary>
-		/// Abilities/HERO and AllyAbilities/HERO for their Resources paths; other paths go to the provider set before.
+		/// Abilities/HERO and AllyAbilities/HERO for their Resources paths; null for other paths.
 		/// </summary>
-		static void UsePrefabs()
+		static GameObject AbilityPrefab(string path)
 		{
-			if (installed)
-				return;
-			installed = true;
-			nextProvider = StandInPlayer.PrefabProvider;
-			StandInPlayer.PrefabProvider = Provide;
-		}
-
-		static GameObject Provide(string path)
-		{
-			GameObject prefab;
-			if (prefabs.TryGetValue(path, out prefab) && prefab)
-				return prefab;
 			string[] parts = path.Split('/');
 			HeroType hero;
-			prefab = null;
-			if (parts.Length == 2 && Enum.TryParse(parts[1], out hero) && Abilities.ContainsKey(hero))
-			{
-				if (parts[0] == "Abilities")
-					prefab = AbilitiesPrefab(hero);
-				else if (parts[0] == "AllyAbilities")
-					prefab = AllyAbilitiesPrefab(hero);
-			}
-			if (prefab != null)
-			{
-				prefabs[path] = prefab;
-				return prefab;
-			}
-			// Providers that hand on to each other are asked once a path.
-			if (nextProvider == null || providing == path)
+			if (parts.Length != 2 || !Enum.TryParse(parts[1], out hero) || !Abilities.ContainsKey(hero))
 				return null;
-			providing = path;
-			try
-			{
-				return nextProvider(path);
-			}
-			finally
-			{
-				providing = null;
-			}
+			if (parts[0] == "Abilities")
+				return AbilitiesPrefab(hero);
+			return parts[0] == "AllyAbilities" ? AllyAbilitiesPrefab(hero) : null;
 		}
 
 		/// <summary>
@@ -421,7 +385,7 @@ namespace Host
 					go.AddComponent<UIWidget>();
 					go.AddComponent<BoxCollider>();
 					TalentTreeAbilityParameterIcon icon = go.AddComponent<TalentTreeAbilityParameterIcon>();
-					Own(filler, icon);
+					Own(filler, icon, 0, 2);
 					Set(icon, "connectorParts", new UISprite[0]);
 					TalentTreeAbilityParameterButton button = go.AddComponent<TalentTreeAbilityParameterButton>();
 					Set(button, "nodeId", node);
@@ -439,7 +403,7 @@ namespace Host
 			}
 			if (description.GetComponent<UIWidget>() == null)
 				description.gameObject.AddComponent<UIWidget>();
-			Own(filler, description);
+			Own(filler, description, 0, 2);
 			// A toggle that moves a widget's anchors stands on that widget.
 			foreach (AncherToggle toggle in description.GetComponentsInChildren<AncherToggle>(true))
 				if (toggle.GetComponent<UIWidget>() == null)
@@ -476,33 +440,6 @@ namespace Host
 			if (inTree)
 				Set(item, "nameLbl", Child(prefab, "name").AddComponent<UILabel>());
 			Set(panel, "itemTemplate", item);
-		}
-
-		/// <summary>
-		/// Each unset field holding a game or widget component gets an object of its own, named after the field.
-		/// </summary>
-		static void Own(SceneFiller filler, Component component)
-		{
-			foreach (FieldInfo field in Fields(component.GetType()))
-			{
-				if (!(field.IsPublic || field.IsDefined(typeof(SerializeField), true)) || field.GetValue(component) as UnityEngine.Object)
-					continue;
-				Type type = field.FieldType;
-				if (type == typeof(GameObject))
-					field.SetValue(component, Child(component.gameObject, field.Name));
-				else if (type == typeof(Transform))
-					field.SetValue(component, Child(component.gameObject, field.Name).transform);
-				else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(TalentTreeAbilityParameterIcon))
-				{
-					Component part = SceneFiller.Add(Child(component.gameObject, field.Name), type);
-					field.SetValue(component, part);
-					if (part is UIEventListener || part is UIButton)
-						part.gameObject.AddComponent<BoxCollider>();
-					if (part is AncherToggle)
-						part.gameObject.AddComponent<UIWidget>();
-				}
-			}
-			filler.Fill(component, 2);
 		}
 
 		#endregion

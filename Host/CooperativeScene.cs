@@ -30,13 +30,10 @@ namespace Host
 			MenuPanels menu = Find<MenuPanels>(holder);
 			if (menu != null)
 			{
-				Panel(filler, menu, "cooperativePanel", typeof(CooperativeMainInfoPanelControl));
-				CooperativeTimerPanelControl timer = (CooperativeTimerPanelControl)Panel(filler, menu, "findCooperativeTimerPanel", typeof(CooperativeTimerPanelControl));
-				GameObject light = StandInPlayer.CreatePrefab("LightEffectOnTimerBackground");
-				light.AddComponent<UISprite>();
-				Set(light.AddComponent<LightEffectOnTimerBackground>(), "curve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-				Set(timer, "lightTemplates", light);
-				Set(timer, "searchingInfoKey", "{0} s / {1} s");
+				filler.Fill(Panel(menu, "cooperativePanel", typeof(CooperativeMainInfoPanelControl)), 1);
+				Component timer = Panel(menu, "findCooperativeTimerPanel", typeof(CooperativeTimerPanelControl));
+				filler.Fill(timer, 1);
+				TimerPanel(timer);
 			}
 			if (StandInPlayer.SceneName != Name)
 				return;
@@ -82,9 +79,10 @@ namespace Host
 			GamePanels panels = Find<GamePanels>(holder);
 			if (panels != null)
 			{
-				Panel(filler, panels, "pausePanel", typeof(CooperativePausePanelControl));
+				filler.Fill(Panel(panels, "pausePanel", typeof(CooperativePausePanelControl)), 1);
 				// The match's end panel shows a won or lost panel (the level's reads the adventure's stage and reward).
-				Component end = Panel(filler, panels, "endGamePanel", typeof(EndGamePanelControl));
+				Component end = Panel(panels, "endGamePanel", typeof(EndGamePanelControl));
+				filler.Fill(end, 1);
 				foreach (string field in new[] { "winPanel", "losePanel" })
 				{
 					Component result = SceneFiller.Add(Child(end.gameObject, field), typeof(PanelControl));
@@ -119,20 +117,5 @@ namespace Host
 			if (ally != null)
 				Console.WriteLine("Ally hero {0} appeared with abilities: {1}", id, string.Join(", ", ally.Abilities.Select(a => a.Id + "=" + a.LevelData)));
 		}
-
-		#region Helpers
-
-		static Component Panel(SceneFiller filler, Component owner, string field, Type type)
-		{
-			Component existing = Get(owner, field) as Component;
-			if (existing != null && existing.GetType() == type)
-				return existing;
-			Component made = SceneFiller.Add(Child(owner.gameObject, field), type);
-			filler.Fill(made, 1);
-			Set(owner, field, made);
-			return made;
-		}
-
-		#endregion
 	}
 }

@@ -329,12 +329,6 @@ namespace Host
 		/// <summary>
 		/// A root of the scene beside those of the shared list, filled as they are.
 		/// </summary>
-		static T Root<T>(SceneFiller filler, GameObject holder) where T : Component
-		{
-			T made = (T)SceneFiller.Add(Child(holder, typeof(T).Name), typeof(T));
-			filler.Fill(made, 0);
-			return made;
-		}
 
 		#endregion
 	}

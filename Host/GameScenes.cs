@@ -92,9 +92,9 @@ namespace Host
 			GameObject startup = new GameObject("Startup");
 			startup.SetActive(false);
 			Startup component = startup.AddComponent<Startup>();
-			SceneFiller.Set(component, "audioManagerPrefab", Prefab("AudioManager", typeof(AudioManager), typeof(AudioController)));
-			SceneFiller.Set(component, "memoryManagerPrefab", Prefab("MemoryManager", typeof(MemoryManager)));
-			SceneFiller.Set(component, "globalTimeStatistic", Prefab("GlobalTimeStatisticManager", typeof(GlobalTimeStatisticManager)));
+			SceneParts.Set(component, "audioManagerPrefab", Prefab("AudioManager", typeof(AudioManager), typeof(AudioController)));
+			SceneParts.Set(component, "memoryManagerPrefab", Prefab("MemoryManager", typeof(MemoryManager)));
+			SceneParts.Set(component, "globalTimeStatistic", Prefab("GlobalTimeStatisticManager", typeof(GlobalTimeStatisticManager)));
 			startup.SetActive(true);
 			Application.LoadLevel("MenuScene");
 		}
@@ -165,11 +165,6 @@ namespace Host
 		{
 			{ typeof(PanelControl), typeof(UIPanel) }
 		};
-
-		public static void Set(object target, string field, object value)
-		{
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-		}
 
 		public void Fill(Component component, int depth)
 		{

@@ -104,12 +104,12 @@ namespace Host
 				Set(parameters, "damageType", parameters is Mage ? DamageTypeEnum.Magic : DamageTypeEnum.Physics);
 
 				var info = new SelectHeroManager.HeroInfoContainer();
-				SceneFiller.Set(info, "heroType", type);
-				SceneFiller.Set(info, "heroParameters", parameters);
-				SceneFiller.Set(info, "heroName", "hero_name_" + type);
-				SceneFiller.Set(info, "description", "hero_description_" + type);
-				SceneFiller.Set(info, "modelTemplateName", type.ToString());
-				SceneFiller.Set(info, "abilitiesKey", type.ToString());
+				Set(info, "heroType", type);
+				Set(info, "heroParameters", parameters);
+				Set(info, "heroName", "hero_name_" + type);
+				Set(info, "description", "hero_description_" + type);
+				Set(info, "modelTemplateName", type.ToString());
+				Set(info, "abilitiesKey", type.ToString());
 				heroes.Add(info);
 			}
 		}
@@ -153,7 +153,7 @@ namespace Host
 				return;
 			DragAndDropControl drag = Child(ui.gameObject, "dragAndDrop").AddComponent<DragAndDropControl>();
 			UISprite icon = Child(drag.gameObject, "dradIcon").AddComponent<UISprite>();
-			SceneFiller.Set(drag, "dradIcon", icon);
+			Set(drag, "dradIcon", icon);
 			if (ui.GetComponentInChildren<UICamera>(true) == null)
 			{
 				GameObject cameraObject = Child(ui.gameObject, "uiRootCamera");
@@ -175,21 +175,21 @@ namespace Host
 			{
 				GameObject toggleObject = Child(go, toggle);
 				toggleObject.AddComponent<UIPanel>();
-				SceneFiller.Set(panel, toggle, toggleObject.AddComponent<PanelDepthToggle>());
+				Set(panel, toggle, toggleObject.AddComponent<PanelDepthToggle>());
 			}
 			foreach (string listener in new[] { "heroRotation", "lockScreen" })
 			{
 				GameObject listenerObject = Child(go, listener);
 				listenerObject.AddComponent<BoxCollider>();
 				listenerObject.AddComponent<UIWidget>();
-				SceneFiller.Set(panel, listener, listenerObject.AddComponent<UIEventListener>());
+				Set(panel, listener, listenerObject.AddComponent<UIEventListener>());
 			}
 			GameObject shadow = Child(go, "shadow");
 			shadow.AddComponent<BoxCollider>();
-			SceneFiller.Set(panel, "shadow", shadow.AddComponent<UIWidget>());
+			Set(panel, "shadow", shadow.AddComponent<UIWidget>());
 
 			ThingDescriptionControl description = ThingDescription(filler, go, "thingDescription", null);
-			SceneFiller.Set(panel, "thingDescription", description);
+			Set(panel, "thingDescription", description);
 
 			var inventorySlots = new ChooseHeroInventorySlot[InventorySlots.Length];
 			for (int i = 0; i < inventorySlots.Length; i++)
@@ -197,11 +197,11 @@ namespace Host
 				GameObject slotObject = Child(go, InventorySlots[i]);
 				slotObject.transform.localPosition = new Vector3((i - 3) * SlotStep, 0.5f, 0f);
 				inventorySlots[i] = slotObject.AddComponent<ChooseHeroInventorySlot>();
-				SceneFiller.Set(inventorySlots[i], "typeMask", InventoryMasks[i]);
-				SceneFiller.Set(inventorySlots[i], "defaultIconName", InventorySlots[i] + "_background_icon");
+				Set(inventorySlots[i], "typeMask", InventoryMasks[i]);
+				Set(inventorySlots[i], "defaultIconName", InventorySlots[i] + "_background_icon");
 				Slot(filler, inventorySlots[i], description);
 			}
-			SceneFiller.Set(panel, "inventorySlots", inventorySlots);
+			Set(panel, "inventorySlots", inventorySlots);
 
 			var bagSlots = new ChooseHeroBagSlot[BagSlots];
 			for (int i = 0; i < BagSlots; i++)
@@ -209,21 +209,21 @@ namespace Host
 				GameObject slotObject = Child(go, "bagSlot" + (i + 1));
 				slotObject.transform.localPosition = new Vector3((i - 3.5f) * SlotStep, -0.5f, 0f);
 				bagSlots[i] = slotObject.AddComponent<ChooseHeroBagSlot>();
-				SceneFiller.Set(bagSlots[i], "icon", Child(slotObject, "bagThing" + (i + 1)).AddComponent<UISprite>());
+				Set(bagSlots[i], "icon", Child(slotObject, "bagThing" + (i + 1)).AddComponent<UISprite>());
 				Slot(filler, bagSlots[i], description);
 			}
-			SceneFiller.Set(panel, "bagSlots", bagSlots);
+			Set(panel, "bagSlots", bagSlots);
 
 			var avatars = new List<ChooseHeroAvatar>();
 			foreach (object[] hero in Heroes)
 			{
 				ChooseHeroAvatar avatar = Child(go, "avatar" + hero[0]).AddComponent<ChooseHeroAvatar>();
-				SceneFiller.Set(avatar, "type", hero[0]);
-				SceneFiller.Set(avatar, "available", true);
+				Set(avatar, "type", hero[0]);
+				Set(avatar, "available", true);
 				Own(filler, avatar, 0);
 				avatars.Add(avatar);
 			}
-			SceneFiller.Set(panel, "heroAvatars", avatars.ToArray());
+			Set(panel, "heroAvatars", avatars.ToArray());
 
 			var abilities = new ChooseHeroAbilityItem[AbilityItems];
 			for (int i = 0; i < AbilityItems; i++)
@@ -231,7 +231,7 @@ namespace Host
 				abilities[i] = Child(go, "ability" + (i + 1)).AddComponent<ChooseHeroAbilityItem>();
 				Own(filler, abilities[i], 0);
 			}
-			SceneFiller.Set(panel, "abilityItems", abilities);
+			Set(panel, "abilityItems", abilities);
 
 			Own(filler, panel, 0);
 		}
@@ -247,11 +247,11 @@ namespace Host
 			BoxCollider collider = go.AddComponent<BoxCollider>();
 			collider.size = new Vector3(SlotSize, SlotSize, SlotSize);
 			DragAndDropPlace place = go.AddComponent<DragAndDropPlace>();
-			SceneFiller.Set(place, "owner", go);
-			SceneFiller.Set(place, "target", slot);
+			Set(place, "owner", go);
+			Set(place, "target", slot);
 
-			SceneFiller.Set(slot, "description", description);
-			SceneFiller.Set(slot, "backlight", ColorTween(go, "backlight"));
+			Set(slot, "description", description);
+			Set(slot, "backlight", ColorTween(go, "backlight"));
 			Own(filler, slot, 0);
 		}
 

@@ -31,9 +31,6 @@ namespace Host
 			new Vector3(22f, 0f, 0f), new Vector3(12f, 0f, 2f), new Vector3(2f, 0f, 0f), new Vector3(-4f, 0f, 0f)
 		};
 
-		static Func<string, GameObject> nextProvider;
-		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-
 		/// <summary>
 		/// Called by the scene filler once the roots of a scene are made and filled, before they wake.
 		/// </summary>
@@ -41,7 +38,7 @@ namespace Host
 		{
 			if (!StandInPlayer.SceneName.StartsWith("Level_", StringComparison.Ordinal) && StandInPlayer.SceneName != MultiplayerScene.Name && StandInPlayer.SceneName != CooperativeScene.Name)
 				return;
-			UsePrefabs();
+			UsePrefabs(Model);
 
 			GameModeManager mode = Root<GameModeManager>(filler, holder);
 			if (Find<AdventureModeManager>(holder) != null)
@@ -178,21 +175,6 @@ namespace Host
 		#region Scene
 
 		/// <summary>
-		/// A root the scene holds beside those of the shared list (made once).
-		/// </summary>
-		static T Root<T>(SceneFiller filler, GameObject holder) where T : Component
-		{
-			T existing = Find<T>(holder);
-			if (existing != null)
-				return existing;
-			GameObject go = new GameObject(typeof(T).Name);
-			go.transform.parent = holder.transform;
-			T made = (T)SceneFiller.Add(go, typeof(T));
-			filler.Fill(made, 0);
-			return made;
-		}
-
-		/// <summary>
 		/// The ground: one wide collider on the Navigation layer, which the player's taps hit.
 		/// </summary>
 		static void Ground(GameObject holder)
@@ -213,7 +195,7 @@ namespace Host
 			Transform positionRoot = manager.transform.Find("positionRoot");
 			Transform rotationRoot = manager.transform.Find("rotationRoot");
 			rotationRoot.parent = positionRoot;
-			Camera camera = (Camera)typeof(CameraManager).GetField("mainCamera", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+			Camera camera = (Camera)Get(manager, "mainCamera");
 			camera.transform.parent = rotationRoot;
 			camera.gameObject.tag = "MainCamera";
 			camera.transform.localPosition = new Vector3(-12f, 16f, 0f);
@@ -373,35 +355,18 @@ namespace Host
 		#region Prefabs
 
 		/// <summary>
-		/// Enemy, hero and ally hero models for their Resources paths; other paths go to the provider set before (or a blank placeholder).
+		/// Enemy, hero and ally hero models for their Resources paths; null for other paths.
 		/// </summary>
-		static void UsePrefabs()
+		static GameObject Model(string path)
 		{
-			if (StandInPlayer.PrefabProvider == Provide)
-				return;
-			nextProvider = StandInPlayer.PrefabProvider;
-			StandInPlayer.PrefabProvider = Provide;
-		}
-
-		static GameObject Provide(string path)
-		{
-			GameObject prefab;
-			if (prefabs.TryGetValue(path, out prefab) && prefab)
-				return prefab;
-			prefab = null;
 			string[] parts = path.Split('/');
 			if (parts.Length == 2 && parts[0] == "EnemyModels")
-				prefab = EnemyModel(parts[1]);
-			else if (parts.Length == 2 && parts[0] == "HeroModels")
-				prefab = HeroModel(parts[1]);
-			else if (parts.Length == 2 && parts[0] == "HeroAllyModels")
-				prefab = HeroAllyModel(parts[1]);
-			if (prefab != null)
-			{
-				prefabs[path] = prefab;
-				return prefab;
-			}
-			return nextProvider != null ? nextProvider(path) : null;
+				return EnemyModel(parts[1]);
+			if (parts.Length == 2 && parts[0] == "HeroModels")
+				return HeroModel(parts[1]);
+			if (parts.Length == 2 && parts[0] == "HeroAllyModels")
+				return HeroAllyModel(parts[1]);
+			return null;
 		}
 
 		/// <summary>

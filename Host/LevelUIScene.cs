@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using static Host.SceneParts;
 
@@ -37,9 +36,9 @@ namespace Host
 				HUDPanelControl hud = panels.GamePanel == null ? null : (HUDPanelControl)Get(panels.GamePanel, "hudPanel");
 				// The game panel and its HUD are the level's screen: shown from the start, not hidden by their own Start.
 				if (panels.GamePanel != null)
-					SceneFiller.Set(panels.GamePanel, "hideAtStart", false);
+					Set(panels.GamePanel, "hideAtStart", false);
 				if (hud != null)
-					SceneFiller.Set(hud, "hideAtStart", false);
+					Set(hud, "hideAtStart", false);
 				if (hud != null && hud.GetComponentInChildren<TimeSpeedPanelControl>(true) == null)
 				{
 					TimeSpeedPanelControl speed = Child(hud.gameObject, "timeSpeedPanel").AddComponent<TimeSpeedPanelControl>();
@@ -81,9 +80,9 @@ namespace Host
 				GameObject template = StandInPlayer.CreatePrefab("mapPoint" + kinds.GetValue(i));
 				Child(template, "sprite").AddComponent<UISprite>();
 				templates[i] = template.AddComponent<MapPoint>();
-				SceneFiller.Set(templates[i], "type", kinds.GetValue(i));
+				Set(templates[i], "type", kinds.GetValue(i));
 			}
-			SceneFiller.Set(map, "templatesPoint", templates);
+			Set(map, "templatesPoint", templates);
 		}
 
 		/// <summary>
@@ -93,30 +92,7 @@ namespace Host
 		{
 			if (panel == null || ((Array)Get(panel, "star")).Length > 0)
 				return;
-			var stars = new PausePanelControl.StarControl[AdventureModeManager.NUMBER_OF_STARS];
-			for (int i = 0; i < stars.Length; i++)
-			{
-				GameObject row = Child(panel.gameObject, "star" + (i + 1));
-				stars[i] = new PausePanelControl.StarControl();
-				SceneFiller.Set(stars[i], "icon", Toggle<UISprite>(row, "icon"));
-				SceneFiller.Set(stars[i], "label", Toggle<UILabel>(row, "label"));
-				SceneFiller.Set(stars[i], "title", Child(row, "title").AddComponent<UILabel>());
-				SceneFiller.Set(stars[i], "doneFormat", "[00FF00]{0}[-]");
-			}
-			SceneFiller.Set(panel, "star", stars);
-		}
-
-		/// <summary>
-		/// A manager the level scene holds beside those of the shared list (made once).
-		/// </summary>
-		static T Root<T>(SceneFiller filler, GameObject holder) where T : Component
-		{
-			T existing = holder.GetComponentsInChildren<T>(true).FirstOrDefault();
-			if (existing != null)
-				return existing;
-			T made = (T)SceneFiller.Add(Child(holder, typeof(T).Name), typeof(T));
-			filler.Fill(made, 0);
-			return made;
+			Set(panel, "star", StarRows<PausePanelControl.StarControl>(panel.gameObject));
 		}
 
 	}

@@ -68,9 +68,9 @@ namespace Host
 			var points = new List<StagePointControl>();
 			foreach (StagePoint point in Points)
 				points.Add(MakePoint(point, pivotMap));
-			SceneFiller.Set(map, "stagePoints", points);
+			Set(map, "stagePoints", points);
 			// The map is the menu's first screen: the menu shows it at its start, and it does not hide itself.
-			SceneFiller.Set(map, "hideAtStart", false);
+			Set(map, "hideAtStart", false);
 
 			MapChests(holder);
 			ChestsEffect(holder, map);
@@ -81,7 +81,7 @@ namespace Host
 			login.gameObject.AddComponent<UIPanel>().alpha = 0f;
 			Component notice = SceneFiller.Add(Child(holder, "serverDoesntAvaliablePanel"), typeof(ServerDoesntAvaliableControl));
 			filler.Fill(notice, 1);
-			SceneFiller.Set(login, "serverDoesntAvaliablePanel", notice);
+			Set(login, "serverDoesntAvaliablePanel", notice);
 
 			foreach (MenuPanels panels in holder.GetComponentsInChildren<MenuPanels>(true))
 			{
@@ -100,7 +100,7 @@ namespace Host
 			Component altar = (Component)Get(adventure, "altar");
 			if (altar != null)
 			{
-				SceneFiller.Set(adventure, "altar", null);
+				Set(adventure, "altar", null);
 				UnityEngine.Object.DestroyImmediate(altar.gameObject);
 			}
 		}
@@ -117,10 +117,10 @@ namespace Host
 			go.AddComponent<BoxCollider>();
 			UIButton body = go.AddComponent<UIButton>();
 			StagePointControl control = point.Type == StageType.Bonus ? go.AddComponent<BonusStagePointControl>() : go.AddComponent<StagePointControl>();
-			SceneFiller.Set(control, "episode", point.Episode);
-			SceneFiller.Set(control, "stage", point.Stage);
-			SceneFiller.Set(control, "type", point.Type);
-			SceneFiller.Set(control, "bodyBtn", body);
+			Set(control, "episode", point.Episode);
+			Set(control, "stage", point.Stage);
+			Set(control, "type", point.Type);
+			Set(control, "bodyBtn", body);
 
 			StarsControl stars = Child(go, "stars").AddComponent<StarsControl>();
 			var full = new List<GameObject>();
@@ -130,17 +130,17 @@ namespace Host
 				full.Add(Child(stars.gameObject, "fullStar" + i));
 				empty.Add(Child(stars.gameObject, "emptyStar" + i));
 			}
-			SceneFiller.Set(stars, "fullStars", full);
-			SceneFiller.Set(stars, "emptyStars", empty);
-			SceneFiller.Set(control, "starsControl", stars);
+			Set(stars, "fullStars", full);
+			Set(stars, "emptyStars", empty);
+			Set(control, "starsControl", stars);
 
 			if (point.Type == StageType.Bonus)
 			{
 				GameObject chest = Child(go, "mapChest_" + point.Episode + "_b" + point.Stage);
 				chest.AddComponent<BoxCollider>();
-				SceneFiller.Set(control, "chestId", BonusChestId);
-				SceneFiller.Set(control, "chestIcon", chest);
-				SceneFiller.Set(control, "chestBtn", chest.AddComponent<UIButton>());
+				Set(control, "chestId", BonusChestId);
+				Set(control, "chestIcon", chest);
+				Set(control, "chestBtn", chest.AddComponent<UIButton>());
 			}
 			// The marks, the number label, the icon and the effect are filled as the other references of the scene.
 			new SceneFiller().Fill(control, 1);
@@ -159,7 +159,7 @@ namespace Host
 			chest.targetStage = 1;
 			chest.targetType = StageType.Bonus;
 			chest.amountStars = BonusChestStars;
-			SceneFiller.Set(manager, "chests", new List<Chest> { chest });
+			Set(manager, "chests", new List<Chest> { chest });
 		}
 
 		/// <summary>
@@ -169,8 +169,8 @@ namespace Host
 		{
 			GameObject go = Child(holder, "ChestsEffectControl");
 			ChestsEffectControl effect = go.AddComponent<ChestsEffectControl>();
-			SceneFiller.Set(effect, "chestBody", Child(go, "chestBody").AddComponent<UISprite>());
-			SceneFiller.Set(effect, "heroIcon", ((Component)Get(map, "iconHeroSprt")).transform);
+			Set(effect, "chestBody", Child(go, "chestBody").AddComponent<UISprite>());
+			Set(effect, "heroIcon", ((Component)Get(map, "iconHeroSprt")).transform);
 		}
 
 		/// <summary>
@@ -180,18 +180,7 @@ namespace Host
 		{
 			if (panel == null || ((Array)Get(panel, "star")).Length > 0)
 				return;
-			var stars = new StartStagePanelControl.StarControl[AdventureModeManager.NUMBER_OF_STARS];
-			for (int i = 0; i < stars.Length; i++)
-			{
-				GameObject row = Child(panel.gameObject, "star" + (i + 1));
-				stars[i] = new StartStagePanelControl.StarControl();
-				SceneFiller.Set(stars[i], "titleIcon", Child(row, "titleIcon"));
-				SceneFiller.Set(stars[i], "icon", Toggle<UISprite>(row, "icon"));
-				SceneFiller.Set(stars[i], "label", Toggle<UILabel>(row, "label"));
-				SceneFiller.Set(stars[i], "title", Child(row, "title").AddComponent<UILabel>());
-				SceneFiller.Set(stars[i], "doneFormat", "[00FF00]{0}[-]");
-			}
-			SceneFiller.Set(panel, "star", stars);
+			Set(panel, "star", StarRows<StartStagePanelControl.StarControl>(panel.gameObject));
 			foreach (string button in new[] { "battleBtn", "backBtn" })
 				((Component)Get(panel, button)).gameObject.AddComponent<BoxCollider>();
 

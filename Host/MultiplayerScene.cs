@@ -68,11 +68,7 @@ namespace Host
 			}
 			else if (component is MultiplayerTimerPanelControl)
 			{
-				GameObject light = StandInPlayer.CreatePrefab("LightEffectOnTimerBackground");
-				light.AddComponent<UISprite>();
-				Set(light.AddComponent<LightEffectOnTimerBackground>(), "curve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-				Set(component, "lightTemplates", light);
-				Set(component, "searchingInfoKey", "{0} s / {1} s");
+				TimerPanel(component);
 			}
 			else if (component is MultiplayerLoadingScreen)
 			{
@@ -222,16 +218,6 @@ namespace Host
 		/// <summary>
 		/// The panel a field of the owner holds, of the given kind (made when the field is unset).
 		/// </summary>
-		static Component Panel(Component owner, string field, Type type)
-		{
-			Component existing = Get(owner, field) as Component;
-			if (existing)
-				return existing;
-			Component made = SceneFiller.Add(Child(owner.gameObject, field), type);
-			Set(owner, field, made);
-			return made;
-		}
-
 		#endregion
 	}
 }

@@ -22,7 +22,7 @@ namespace Host
 					clouds[i] = new GameObject("cloud" + (i + 1));
 					clouds[i].transform.parent = panel.transform;
 				}
-				SceneFiller.Set(panel, "clouds", clouds);
+				SceneParts.Set(panel, "clouds", clouds);
 			}
 		}
 	}

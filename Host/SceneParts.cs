@@ -59,13 +59,100 @@ namespace Host
 			return Field(target, name).GetValue(target);
 		}
 
+		/// <summary>
+		/// A root the scene holds beside those of the shared list (made once).
+		/// </summary>
+		public static T Root<T>(SceneFiller filler, GameObject holder) where T : Component
+		{
+			T existing = Find<T>(holder);
+			if (existing != null)
+				return existing;
+			T made = (T)SceneFiller.Add(Child(holder, typeof(T).Name), typeof(T));
+			filler.Fill(made, 0);
+			return made;
+		}
+
+		/// <summary>
+		/// The owner's panel field holds a panel of that kind: the one there, else a child of the owner named after the field.
+		/// </summary>
+		public static Component Panel(Component owner, string field, Type type)
+		{
+			Component existing = Get(owner, field) as Component;
+			if (existing != null && existing.GetType() == type)
+				return existing;
+			Component made = SceneFiller.Add(Child(owner.gameObject, field), type);
+			Set(owner, field, made);
+			return made;
+		}
+
+		/// <summary>
+		/// A panel's three star goals (its StarControl rows): icon and label toggles, a title, the done format, and a title
+		/// icon where the row has one.
+		/// </summary>
+		public static T[] StarRows<T>(GameObject panel) where T : new()
+		{
+			var stars = new T[AdventureModeManager.NUMBER_OF_STARS];
+			for (int i = 0; i < stars.Length; i++)
+			{
+				GameObject row = Child(panel, "star" + (i + 1));
+				object star = stars[i] = new T();
+				if (FindField(star, "titleIcon") != null)
+					Set(star, "titleIcon", Child(row, "titleIcon"));
+				Set(star, "icon", Toggle<UISprite>(row, "icon"));
+				Set(star, "label", Toggle<UILabel>(row, "label"));
+				Set(star, "title", Child(row, "title").AddComponent<UILabel>());
+				Set(star, "doneFormat", "[00FF00]{0}[-]");
+			}
+			return stars;
+		}
+
+		/// <summary>
+		/// A search timer panel's light effect template and its "seconds waited / seconds expected" text.
+		/// </summary>
+		public static void TimerPanel(Component timer)
+		{
+			GameObject light = StandInPlayer.CreatePrefab("LightEffectOnTimerBackground");
+			light.AddComponent<UISprite>();
+			Set(light.AddComponent<LightEffectOnTimerBackground>(), "curve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+			Set(timer, "lightTemplates", light);
+			Set(timer, "searchingInfoKey", "{0} s / {1} s");
+		}
+
+		static readonly List<Func<string, GameObject>> makers = new List<Func<string, GameObject>>();
+		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+		/// <summary>
+		/// The prefabs the scene files make for their Resources paths: each maker is asked in turn, and what one makes is
+		/// kept for its path (until destroyed).
+		/// </summary>
+		public static void UsePrefabs(Func<string, GameObject> maker)
+		{
+			if (!makers.Contains(maker))
+				makers.Add(maker);
+			StandInPlayer.PrefabProvider = Provide;
+		}
+
+		static GameObject Provide(string path)
+		{
+			GameObject prefab;
+			if (prefabs.TryGetValue(path, out prefab) && prefab)
+				return prefab;
+			foreach (Func<string, GameObject> make in makers)
+			{
+				prefab = make(path);
+				if (prefab != null)
+					return prefabs[path] = prefab;
+			}
+			return null;
+		}
+
 		public static ColorToggle Toggle<TWidget>(GameObject parent, string name) where TWidget : UIWidget
 		{
 			GameObject go = Child(parent, name);
 			go.AddComponent<TWidget>();
 			ColorToggle toggle = go.AddComponent<ColorToggle>();
-			SceneFiller.Set(toggle, "normalColor", Color.white);
-			SceneFiller.Set(toggle, "activeColor", Color.green);
+			Set(toggle, "normalColor", Color.white);
+			Set(toggle, "activeColor", Color.green);
 			return toggle;
 		}
 
@@ -75,7 +162,7 @@ namespace Host
 			TweensPlayer player = go.AddComponent<TweensPlayer>();
 			ColorTweening color = go.AddComponent<ColorTweening>();
 			UIWidget widget = owner.GetComponent<UIWidget>() ?? go.AddComponent<UIWidget>();
-			SceneFiller.Set(color, "target", widget);
+			Set(color, "target", widget);
 			return player;
 		}
 

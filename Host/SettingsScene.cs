@@ -32,12 +32,12 @@ namespace Host
 
 			GameObject go = Child(owner.gameObject, field);
 			SettingsPanelControl panel = (SettingsPanelControl)SceneFiller.Add(go, typeof(SettingsPanelControl));
-			SceneFiller.Set(panel, "fbLoginKey", LoginKey);
-			SceneFiller.Set(panel, "fbLogoutKey", LogoutKey);
+			Set(panel, "fbLoginKey", LoginKey);
+			Set(panel, "fbLogoutKey", LogoutKey);
 
 			Popup popup = Child(go, "popup").AddComponent<Popup>();
-			SceneFiller.Set(popup, "itemTemplate", ItemTemplate(filler));
-			SceneFiller.Set(panel, "popup", popup);
+			Set(popup, "itemTemplate", ItemTemplate(filler));
+			Set(panel, "popup", popup);
 			filler.Fill(popup, depth + 2);
 			filler.Fill(panel, depth + 1);
 
@@ -45,7 +45,7 @@ namespace Host
 			{
 				GameObject caption = Child(go, Captions[i, 0]);
 				caption.AddComponent<UILabel>();
-				SceneFiller.Set(caption.AddComponent<UILabelLocalization>(), "key", Captions[i, 1]);
+				Set(caption.AddComponent<UILabelLocalization>(), "key", Captions[i, 1]);
 			}
 			return panel;
 		}
@@ -58,7 +58,7 @@ namespace Host
 			GameObject prefab = StandInPlayer.CreatePrefab("PopupItem");
 			prefab.AddComponent<UIButton>();
 			PopupItem item = prefab.AddComponent<PopupItem>();
-			SceneFiller.Set(item, "height", 40);
+			Set(item, "height", 40);
 			filler.Fill(item, 0);
 			return item;
 		}

@@ -79,7 +79,7 @@ namespace Host
 			if (component is StorePricesManager)
 				FillPrices((StorePricesManager)component);
 			else if (component is InAppPurchasesManager)
-				SceneFiller.Set(component, "androidProductIds", new[] { RunePackProduct });
+				SceneParts.Set(component, "androidProductIds", new[] { RunePackProduct });
 			else if (component is DropChestsManager)
 				FillChests((DropChestsManager)component);
 			else if (component is ShopPanelControl)
@@ -92,25 +92,25 @@ namespace Host
 		{
 			if (manager.GetComponents<StorePrice>().Length > 0)
 				return;
-			SceneFiller.Set(manager, "goldToRuneExchangeValue", GoldToRune);
-			SceneFiller.Set(manager, "runeToGoldExchangeValue", RuneToGold);
+			SceneParts.Set(manager, "goldToRuneExchangeValue", GoldToRune);
+			SceneParts.Set(manager, "runeToGoldExchangeValue", RuneToGold);
 			GameObject go = manager.gameObject;
 			foreach (string[] thing in Things)
 			{
 				StoreThingPrice price = Price<StoreThingPrice>(go, thing[0], thing[1]);
-				SceneFiller.Set(price, "thingId", thing[0]);
-				SceneFiller.Set(price, "itemCategory", thing[2]);
+				SceneParts.Set(price, "thingId", thing[0]);
+				SceneParts.Set(price, "itemCategory", thing[2]);
 			}
-			SceneFiller.Set(Price<StoreChestPrice>(go, "silver_chest", "Chests/Silver"), "chestId", "silver");
-			SceneFiller.Set(Price<StoreChestPrice>(go, "gold_chest", "Chests/Gold"), "chestId", "gold");
+			SceneParts.Set(Price<StoreChestPrice>(go, "silver_chest", "Chests/Silver"), "chestId", "silver");
+			SceneParts.Set(Price<StoreChestPrice>(go, "gold_chest", "Chests/Gold"), "chestId", "gold");
 			Price<StoreHeroRespawnPrice>(go, "hero_respawn", "Heroes/Respawn");
 			foreach (string boost in Boosts)
-				SceneFiller.Set(Price<StoreBoostPrice>(go, boost, "Boosts/Boosts"), "boostId", boost);
-			SceneFiller.Set(Price<StoreGoldPackPrice>(go, "gold_pack_1", "Gold/Packs"), "itemIconName", "gold_pack_1_icon");
+				SceneParts.Set(Price<StoreBoostPrice>(go, boost, "Boosts/Boosts"), "boostId", boost);
+			SceneParts.Set(Price<StoreGoldPackPrice>(go, "gold_pack_1", "Gold/Packs"), "itemIconName", "gold_pack_1_icon");
 			StoreRunePackPrice runePack = Price<StoreRunePackPrice>(go, "rune_pack_1", "Rune/Packs");
-			SceneFiller.Set(runePack, "itemIconName", "rune_pack_1_icon");
+			SceneParts.Set(runePack, "itemIconName", "rune_pack_1_icon");
 			Price real = new Price(PriceTypeEnum.Real);
-			SceneFiller.Set(real, "androidProductId", RunePackProduct);
+			SceneParts.Set(real, "androidProductId", RunePackProduct);
 			SceneParts.Set(runePack, "buyPrices", new[] { real });
 		}
 
@@ -153,23 +153,23 @@ namespace Host
 			GameObject go = panel.gameObject;
 
 			FastExchangeControl exchange = Exchange(filler, go);
-			SceneFiller.Set(panel, "exchangeDialog", exchange);
+			SceneParts.Set(panel, "exchangeDialog", exchange);
 			ThingDescriptionControl description = ThingDescription(filler, go, "shopThingDescription", exchange);
-			SceneFiller.Set(panel, "thingDescription", description);
+			SceneParts.Set(panel, "thingDescription", description);
 
 			TweensPlayer shadow = Child(go, "shadowFilter").AddComponent<TweensPlayer>();
 			shadow.gameObject.AddComponent<BoxCollider>();
-			SceneFiller.Set(panel, "shadowFilter", shadow);
+			SceneParts.Set(panel, "shadowFilter", shadow);
 
 			var inventorySlots = new ShopInventorySlot[InventorySlots.Length];
 			for (int i = 0; i < inventorySlots.Length; i++)
 			{
 				inventorySlots[i] = Child(go, InventorySlots[i]).AddComponent<ShopInventorySlot>();
-				SceneFiller.Set(inventorySlots[i], "typeMask", InventoryMasks[i]);
-				SceneFiller.Set(inventorySlots[i], "defaultIconName", InventorySlots[i] + "_background_icon");
+				SceneParts.Set(inventorySlots[i], "typeMask", InventoryMasks[i]);
+				SceneParts.Set(inventorySlots[i], "defaultIconName", InventorySlots[i] + "_background_icon");
 				Slot(filler, inventorySlots[i], description);
 			}
-			SceneFiller.Set(panel, "inventorySlots", inventorySlots);
+			SceneParts.Set(panel, "inventorySlots", inventorySlots);
 
 			var bagSlots = new ShopBagSlot[BagSlots];
 			for (int i = 0; i < BagSlots; i++)
@@ -177,10 +177,10 @@ namespace Host
 				bagSlots[i] = Child(go, "shopBagSlot" + (i + 1)).AddComponent<ShopBagSlot>();
 				UISprite icon = Child(bagSlots[i].gameObject, "shopBagThing" + (i + 1)).AddComponent<UISprite>();
 				icon.gameObject.AddComponent<BoxCollider>();
-				SceneFiller.Set(bagSlots[i], "icon", icon);
+				SceneParts.Set(bagSlots[i], "icon", icon);
 				Slot(filler, bagSlots[i], description);
 			}
-			SceneFiller.Set(panel, "bagSlots", bagSlots);
+			SceneParts.Set(panel, "bagSlots", bagSlots);
 
 			// The special tab comes first, so its rows are the first of their names.
 			ShopTabButton[] buttons =
@@ -190,7 +190,7 @@ namespace Host
 				TabButton(go, "boostersTab", ShopType.Boosters, BoostersTab(filler, go)),
 				TabButton(go, "chestsTab", ShopType.Chests, ChestsTab(filler, panel, description))
 			};
-			SceneFiller.Set(panel, "tabsButtons", buttons);
+			SceneParts.Set(panel, "tabsButtons", buttons);
 		}
 
 		static T Tab<T>(SceneFiller filler, GameObject parent, string name, ShopType type) where T : ShopTab
@@ -209,24 +209,24 @@ namespace Host
 		{
 			T tab = Tab<T>(filler, parent, name, type);
 			GameObject go = tab.gameObject;
-			SceneFiller.Set(tab, "storeGroups", ThingGroups);
+			SceneParts.Set(tab, "storeGroups", ThingGroups);
 
 			ShopDragAndDropBar bar = Child(go, "dragAndDropBar").AddComponent<ShopDragAndDropBar>();
 			bar.gameObject.AddComponent<BoxCollider>();
-			SceneFiller.Set(bar, "viewTween", bar.gameObject.AddComponent<TweenAlpha>());
-			SceneFiller.Set(bar, "bounds", bar.gameObject.AddComponent<UIWidget>());
-			SceneFiller.Set(tab, "dragAndDropBar", bar);
+			SceneParts.Set(bar, "viewTween", bar.gameObject.AddComponent<TweenAlpha>());
+			SceneParts.Set(bar, "bounds", bar.gameObject.AddComponent<UIWidget>());
+			SceneParts.Set(tab, "dragAndDropBar", bar);
 
 			GameObject scroll = Child(go, "scrollList");
 			UIPanel clip = scroll.AddComponent<UIPanel>();
 			clip.baseClipRegion = new Vector4(0f, 0f, 4000f, 4000f);
 			ManualBoundsScrollView list = scroll.AddComponent<ManualBoundsScrollView>();
 			list.movement = UIScrollView.Movement.Vertical;
-			SceneFiller.Set(tab, "scrollList", list);
+			SceneParts.Set(tab, "scrollList", list);
 			WrapScrollItemContent wrapper = Child(go, "contentWrapper").AddComponent<WrapScrollItemContent>();
-			SceneFiller.Set(wrapper, "scrollContentRoot", Child(scroll, "content").transform);
-			SceneFiller.Set(wrapper, "scrollView", list);
-			SceneFiller.Set(tab, "contentWrapper", wrapper);
+			SceneParts.Set(wrapper, "scrollContentRoot", Child(scroll, "content").transform);
+			SceneParts.Set(wrapper, "scrollView", list);
+			SceneParts.Set(tab, "contentWrapper", wrapper);
 
 			// The row and item templates lie inactive under the tab; the tab copies them.
 			GameObject row = Child(go, "rowTemplate");
@@ -236,7 +236,7 @@ namespace Host
 			ShopScrollThingPriceItem item = row.AddComponent<ShopScrollThingPriceItem>();
 			UIGrid grid = Child(row, "grid").AddComponent<UIGrid>();
 			grid.maxPerLine = 4;
-			SceneFiller.Set(item, "grid", grid);
+			SceneParts.Set(item, "grid", grid);
 
 			GameObject cell = Child(row, "itemTemplate");
 			cell.SetActive(false);
@@ -245,17 +245,17 @@ namespace Host
 			ShopScrollThingPriceSubItem sub = cell.AddComponent<ShopScrollThingPriceSubItem>();
 			UISprite icon = Child(cell, "icon").AddComponent<UISprite>();
 			icon.gameObject.AddComponent<BoxCollider>();
-			SceneFiller.Set(sub, "icon", icon);
-			SceneFiller.Set(sub, "description", description);
-			SceneFiller.Set(sub, "exchangeDialog", exchange);
-			SceneFiller.Set(sub, "dragAndDropBar", bar);
-			SceneFiller.Set(sub, "freeKey", "MS_Shop_free");
-			SceneFiller.Set(sub, "lockHeroLevelKey", "MS_Thing_Description_lock_message");
-			SceneFiller.Set(sub, "lockHeroClassKey", "MS_Thing_Description_lock_by_class");
+			SceneParts.Set(sub, "icon", icon);
+			SceneParts.Set(sub, "description", description);
+			SceneParts.Set(sub, "exchangeDialog", exchange);
+			SceneParts.Set(sub, "dragAndDropBar", bar);
+			SceneParts.Set(sub, "freeKey", "MS_Shop_free");
+			SceneParts.Set(sub, "lockHeroLevelKey", "MS_Thing_Description_lock_message");
+			SceneParts.Set(sub, "lockHeroClassKey", "MS_Thing_Description_lock_by_class");
 			Own(filler, sub, 0);
-			SceneFiller.Set(item, "subItemTemplate", sub);
+			SceneParts.Set(item, "subItemTemplate", sub);
 			Own(filler, item, 0);
-			SceneFiller.Set(tab, "itemTemplate", item);
+			SceneParts.Set(tab, "itemTemplate", item);
 			Own(filler, tab, 0);
 			return tab;
 		}
@@ -273,10 +273,10 @@ namespace Host
 				Set(items[i], "priceId", Boosts[i], "costPrefix", "(rune) ", "countTitleLocalization", "MS_Shop_boost_count", "flyEffectIds", new string[0]);
 				GameObject buy = Child(items[i].gameObject, Boosts[i] + "BuyBtn");
 				buy.AddComponent<BoxCollider>();
-				SceneFiller.Set(items[i], "buyButton", buy.AddComponent<UIButton>());
+				SceneParts.Set(items[i], "buyButton", buy.AddComponent<UIButton>());
 				Own(filler, items[i], 0);
 			}
-			SceneFiller.Set(tab, "items", items);
+			SceneParts.Set(tab, "items", items);
 			return Own(filler, tab);
 		}
 
@@ -284,19 +284,19 @@ namespace Host
 		{
 			ShopChestsTab tab = Tab<ShopChestsTab>(filler, panel.gameObject, "chestTab", ShopType.Chests);
 			GameObject go = tab.gameObject;
-			SceneFiller.Set(tab, "silverChestPriceId", "silver_chest");
-			SceneFiller.Set(tab, "goldChestPriceId", "gold_chest");
+			SceneParts.Set(tab, "silverChestPriceId", "silver_chest");
+			SceneParts.Set(tab, "goldChestPriceId", "gold_chest");
 			foreach (string button in new[] { "openSilverChestBtn", "openGoldChestBtn", "selectSilverChestBtn", "selectGoldChestBtn", "buyChestBtn" })
 			{
 				GameObject buttonObject = Child(go, button);
 				buttonObject.AddComponent<BoxCollider>();
 				buttonObject.AddComponent<TweensPlayer>();
-				SceneFiller.Set(tab, button, buttonObject.AddComponent<UIButton>());
+				SceneParts.Set(tab, button, buttonObject.AddComponent<UIButton>());
 			}
 			foreach (string bar in new[] { "buySilverChestBar", "buyGoldChestBar" })
-				SceneFiller.Set(tab, bar, Child(go, bar).AddComponent<UIWidget>());
-			SceneFiller.Set(tab, "silverChestCounter", ChestCounter(go, "silverChestCounter", DropChestType.Silver));
-			SceneFiller.Set(tab, "goldChestCounter", ChestCounter(go, "goldChestCounter", DropChestType.Gold));
+				SceneParts.Set(tab, bar, Child(go, bar).AddComponent<UIWidget>());
+			SceneParts.Set(tab, "silverChestCounter", ChestCounter(go, "silverChestCounter", DropChestType.Silver));
+			SceneParts.Set(tab, "goldChestCounter", ChestCounter(go, "goldChestCounter", DropChestType.Gold));
 
 			var places = new Transform[RewardPlaces];
 			for (int i = 0; i < places.Length; i++)
@@ -304,14 +304,14 @@ namespace Host
 				places[i] = Child(go, "rewardPlace" + (i + 1)).transform;
 				places[i].localPosition = new Vector3(i * 0.3f, 0f, 0f);
 			}
-			SceneFiller.Set(tab, "contentPositions", places);
+			SceneParts.Set(tab, "contentPositions", places);
 
 			// The reward views are copied from these templates, which stay where they are with alpha 0.
 			ShopChestThingRewardView thing = RewardView<ShopChestThingRewardView>(filler, go, "thingReward", ChestRewardType.Thing);
-			SceneFiller.Set(thing, "description", description);
-			SceneFiller.Set(thing, "shop", panel);
-			SceneFiller.Set(thing, "tryGetFailTween", Child(thing.gameObject, "tryGetFailTween").AddComponent<TweensPlayer>());
-			SceneFiller.Set(tab, "templates", new ShopChestRewardView[]
+			SceneParts.Set(thing, "description", description);
+			SceneParts.Set(thing, "shop", panel);
+			SceneParts.Set(thing, "tryGetFailTween", Child(thing.gameObject, "tryGetFailTween").AddComponent<TweensPlayer>());
+			SceneParts.Set(tab, "templates", new ShopChestRewardView[]
 			{
 				RewardView<ShopChestGoldRewardView>(filler, go, "goldReward", ChestRewardType.Gold),
 				RewardView<ShopChestRuneRewardView>(filler, go, "runeReward", ChestRewardType.Rune),
@@ -326,9 +326,9 @@ namespace Host
 		static ShopChestCounter ChestCounter(GameObject parent, string name, DropChestType type)
 		{
 			ShopChestCounter counter = Child(parent, name).AddComponent<ShopChestCounter>();
-			SceneFiller.Set(counter, "type", type);
-			SceneFiller.Set(counter, "tween", Child(counter.gameObject, "tween").AddComponent<TweensPlayer>());
-			SceneFiller.Set(counter, "counter", Child(counter.gameObject, "counter").AddComponent<UILabel>());
+			SceneParts.Set(counter, "type", type);
+			SceneParts.Set(counter, "tween", Child(counter.gameObject, "tween").AddComponent<TweensPlayer>());
+			SceneParts.Set(counter, "counter", Child(counter.gameObject, "counter").AddComponent<UILabel>());
 			return counter;
 		}
 
@@ -347,12 +347,12 @@ namespace Host
 			GameObject go = Child(parent, name);
 			go.AddComponent<BoxCollider>();
 			ShopTabButton button = go.AddComponent<ShopTabButton>();
-			SceneFiller.Set(button, "type", type);
-			SceneFiller.Set(button, "tab", tab);
-			SceneFiller.Set(button, "button", go.AddComponent<UIButton>());
-			SceneFiller.Set(button, "icon", Child(go, "icon").AddComponent<UISprite>());
-			SceneFiller.Set(button, "defaultIconName", name + "_icon");
-			SceneFiller.Set(button, "selectedIconName", name + "_selected_icon");
+			SceneParts.Set(button, "type", type);
+			SceneParts.Set(button, "tab", tab);
+			SceneParts.Set(button, "button", go.AddComponent<UIButton>());
+			SceneParts.Set(button, "icon", Child(go, "icon").AddComponent<UISprite>());
+			SceneParts.Set(button, "defaultIconName", name + "_icon");
+			SceneParts.Set(button, "selectedIconName", name + "_selected_icon");
 			return button;
 		}
 
@@ -365,18 +365,18 @@ namespace Host
 				return;
 			GameObject go = panel.gameObject;
 			StoreTab gold = StoreTab<StoreTab>(go, "goldTab", StoreType.Gold, StoreItem<StoreGoldIiem>(filler, go, "goldPack", "gold_pack_1"));
-			SceneFiller.Set(gold.GetComponentInChildren<StoreGoldIiem>(true), "costPrefix", "(rune) ");
+			SceneParts.Set(gold.GetComponentInChildren<StoreGoldIiem>(true), "costPrefix", "(rune) ");
 			StoreRuneTab rune = StoreTab<StoreRuneTab>(go, "runeTab", StoreType.Rune, StoreItem<StoreRuneItem>(filler, go, "runePack", "rune_pack_1"));
 			GameObject lockScreen = Child(rune.gameObject, "lockScreen");
 			lockScreen.AddComponent<UIWidget>();
 			lockScreen.SetActive(false);
-			SceneFiller.Set(rune, "lockScreen", lockScreen);
+			SceneParts.Set(rune, "lockScreen", lockScreen);
 			GameObject cantDone = Child(rune.gameObject, "cantDoneOperation");
 			cantDone.AddComponent<UIPanel>().alpha = 0f;
 			StoreCantDoneOperationControl control = cantDone.AddComponent<StoreCantDoneOperationControl>();
 			filler.Fill(control, 1);
-			SceneFiller.Set(rune, "cantDoneOperationControl", control);
-			SceneFiller.Set(panel, "tabs", new StoreTab[] { gold, rune });
+			SceneParts.Set(rune, "cantDoneOperationControl", control);
+			SceneParts.Set(panel, "tabs", new StoreTab[] { gold, rune });
 		}
 
 		static T StoreTab<T>(GameObject parent, string name, StoreType type, StoreItem item) where T : StoreTab
@@ -419,12 +419,12 @@ namespace Host
 			{
 				GameObject buttonObject = Child(go, button);
 				buttonObject.AddComponent<BoxCollider>();
-				SceneFiller.Set(exchange, button, buttonObject.AddComponent<UIButton>());
+				SceneParts.Set(exchange, button, buttonObject.AddComponent<UIButton>());
 			}
-			SceneFiller.Set(exchange, "inputFilter", Child(go, "inputFilter").AddComponent<BoxCollider>());
-			SceneFiller.Set(exchange, "needBuyLocalizeKey", "MS_Fast_exchange_need_buy");
+			SceneParts.Set(exchange, "inputFilter", Child(go, "inputFilter").AddComponent<BoxCollider>());
+			SceneParts.Set(exchange, "needBuyLocalizeKey", "MS_Fast_exchange_need_buy");
 			foreach (string format in new[] { "goldColorFormat", "runeColorFormat", "goldPrefixFormat", "runePrefixFormat" })
-				SceneFiller.Set(exchange, format, "{0}");
+				SceneParts.Set(exchange, format, "{0}");
 			filler.Fill(exchange, 1);
 			return exchange;
 		}
@@ -437,8 +437,8 @@ namespace Host
 			GameObject go = slot.gameObject;
 			go.AddComponent<UIWidget>();
 			go.AddComponent<BoxCollider>();
-			SceneFiller.Set(slot, "description", description);
-			SceneFiller.Set(slot, "backlight", ColorTween(go, "backlight"));
+			SceneParts.Set(slot, "description", description);
+			SceneParts.Set(slot, "backlight", ColorTween(go, "backlight"));
 			Own(filler, slot, 0);
 		}
 
@@ -456,7 +456,7 @@ namespace Host
 		static void Set(object target, params object[] fieldsAndValues)
 		{
 			for (int i = 0; i < fieldsAndValues.Length; i += 2)
-				SceneFiller.Set(target, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
+				SceneParts.Set(target, (string)fieldsAndValues[i], fieldsAndValues[i + 1]);
 		}
 
 	}
