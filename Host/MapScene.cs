@@ -70,6 +70,8 @@ namespace Host
 			SceneFiller.Set(map, "stagePoints", points);
 			// The map is the menu's first screen: the menu shows it at its start, and it does not hide itself.
 			SceneFiller.Set(map, "hideAtStart", false);
+			// The friends' pictures (clones of its outputTemplate) lie over the map and are shown with it.
+			SceneFiller.Set(Find<FriendMapControl>(holder), "hideAtStart", false);
 
 			MapChests(holder);
 			ChestsEffect(holder, map);

@@ -46,14 +46,17 @@ namespace Facebook
 	/// <summary>
 	/// Logs in a local user: the user id comes from the environment variable FB_USER_ID (default
 	/// "local-user"); the access token is made at login. Graph requests are answered with empty data:
-	/// "/x/picture" gives {"data":{}}, a single node ("/me", "/v2.0/123?fields=...") gives {"id":...},
-	/// other GETs give {"data":[]}, POSTs give {}. Dialogs (AppRequest, Feed) answer {}.
+	/// "/x/picture" gives {"data":{}}, a single node ("/v2.0/123?fields=...") gives {"id":...}, "/me" also
+	/// the name from FB_USER_NAME and the friends FB_FRIENDS lists (see Me), other GETs give {"data":[]},
+	/// POSTs give {}. Dialogs (AppRequest, Feed) answer {}.
 	/// Every callback runs on the main thread on the next frame.
 	/// </summary>
 	public static class FB
 	{
 		public const string UserIdSetting = "FB_USER_ID";
 		public const string DefaultUserId = "local-user";
+		public const string UserNameSetting = "FB_USER_NAME";
+		public const string FriendsSetting = "FB_FRIENDS";
 		public const string NotLoggedInError = "Facebook: no user is logged in";
 		public const string NotInitializedError = "Facebook: FB.Init has not completed";
 
@@ -210,9 +213,35 @@ namespace Facebook
 				return "{\"data\":{}}";
 
 			if (segments.Count == 1)
-				return "{\"id\":" + Quote(segments[0] == "me" ? userId : segments[0]) + "}";
+				return segments[0] == "me" ? Me() : "{\"id\":" + Quote(segments[0]) + "}";
 
 			return "{\"data\":[]}";
+		}
+
+		/// <summary>
+		/// The signed-in user: its id; with FB_USER_NAME set, its first word as first_name and the rest as
+		/// last_name; with FB_FRIENDS set (comma-separated ids), those friends, each with an empty picture url.
+		/// </summary>
+		private static string Me()
+		{
+			var me = new Dictionary<string, object> { { "id", userId } };
+			var name = (Environment.GetEnvironmentVariable(UserNameSetting) ?? string.Empty).Trim();
+			if (name.Length > 0)
+			{
+				var parts = name.Split(new[] { ' ' }, 2);
+				me["first_name"] = parts[0];
+				if (parts.Length > 1)
+					me["last_name"] = parts[1];
+			}
+			var friends = new List<object>();
+			foreach (var id in (Environment.GetEnvironmentVariable(FriendsSetting) ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				var picture = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", string.Empty } } } };
+				friends.Add(new Dictionary<string, object> { { "id", id.Trim() }, { "picture", picture } });
+			}
+			if (friends.Count > 0)
+				me["friends"] = new Dictionary<string, object> { { "data", friends } };
+			return PlainJson.Write(me);
 		}
 
 		private static void Dialog(string name, FacebookDelegate callback)

@@ -393,6 +393,7 @@ namespace GameServer
 				if (friendId != null && profiles.TryGetValue(friendId, out stored))
 					list.Add(new InProtoFriendsProgress.FriendProgress { userId = friendId, currentLevel = CurrentLevel(stored.Profile) });
 			}
+			Console.WriteLine("socket: " + Who(connection) + " friends' progress: " + string.Join(", ", list.Select(f => f.userId + " at " + f.currentLevel)));
 			Send(connection, "updateFriendsProgress", new InProtoFriendsProgress { friendsList = list.ToArray() });
 		}
 

@@ -26,6 +26,8 @@ public class ServerTests : IDisposable
 
 	readonly string oldUser = Environment.GetEnvironmentVariable(FB.UserIdSetting);
 
+	readonly string oldFriends = Environment.GetEnvironmentVariable(FB.FriendsSetting);
+
 	readonly List<InProtoLoginResult.LoginResult> loginResults = new List<InProtoLoginResult.LoginResult>();
 
 	public ServerTests()
@@ -48,6 +50,7 @@ public class ServerTests : IDisposable
 		StandInPlayer.Quit();
 		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
 		Environment.SetEnvironmentVariable(FB.UserIdSetting, oldUser);
+		Environment.SetEnvironmentVariable(FB.FriendsSetting, oldFriends);
 		server.Dispose();
 	}
 
@@ -186,5 +189,29 @@ public class ServerTests : IDisposable
 		Assert.True(Until(() => errors.Count > 0));
 		Assert.False(RequestManager.IsLoggedIn);
 		Assert.Equal(storedGold, server.Sockets.Profile(user).goldCount);
+	}
+
+	[Fact]
+	public void ASignedInPlayerGetsTheStageAFriendReachedFromTheFriendsProfileOnTheServer()
+	{
+		// The friend won the first stage and signed in: the server holds its profile.
+		const string friend = "fb-friend";
+		Environment.SetEnvironmentVariable(FB.UserIdSetting, friend);
+		Boot();
+		PlayersManager.Instance.SetStarsForStage("1_1", new[] { true, true, false });
+		Assert.True(FacebookManager.TryLogin("test"));
+		Assert.True(Until(() => server.Sockets.Profile(friend) != null));
+		StandInPlayer.Quit();
+
+		// The player lists the friend on Facebook; the map asks for its friends' progress once the profile is loaded.
+		Environment.SetEnvironmentVariable(FB.UserIdSetting, user);
+		Environment.SetEnvironmentVariable(FB.FriendsSetting, friend);
+		Boot();
+		var progress = new List<InProtoFriendsProgress.FriendProgress>();
+		RequestManager.OnFriendsAdventureProgressLoaded += progress.AddRange;
+		SignIn();
+		Assert.True(Until(() => progress.Count > 0));
+		Assert.Equal(friend, progress[0].userId);
+		Assert.Equal("1_1", progress[0].currentLevel);
 	}
 }
