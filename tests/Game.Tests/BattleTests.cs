@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,31 +9,6 @@ using Xunit;
 public class BattleTests
 {
 	const int Second = 30;
-
-	/// <summary>
-	/// The player's hand: every second, taps the nearest living enemy (the hero chases and fights it), until the
-	/// condition holds or the frames run out.
-	/// </summary>
-	static bool Fight(Func<bool> done, int maxFrames)
-	{
-		for (int frame = 0; frame < maxFrames; frame += Second)
-		{
-			if (done())
-				return true;
-			Enemy target = EnemyManager.Instance.EnemiesInGame.Where(e => !e.IsDeath)
-				.OrderBy(e => (e.Position - HeroManager.CurrentHero.Position).sqrMagnitude).FirstOrDefault();
-			if (target != null && !HeroManager.CurrentHero.IsDeath)
-				Tap(target.Position);
-			GameRun.Frames(Second - 2);
-		}
-		return done();
-	}
-
-	static void Tap(Vector3 world)
-	{
-		Vector3 screen = Camera.main.WorldToScreenPoint(world);
-		Host.Program.Touch(screen.x, screen.y);
-	}
 
 	/// <summary>
 	/// A player past the tutorial (stages 1 to 4 of episode 1 won with three stars) plays the fifth stage: the start
@@ -74,7 +48,7 @@ public class BattleTests
 		int goldBefore = PlayersManager.Instance.Gold;
 		Assert.False(EpisodeTwoOpen);
 
-		Assert.True(Fight(() => GameManager.IsGameOver, 200 * Second), "the stage ends");
+		Assert.True(GameRun.Fight(() => GameManager.IsGameOver, 200 * Second), "the stage ends");
 
 		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
 		Assert.True(GameRun.Until(() => GameRun.Active("winPanel") != null, 10 * Second), "the win panel shows");

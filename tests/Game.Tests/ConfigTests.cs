@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using ReadWriteCsv;
 using UnityEngine;
 using Xunit;
@@ -35,11 +32,11 @@ public class ConfigTests
 	[Fact]
 	public void ConfigsDownloadFromTheServerIntoTheCacheAndReadBackEqualToTheSource()
 	{
-		using (var server = new GameServer.Server(FreePort(), ResourcesFolder))
+		using (var server = new GameServer.Server(GameRun.FreePort(), ResourcesFolder))
 		{
 			server.Start();
 			string data = BootWithSettingsAt(server.Url, null);
-			Assert.True(UntilAnswered(() => Downloaded.All(n => File.Exists(Path.Combine(data, n + ".shcsv")))));
+			Assert.True(GameRun.Until(() => Downloaded.All(n => File.Exists(Path.Combine(data, n + ".shcsv")))));
 
 			foreach (string name in Downloaded)
 			{
@@ -51,7 +48,7 @@ public class ConfigTests
 			// A file the server doesn't have (404) calls nothing back and caches nothing.
 			bool called = false;
 			LoadFromWWWManager.LoadDataRequest("no_such_config", d => called = true);
-			Assert.True(UntilAnswered(() => GameObject.Find("no_such_config_DataLoader") == null));
+			Assert.True(GameRun.Until(() => GameObject.Find("no_such_config_DataLoader") == null));
 			Assert.False(called);
 			Assert.False(File.Exists(Path.Combine(data, "no_such_config.shcsv")));
 		}
@@ -60,7 +57,7 @@ public class ConfigTests
 	[Fact]
 	public void WithoutAServerTheManagersComeUpWithTheRowsOfTheResourcesCopy()
 	{
-		string data = BootWithSettingsAt("http://127.0.0.1:" + FreePort(), "Level_001");
+		string data = BootWithSettingsAt("http://127.0.0.1:" + GameRun.FreePort(), "Level_001");
 		GameRun.Frames(30);
 
 		Assert.Empty(Directory.GetFiles(data, "*.shcsv"));
@@ -88,14 +85,14 @@ public class ConfigTests
 		string data = GameRun.NewDataFolder();
 		File.WriteAllBytes(Path.Combine(data, "build_configs.csv"), plain);
 
-		BootWithSettingsAt("http://127.0.0.1:" + FreePort(), null, data);
+		BootWithSettingsAt("http://127.0.0.1:" + GameRun.FreePort(), null, data);
 		Assert.True(BuildConfigsManager.Use4game);
 		Assert.False(File.Exists(Path.Combine(data, "build_configs.csv")));
 		Assert.True(File.Exists(Path.Combine(data, "build_configs.shcsv")));
 		Assert.Equal(plain, PreloadCSVConfigsManager.LoadCsvFile("build_configs"));
 
 		// A fresh data folder has no cache: the resources copy (use4game false) is read.
-		BootWithSettingsAt("http://127.0.0.1:" + FreePort(), null);
+		BootWithSettingsAt("http://127.0.0.1:" + GameRun.FreePort(), null);
 		Assert.False(BuildConfigsManager.Use4game);
 	}
 
@@ -160,30 +157,5 @@ public class ConfigTests
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == (scene ?? "MenuScene")));
 		GameRun.Frames(2);
 		return data;
-	}
-
-	/// <summary>
-	/// Runs frames until the condition holds, for at most ten seconds of wall time (the downloads are real requests).
-	/// </summary>
-	static bool UntilAnswered(Func<bool> condition)
-	{
-		DateTime end = DateTime.UtcNow.AddSeconds(10);
-		while (!condition())
-		{
-			if (DateTime.UtcNow > end)
-				return false;
-			GameRun.Frames(1);
-			Thread.Sleep(1);
-		}
-		return true;
-	}
-
-	static int FreePort()
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return port;
 	}
 }

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Facebook;
 using ProtoSerializableClasses;
 using UnityEngine;
@@ -29,21 +26,6 @@ public class CooperativeTests : TwoPlayers
 	}
 
 	/// <summary>
-	/// Runs frames until the condition holds, giving the socket threads real time between frames (up to about 10 s).
-	/// </summary>
-	static bool Until(Func<bool> condition, int frames = 1000)
-	{
-		for (int i = 0; i < frames; i++)
-		{
-			if (condition())
-				return true;
-			GameRun.Frames(1);
-			System.Threading.Thread.Sleep(10);
-		}
-		return condition();
-	}
-
-	/// <summary>
 	/// The partner signs in on its Host and looks for a cooperative game from the map's cooperative panel; this player
 	/// boots, signs in and does the same: both are paired in one game, load it, say they are ready and start it.
 	/// </summary>
@@ -57,13 +39,13 @@ public class CooperativeTests : TwoPlayers
 		Assert.True(partner.Click("battleBtn") && partner.WaitFor("FindCooperativeGame()", 5), partner.Tail);
 
 		GameRun.Start();
-		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && RequestManager.CanDoRequest && FacebookManager.IsInitialized));
+		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && RequestManager.CanDoRequest && FacebookManager.IsInitialized));
 		Assert.True(FacebookManager.TryLogin("test"));
-		Assert.True(Until(() => RequestManager.IsLoggedIn));
+		Assert.True(GameRun.Until(() => RequestManager.IsLoggedIn));
 		Assert.True(GameRun.Click("cooperativeBtn"));
-		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<CooperativeMainInfoPanelControl>().Any(p => p.IsShow)));
+		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectsOfType<CooperativeMainInfoPanelControl>().Any(p => p.IsShow)));
 		Assert.True(GameRun.Click("battleBtn"));
-		Assert.True(Until(() => StandInPlayer.SceneName == Scene && GameManager.CurrentState == GameStateEnum.Game), "this player's match starts\n" + partner.Tail);
+		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == Scene && GameManager.CurrentState == GameStateEnum.Game), "this player's match starts\n" + partner.Tail);
 		Assert.True(partner.WaitFor("Cooperative game started", 10), "the partner's match starts\n" + partner.Tail);
 	}
 
@@ -80,34 +62,10 @@ public class CooperativeTests : TwoPlayers
 		Assert.True(Handled("readyToStartGame", user) && Handled("readyToStartGame", partner.User));
 
 		// The server's hero id is this player's hero's, and the hero is reported to the partner, whose ally it is there.
-		Assert.True(Until(() => Handled("mainHeroSpawned", user)));
+		Assert.True(GameRun.Until(() => Handled("mainHeroSpawned", user)));
 		Assert.True(partner.WaitFor("Ally hero " + HeroManager.CurrentHero.PersonId + " appeared", 10), partner.Tail);
 		// The partner's hero appears here as an ally.
-		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<Ally>().Any(a => !a.IsDeath && a.PersonId != HeroManager.CurrentHero.PersonId)), partner.Tail);
-	}
-
-	/// <summary>
-	/// The player's hand at a player's pace: the game runs in its own time (two frames at a time, 1/15 s of real time
-	/// apart); the hero holds its place, and every second the player taps an enemy that attacks it (the hero goes for
-	/// it), until the condition holds (up to about a minute).
-	/// </summary>
-	static bool Play(Func<bool> done)
-	{
-		for (int step = 0; step < 900; step++)
-		{
-			if (done())
-				return true;
-			Hero hero = HeroManager.CurrentHero;
-			Enemy target = EnemyManager.Instance.EnemiesInGame.FirstOrDefault(e => !e.IsDeath && e.LastTarget == hero);
-			if (step % 15 == 0 && target != null && !hero.IsDeath)
-			{
-				Vector3 screen = Camera.main.WorldToScreenPoint(target.Position);
-				Host.Program.Touch(screen.x, screen.y);
-			}
-			GameRun.Frames(2);
-			System.Threading.Thread.Sleep(66);
-		}
-		return done();
+		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectsOfType<Ally>().Any(a => !a.IsDeath && a.PersonId != HeroManager.CurrentHero.PersonId)), partner.Tail);
 	}
 
 	[Fact]
@@ -116,7 +74,7 @@ public class CooperativeTests : TwoPlayers
 		StartMatch();
 
 		Enemy enemy = null;
-		Assert.True(Until(() => (enemy = EnemyManager.Instance.EnemiesInGame.FirstOrDefault()) != null), "an enemy appears here");
+		Assert.True(GameRun.Until(() => (enemy = EnemyManager.Instance.EnemiesInGame.FirstOrDefault()) != null), "an enemy appears here");
 		Assert.True(partner.WaitFor("Cooperative enemy " + enemy.PersonId + " appeared", 10), partner.Tail);
 		// The game server is told the enemies' moves; this client plays them.
 		Assert.True(enemy.IsClientControlled);
@@ -124,12 +82,15 @@ public class CooperativeTests : TwoPlayers
 		// Each player's hero is an ally on the other side with its abilities at its levels (both new heroes of one kind).
 		Hero hero = HeroManager.CurrentHero;
 		Ally ally = null;
-		Assert.True(Until(() => (ally = UnityEngine.Object.FindObjectsOfType<Ally>().FirstOrDefault(a => a.PersonId != hero.PersonId)) != null), partner.Tail);
+		Assert.True(GameRun.Until(() => (ally = UnityEngine.Object.FindObjectsOfType<Ally>().FirstOrDefault(a => a.PersonId != hero.PersonId)) != null), partner.Tail);
 		Assert.Equal(hero.AbilityData, ally.Abilities.Select(a => a.Id + "=" + a.LevelData));
 		Assert.True(partner.WaitFor("Ally hero " + hero.PersonId + " appeared with abilities: " + string.Join(", ", hero.AbilityData), 10), partner.Tail);
 
 		// Each enemy's death here ends it on the partner's side; the last one wins the match for both, however long it took.
-		Assert.True(Play(() => GameManager.IsGameOver), "the match ends\n" + partner.Tail);
+		// The game runs at a player's pace (a frame each 1/30 s), the hero holds its place, and the player taps the enemies
+		// that attack it.
+		GameRun.Pause = 1000 / GameRun.Second;
+		Assert.True(GameRun.Fight(() => GameManager.IsGameOver, 60 * GameRun.Second, e => e.LastTarget == hero), "the match ends\n" + partner.Tail);
 		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
 		Assert.True(partner.WaitFor("Result: Win", 10), partner.Tail);
 		Assert.True(partner.Printed("Cooperative enemy " + enemy.PersonId + " died on the other side"), partner.Tail);
@@ -141,6 +102,6 @@ public class CooperativeTests : TwoPlayers
 		StartMatch();
 
 		Assert.True(partner.Click("openMessagesBtn") && partner.Click("secondBtn"), partner.Tail);
-		Assert.True(Until(() => RequestManager.CooperativeSettings.Chat.Any(line => line.message == "Go! Go! Go!")), "the line reaches this player");
+		Assert.True(GameRun.Until(() => RequestManager.CooperativeSettings.Chat.Any(line => line.message == "Go! Go! Go!")), "the line reaches this player");
 	}
 }

@@ -14,6 +14,14 @@ using UnityEngine;
 /// </summary>
 public static class GameRun
 {
+	public const int Second = 30;
+
+	/// <summary>
+	/// The real time in milliseconds that follows each frame a test runs, where the game talks to the server stand-in or
+	/// a second client, which answer in real time; 0 (the default): frames run as fast as they can.
+	/// </summary>
+	public static int Pause;
+
 	public static string Start(string scene = null, string dataFolder = null)
 	{
 		StandInPlayer.Reset();
@@ -34,21 +42,88 @@ public static class GameRun
 
 	public static void Frames(int count)
 	{
-		StandInPlayer.Frames(count);
+		for (int i = 0; i < count; i++)
+		{
+			StandInPlayer.Frame();
+			if (Pause > 0)
+				System.Threading.Thread.Sleep(Pause);
+		}
 	}
 
 	/// <summary>
 	/// Runs frames until the condition holds; false when it still doesn't after max frames.
 	/// </summary>
-	public static bool Until(Func<bool> condition, int max = 900)
+	public static bool Until(Func<bool> condition, int max = 2000)
 	{
 		for (int i = 0; i < max; i++)
 		{
 			if (condition())
 				return true;
-			StandInPlayer.Frame();
+			Frames(1);
 		}
 		return condition();
+	}
+
+	/// <summary>
+	/// The player's hand: every second, taps the nearest living enemy that it aims at (any, with no aim given; the hero
+	/// chases and fights it), until the condition holds or the frames run out.
+	/// </summary>
+	public static bool Fight(Func<bool> done, int maxFrames, Func<Enemy, bool> aim = null)
+	{
+		for (int frame = 0; frame < maxFrames; frame += Second)
+		{
+			if (done())
+				return true;
+			Hero hero = HeroManager.CurrentHero;
+			Enemy target = EnemyManager.Instance.EnemiesInGame.Where(e => !e.IsDeath && (aim == null || aim(e)))
+				.OrderBy(e => (e.Position - hero.Position).sqrMagnitude).FirstOrDefault();
+			if (target != null && !hero.IsDeath)
+				Tap(target.Position);
+			Frames(Second - 2);
+		}
+		return done();
+	}
+
+	/// <summary>
+	/// With the first stages passed (the tutorial done), the stage is chosen on the map and started from its start
+	/// panel; its start dialog is accepted and play begins.
+	/// </summary>
+	public static void PlayFromMap(string stage)
+	{
+		for (int i = 1; i <= 4; i++)
+			PlayersManager.Instance.SetStarsForStage("1_" + i, new[] { true, false, false });
+		Xunit.Assert.True(Click("stagePoint_" + stage));
+		Xunit.Assert.True(Until(() => Active("battleBtn") != null));
+		Xunit.Assert.True(Click("battleBtn"));
+		AcceptStartDialog();
+	}
+
+	/// <summary>
+	/// Accepts the level's start dialog once it has faded in (its button takes taps from then on).
+	/// </summary>
+	public static void AcceptStartDialog()
+	{
+		Xunit.Assert.True(Until(() => StandInPlayer.SceneName.StartsWith("Level_") && Active("okButton") != null && Active("okButton").GetComponent<Collider>().enabled));
+		Xunit.Assert.True(Click("okButton"));
+		Xunit.Assert.True(Until(() => GameManager.CurrentState == GameStateEnum.Game));
+	}
+
+	/// <summary>
+	/// Taps the game world at that point as the Host's touch command does.
+	/// </summary>
+	public static void Tap(Vector3 world)
+	{
+		Vector3 screen = Camera.main.WorldToScreenPoint(world);
+		Host.Program.Touch(screen.x, screen.y);
+	}
+
+	public static int FreePort()
+	{
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
 	}
 
 	public static GameObject Active(string name)

@@ -32,30 +32,6 @@ public class MapTests
 		PlayersManager.Instance.SetStarsForStage(stage, new[] { count > 0, count > 1, count > 2 });
 	}
 
-	/// <summary>
-	/// With the first stages passed (the tutorial done), the stage is chosen on the map and started from its start
-	/// panel; its start dialog is accepted and play begins.
-	/// </summary>
-	static void Play(string stage)
-	{
-		for (int i = 1; i <= 4; i++)
-			Stars("1_" + i, 1);
-		Assert.True(GameRun.Click("stagePoint_" + stage));
-		Assert.True(GameRun.Until(() => GameRun.Active("battleBtn") != null));
-		Assert.True(GameRun.Click("battleBtn"));
-		StartDialog();
-	}
-
-	/// <summary>
-	/// Accepts the level's start dialog once it has faded in (its button takes taps from then on).
-	/// </summary>
-	static void StartDialog()
-	{
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName.StartsWith("Level_") && GameRun.Active("okButton") != null && GameRun.Active("okButton").GetComponent<Collider>().enabled));
-		Assert.True(GameRun.Click("okButton"));
-		Assert.True(GameRun.Until(() => GameManager.CurrentState == GameStateEnum.Game));
-	}
-
 	[Fact]
 	public void AStageItsConditionsLockCannotBeStartedFromTheMapAndAnUnlockedOneCan()
 	{
@@ -151,7 +127,7 @@ public class MapTests
 	public void PauseStopsTheGameClockAndResumeRestartsIt()
 	{
 		Boot();
-		Play("1_2");
+		GameRun.PlayFromMap("1_2");
 		StatisticManager clock = StatisticManager.Instance;
 		GameRun.Frames(90);
 		Assert.True(clock.GameSessionTime >= 2);
@@ -173,7 +149,7 @@ public class MapTests
 	public void RestartPlaysTheStageAgainAndGiveUpLeavesForTheMapEachCountedALoss()
 	{
 		Boot();
-		Play("1_2");
+		GameRun.PlayFromMap("1_2");
 		int losses = PlayersManager.Instance.AdventureModeGamesLosses;
 		GameManager first = GameManager.Instance;
 
@@ -183,7 +159,7 @@ public class MapTests
 		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "Level_003" && GameManager.DoesInstanceExist() && GameManager.Instance != first));
 		Assert.Equal(losses + 1, PlayersManager.Instance.AdventureModeGamesLosses);
 
-		StartDialog();
+		GameRun.AcceptStartDialog();
 		Assert.True(GameRun.Click("pauseBtn"));
 		Assert.True(GameRun.Until(() => GameRun.Active("giveUpBtn") != null));
 		Assert.True(GameRun.Click("giveUpBtn"));
@@ -195,7 +171,7 @@ public class MapTests
 	public void TheSpeedButtonStepsTheGameSpeedAndWrapsToNormal()
 	{
 		Boot();
-		Play("1_2");
+		GameRun.PlayFromMap("1_2");
 		UILabel label = GameRun.Active("timeSpeedPanel").transform.Find("iconLbl").GetComponent<UILabel>();
 		Assert.Equal("x 1", label.text);
 

@@ -1,8 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Facebook;
 using ProtoSerializableClasses;
 using UnityEngine;
@@ -28,36 +25,21 @@ public class MultiplayerTests : TwoPlayers
 	#region Playing
 
 	/// <summary>
-	/// Runs frames until the condition holds, giving the socket threads real time between frames (up to about 20 s).
-	/// </summary>
-	static bool Until(Func<bool> condition, int frames = 2000)
-	{
-		for (int i = 0; i < frames; i++)
-		{
-			if (condition())
-				return true;
-			GameRun.Frames(1);
-			System.Threading.Thread.Sleep(10);
-		}
-		return condition();
-	}
-
-	/// <summary>
 	/// Boots this player's game on the map, connected to the server.
 	/// </summary>
 	static void Boot()
 	{
 		GameRun.Start();
-		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
-		Assert.True(Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
+		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		Assert.True(GameRun.Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
 		// The map's buttons answer once the map has faded in.
-		Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<GlobalMapPanelControl>().Any(p => p.IsShow)));
+		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectsOfType<GlobalMapPanelControl>().Any(p => p.IsShow)));
 	}
 
 	void SignIn()
 	{
 		Assert.True(FacebookManager.TryLogin("test"));
-		Assert.True(Until(() => RequestManager.IsLoggedIn && server.Sockets.Profile(user) != null));
+		Assert.True(GameRun.Until(() => RequestManager.IsLoggedIn && server.Sockets.Profile(user) != null));
 	}
 
 	/// <summary>
@@ -78,8 +60,8 @@ public class MultiplayerTests : TwoPlayers
 
 		OpenMultiplayerPanel();
 		Assert.True(GameRun.Click("battleBtn"));
-		Assert.True(Until(() => StandInPlayer.SceneName == MultiplayerScene && GameManager.CurrentState == GameStateEnum.Game), "this player's match starts: " + StandInPlayer.SceneName + " " + RequestManager.GameId + " " + string.Join(", ", server.Sockets.Handled()) + "\n" + opponent.Tail);
-		Assert.True(Until(() => opponent.Printed("Game started")), "the opponent's match starts");
+		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == MultiplayerScene && GameManager.CurrentState == GameStateEnum.Game), "this player's match starts: " + StandInPlayer.SceneName + " " + RequestManager.GameId + " " + string.Join(", ", server.Sockets.Handled()) + "\n" + opponent.Tail);
+		Assert.True(GameRun.Until(() => opponent.Printed("Game started")), "the opponent's match starts");
 	}
 
 	const string MultiplayerScene = "MultiplayerScene";
@@ -95,7 +77,7 @@ public class MultiplayerTests : TwoPlayers
 	static void OpenMultiplayerPanel()
 	{
 		Assert.True(GameRun.Click("multiplayerBtn"));
-		Assert.True(Until(MultiplayerPanelShown));
+		Assert.True(GameRun.Until(MultiplayerPanelShown));
 	}
 
 	/// <summary>
@@ -124,10 +106,10 @@ public class MultiplayerTests : TwoPlayers
 		Assert.Equal(HeroType.Lion, RequestManager.MultiplayerSettings.OpponentHeroType);
 
 		// This player's hero and altar appear in the opponent's game, and the opponent's here.
-		Assert.True(Until(() => opponent.Printed("Opponent Hero")), "the opponent sees this player's hero");
-		Assert.True(Until(() => opponent.Printed("Opponent Altar")), "the opponent sees this player's altar");
+		Assert.True(GameRun.Until(() => opponent.Printed("Opponent Hero")), "the opponent sees this player's hero");
+		Assert.True(GameRun.Until(() => opponent.Printed("Opponent Altar")), "the opponent sees this player's altar");
 		UILabel opponentLevel = UnityEngine.Object.FindObjectOfType<OpponentIconHUDcontrol>().transform.Find("levelLbl").GetComponent<UILabel>();
-		Assert.True(Until(() => opponentLevel.text == "1"), "the opponent's hero shows here");
+		Assert.True(GameRun.Until(() => opponentLevel.text == "1"), "the opponent's hero shows here");
 	}
 
 	[Fact]
@@ -139,19 +121,19 @@ public class MultiplayerTests : TwoPlayers
 		// max health raised by the trouble's coefficient.
 		Assert.True(opponent.Click("troublesBtn") && opponent.Click("problemBtn1"));
 		WaveHealthTrouble trouble = TroublesManager.Instance.GetTroubleById<WaveHealthTrouble>("wave_health");
-		Assert.True(Until(() => trouble.UseCount == 1), "the opponent's trouble runs here");
+		Assert.True(GameRun.Until(() => trouble.UseCount == 1), "the opponent's trouble runs here");
 		Enemy spawned = null;
 		WavesManager.OnSpawnEnemy += (wave, enemy) => spawned = (Enemy)enemy;
-		Assert.True(Until(() => spawned != null), "an enemy spawns here");
+		Assert.True(GameRun.Until(() => spawned != null), "an enemy spawns here");
 		int baseHealth = spawned.GetComponentInChildren<CharacterClass>().MaxHealth;
 		Assert.Equal(baseHealth + (int)(baseHealth * trouble.HealthCoef + 0.5f), spawned.MaxHealth);
 
 		// This player uses an ability: its trouble runs in the opponent's game.
 		MultiplayerAbilityBase creation = MultiplayerModeManager.Instance.GetAbilityBy("creation");
-		Assert.True(Until(() => creation.EnoughMana));
+		Assert.True(GameRun.Until(() => creation.EnoughMana));
 		Press("creationBtn");
 		Assert.True(creation.IsActive);
-		Assert.True(Until(() => opponent.Printed("Trouble creation from the opponent runs")), "this player's trouble runs in the opponent's game");
+		Assert.True(GameRun.Until(() => opponent.Printed("Trouble creation from the opponent runs")), "this player's trouble runs in the opponent's game");
 	}
 
 	[Fact]
@@ -161,13 +143,13 @@ public class MultiplayerTests : TwoPlayers
 		string other = opponent.User;
 
 		UnityEngine.Object.FindObjectOfType<AltarHero>().KillSelf();
-		Assert.True(Until(() => GameManager.IsGameOver), "the match ends here");
+		Assert.True(GameRun.Until(() => GameManager.IsGameOver), "the match ends here");
 		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
-		Assert.True(Until(() => opponent.Printed("You are WIN!")), "the opponent wins");
+		Assert.True(GameRun.Until(() => opponent.Printed("You are WIN!")), "the opponent wins");
 
 		Assert.Equal(1, PlayersManager.Instance.MultiplayerModeGamesLosses);
-		Assert.True(Until(() => server.Sockets.Profile(user).multiplayerModeGamesLosses == 1), "this player's profile keeps the loss");
-		Assert.True(Until(() => server.Sockets.Profile(other).multiplayerModeGamesWinned == 1), "the opponent's profile keeps the win");
+		Assert.True(GameRun.Until(() => server.Sockets.Profile(user).multiplayerModeGamesLosses == 1), "this player's profile keeps the loss");
+		Assert.True(GameRun.Until(() => server.Sockets.Profile(other).multiplayerModeGamesWinned == 1), "the opponent's profile keeps the win");
 	}
 
 	[Fact]
@@ -176,16 +158,16 @@ public class MultiplayerTests : TwoPlayers
 		StartMatch();
 
 		Assert.True(opponent.Click("pauseBtn") && opponent.Click("giveUpBtn"));
-		Assert.True(Until(() => GameManager.IsGameOver), "the match ends here");
+		Assert.True(GameRun.Until(() => GameManager.IsGameOver), "the match ends here");
 		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
 		Assert.Equal(1, MultiplayerModeManager.Instance.EndGameResult.currentMultiplayerRank);
-		Assert.True(Until(() => PlayersManager.MultiplayerRank == 1));
+		Assert.True(GameRun.Until(() => PlayersManager.MultiplayerRank == 1));
 		Assert.Equal("1", GameRun.Active("rankLbl").GetComponent<UILabel>().text);
 		Assert.Equal(1, PlayersManager.Instance.MultiplayerModeGamesWinned);
 
 		// The one who left has ended its game: it is not told a result again.
-		Assert.True(Until(() => opponent.Printed("Result: Leave")));
-		Assert.True(Until(() => server.Sockets.Profile(user).multiplayerModeGamesWinned == 1));
+		Assert.True(GameRun.Until(() => opponent.Printed("Result: Leave")));
+		Assert.True(GameRun.Until(() => server.Sockets.Profile(user).multiplayerModeGamesWinned == 1));
 		Assert.False(opponent.Printed("You are LOSE!"));
 	}
 
@@ -196,12 +178,12 @@ public class MultiplayerTests : TwoPlayers
 		SignIn();
 		OpenMultiplayerPanel();
 		Assert.True(GameRun.Click("battleBtn"));
-		Assert.True(Until(() => Handled("fastStartMultiplayerGame", user)));
-		Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<MultiplayerTimerPanelControl>().IsShow));
+		Assert.True(GameRun.Until(() => Handled("fastStartMultiplayerGame", user)));
+		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectOfType<MultiplayerTimerPanelControl>().IsShow));
 
 		Assert.True(GameRun.Click("cancelBtn"));
-		Assert.True(Until(() => Handled("cancelFastStartMultiplayerGame", user)));
-		Assert.True(Until(() => MultiplayerPanelShown()));
+		Assert.True(GameRun.Until(() => Handled("cancelFastStartMultiplayerGame", user)));
+		Assert.True(GameRun.Until(() => MultiplayerPanelShown()));
 		Assert.Null(RequestManager.GameId);
 	}
 
@@ -214,9 +196,9 @@ public class MultiplayerTests : TwoPlayers
 		Assert.NotNull(login);
 		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>(), p => p.gameObject.activeInHierarchy && p.IsShow);
 
-		Assert.True(Until(() => login.IsShow));
+		Assert.True(GameRun.Until(() => login.IsShow));
 		Host.Program.Click(login.transform.Find("loginToFbBtn").gameObject);
-		Assert.True(Until(() => RequestManager.IsLoggedIn));
-		Assert.True(Until(() => MultiplayerPanelShown()));
+		Assert.True(GameRun.Until(() => RequestManager.IsLoggedIn));
+		Assert.True(GameRun.Until(() => MultiplayerPanelShown()));
 	}
 }

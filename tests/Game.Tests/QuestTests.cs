@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,36 +17,28 @@ public class QuestTests
 	}
 
 	/// <summary>
-	/// From the first start's login offer into the first stage, and the start of its game.
+	/// The fifth stage, started from the map, fought to its end: a clean win (nobody dies, the altar is untouched, no
+	/// bottle or ability is used).
 	/// </summary>
-	static void StartFirstStage()
+	static void WinFifthStage()
 	{
-		Assert.True(GameRun.Click("skipBtn"));
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName.StartsWith("Level_") && GameManager.DoesInstanceExist()));
-		GameRun.Frames(10);
-		StartGame();
+		GameRun.PlayFromMap("1_5");
+		Assert.True(GameRun.Fight(() => GameManager.IsGameOver, 200 * GameRun.Second), "the stage ends");
+		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
 	}
 
 	/// <summary>
-	/// The start of a game as the statistics managers receive it: GameManager.StartGame's OnStartGame, delivered to
-	/// their handlers only, since the stage's own start (the hero's spawn) is not playable here yet.
+	/// The stars the level's star quest of that id gives for the game played.
 	/// </summary>
-	static void StartGame()
+	static bool[] Stars(string quest)
 	{
-		Delegate handlers = (Delegate)typeof(GameManager).GetField("OnStartGame", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-		foreach (Delegate handler in handlers.GetInvocationList())
-			if (handler.Target is DailyStatisticsManager || handler.Target is StarStatisticsManager)
-				handler.DynamicInvoke();
+		return StarQuestsManager.Instance.GetByQuestBy(quest).StarGetted;
 	}
 
-	/// <summary>
-	/// Raises a static event of the level's sources as they do (a hero killed, the altar hit, a bottle used).
-	/// </summary>
-	static void Raise(Type type, string name, params object[] args)
+	static void BackToMap()
 	{
-		Delegate handlers = (Delegate)type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-		if (handlers != null)
-			handlers.DynamicInvoke(args);
+		Assert.True(GameRun.Until(() => GameRun.Click("continueBtn"), 10 * GameRun.Second));
+		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && UnityEngine.Object.FindObjectOfType<GlobalMapPanelControl>().IsShow, 30 * GameRun.Second));
 	}
 
 	static int Balance(PriceTypeEnum type)
@@ -62,15 +53,8 @@ public class QuestTests
 		string id = DailyQuestsManager.CurrentQuestIds.Single();
 		Assert.False(DailyQuestsManager.Instance.CurrentQuest(id).IsDone);
 
-		// An adventure game with ten goblins killed and five abilities used meets each of the daily quests; it ends
-		// as a stage is lost, when its altar is destroyed.
-		StartFirstStage();
-		for (int i = 0; i < 10; i++)
-			DailyStatisticsManager.Instance.EnemyIsDead("Goblin");
-		for (int i = 0; i < 5; i++)
-			DailyStatisticsManager.Instance.HeroUseAbility();
-		Raise(typeof(AltarHero), "OnAltarDestroyed", UnityEngine.Object.FindObjectOfType<AltarHero>());
-		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
+		// The day's quest (the dice of a new run draw the adventure game one) is met as the game ends.
+		WinFifthStage();
 		Assert.Contains(id, DailyQuestsManager.DoneQuestIds);
 
 		StandInPlayer.Quit();
@@ -136,31 +120,38 @@ public class QuestTests
 	public void EachStarConditionIsEarnedOrLostByWhatHappenedInTheStage()
 	{
 		Boot();
-		StartFirstStage();
-		StarQuest first = StarQuestsManager.Instance.GetByQuestBy("star_quest_1");
-		StarQuest second = StarQuestsManager.Instance.GetByQuestBy("star_quest_2");
-		StarQuest third = StarQuestsManager.Instance.GetByQuestBy("star_quest_3");
+		WinFifthStage();
 		bool warrior = (SelectHeroManager.SelectedCharacterClassType & CharacterClassEnum.Warrior) != 0;
 
-		// A clean win, as the last wave's end wins the stage: nobody died, the altar untouched, no bottle, no ability.
-		Raise(typeof(WavesManager), "OnWavePackEnd");
-		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
-		Assert.Equal(new[] { true, true, true }, first.StarGetted);
-		Assert.Equal(new[] { true, true, true }, second.StarGetted);
-		Assert.Equal(new[] { warrior, false, true }, third.StarGetted);
-		Assert.Equal(first.StarGetted, AdventureModeManager.Instance.CurrentReward.stars);
+		// A clean win: nobody died, the altar untouched, no bottle, no ability.
+		Assert.Equal(new[] { true, true, true }, Stars("star_quest_1"));
+		Assert.Equal(new[] { true, true, true }, Stars("star_quest_2"));
+		Assert.Equal(new[] { warrior, false, true }, Stars("star_quest_3"));
+		Assert.Equal(Stars("star_quest_1"), AdventureModeManager.Instance.CurrentReward.stars);
 
-		// A lost game where all went wrong: the hero died, the altar was hit, a bottle and three abilities were used.
-		StartGame();
-		Raise(typeof(HeroManager), "OnHeroKilled", HeroManager.CurrentHero);
-		Raise(typeof(AltarHero), "OnAltarHitted", UnityEngine.Object.FindObjectOfType<AltarHero>(), 50f);
-		Raise(typeof(ThingBottle), "OnUseThingBottle", new object[] { null });
+		// A lost game where all went wrong: a bottle and three abilities were used, the hero walked away from the route
+		// and died, and the enemies destroyed the altar.
+		BackToMap();
+		PlayersManager.Instance.SetHeroThings(HeroType.Lion, "bottle_life_1;2");
+		GameRun.PlayFromMap("1_5");
+		Hero hero = HeroManager.CurrentHero;
+		int abilities = 0;
+		AbilitiesManager.OnAbilityActivated += (ability, owner) => abilities++;
+		AbilityTests.Learn("ability2");
+		Assert.True(GameRun.Click("thing1Btn"));
+		for (int i = 1; i <= 3; i++)
+			Assert.True(GameRun.Until(() => GameRun.Click("ability2Btn") && abilities == i, 15 * GameRun.Second), "the kick is used when it is ready");
 		for (int i = 0; i < 3; i++)
-			Raise(typeof(AbilitiesManager), "OnAbilityActivated", null, HeroManager.CurrentHero);
-		Raise(typeof(AltarHero), "OnAltarDestroyed", UnityEngine.Object.FindObjectOfType<AltarHero>());
-		Assert.Equal(new[] { false, false, false }, first.StarGetted);
-		Assert.Equal(new[] { false, false, false }, second.StarGetted);
-		Assert.Equal(new[] { warrior, true, false }, third.StarGetted);
+		{
+			Host.Program.Touch(100f, 360f);
+			GameRun.Frames(3 * GameRun.Second);
+		}
+		hero.KillSelf();
+		Assert.True(GameRun.Until(() => GameManager.IsGameOver, 120 * GameRun.Second), "the stage ends");
+		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
+		Assert.Equal(new[] { false, false, false }, Stars("star_quest_1"));
+		Assert.Equal(new[] { false, false, false }, Stars("star_quest_2"));
+		Assert.Equal(new[] { warrior, true, false }, Stars("star_quest_3"));
 	}
 
 	[Fact]
@@ -180,18 +171,17 @@ public class QuestTests
 		Assert.Equal(1300, AchievementsManager.GoldForAllTime);
 		Assert.Equal(achievement.TargetValue, achievement.CurrentValue);
 
-		// In a stage a kill is counted once, by the level's own manager.
-		StartFirstStage();
-		Delegate killed = (Delegate)typeof(EnemyManager).GetField("OnEnemyKilled", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-		foreach (Delegate handler in killed.GetInvocationList())
-			if (handler.Target is AchievementsManager)
-				handler.DynamicInvoke(new object[] { null });
-		Assert.Equal(1, AchievementsManager.EnemiesKilled);
+		// In a stage each kill is counted once, by the level's own manager.
+		int kills = 0;
+		EnemyManager.OnEnemyKilled += enemy => kills++;
+		WinFifthStage();
+		Assert.Equal(kills, AchievementsManager.EnemiesKilled);
+		int gold = AchievementsManager.GoldForAllTime;
 
 		StandInPlayer.Quit();
 		Boot(data);
-		Assert.Equal(1300, AchievementsManager.GoldForAllTime);
-		Assert.Equal(1, AchievementsManager.EnemiesKilled);
+		Assert.Equal(gold, AchievementsManager.GoldForAllTime);
+		Assert.Equal(kills, AchievementsManager.EnemiesKilled);
 	}
 
 	[Fact]

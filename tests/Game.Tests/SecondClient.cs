@@ -209,10 +209,11 @@ public sealed class SecondClient : IDisposable
 }
 
 /// <summary>
-/// A match between this test's game and a second client: a game server stand-in on a free port, the settings address
-/// pointed at it and a Facebook user of this player's own; all put back, the second client ended, when done.
+/// The game against the game server stand-in: a server on a free port, the settings address pointed at it and a
+/// Facebook user of this player's own, frames followed by real time (the server answers in real time); all put back
+/// when done.
 /// </summary>
-public abstract class TwoPlayers : IDisposable
+public abstract class ServerRun : IDisposable
 {
 	protected const string SettingsUrl = "GAME_SETTINGS_URL";
 
@@ -226,18 +227,37 @@ public abstract class TwoPlayers : IDisposable
 
 	readonly string oldUser = Environment.GetEnvironmentVariable(Facebook.FB.UserIdSetting);
 
-	protected TwoPlayers(string userPrefix)
+	protected ServerRun(string userPrefix)
 	{
 		user = userPrefix + Guid.NewGuid().ToString("N").Substring(0, 8);
-		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server = new GameServer.Server(port, Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
+		server = new GameServer.Server(GameRun.FreePort(), Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
 		server.Start();
 		settings = server.Url + "/get-settings?time={0}&filename=release/{1}/{2}";
 		Environment.SetEnvironmentVariable(SettingsUrl, settings);
 		Environment.SetEnvironmentVariable(Facebook.FB.UserIdSetting, user);
+		GameRun.Pause = 10;
+	}
+
+	/// <summary>
+	/// The program's quit closes the socket client, whose threads would otherwise outlive the test.
+	/// </summary>
+	public virtual void Dispose()
+	{
+		UnityEngine.StandInPlayer.Quit();
+		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
+		Environment.SetEnvironmentVariable(Facebook.FB.UserIdSetting, oldUser);
+		GameRun.Pause = 0;
+		server.Dispose();
+	}
+}
+
+/// <summary>
+/// A match between this test's game and a second client, ended when done.
+/// </summary>
+public abstract class TwoPlayers : ServerRun
+{
+	protected TwoPlayers(string userPrefix) : base(userPrefix)
+	{
 	}
 
 	protected abstract SecondClient Other { get; }
@@ -250,13 +270,10 @@ public abstract class TwoPlayers : IDisposable
 		return server.Sockets.Handled().Contains(eventName + " " + who);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		if (Other != null)
 			Other.Dispose();
-		UnityEngine.StandInPlayer.Quit();
-		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
-		Environment.SetEnvironmentVariable(Facebook.FB.UserIdSetting, oldUser);
-		server.Dispose();
+		base.Dispose();
 	}
 }

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Facebook;
 using ProtoSerializableClasses;
 using UnityEngine;
@@ -14,44 +11,20 @@ using Xunit;
 /// settings download at it (the host list it serves names the server itself) and boots the game as a new start of
 /// the program, signed in to Facebook as a user of its own.
 /// </summary>
-public class ServerTests : IDisposable
+public class ServerTests : ServerRun
 {
-	const string SettingsUrl = "GAME_SETTINGS_URL";
-
-	readonly GameServer.Server server;
-
-	readonly string user = "fb-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-
-	readonly string oldSettingsUrl = Environment.GetEnvironmentVariable(SettingsUrl);
-
-	readonly string oldUser = Environment.GetEnvironmentVariable(FB.UserIdSetting);
-
 	readonly string oldFriends = Environment.GetEnvironmentVariable(FB.FriendsSetting);
 
 	readonly List<InProtoLoginResult.LoginResult> loginResults = new List<InProtoLoginResult.LoginResult>();
 
-	public ServerTests()
+	public ServerTests() : base("fb-")
 	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server = new GameServer.Server(port, Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
-		server.Start();
-		Environment.SetEnvironmentVariable(SettingsUrl, server.Url + "/get-settings?time={0}&filename=release/{1}/{2}");
-		Environment.SetEnvironmentVariable(FB.UserIdSetting, user);
 	}
 
-	/// <summary>
-	/// The program's quit closes the socket client, whose threads would otherwise outlive the test.
-	/// </summary>
-	public void Dispose()
+	public override void Dispose()
 	{
-		StandInPlayer.Quit();
-		Environment.SetEnvironmentVariable(SettingsUrl, oldSettingsUrl);
-		Environment.SetEnvironmentVariable(FB.UserIdSetting, oldUser);
 		Environment.SetEnvironmentVariable(FB.FriendsSetting, oldFriends);
-		server.Dispose();
+		base.Dispose();
 	}
 
 	/// <summary>
@@ -61,24 +34,9 @@ public class ServerTests : IDisposable
 	void Boot()
 	{
 		GameRun.Start();
-		Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
-		Assert.True(Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
+		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		Assert.True(GameRun.Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
 		RequestManager.OnLoginResult += loginResults.Add;
-	}
-
-	/// <summary>
-	/// Runs frames until the condition holds, giving the socket threads real time between frames (up to about ten seconds).
-	/// </summary>
-	static bool Until(Func<bool> condition)
-	{
-		for (int i = 0; i < 2000; i++)
-		{
-			if (condition())
-				return true;
-			GameRun.Frames(1);
-			System.Threading.Thread.Sleep(5);
-		}
-		return condition();
 	}
 
 	bool Handled(string eventName, int count = 1)
@@ -92,7 +50,7 @@ public class ServerTests : IDisposable
 	void SignIn()
 	{
 		Assert.True(FacebookManager.TryLogin("test"));
-		Assert.True(Until(() => loginResults.Count > 0 && server.Sockets.Profile(user) != null));
+		Assert.True(GameRun.Until(() => loginResults.Count > 0 && server.Sockets.Profile(user) != null));
 	}
 
 	[Fact]
@@ -100,13 +58,13 @@ public class ServerTests : IDisposable
 	{
 		Boot();
 		Assert.True(GameRun.Click("loginToFbBtn"));
-		Assert.True(Until(() => loginResults.Count > 0));
+		Assert.True(GameRun.Until(() => loginResults.Count > 0));
 		Assert.Equal(new[] { InProtoLoginResult.LoginResult.Success }, loginResults);
 		Assert.True(RequestManager.IsLoggedIn);
 		Assert.Equal(user, PlayersManager.FbId);
 
 		// The server had no profile for the user: the client wrote its own there.
-		Assert.True(Until(() => server.Sockets.Profile(user) != null));
+		Assert.True(GameRun.Until(() => server.Sockets.Profile(user) != null));
 		Assert.True(Handled("rewriteProfile"));
 	}
 
@@ -119,7 +77,7 @@ public class ServerTests : IDisposable
 		SignIn();
 
 		server.Sockets.DropConnections();
-		Assert.True(Until(() => activations.Count > 0));
+		Assert.True(GameRun.Until(() => activations.Count > 0));
 		Assert.Equal(new[] { InProtoActivateUserResult.ActivateUserResult.Success }, activations);
 		Assert.True(RequestManager.IsLoggedIn);
 		Assert.True(Handled("activateUser"));
@@ -133,7 +91,7 @@ public class ServerTests : IDisposable
 		Assert.True(RequestManager.IsLoggedIn);
 
 		server.Sockets.SendToAll("loginResult", new InProtoLoginResult { result = InProtoLoginResult.LoginResult.Success, loginRequestKey = "old!", token = "other" });
-		Assert.True(Until(() => !RequestManager.IsLoggedIn));
+		Assert.True(GameRun.Until(() => !RequestManager.IsLoggedIn));
 		Assert.Single(loginResults);
 	}
 
@@ -151,10 +109,10 @@ public class ServerTests : IDisposable
 		PlayersManager.Instance.CreditGold(500, new OrderDeliveryReasonChange(gold, 500, "test"));
 		Assert.Equal(gold + 500, PlayersManager.Instance.Gold);
 		Assert.True(FacebookManager.TryLogin("test"));
-		Assert.True(Until(() => loginResults.Count == 2 && GameRun.Active("useServerProfileBtn") != null));
+		Assert.True(GameRun.Until(() => loginResults.Count == 2 && GameRun.Active("useServerProfileBtn") != null));
 		Assert.True(GameRun.Click("useServerProfileBtn"));
 		Assert.Equal(gold, PlayersManager.Instance.Gold);
-		Assert.True(Until(() => Handled("rewriteProfile", 2)));
+		Assert.True(GameRun.Until(() => Handled("rewriteProfile", 2)));
 	}
 
 	[Fact]
@@ -165,11 +123,11 @@ public class ServerTests : IDisposable
 		int runes = PlayersManager.Instance.Rune;
 
 		server.Sockets.QueueOrder(user, "runes_100", 100);
-		Assert.True(Until(() => server.Sockets.PendingOrders(user) == 0 && server.Sockets.Profile(user).runeCount == runes + 100));
+		Assert.True(GameRun.Until(() => server.Sockets.PendingOrders(user) == 0 && server.Sockets.Profile(user).runeCount == runes + 100));
 		Assert.Equal(runes + 100, PlayersManager.Instance.Rune);
 
 		server.Sockets.DropConnections();
-		Assert.True(Until(() => Handled("activateUser")));
+		Assert.True(GameRun.Until(() => Handled("activateUser")));
 		GameRun.Frames(30);
 		Assert.Equal(runes + 100, PlayersManager.Instance.Rune);
 	}
@@ -186,7 +144,7 @@ public class ServerTests : IDisposable
 		server.Sockets.EndSessions(user);
 		PlayersManager.Instance.CreditGold(500, new OrderDeliveryReasonChange(storedGold, 500, "test"));
 		PlayersManager.Instance.SendProfile();
-		Assert.True(Until(() => errors.Count > 0));
+		Assert.True(GameRun.Until(() => errors.Count > 0));
 		Assert.False(RequestManager.IsLoggedIn);
 		Assert.Equal(storedGold, server.Sockets.Profile(user).goldCount);
 	}
@@ -200,7 +158,7 @@ public class ServerTests : IDisposable
 		Boot();
 		PlayersManager.Instance.SetStarsForStage("1_1", new[] { true, true, false });
 		Assert.True(FacebookManager.TryLogin("test"));
-		Assert.True(Until(() => server.Sockets.Profile(friend) != null));
+		Assert.True(GameRun.Until(() => server.Sockets.Profile(friend) != null));
 		StandInPlayer.Quit();
 
 		// The player lists the friend on Facebook; the map asks for its friends' progress once the profile is loaded.
@@ -210,7 +168,7 @@ public class ServerTests : IDisposable
 		var progress = new List<InProtoFriendsProgress.FriendProgress>();
 		RequestManager.OnFriendsAdventureProgressLoaded += progress.AddRange;
 		SignIn();
-		Assert.True(Until(() => progress.Count > 0));
+		Assert.True(GameRun.Until(() => progress.Count > 0));
 		Assert.Equal(friend, progress[0].userId);
 		Assert.Equal("1_1", progress[0].currentLevel);
 	}

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -26,30 +25,6 @@ public class TutorialTests
 		Host.Program.Click(ok.gameObject);
 	}
 
-	static void Tap(Vector3 world)
-	{
-		Vector3 screen = Camera.main.WorldToScreenPoint(world);
-		Host.Program.Touch(screen.x, screen.y);
-	}
-
-	/// <summary>
-	/// Every second taps the nearest living enemy until the condition holds.
-	/// </summary>
-	static bool Fight(Func<bool> done, int maxFrames)
-	{
-		for (int frame = 0; frame < maxFrames; frame += Second)
-		{
-			if (done())
-				return true;
-			Enemy target = EnemyManager.Instance.EnemiesInGame.Where(e => !e.IsDeath)
-				.OrderBy(e => (e.Position - HeroManager.CurrentHero.Position).sqrMagnitude).FirstOrDefault();
-			if (target != null && !HeroManager.CurrentHero.IsDeath)
-				Tap(target.Position);
-			GameRun.Frames(Second - 2);
-		}
-		return done();
-	}
-
 	[Fact]
 	public void FirstPartPlayedFromItsStartCompletesItsQuestsInOrderAndIsNotPlayedAgain()
 	{
@@ -67,14 +42,14 @@ public class TutorialTests
 
 		// The portal: the hero walks into its trigger once the dialog is read.
 		CloseDialog();
-		Tap(Host.TutorialScene.PortalPosition);
+		GameRun.Tap(Host.TutorialScene.PortalPosition);
 		Assert.True(GameRun.Until(() => activated.Count == 2, 20 * Second), "the hero reaches the portal");
 
 		// The first wave, shown from the air, then fought; then the altar is defended from the second.
 		CloseDialog();
-		Assert.True(Fight(() => activated.Count == 3, 90 * Second), "the first wave is beaten");
+		Assert.True(GameRun.Fight(() => activated.Count == 3, 90 * Second), "the first wave is beaten");
 		CloseDialog();
-		Assert.True(Fight(() => GameManager.IsGameOver, 120 * Second), "the stage ends");
+		Assert.True(GameRun.Fight(() => GameManager.IsGameOver, 120 * Second), "the stage ends");
 
 		Assert.Equal(new[] { "GoToPortalQuest", "KillWaveQuest", "DefendBaseQuest" }, activated);
 		Assert.True(done, "the part is done");
