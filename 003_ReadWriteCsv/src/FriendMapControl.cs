@@ -72,6 +72,11 @@ public class FriendMapControl : PanelControl
     }
     private void UpdateFriendProgress(InProtoFriendsProgress.FriendProgress[] friendsProgress)
     {
+        // An answer without friends comes as null (RequestManager passes it on unchanged).
+        if (friendsProgress == null)
+        {
+            return;
+        }
         foreach (var friendProgress in friendsProgress)
         {
             // Progress for ids that are not already known is ignored.
@@ -88,6 +93,20 @@ public class FriendMapControl : PanelControl
         {
             if (pairs.Value.IsInit)
             {
+                // The picture made on an earlier map goes with that map; it is made again here.
+                if (pairs.Value.output == null)
+                {
+                    pairs.Value.output = CreateOutput(pairs.Value.picture);
+                }
+                // The friend's picture stands on the map point of the stage it has reached.
+                foreach (StagePointControl point in FindObjectsOfType<StagePointControl>())
+                {
+                    if (point.StageSettings != null && point.StageSettings.Id == pairs.Value.currentLevel)
+                    {
+                        pairs.Value.output.cachedTransform.position = point.CachedTransform.position;
+                        UnityDebugging.Debugging.DebugLog("FriendMapControl", "RepositionFriends()", "Friend", pairs.Key, "at", point.name);
+                    }
+                }
             }
         }
     }

@@ -212,7 +212,8 @@ namespace Facebook
 
 		/// <summary>
 		/// The signed-in user: its id; with FB_USER_NAME set, its first word as first_name and the rest as
-		/// last_name; with FB_FRIENDS set (comma-separated ids), those friends, each with an empty picture url.
+		/// last_name; with FB_FRIENDS set (comma-separated ids), those friends, each with the blank placeholder picture
+		/// (picture.png beside the stand-in; Facebook's pictures are not had here).
 		/// </summary>
 		private static string Me()
 		{
@@ -228,7 +229,7 @@ namespace Facebook
 			var friends = new List<object>();
 			foreach (var id in (Environment.GetEnvironmentVariable(FriendsSetting) ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
-				var picture = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", string.Empty } } } };
+				var picture = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "url", new Uri(System.IO.Path.Combine(AppContext.BaseDirectory, "picture.png")).AbsoluteUri } } } };
 				friends.Add(new Dictionary<string, object> { { "id", id.Trim() }, { "picture", picture } });
 			}
 			if (friends.Count > 0)

@@ -150,7 +150,7 @@ public class ServerTests : ServerRun
 	}
 
 	[Fact]
-	public void ASignedInPlayerGetsTheStageAFriendReachedFromTheFriendsProfileOnTheServer()
+	public void ASignedInPlayersMapShowsAFriendAtTheStageTheServerKeepsInTheFriendsProfile()
 	{
 		// The friend won the first stage and signed in: the server holds its profile.
 		const string friend = "fb-friend";
@@ -171,5 +171,9 @@ public class ServerTests : ServerRun
 		Assert.True(GameRun.Until(() => progress.Count > 0));
 		Assert.Equal(friend, progress[0].userId);
 		Assert.Equal("1_1", progress[0].currentLevel);
+
+		// The map shows the friend's picture on the point of that stage.
+		Vector3 point = GameRun.Active("stagePoint_1_1").transform.position;
+		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectOfType<FriendMapControl>().GetComponentsInChildren<UITexture>().Any(t => t.name.EndsWith("(Clone)") && t.transform.position == point)));
 	}
 }
