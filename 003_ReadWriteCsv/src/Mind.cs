@@ -131,6 +131,8 @@ public class Mind : CachedMonoBehaviour
 
     public void Release()
     {
+        // Without its tree the mind has nothing to tick until it is started again.
+        this.isActive       = false;
         this.aiTree         = null;
         if (this.memory != null)
         {
