@@ -51,7 +51,7 @@ public class AbilityTests
 	/// <summary>
 	/// Learns an ability in the talent tree (opened by a tap on the hero icon): its node, then the description's upgrade.
 	/// </summary>
-	public static void Learn(string node)
+	internal static void Learn(string node)
 	{
 		Assert.True(GameRun.Click("heroIcon"));
 		Assert.True(GameRun.Click("talent_" + node));
