@@ -13,8 +13,7 @@ public class DemoTests
 	/// </summary>
 	static void BootToMenu()
 	{
-		GameRun.Start();
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		GameRun.StartInMenu();
 		GameRun.Frames(5);
 	}
 

@@ -33,6 +33,16 @@ public static class GameRun
 		return dataFolder;
 	}
 
+	/// <summary>
+	/// Starts the game as the Host does and waits for the menu it goes on to.
+	/// </summary>
+	public static string StartInMenu(string dataFolder = null)
+	{
+		dataFolder = Start(null, dataFolder);
+		Xunit.Assert.True(Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		return dataFolder;
+	}
+
 	public static string NewDataFolder()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

@@ -11,8 +11,7 @@ public class HeroTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		dataFolder = GameRun.Start(null, dataFolder);
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		dataFolder = GameRun.StartInMenu(dataFolder);
 		// The map is up, and the menu takes taps, once its panel has faded in.
 		Assert.True(GameRun.Until(() => GameRun.Active("chooseHeroBtn") != null && UnityEngine.Object.FindObjectOfType<GlobalMapPanelControl>().IsShow));
 		return dataFolder;

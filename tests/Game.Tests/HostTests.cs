@@ -7,8 +7,7 @@ public class HostTests
 	[Fact]
 	public void BootReachesTheMenuWithItsManagersAndTheFirstLoginPanel()
 	{
-		GameRun.Start();
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		GameRun.StartInMenu();
 		GameRun.Frames(5);
 
 		Assert.True(PlayersManager.DoesInstanceExist());
@@ -20,8 +19,7 @@ public class HostTests
 	[Fact]
 	public void LoadingLevelManagerPassesTheLoadingSceneAndKeepsOnlyLastingObjects()
 	{
-		GameRun.Start();
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		GameRun.StartInMenu();
 		GameRun.Frames(2);
 		MenuManager menu = MenuManager.Instance;
 		AudioManager audio = AudioManager.Instance;

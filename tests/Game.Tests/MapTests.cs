@@ -10,8 +10,7 @@ public class MapTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		dataFolder = GameRun.Start(null, dataFolder);
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		dataFolder = GameRun.StartInMenu(dataFolder);
 		Assert.True(GameRun.Until(() => Object.FindObjectOfType<GlobalMapPanelControl>().IsShow && !UIMenuManager.Instance.GlobalMapIsMoving && !UIMenuManager.Instance.GlobalMapIsZooming));
 		return dataFolder;
 	}

@@ -29,8 +29,7 @@ public class MultiplayerTests : TwoPlayers
 	/// </summary>
 	static void Boot()
 	{
-		GameRun.Start();
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		GameRun.StartInMenu();
 		Assert.True(GameRun.Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
 		// The map's buttons answer once the map has faded in.
 		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectsOfType<GlobalMapPanelControl>().Any(p => p.IsShow)));

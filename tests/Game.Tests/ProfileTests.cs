@@ -11,8 +11,7 @@ public class ProfileTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		dataFolder = GameRun.Start(null, dataFolder);
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		dataFolder = GameRun.StartInMenu(dataFolder);
 		GameRun.Frames(2);
 		return dataFolder;
 	}

@@ -10,8 +10,7 @@ public class QuestTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		dataFolder = GameRun.Start(null, dataFolder);
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		dataFolder = GameRun.StartInMenu(dataFolder);
 		GameRun.Frames(30);
 		return dataFolder;
 	}

@@ -33,8 +33,7 @@ public class ServerTests : ServerRun
 	/// </summary>
 	void Boot()
 	{
-		GameRun.Start();
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		GameRun.StartInMenu();
 		Assert.True(GameRun.Until(() => RequestManager.CanDoRequest && FacebookManager.IsInitialized));
 		RequestManager.OnLoginResult += loginResults.Add;
 	}

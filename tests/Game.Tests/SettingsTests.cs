@@ -8,8 +8,7 @@ public class SettingsTests
 	/// </summary>
 	static string Boot(string dataFolder = null)
 	{
-		dataFolder = GameRun.Start(null, dataFolder);
-		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene" && MenuManager.DoesInstanceExist()));
+		dataFolder = GameRun.StartInMenu(dataFolder);
 		GameRun.Frames(2);
 		return dataFolder;
 	}
