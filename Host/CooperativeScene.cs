@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Reflection;
+using ProtoSerializableClasses;
 using UnityEngine;
 using static Host.SceneParts;
 
@@ -61,20 +61,7 @@ namespace Host
 				lines.Add(Child(chat, "messageLbl" + (i + 1)).AddComponent<UILabel>());
 
 			// The match's HUD shows the shared base's health, not the waves' progress.
-			foreach (GamePanelControl game in holder.GetComponentsInChildren<GamePanelControl>(true))
-			{
-				HUDPanelControl old = Get(game, "hudPanel") as HUDPanelControl;
-				if (old == null || old is CooperativeHUDPanelControl)
-					continue;
-				CooperativeHUDPanelControl hud = old.gameObject.AddComponent<CooperativeHUDPanelControl>();
-				for (Type type = typeof(HUDPanelControl); type != null && type.Assembly == typeof(HUDPanelControl).Assembly; type = type.BaseType)
-					foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						field.SetValue(hud, field.GetValue(old));
-				UnityEngine.Object.DestroyImmediate(old);
-				Set(hud, "altar", Get(cooperative, "altar"));
-				filler.Fill(hud, 2);
-				Set(game, "hudPanel", hud);
-			}
+			Hud(filler, holder, typeof(CooperativeHUDPanelControl), Get(cooperative, "altar"));
 
 			GamePanels panels = Find<GamePanels>(holder);
 			if (panels != null)
@@ -99,16 +86,34 @@ namespace Host
 		static void Log()
 		{
 			Console.WriteLine("Cooperative game {0}, game server: {1}", RequestManager.GameId, RequestManager.CooperativeSettings.IsGameServer);
-			RequestManager.OnStartGame += () => Console.WriteLine("Cooperative game started");
-			RequestManager.OnGameServerChanged += server => Console.WriteLine("Game server now: {0}", server);
-			RequestManager.OnNeedSpawnMainBase += id => Console.WriteLine("Cooperative base {0}", id);
-			// The cooperative mode makes the ally after this handler: it is told a frame later, with its abilities.
-			RequestManager.OnNeedSpawnAllyHero += ally => CooperativeModeManager.Instance.StartCoroutine(AllyAppeared(ally.uniquePersonId));
-			RequestManager.OnNeedSpawnEnemy += enemy => Console.WriteLine("Cooperative enemy {0} appeared: {1}", enemy.uniquePersonId, enemy.enemyData);
-			RequestManager.OnNeedDestroyEnemy += id => Console.WriteLine("Cooperative enemy {0} died on the other side", id);
-			RequestManager.OnUpdateChatActivity += line => Console.WriteLine("Chat from {0}: {1}", line.userName, line.message);
-			EnemyManager.OnEnemyKilled += enemy => Console.WriteLine("Cooperative enemy {0} killed", enemy.PersonId);
+			// The handlers stay on the game's static events from one match to the next: each is added once.
+			RequestManager.OnStartGame -= Started;
+			RequestManager.OnStartGame += Started;
+			RequestManager.OnGameServerChanged -= ServerChanged;
+			RequestManager.OnGameServerChanged += ServerChanged;
+			RequestManager.OnNeedSpawnMainBase -= BaseSpawned;
+			RequestManager.OnNeedSpawnMainBase += BaseSpawned;
+			RequestManager.OnNeedSpawnAllyHero -= AllySpawned;
+			RequestManager.OnNeedSpawnAllyHero += AllySpawned;
+			RequestManager.OnNeedSpawnEnemy -= EnemySpawned;
+			RequestManager.OnNeedSpawnEnemy += EnemySpawned;
+			RequestManager.OnNeedDestroyEnemy -= EnemyDestroyed;
+			RequestManager.OnNeedDestroyEnemy += EnemyDestroyed;
+			RequestManager.OnUpdateChatActivity -= Chat;
+			RequestManager.OnUpdateChatActivity += Chat;
+			EnemyManager.OnEnemyKilled -= EnemyKilled;
+			EnemyManager.OnEnemyKilled += EnemyKilled;
 		}
+
+		static void Started() { Console.WriteLine("Cooperative game started"); }
+		static void ServerChanged(bool server) { Console.WriteLine("Game server now: {0}", server); }
+		static void BaseSpawned(int id) { Console.WriteLine("Cooperative base {0}", id); }
+		// The cooperative mode makes the ally after this handler: it is told a frame later, with its abilities.
+		static void AllySpawned(InProtoSpawnAllyHero ally) { CooperativeModeManager.Instance.StartCoroutine(AllyAppeared(ally.uniquePersonId)); }
+		static void EnemySpawned(InProtoSpawnEnemy enemy) { Console.WriteLine("Cooperative enemy {0} appeared: {1}", enemy.uniquePersonId, enemy.enemyData); }
+		static void EnemyDestroyed(int id) { Console.WriteLine("Cooperative enemy {0} died on the other side", id); }
+		static void Chat(InProtoChatActivity line) { Console.WriteLine("Chat from {0}: {1}", line.userName, line.message); }
+		static void EnemyKilled(Enemy enemy) { Console.WriteLine("Cooperative enemy {0} killed", enemy.PersonId); }
 
 		static System.Collections.IEnumerator AllyAppeared(int id)
 		{

@@ -63,7 +63,7 @@ namespace Host
 			foreach (EndGamePanel panel in holder.GetComponentsInChildren<EndGamePanel>(true))
 				EndPanel(panel);
 			if (Find<AdventureModeManager>(holder) != null)
-				ResultPanels(filler, Find<GamePanels>(holder));
+				ResultPanels(filler, Find<GamePanels>(holder), typeof(EndGamePanel));
 			// Each play effect (tap, money, level up, revival...) shows a particle system of one second.
 			foreach (GamePlayEffect effect in Find<GamePlayEffectsManager>(holder).GetComponentsInChildren<GamePlayEffect>(true))
 			{
@@ -266,15 +266,16 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A stage's end panel shows the won panel or the lost one, which has the game's restart and continue buttons.
+		/// The end panel shows the won panel or the lost one of the given kind (a stage's has the game's restart and continue
+		/// buttons).
 		/// </summary>
-		static void ResultPanels(SceneFiller filler, GamePanels panels)
+		public static void ResultPanels(SceneFiller filler, GamePanels panels, Type loseType)
 		{
 			Component win = (Component)Get(panels, "endGamePanel");
 			Component end = SceneFiller.Add(Child(panels.gameObject, "endGamePanel"), typeof(EndGamePanelControl));
 			win.transform.parent = end.transform;
 			win.name = "winPanel";
-			Component lose = SceneFiller.Add(Child(end.gameObject, "losePanel"), typeof(EndGamePanel));
+			Component lose = SceneFiller.Add(Child(end.gameObject, "losePanel"), loseType);
 			filler.Fill(lose, 2);
 			Set(end, "winPanel", win);
 			Set(end, "losePanel", lose);

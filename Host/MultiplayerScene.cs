@@ -13,7 +13,9 @@ namespace Host
 	/// MultiplayerScene (built on the level's setup, LevelScene.Prepare): the waves of the match, the three abilities
 	/// whose troubles go to the opponent (ids Abilities) with their buttons (ABILITY + "Btn"), the troubles the opponent
 	/// may send (ids Troubles) on TroublesManager, the trouble panel (opened by troublesBtn, buttons problemBtn1..8), the
-	/// countdown before the start, the rank shown when the match is won, the pause panel with its give-up button.
+	/// countdown before the start, the HUD with both bases' health and the map switch, the opponent's markers on the map,
+	/// the end panel (the rank shown when the match is won, the defeat panel when lost), the pause panel with its give-up
+	/// button.
 	/// </summary>
 	public static class MultiplayerScene
 	{
@@ -143,6 +145,12 @@ namespace Host
 			}
 			ProblemPanel(Find<UseProblemPanel>(holder), holder);
 
+			// The end panel shows the rank when the match is won, the defeat panel when it is lost; the HUD both bases' health
+			// and the map switch.
+			LevelScene.ResultPanels(filler, Find<GamePanels>(holder), typeof(DefeateMulitplayerGamePanelControl));
+			Hud(filler, holder, typeof(MultiplayerHUDPanelControl), Get(manager, "altar"));
+			OpponentMarkers(Find<MapManager>(holder));
+
 			AutoStartPanelControl autoStart = Find<AutoStartPanelControl>(holder);
 			Set(autoStart, "delay", CountdownSeconds);
 			Set(autoStart, "waitTiltKey", "multiplayer_wait_opponent");
@@ -173,6 +181,26 @@ namespace Host
 				Set(button, "iconSprt", Child(go, "iconSprt").AddComponent<UISprite>());
 				buttons.Add(button);
 			}
+		}
+
+		/// <summary>
+		/// The opponent's persons on the minimap: one marker template a person type, put in the map's body.
+		/// </summary>
+		static void OpponentMarkers(MapManager map)
+		{
+			MultiplayerMapController markers = Child(map.gameObject, "opponentMap").AddComponent<MultiplayerMapController>();
+			Set(markers, "mapContainerBody", Get(map, "mapContainerBody"));
+			Set(markers, "pivotPoint", Get(map, "pivotPoint"));
+			var templates = new List<MultiplayerMapPoint>();
+			foreach (PersonType type in Enum.GetValues(typeof(PersonType)))
+			{
+				GameObject template = StandInPlayer.CreatePrefab("opponentPoint" + type);
+				Child(template, "sprite").AddComponent<UISprite>();
+				MultiplayerMapPoint point = template.AddComponent<MultiplayerMapPoint>();
+				Set(point, "type", type);
+				templates.Add(point);
+			}
+			Set(markers, "templatesPoint", templates.ToArray());
 		}
 
 		/// <summary>

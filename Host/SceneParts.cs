@@ -200,6 +200,27 @@ namespace Host
 		}
 
 		/// <summary>
+		/// The HUD of each game panel is the match's kind (its fields those of the level's HUD), showing the given altar.
+		/// </summary>
+		public static void Hud(SceneFiller filler, GameObject holder, Type type, object altar)
+		{
+			foreach (GamePanelControl game in holder.GetComponentsInChildren<GamePanelControl>(true))
+			{
+				HUDPanelControl old = Get(game, "hudPanel") as HUDPanelControl;
+				if (old == null || old.GetType() == type)
+					continue;
+				HUDPanelControl hud = (HUDPanelControl)old.gameObject.AddComponent(type);
+				for (Type level = typeof(HUDPanelControl); level != null && level.Assembly == typeof(HUDPanelControl).Assembly; level = level.BaseType)
+					foreach (FieldInfo field in level.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						field.SetValue(hud, field.GetValue(old));
+				UnityEngine.Object.DestroyImmediate(old);
+				Set(hud, "altar", altar);
+				filler.Fill(hud, 2);
+				Set(game, "hudPanel", hud);
+			}
+		}
+
+		/// <summary>
 		/// Each unset field holding a game component gets an object of its own (a slot's counter bar and selector are
 		/// not its neighbour's); the scene filler fills the rest from fillDepth.
 		/// </summary>

@@ -141,9 +141,21 @@ public class MultiplayerTests : TwoPlayers
 		StartMatch();
 		string other = opponent.User;
 
-		UnityEngine.Object.FindObjectOfType<AltarHero>().KillSelf();
+		// An enemy hits this player's base: the HUD's bar of its base falls.
+		AltarHero altar = UnityEngine.Object.FindObjectOfType<AltarHero>();
+		Enemy enemy = null;
+		WavesManager.OnSpawnEnemy += (wave, spawned) => enemy = (Enemy)spawned;
+		Assert.True(GameRun.Until(() => enemy != null), "an enemy spawns here");
+		AttackManager.Instance.Hit(enemy, altar, DamageTypeEnum.Physics, altar.MaxHealth / 2f);
+		UIProgressBar bar = GameRun.Active("myAltarHeroesHealthPrg").GetComponent<UIProgressBar>();
+		Assert.True(GameRun.Until(() => bar.value < 1f && bar.value == altar.Health / (float)altar.MaxHealth), "the base's bar shows its health");
+
+		altar.KillSelf();
 		Assert.True(GameRun.Until(() => GameManager.IsGameOver), "the match ends here");
 		Assert.Equal(GameResultEnum.Lose, GameManager.ResultGame);
+		// The loser sees the defeat panel, not the winner's rank.
+		Assert.True(GameRun.Until(() => GameRun.Active("losePanel") != null && GameRun.Active("cancelBtn") != null));
+		Assert.Null(GameRun.Active("rankLbl"));
 		Assert.True(GameRun.Until(() => opponent.Printed("You are WIN!")), "the opponent wins");
 
 		Assert.Equal(1, PlayersManager.Instance.MultiplayerModeGamesLosses);
