@@ -35,7 +35,8 @@ namespace Host
 		};
 
 		/// <summary>
-		/// The thing templates under ThingsManager: id, component, type.
+		/// The thing templates under ThingsManager: id, component, type, then the serialized fields the things table doesn't
+		/// fill (name, value).
 		/// </summary>
 		static readonly object[][] Things =
 		{
@@ -52,7 +53,13 @@ namespace Host
 			new object[] { "bottle_life_1", typeof(ThingBottleLife), InventoryType.Bottles },
 			new object[] { "bottle_mana_1", typeof(ThingBottleMana), InventoryType.Bottles },
 			new object[] { "scroll_slowdown_1", typeof(ThingScrollSlowdown), InventoryType.Scrolls },
-			new object[] { "scroll_poisoning_1", typeof(ThingScrollPoisoning), InventoryType.Scrolls }
+			new object[] { "scroll_poisoning_1", typeof(ThingScrollPoisoning), InventoryType.Scrolls },
+			new object[] { "bottle_acceleration_1", typeof(ThingBottleAcceleration), InventoryType.Bottles },
+			new object[] { "bottle_immortality_1", typeof(ThingBottleImmortality), InventoryType.Bottles },
+			new object[] { "bottle_increase_attack_1", typeof(ThingBottleIncreaseAttack), InventoryType.Bottles, "duration", 15f, "percentage", 0.3f },
+			new object[] { "bottle_increase_resist_1", typeof(ThingBottleIncreaseResist), InventoryType.Bottles },
+			new object[] { "bottle_regeneration_1", typeof(ThingBottleRegeneration), InventoryType.Bottles },
+			new object[] { "scroll_damage_reduction_1", typeof(ThingScrollDamageReduction), InventoryType.Scrolls }
 		};
 
 		/// <summary>
@@ -128,6 +135,10 @@ namespace Host
 				Set(template, "description", "thing_description_" + id);
 				Set(template, "iconName", id + "_icon");
 				Set(template, "thingType", thing[2]);
+				// As the prefabs hold it: ThingBase.Init reads the usable column over it, the bottles' and scrolls' Init don't.
+				Set(template, "availableForUse", true);
+				for (int i = 3; i < thing.Length; i += 2)
+					Set(template, (string)thing[i], thing[i + 1]);
 			}
 			var classes = (List<ThingClassData>)Get(manager, "classDataList");
 			if (classes.Count > 0)

@@ -43,7 +43,13 @@ namespace Host
 			new[] { "bottle_life_1", "Consumables/Bottles", "shop_category_bottles" },
 			new[] { "bottle_mana_1", "Consumables/Bottles", "shop_category_bottles" },
 			new[] { "scroll_slowdown_1", "Consumables/Scrolls", "shop_category_scrolls" },
-			new[] { "scroll_poisoning_1", "Consumables/Scrolls", "shop_category_scrolls" }
+			new[] { "scroll_poisoning_1", "Consumables/Scrolls", "shop_category_scrolls" },
+			new[] { "bottle_acceleration_1", "Consumables/Bottles", "shop_category_bottles" },
+			new[] { "bottle_immortality_1", "Consumables/Bottles", "shop_category_bottles" },
+			new[] { "bottle_increase_attack_1", "Consumables/Bottles", "shop_category_bottles" },
+			new[] { "bottle_increase_resist_1", "Consumables/Bottles", "shop_category_bottles" },
+			new[] { "bottle_regeneration_1", "Consumables/Bottles", "shop_category_bottles" },
+			new[] { "scroll_damage_reduction_1", "Consumables/Scrolls", "shop_category_scrolls" }
 		};
 
 		static readonly string[] ThingGroups = { "Items", "Consumables" };

@@ -110,10 +110,14 @@ public class ShopTests
 		Assert.Equal(new[] { "weapon_1" }, Bag);
 		Assert.StartsWith("StoreThingPrice+BuyThingReasonChange,150,-100,weapon_1", Reasons("gold").Last());
 
+		// A bottle (20 gold) is on sale too and lands in the bag.
+		TapBuy("bottle_life_1");
+		Assert.Equal(new[] { "weapon_1", "bottle_life_1" }, Bag);
+
 		// weapon_2 costs 300 gold: nothing is debited or bagged; the exchange for the shortfall is offered instead.
 		int reasons = Reasons("gold").Length;
 		TapBuy("weapon_2");
-		Assert.Equal(50, Player.Gold);
+		Assert.Equal(30, Player.Gold);
 		Assert.DoesNotContain("weapon_2", Bag);
 		Assert.Equal(reasons, Reasons("gold").Length);
 		Assert.True(Exchange.gameObject.activeInHierarchy);
