@@ -191,11 +191,13 @@ namespace Host
 			// The special tab comes first, so its rows are the first of their names.
 			ShopTabButton[] buttons =
 			{
-				TabButton(go, "specialTab", ShopType.Special, ItemsTab<ShopItemsTab>(filler, go, "itemsTab", ShopType.Special, description, exchange)),
-				TabButton(go, "recommendTab", ShopType.Recommend, ItemsTab<ShopRecommendTab>(filler, go, "recommendedTab", ShopType.Recommend, description, exchange)),
-				TabButton(go, "boostersTab", ShopType.Boosters, BoostersTab(filler, go)),
-				TabButton(go, "chestsTab", ShopType.Chests, ChestsTab(filler, panel, description))
+				TabButton<ShopTabButton>(go, "specialTab", ShopType.Special, ItemsTab<ShopItemsTab>(filler, go, "itemsTab", ShopType.Special, description, exchange)),
+				TabButton<ShopTabButton>(go, "recommendTab", ShopType.Recommend, ItemsTab<ShopRecommendTab>(filler, go, "recommendedTab", ShopType.Recommend, description, exchange)),
+				TabButton<ShopTabButton>(go, "boostersTab", ShopType.Boosters, BoostersTab(filler, go)),
+				TabButton<ShopChestTabButton>(go, "chestsTab", ShopType.Chests, ChestsTab(filler, panel, description))
 			};
+			// The chests tab's counter: the chests of both kinds owned, shown while another tab is open.
+			SceneParts.Set(buttons[3], "allChestsCounter", ChestCounter(buttons[3].gameObject, "allChestsCounter", DropChestType.Silver | DropChestType.Gold));
 			SceneParts.Set(panel, "tabsButtons", buttons);
 		}
 
@@ -348,11 +350,11 @@ namespace Host
 			return view;
 		}
 
-		static ShopTabButton TabButton(GameObject parent, string name, ShopType type, ShopTab tab)
+		static T TabButton<T>(GameObject parent, string name, ShopType type, ShopTab tab) where T : ShopTabButton
 		{
 			GameObject go = Child(parent, name);
 			go.AddComponent<BoxCollider>();
-			ShopTabButton button = go.AddComponent<ShopTabButton>();
+			T button = go.AddComponent<T>();
 			SceneParts.Set(button, "type", type);
 			SceneParts.Set(button, "tab", tab);
 			SceneParts.Set(button, "button", go.AddComponent<UIButton>());
