@@ -483,6 +483,12 @@ namespace Host
 			{
 				Snapshot();
 			};
+			// A scroll's effects lie on the enemies.
+			ThingScroll.OnUseThingScroll += delegate(ThingScroll scroll)
+			{
+				foreach (Enemy enemy in EnemyManager.Instance.EnemiesInGame.Where(e => e.Effects.Length > 0))
+					Console.WriteLine("  Enemy {0} effects: {1}", LevelScene.Name(enemy), string.Join(", ", enemy.Effects.Select(e => e.GetType().Name)));
+			};
 			HeroManager.OnHeroSpawned += delegate(Hero hero)
 			{
 				if (hero.Boosts.Length > 0)
@@ -517,7 +523,9 @@ namespace Host
 						before.Value, person.Health, person.IsDeath ? " (killed)" : string.Empty);
 			}
 			healthBefore.Clear();
-			string[] effects = hero.DisplayedEffects.Where(e => e.EffectIsActive).Select(e => e.EffectName).ToArray();
+			// With the effects the panel doesn't show (a bottle's acceleration or attack).
+			string[] effects = hero.DisplayedEffects.Where(e => e.EffectIsActive).Select(e => e.EffectName)
+				.Concat(hero.Effects.Where(e => !(e is IDisplayedEffect)).Select(e => e.GetType().Name)).ToArray();
 			if (effects.Length > 0)
 				Console.WriteLine("  Hero {0} effects: {1}", hero.Type, string.Join(", ", effects));
 		}

@@ -92,7 +92,7 @@ namespace Host
 			return string.Format("({0:0} {1:0})", point.x, point.y);
 		}
 
-		static string Name(GamePerson person)
+		internal static string Name(GamePerson person)
 		{
 			return person.Parent.name.Replace("(Clone)", string.Empty) + " " + person.name.Split(' ').Last();
 		}
