@@ -63,6 +63,42 @@ namespace Host
 			Set(ability, "useAbilityTimes", 5);
 			quests.Add(Quest(holder, "daily_use_abilities", "daily_ability", PriceTypeEnum.Rune, 2, ability));
 
+			DailyQuestConditionBase levelUp = Condition<GetHeroLevelUpDailyCondition>(holder, "daily_hero_level_up", "DQ_hero_level_up");
+			Set(levelUp, "needGetHeroLevelUpTimes", 1);
+			quests.Add(Quest(holder, "daily_hero_level_up", "daily_level", PriceTypeEnum.Gold, 150, levelUp));
+
+			DailyQuestConditionBase gold = Condition<SpendGoldDailyCondition>(holder, "daily_spend_gold", "DQ_spend_gold");
+			Set(gold, "needSpendGold", 100);
+			quests.Add(Quest(holder, "daily_spend_gold", "daily_gold", PriceTypeEnum.Rune, 1, gold));
+
+			DailyQuestConditionBase series = Condition<SeriesEpisodesDailyCondition>(holder, "daily_series_clean_wins", "DQ_series_clean_wins");
+			Set(series, "count", 2);
+			Set(series, "dontDie", true);
+			Set(series, "needStars", StarEnum.OneOrMore);
+			quests.Add(Quest(holder, "daily_series_clean_wins", "daily_series", PriceTypeEnum.Gold, 250, series));
+
+			DailyQuestConditionBase hero = Condition<WinHeroDailyCondition>(holder, "daily_win_lion", "DQ_win_lion");
+			Set(hero, "heroType", HeroType.Lion);
+			Set(hero, "needWinTimes", 1);
+			quests.Add(Quest(holder, "daily_win_lion", "daily_hero", PriceTypeEnum.Gold, 150, hero));
+
+			DailyQuestConditionBase heroes = Condition<WinAnyHeroFromPairDailyCondition>(holder, "daily_win_lion_or_bear", "DQ_win_lion_or_bear");
+			Set(heroes, "firstHeroType", HeroType.Lion);
+			Set(heroes, "secondHeroType", HeroType.Bear);
+			Set(heroes, "needWinTimes", 2);
+			quests.Add(Quest(holder, "daily_win_lion_or_bear", "daily_heroes", PriceTypeEnum.Gold, 200, heroes));
+
+			DailyQuestConditionBase warrior = Condition<WinCharacterClassDailyCondition>(holder, "daily_win_warrior", "DQ_win_warrior");
+			Set(warrior, "heroCharacterClass", CharacterClassEnum.Warrior);
+			Set(warrior, "needWinTimes", 1);
+			quests.Add(Quest(holder, "daily_win_warrior", "daily_class", PriceTypeEnum.Gold, 150, warrior));
+
+			DailyQuestConditionBase classes = Condition<WinAnyCharacterClassFromPairDailyCondition>(holder, "daily_win_warrior_or_rogue", "DQ_win_warrior_or_rogue");
+			Set(classes, "firstHeroCharacterClass", CharacterClassEnum.Warrior);
+			Set(classes, "secondHeroCharacterClass", CharacterClassEnum.Rogue);
+			Set(classes, "needWinTimes", 2);
+			quests.Add(Quest(holder, "daily_win_warrior_or_rogue", "daily_classes", PriceTypeEnum.Rune, 2, classes));
+
 			Set(container, "quests", quests);
 
 			// The "come back for a new quest" reminder DailyQuestsManager adds while its pool has room.
@@ -204,7 +240,8 @@ namespace Host
 
 		/// <summary>
 		/// The panel's three rows, their layouts for one to three quests, the row positions, and the quest strip on the
-		/// map (buttons dailyTask1Btn..dailyTask3Btn) that opens the panel.
+		/// map (buttons dailyTask1Btn..dailyTask3Btn) that opens the panel. The console is told each row's quest and
+		/// progress when the panel has opened.
 		/// </summary>
 		static void DailyTasks(SceneFiller filler, DailyTasksPanelControl panel, GlobalMapPanelControl map)
 		{
@@ -261,6 +298,14 @@ namespace Host
 			Set(panel, "itemStates", states);
 			Set(panel, "itemPositions", positions);
 			Set(panel, "tasks", tasks);
+			panel.OnStateChanged += delegate(PanelControl shown)
+			{
+				if (shown.State == PanelControl.VisualState.Show)
+					foreach (DailyTaskItem item in items)
+						if (item.IsInit)
+							Console.WriteLine("Daily quest {0}: {1}", ((UILabel)Get(item, "description")).text,
+								((GameObject)Get(item, "awardGetRoot")).activeSelf ? "done" : ((UILabel)Get(Get(item, "indicator"), "counter")).text);
+			};
 		}
 
 		static DailyTaskProgress Indicator(SceneFiller filler, GameObject parent)

@@ -46,36 +46,51 @@ public class QuestTests
 	}
 
 	[Fact]
-	public void ADailyQuestMetInAGameIsDoneAndItsRewardIsCreditedOnce()
+	public void DailyQuestsMetByPlayAreDoneAndTheirRewardsAreCreditedOnce()
 	{
+		// The day's pool holds the adventure game quest and the gold spending one (the dice draw one of them a day).
 		string data = Boot();
-		string id = DailyQuestsManager.CurrentQuestIds.Single();
-		Assert.False(DailyQuestsManager.Instance.CurrentQuest(id).IsDone);
+		PlayerPrefs.SetString("currentQuests", "daily_play_adventure|daily_spend_gold");
+		PlayerPrefs.Save();
+		StandInPlayer.Quit();
+		Boot(data);
+		DailyQuest game = DailyQuestsManager.Instance.CurrentQuest("daily_play_adventure");
+		DailyQuest spend = DailyQuestsManager.Instance.CurrentQuest("daily_spend_gold");
+		Assert.False(game.IsDone || spend.IsDone);
 
-		// The day's quest (the dice of a new run draw the adventure game one) is met as the game ends.
+		// A weapon bought in the shop spends the gold; the game quest is met as the game ends.
+		ShopTests.OpenShop();
+		ShopTests.TapBuy("weapon_1");
+		Assert.True(spend.IsDone);
+		Assert.True(GameRun.Click("backBtn"));
+		GameRun.Frames(30);
 		WinFifthStage();
-		Assert.Contains(id, DailyQuestsManager.DoneQuestIds);
+		Assert.Equal(new[] { game.Id, spend.Id }, DailyQuestsManager.DoneQuestIds);
 
 		StandInPlayer.Quit();
 		Boot(data);
-		DailyQuest quest = DailyQuestsManager.Instance.CurrentQuest(id);
-		Assert.True(quest.IsDone);
-		int before = Balance(quest.AwardType);
+		Assert.True(DailyQuestsManager.Instance.CurrentQuests.All(q => q.IsDone));
+		int gold = Balance(PriceTypeEnum.Gold), rune = Balance(PriceTypeEnum.Rune);
 
 		Assert.True(GameRun.Click("dailyTask1Btn"));
 		GameRun.Frames(10);
-		GameObject getAward = GameRun.Active("getAward");
-		Host.Program.Click(getAward);
-		GameRun.Frames(30);
-		Host.Program.Click(getAward);
-		GameRun.Frames(30);
-		Assert.Equal(before + quest.Award, Balance(quest.AwardType));
-		Assert.DoesNotContain(id, DailyQuestsManager.CurrentQuestIds);
+		foreach (string row in new[] { "dailyTaskItem1", "dailyTaskItem2" })
+		{
+			GameObject getAward = GameRun.Active(row).transform.Find("getAward").gameObject;
+			Host.Program.Click(getAward);
+			GameRun.Frames(30);
+			Host.Program.Click(getAward);
+			GameRun.Frames(30);
+		}
+		Assert.Equal(gold + game.Award, Balance(PriceTypeEnum.Gold));
+		Assert.Equal(rune + spend.Award, Balance(PriceTypeEnum.Rune));
+		Assert.Empty(DailyQuestsManager.CurrentQuestIds);
 
 		StandInPlayer.Quit();
 		Boot(data);
-		Assert.Equal(before + quest.Award, Balance(quest.AwardType));
-		Assert.DoesNotContain(id, DailyQuestsManager.CurrentQuestIds);
+		Assert.Equal(gold + game.Award, Balance(PriceTypeEnum.Gold));
+		Assert.Equal(rune + spend.Award, Balance(PriceTypeEnum.Rune));
+		Assert.Empty(DailyQuestsManager.CurrentQuestIds);
 	}
 
 	[Fact]

@@ -69,7 +69,7 @@ public class ShopTests
 		get { return Player.BagThings.Split(',').Where(s => !s.EndsWith("-0")).Select(s => s.Split('-')[0]).ToArray(); }
 	}
 
-	static void OpenShop()
+	internal static void OpenShop()
 	{
 		Assert.True(GameRun.Click("storeBtn"));
 		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectOfType<ShopPanelControl>().IsShow));
@@ -78,7 +78,7 @@ public class ShopTests
 	/// <summary>
 	/// Taps the shop's offer of a thing in the special tab, which opens its description, then the description's buy button.
 	/// </summary>
-	static void TapBuy(string thingId)
+	internal static void TapBuy(string thingId)
 	{
 		ShopScrollThingPriceSubItem item = UnityEngine.Object.FindObjectsOfType<ShopScrollThingPriceSubItem>()
 			.First(i => i.GetComponentInParent<ShopItemsTab>() != null && ((StoreThingPrice)Field(i, "price")).ThingId == thingId);
