@@ -39,7 +39,8 @@ namespace Host
 		#region Daily quests
 
 		/// <summary>
-		/// One quest of each kind a game counts; all of QuestType.Other (the one type the code names).
+		/// One quest of each kind a game counts; all of QuestType.Other (the one type the code names). None asks for a
+		/// real episode (a session records EpisodeEnum.Any) or user experience (nothing in the game adds any).
 		/// </summary>
 		static void DailyQuests(DailyQuestsManager manager)
 		{
@@ -302,7 +303,7 @@ namespace Host
 			{
 				if (shown.State == PanelControl.VisualState.Show)
 					foreach (DailyTaskItem item in items)
-						if (item.IsInit)
+						if (item.IsInit && item.Root.alpha > 0f)
 							Console.WriteLine("Daily quest {0}: {1}", ((UILabel)Get(item, "description")).text,
 								((GameObject)Get(item, "awardGetRoot")).activeSelf ? "done" : ((UILabel)Get(Get(item, "indicator"), "counter")).text);
 			};

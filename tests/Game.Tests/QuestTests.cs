@@ -48,7 +48,7 @@ public class QuestTests
 	[Fact]
 	public void DailyQuestsMetByPlayAreDoneAndTheirRewardsAreCreditedOnce()
 	{
-		// The day's pool holds the adventure game quest and the gold spending one (the dice draw one of them a day).
+		// The stored pool holds the adventure game quest and the gold spending one (a new day's dice draw one of the eleven).
 		string data = Boot();
 		PlayerPrefs.SetString("currentQuests", "daily_play_adventure|daily_spend_gold");
 		PlayerPrefs.Save();
