@@ -9,7 +9,8 @@ namespace Host
 	/// <summary>
 	/// The global map as the menu scene file holds it: a stage point on the map for each stage of the level preferences
 	/// (the bonus one with its map chest), the map shown from the start while the menu's other panels lie faded out, the
-	/// chest effect that flies an opened chest to the hero icon, the start stage panel with its star goals and the
+	/// chest effect that flies an opened chest to the hero icon, the hint bubble the points' hints show, the start
+	/// stage panel with its star goals and the
 	/// difficulty buttons (normalModeBtn, hardModeBtn, impossibleModeBtn, each running the menu's setter), and the
 	/// first-login panel, faded out, with its own no-server notice. A stage point is clicked by its name (stagePoint_1_2,
 	/// stagePoint_1_b1), the panel's start by battleBtn.
@@ -33,7 +34,7 @@ namespace Host
 			new StagePoint(1, 4, StageType.Normal, 150f, -2150f),
 			new StagePoint(1, 5, StageType.Normal, 300f, -2000f),
 			new StagePoint(1, 1, StageType.Bonus, 350f, -2500f),
-			new StagePoint(2, 1, StageType.Normal, 200f, -1700f),
+			new StagePoint(2, 1, StageType.Normal, 200f, -1700f, bridge: true),
 			new StagePoint(3, 1, StageType.Normal, -100f, -1300f)
 		};
 
@@ -76,6 +77,7 @@ namespace Host
 
 			MapChests(holder);
 			ChestsEffect(holder, map);
+			HintBubble(filler, holder);
 
 			// The first-login panel lies faded out until its Start shows it on a first run; its no-server notice is its own,
 			// beside it (the panel hides itself as the notice shows).
@@ -109,7 +111,9 @@ namespace Host
 
 		/// <summary>
 		/// A stage point: its button on its own object (named for the stage), its opened and passed marks, three stars,
-		/// its number and its first-open effect; a bonus point also carries its map chest.
+		/// its number, its first-open effect and its hint; a bonus point also carries its map chest with the chest's hint, a
+		/// bridge point (the first of an episode opened by the stars of episodes) its stars counter, its locked and unlocked
+		/// bridge and the hint of the stars still needed in place of the stage's.
 		/// </summary>
 		static StagePointControl MakePoint(StagePoint point, Transform pivotMap)
 		{
@@ -118,7 +122,7 @@ namespace Host
 			go.transform.localPosition = new Vector3(point.X, point.Y, 0f);
 			go.AddComponent<BoxCollider>();
 			UIButton body = go.AddComponent<UIButton>();
-			StagePointControl control = point.Type == StageType.Bonus ? go.AddComponent<BonusStagePointControl>() : go.AddComponent<StagePointControl>();
+			StagePointControl control = point.Type == StageType.Bonus ? go.AddComponent<BonusStagePointControl>() : point.Bridge ? go.AddComponent<BorderStaegPointControl>() : go.AddComponent<StagePointControl>();
 			Set(control, "episode", point.Episode);
 			Set(control, "stage", point.Stage);
 			Set(control, "type", point.Type);
@@ -143,7 +147,19 @@ namespace Host
 				Set(control, "chestId", BonusChestId);
 				Set(control, "chestIcon", chest);
 				Set(control, "chestBtn", chest.AddComponent<UIButton>());
+				Set(Hint<ChestHintViewer>(chest, ArrowData.ArrowType.Bottom, "MS_Map_hint_chest"), "stagePoint", control);
 			}
+			if (point.Bridge)
+			{
+				GameObject counter = Child(go, "starsCounter");
+				Set(control, "starsCounter", counter);
+				UIWidget root = Child(counter, "amountPreviousEpisodeStarsRoot").AddComponent<UIWidget>();
+				Set(control, "amountPreviousEpisodeStarsRoot", root);
+				Set(control, "amountPreviousEpisodeStarsLbl", Child(root.gameObject, "amountPreviousEpisodeStarsLbl").AddComponent<UILabel>());
+				Set(Hint<BridgeHintViewer>(go, ArrowData.ArrowType.Bottom, "MS_Map_hint_bridge"), "stagePoint", control);
+			}
+			else
+				Set(Hint<LevelHintViewer>(go, ArrowData.ArrowType.Bottom, point.Type == StageType.Bonus ? "MS_Map_hint_bonus" : "MS_Map_hint_level"), "stagePoint", control);
 			// The marks, the number label, the icon and the effect are filled as the other references of the scene.
 			new SceneFiller().Fill(control, 1);
 			return control;
@@ -176,6 +192,34 @@ namespace Host
 		}
 
 		/// <summary>
+		/// The hint bubble: its message and background, an arrow of each kind with the point of its tip, all on the root it
+		/// moves, and the tween that fades the root in and out; its close listener is filled as the scene's references.
+		/// </summary>
+		static void HintBubble(SceneFiller filler, GameObject holder)
+		{
+			HintControl hint = Child(holder, "HintControl").AddComponent<HintControl>();
+			GameObject root = Child(hint.gameObject, "root");
+			Set(hint, "root", root.transform);
+			Set(hint, "message", Child(root, "message").AddComponent<UILabel>());
+			Set(hint, "anchoredContent", new UIWidget[] { Child(root, "background").AddComponent<UISprite>() });
+			TweensPlayer show = Child(hint.gameObject, "showTween").AddComponent<TweensPlayer>();
+			Set(show.gameObject.AddComponent<AlphaTweening>(), "target", root.AddComponent<UIWidget>());
+			Set(hint, "showTween", show);
+			var arrows = new List<ArrowData>();
+			foreach (ArrowData.ArrowType type in Enum.GetValues(typeof(ArrowData.ArrowType)))
+			{
+				GameObject arrow = Child(root, type + "Arrow");
+				ArrowData data = new ArrowData();
+				Set(data, "type", type);
+				Set(data, "arrow", arrow.AddComponent<UISprite>());
+				Set(data, "point", Child(arrow, "point").transform);
+				arrows.Add(data);
+			}
+			Set(hint, "arrows", arrows.ToArray());
+			filler.Fill(hint, 1);
+		}
+
+		/// <summary>
 		/// The start stage panel: three star goals, and the difficulty buttons whose clicks run the menu's setters.
 		/// </summary>
 		static void StartStagePanel(StartStagePanelControl panel, MenuManager menu)
@@ -201,14 +245,16 @@ namespace Host
 			public readonly StageType Type;
 			public readonly float X;
 			public readonly float Y;
+			public readonly bool Bridge;
 
-			public StagePoint(int episode, int stage, StageType type, float x, float y)
+			public StagePoint(int episode, int stage, StageType type, float x, float y, bool bridge = false)
 			{
 				Episode = episode;
 				Stage = stage;
 				Type = type;
 				X = x;
 				Y = y;
+				Bridge = bridge;
 			}
 		}
 	}

@@ -204,7 +204,7 @@ namespace Host
 
 		/// <summary>
 		/// The panel's three rows, their layouts for one to three quests, the row positions, and the quest strip on the
-		/// map (buttons dailyTask1Btn..dailyTask3Btn) that opens the panel.
+		/// map (buttons dailyTask1Btn..dailyTask3Btn, each with its quest's hint) that opens the panel.
 		/// </summary>
 		static void DailyTasks(SceneFiller filler, DailyTasksPanelControl panel, GlobalMapPanelControl map)
 		{
@@ -252,6 +252,7 @@ namespace Host
 				slide.to = Child(info, "shown").transform;
 				slide.to.gameObject.AddComponent<UIAnchor>();
 				Set(task, "rootBtn", button);
+				Set(Hint<DailyQuestHintViewer>(button.gameObject, ArrowData.ArrowType.Top, "MS_Map_hint_daily"), "dailyTaskInfo", task);
 				Set(task, "indicator", Indicator(filler, info));
 				filler.Fill(task, 0);
 				tasks[i] = task;

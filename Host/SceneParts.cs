@@ -146,6 +146,18 @@ namespace Host
 			return null;
 		}
 
+		/// <summary>
+		/// A hint viewer on the object it is pressed on: the bubble's arrow points at that object and shows the message key.
+		/// </summary>
+		public static T Hint<T>(GameObject go, ArrowData.ArrowType arrow, string key) where T : HintViewer
+		{
+			T viewer = go.AddComponent<T>();
+			Set(viewer, "hintArrowPosition", arrow);
+			Set(viewer, "hintPoint", go.transform);
+			Set(viewer, "hintMessageKey", key);
+			return viewer;
+		}
+
 		public static ColorToggle Toggle<TWidget>(GameObject parent, string name) where TWidget : UIWidget
 		{
 			GameObject go = Child(parent, name);

@@ -76,6 +76,7 @@ public class MapTests
 		Stars("1_5", 1);
 		Assert.True(Point("1_5").IsUnlocked);
 		Assert.False(Point("2_1").IsUnlocked);
+		Assert.Equal("9/10", Point("2_1").transform.Find("starsCounter/amountPreviousEpisodeStarsRoot/amountPreviousEpisodeStarsLbl").GetComponent<UILabel>().text);
 		Stars("1_b1", 1);
 		Assert.True(Point("2_1").IsUnlocked);
 
@@ -98,6 +99,7 @@ public class MapTests
 		Stars("1_b1", 2);
 		Assert.True(GameRun.Click("mapChest_1_b1"));
 		Assert.Equal(0, PlayersManager.Instance.HowManyChestsIHave(MapScene.BonusChestId));
+		Assert.Equal("Get all stars on this stage to open the chest", Object.FindObjectOfType<HintControl>().transform.Find("root/message").GetComponent<UILabel>().text);
 
 		Stars("1_b1", 3);
 		Assert.True(GameRun.Click("mapChest_1_b1"));
