@@ -9,11 +9,10 @@ namespace Host
 	/// <summary>
 	/// The global map as the menu scene file holds it: a stage point on the map for each stage of the level preferences
 	/// (the bonus one with its map chest), the map shown from the start while the menu's other panels lie faded out, the
-	/// chest effect that flies an opened chest to the hero icon, the hint bubble the points' hints show, the start
-	/// stage panel with its star goals and the
-	/// difficulty buttons (normalModeBtn, hardModeBtn, impossibleModeBtn, each running the menu's setter), and the
-	/// first-login panel, faded out, with its own no-server notice. A stage point is clicked by its name (stagePoint_1_2,
-	/// stagePoint_1_b1), the panel's start by battleBtn.
+	/// chest effect that flies an opened chest to the hero icon, the hint bubble the points' hints show, the start stage
+	/// panel with its star goals and the difficulty buttons (normalModeBtn, hardModeBtn, impossibleModeBtn, each running
+	/// the menu's setter), and the first-login panel, faded out, with its own no-server notice. A stage point is clicked by
+	/// its name (stagePoint_1_2, stagePoint_1_b1), the panel's start by battleBtn.
 	/// </summary>
 	public static class MapScene
 	{

@@ -48,7 +48,7 @@ public class QuestTests
 	[Fact]
 	public void DailyQuestsMetByPlayAreDoneAndTheirRewardsAreCreditedOnce()
 	{
-		// The stored pool holds the adventure game quest and the gold spending one (a new day's dice draw one of the eleven).
+		// The stored pool holds the adventure game quest and the gold spending one (a new day's dice draw one of the ten).
 		string data = Boot();
 		PlayerPrefs.SetString("currentQuests", "daily_play_adventure|daily_spend_gold");
 		PlayerPrefs.Save();
