@@ -11,7 +11,7 @@ namespace Host
 	/// the search timer with its background light template. In CooperativeScene (built on the level's setup,
 	/// LevelScene.Prepare): the cooperative mode, the chat (ChatManager with its message lines, the chat panel's
 	/// buttons firstBtn..sixthBtn opened by openMessagesBtn), the pause panel with its give-up button and the end panel
-	/// (won or lost).
+	/// (won, with its menuBtn, or lost, with its cancelBtn).
 	/// </summary>
 	public static class CooperativeScene
 	{
@@ -67,15 +67,10 @@ namespace Host
 			if (panels != null)
 			{
 				filler.Fill(Panel(panels, "pausePanel", typeof(CooperativePausePanelControl)), 1);
-				// The match's end panel shows a won or lost panel (the level's reads the adventure's stage and reward).
-				Component end = Panel(panels, "endGamePanel", typeof(EndGamePanelControl));
-				filler.Fill(end, 1);
-				foreach (string field in new[] { "winPanel", "losePanel" })
-				{
-					Component result = SceneFiller.Add(Child(end.gameObject, field), typeof(PanelControl));
-					filler.Fill(result, 2);
-					Set(end, field, result);
-				}
+				// The match's end panel shows the multiplayer won or lost panel, each with its way back to the menu (the level's
+				// reads the adventure's stage and reward, the 1v1 match's won panel its rank).
+				filler.Fill(Panel(panels, "endGamePanel", typeof(EndMultiplayerGamePanelControl)), 1);
+				LevelScene.ResultPanels(filler, panels, typeof(DefeateMulitplayerGamePanelControl));
 			}
 			Log();
 		}

@@ -94,6 +94,13 @@ public class CooperativeTests : TwoPlayers
 		Assert.Equal(GameResultEnum.Win, GameManager.ResultGame);
 		Assert.True(partner.WaitFor("Result: Win", 10), partner.Tail);
 		Assert.True(partner.Printed("Cooperative enemy " + enemy.PersonId + " died on the other side"), partner.Tail);
+
+		// Each won panel's menu button leads back to the menu.
+		Assert.True(GameRun.Click("menuBtn"));
+		Assert.True(GameRun.Until(() => StandInPlayer.SceneName == "MenuScene"));
+		Func<int> menus = () => partner.Lines.Count(l => l.Contains("StartLoading( Menu ) Level loaded"));
+		int before = menus();
+		Assert.True(partner.Click("menuBtn") && GameRun.Until(() => menus() > before), partner.Tail);
 	}
 
 	[Fact]
