@@ -76,6 +76,8 @@ namespace Host
 
 			MapChests(holder);
 			ChestsEffect(holder, map);
+			// The map's chests counter counts both kinds, as the shop's chests tab does.
+			Set(Get(map, "allChestsCounter"), "type", DropChestType.Silver | DropChestType.Gold);
 			HintBubble(filler, holder);
 
 			// The first-login panel lies faded out until its Start shows it on a first run; its no-server notice is its own,

@@ -56,7 +56,8 @@ namespace Host
 			quests.Add(Quest(holder, "daily_play_adventure", "daily_play", PriceTypeEnum.Gold, 150, win));
 
 			DailyQuestConditionBase kill = Condition<KillEnemiesDailyCondition>(holder, "daily_kill_goblins", "DQ_kill_goblins");
-			Set(kill, "enemyType", "Goblin");
+			// A kill is recorded under the enemy's Type: the Goblin model is a Skeleton (LevelScene.Enemies).
+			Set(kill, "enemyType", EnemyType.Skeleton.ToString());
 			Set(kill, "killTimes", 10);
 			quests.Add(Quest(holder, "daily_kill_goblins", "daily_kill", PriceTypeEnum.Gold, 200, kill));
 

@@ -169,9 +169,14 @@ public class QuestTests
 	}
 
 	[Fact]
-	public void AnAchievementCounterCountsGainsUpToItsTargetAndIsKept()
+	public void CountersOfGoldAndKillsCountWhatIsGainedAndAreKept()
 	{
+		// The day's quest asks for goblin kills.
 		string data = Boot();
+		PlayerPrefs.SetString("currentQuests", "daily_kill_goblins");
+		PlayerPrefs.Save();
+		StandInPlayer.Quit();
+		Boot(data);
 		AchievementEarningGold achievement = AchievementsManager.Instance.GetAchievementById<AchievementEarningGold>("ach_gold_1000");
 		int start = AchievementsManager.GoldForAllTime;
 		Assert.Equal(0, start);
@@ -185,11 +190,14 @@ public class QuestTests
 		Assert.Equal(1300, AchievementsManager.GoldForAllTime);
 		Assert.Equal(achievement.TargetValue, achievement.CurrentValue);
 
-		// In a stage each kill is counted once, by the level's own manager.
-		int kills = 0;
+		// In a stage each kill is counted once, by the level's own manager; the goblins among them count for the day.
+		int kills = 0, goblins = 0;
 		EnemyManager.OnEnemyKilled += enemy => kills++;
+		EnemyManager.OnEnemyKilled += enemy => goblins += enemy.Parent.name == "Goblin(Clone)" ? 1 : 0;
 		WinFifthStage();
 		Assert.Equal(kills, AchievementsManager.EnemiesKilled);
+		Assert.True(goblins > 0);
+		Assert.Equal(goblins, DailyQuestsManager.Instance.CurrentQuest("daily_kill_goblins").CurrentProgress);
 		int gold = AchievementsManager.GoldForAllTime;
 
 		StandInPlayer.Quit();
