@@ -16,6 +16,18 @@ public class QuestTests
 	}
 
 	/// <summary>
+	/// Boots once to make a data folder, stores the day's quests (ids joined by '|') in it and boots again with them.
+	/// </summary>
+	static string BootWithQuests(string quests)
+	{
+		string data = Boot();
+		PlayerPrefs.SetString("currentQuests", quests);
+		PlayerPrefs.Save();
+		StandInPlayer.Quit();
+		return Boot(data);
+	}
+
+	/// <summary>
 	/// The fifth stage, started from the map, fought to its end: a clean win (nobody dies, the altar is untouched, no
 	/// bottle or ability is used).
 	/// </summary>
@@ -49,11 +61,7 @@ public class QuestTests
 	public void DailyQuestsMetByPlayAreDoneAndTheirRewardsAreCreditedOnce()
 	{
 		// The stored pool holds the adventure game quest and the gold spending one (a new day's dice draw one of the ten).
-		string data = Boot();
-		PlayerPrefs.SetString("currentQuests", "daily_play_adventure|daily_spend_gold");
-		PlayerPrefs.Save();
-		StandInPlayer.Quit();
-		Boot(data);
+		string data = BootWithQuests("daily_play_adventure|daily_spend_gold");
 		DailyQuest game = DailyQuestsManager.Instance.CurrentQuest("daily_play_adventure");
 		DailyQuest spend = DailyQuestsManager.Instance.CurrentQuest("daily_spend_gold");
 		Assert.False(game.IsDone || spend.IsDone);
@@ -172,11 +180,7 @@ public class QuestTests
 	public void CountersOfGoldAndKillsCountWhatIsGainedAndAreKept()
 	{
 		// The day's quest asks for goblin kills.
-		string data = Boot();
-		PlayerPrefs.SetString("currentQuests", "daily_kill_goblins");
-		PlayerPrefs.Save();
-		StandInPlayer.Quit();
-		Boot(data);
+		string data = BootWithQuests("daily_kill_goblins");
 		AchievementEarningGold achievement = AchievementsManager.Instance.GetAchievementById<AchievementEarningGold>("ach_gold_1000");
 		int start = AchievementsManager.GoldForAllTime;
 		Assert.Equal(0, start);
