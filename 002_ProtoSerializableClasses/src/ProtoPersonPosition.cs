@@ -38,7 +38,8 @@ namespace ProtoSerializableClasses
             var needUpdate = (newPosition - (Vector3) position).sqrMagnitude > CHANGE_POSITION_FILTER ||
                              newMoveSpeed != moveSpeed || newCurrentMoveSpeed != currentMoveSpeed;
 
-            position = (ProtoVector3) newPosition;
+            if (needUpdate)
+                position = (ProtoVector3) newPosition;
             moveSpeed = newMoveSpeed;
             currentMoveSpeed = newCurrentMoveSpeed;
             return needUpdate;
