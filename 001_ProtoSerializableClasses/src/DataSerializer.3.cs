@@ -520,7 +520,7 @@ public sealed partial class DataSerializer : TypeModel
             {
                 case 1:
                     {
-                        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+                        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
                         // A string arriving on the wire replaces userName; an absent field keeps
                         // the existing name.
                         string str = source.ReadString(); if (str != null) { value.userName = str; };
@@ -528,25 +528,25 @@ public sealed partial class DataSerializer : TypeModel
                     }
                 case 2:
                     {
-                        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+                        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
                         int num2 = source.ReadInt32(); value.heroLevel = num2;
                         continue;
                     }
                 case 3:
                     {
-                        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+                        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
                         int num2 = source.ReadInt32(); value.heroExperience = num2;
                         continue;
                     }
                 case 4:
                     {
-                        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+                        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
                         int num2 = source.ReadInt32(); value.heroExperienceToNextLevel = num2;
                         continue;
                     }
                 case 5:
                     {
-                        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+                        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
                         // heroType is read as a plain integer with no range check; any int32 the
                         // sender wrote is stored as is.
                         int num2 = source.ReadInt32(); value.heroType = num2;
@@ -554,26 +554,27 @@ public sealed partial class DataSerializer : TypeModel
                     }
                 case 6:
                     {
-                        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+                        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
                         int num2 = source.ReadInt32(); value.winnedGameCount = num2;
                         continue;
                     }
                 case 7:
                     {
-                        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+                        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
                         int num2 = source.ReadInt32(); value.rank = num2;
                         continue;
                     }
                 default:
                     {
-                        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+                        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
                         source.SkipField();
                         continue;
                     }
             }
         }
-        // A payload with no fields yields a new profile with every stat zero and a null userName.
-        if (value == null) { value = new global::ProtoSerializableClasses.ProtoUserInfo(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
+        // A payload with no fields yields a profile with every stat zero and a null userName: the
+        // contract skips the constructor, whose -1 defaults would stand for the zeros not sent.
+        if (value == null) { value = (global::ProtoSerializableClasses.ProtoUserInfo)global::ProtoBuf.BclHelpers.GetUninitializedObject(typeof(global::ProtoSerializableClasses.ProtoUserInfo)); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
         return value;
     }
 }

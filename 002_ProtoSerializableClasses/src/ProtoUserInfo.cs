@@ -2,7 +2,7 @@ using ProtoBuf;
 
 namespace ProtoSerializableClasses
 {
-    [ProtoContract]
+    [ProtoContract(SkipConstructor = true)]
     public class ProtoUserInfo
     {
         [ProtoMember(1)]

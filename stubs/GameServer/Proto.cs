@@ -44,8 +44,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Adds a contract type and the contract types of its members; types without a parameterless constructor are
-		/// made without one.
+		/// Adds a contract type and the contract types of its members; types without a parameterless constructor, or
+		/// whose contract skips it, are made without one.
 		/// </summary>
 		static void Prepare(Type type)
 		{
@@ -55,7 +55,7 @@ namespace GameServer
 				return;
 			prepared.Add(type);
 			MetaType meta = model.Add(type, true);
-			meta.UseConstructor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+			meta.UseConstructor &= type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
 			foreach (MemberInfo member in type.GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
 				if (!Attribute.IsDefined(member, typeof(ProtoMemberAttribute)))
