@@ -132,6 +132,7 @@ public class AltarHero : GamePerson
 	{
 		OnAltarDestroyed = null;
 		OnAltarHitted = null;
+		OnAltarHealthChanged = null;
 	}
 
 	protected override void ShowInfo(string text, Hashtable properties)
