@@ -62,6 +62,10 @@ public class AreaDetector : CachedMonoBehaviour
 		// Walks backward because entries are removed during the loop.
 		for (int i = collidersInsideArea.Count - 1; i >= 0; i--) {
 			var collider = collidersInsideArea [i];
+			if (collider == null) {
+				collidersInsideArea.RemoveAt (i);
+				continue;
+			}
 			if (!Contains (colliders, collider)) {
 				collidersInsideArea.Remove (collider);
 				if (OnObjectOutsideArea != null) {
