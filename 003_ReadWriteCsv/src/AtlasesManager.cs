@@ -138,7 +138,7 @@ public class AtlasesManager : SingletonMonoBehaviour<AtlasesManager>
             case UITextures.Level_8:
                 return "Textures/Maps/Level8_Map";
             case UITextures.Level_9:
-                return "Textures/Maps/Level8_Map";
+                return "Textures/Maps/Level9_Map";
             case UITextures.Level_10:
                 return "Textures/Maps/Level10_Map";
             case UITextures.Level_11:
