@@ -39,7 +39,9 @@ public class AutoStartPanelControl : PanelControl
     {
         CurrentTimer.StartTimer(delay);
         CurrentTimer.StartTimer();
+        CurrentTimer.OnTimeOutTick -= InitRunGame;
         CurrentTimer.OnTimeOutTick += InitRunGame;
+        CurrentTimer.OnTimeOutTickRemainingTime -= RemainingTime;
         CurrentTimer.OnTimeOutTickRemainingTime += RemainingTime;
         // Removing before adding keeps a single CancelGame subscription when Show runs more than
         // once.
