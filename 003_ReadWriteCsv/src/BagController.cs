@@ -13,7 +13,7 @@ public class BagSlot
     private const int DEFAULT_CAPACITY = 5;
 
     private readonly int capacity;
-    private readonly string thingId;
+    private string thingId;
     private int count;
 
     public BagSlot()
@@ -143,6 +143,10 @@ public class BagSlot
     {
         if (IsEmpty || (ThingId.Equals(thingId) && HaveFreeSpace))
         {
+            if (IsEmpty)
+            {
+                this.thingId = thingId;
+            }
             count++;
             return true;
         }
