@@ -303,6 +303,14 @@ public class SecondChanceBoost : BoostBase, IDisplayedEffect
 		}
 	}
 
+	public override void Destroy ()
+	{
+		if (lastOwner != null) {
+			lastOwner.OnDeath -= HeroDeath;
+		}
+		base.Destroy();
+	}
+
 	/// <summary>
 	/// Unsubscribes so the death event never calls into a destroyed boost.
 	/// </summary>
