@@ -109,6 +109,8 @@ public class Building : CachedMonoBehaviour
 	void OnDestroy () {
 		Detector.OnObjectInsideArea -= ObjectNearBuilding;
 		Detector.OnObjectOutsideArea -= ObjectDepartedFromTheBuilding;
+		if (InputManager.Instance != null)
+			InputManager.Instance.OnTouchedToObjectEvent -= TouchedToObject;
 		passiveStateMaterial = activeStateMaterial = null;
 	}
 }
