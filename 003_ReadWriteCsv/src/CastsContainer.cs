@@ -79,7 +79,7 @@ public class CastsContainer
         get
         {
             var result = true;
-            DoForAll(cast => result |= cast.IsActive ? cast.IsFindTarget : result);
+            DoForAll(cast => result &= cast.IsActive ? cast.IsFindTarget : result);
             return result;
         }
     }
