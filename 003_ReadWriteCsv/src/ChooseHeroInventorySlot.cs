@@ -308,7 +308,7 @@ public class ChooseHeroInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, 
 						}
 					}
 				} else {
-					if(ThingsManager.SwapSlotContent(this, inventorySlot)) {
+					if(SupportType(inventorySlot.ThingType) && ThingsManager.SwapSlotContent(this, inventorySlot)) {
 						AudioManager.PlayInventorySound(this.slot.ThingType);
 						inventorySlot.UpdateSlot();
 						this.UpdateSlot();
