@@ -137,6 +137,7 @@ public class CooperativeMainInfoPanelControl : PanelControl
         {
             serverDoesntAvaliablePanel.Show();
             Hide();
+            return;
         }
         if (RequestManager.IsLoggedIn)
         {
