@@ -87,8 +87,8 @@ public class CrowRainOfArrows : AbilityCooldownBase
 
 	void OnTouchToPoint(Vector2 touch)
 	{
-		// Only a touch that hits the navigation layers picks a point. A miss still ends listening
-		// but starts no cast.
+		// Only a touch that hits the navigation layers picks a point. A miss ends listening, starts
+		// no cast and gives the hero its input back, the ability ready again.
 		if (Physics.Raycast(SingletonMonoBehaviour<InputManager>.Instance.MainCamera.ScreenPointToRay(touch), out hitInfo, 
 			float.PositiveInfinity, SingletonMonoBehaviour<InputManager>.Instance.NavigationLayerMask))
 		{
@@ -97,6 +97,11 @@ public class CrowRainOfArrows : AbilityCooldownBase
 			StartAnimation(Type);
 			owner.Animator.OnCustomThreeCall -= ActivateAbility;
 			owner.Animator.OnCustomThreeCall += ActivateAbility;
+		}
+		else
+		{
+			owner.ListenInput();
+			state = AbilityState.Ready;
 		}
 		EndListenInput();
 	}
