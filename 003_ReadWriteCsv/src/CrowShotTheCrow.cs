@@ -205,10 +205,11 @@ public class CrowShotTheCrow : AbilityCooldownBase
             float angle = Mathf.Abs(Vector3.Angle(owner.CachedTransform.forward,
                 (enemyPos - owner.Position).normalized));
             float distance = Vector3.Distance(enemyPos, owner.Position);
+            // Enemies behind (over 90° off the facing) are dropped. Otherwise
             // sin(angle) * distance is the sideways distance from the facing line; anything more
             // than 1 unit off is dropped. E.g. 10 away at 10° gives 1.74 (dropped), and at 5°
             // gives 0.87 (kept).
-            if (Mathf.Sin(angle * Mathf.PI / 180) * distance > 1)
+            if (angle > 90 || Mathf.Sin(angle * Mathf.PI / 180) * distance > 1)
             {
                 enemiesList.RemoveAt(i);
             }
