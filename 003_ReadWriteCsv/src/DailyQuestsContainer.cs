@@ -88,7 +88,9 @@ public class DailyQuestsContainer : MonoBehaviour {
         foreach (QuestType questType in questTypeList) {
             if (!usedQuestTypes.Contains(questType)) {
                 var newQuests = GetValidQuestsByType(questType);
-                result.Add(newQuests[Random.Range(0, newQuests.Count)].Id);
+                if (newQuests.Count > 0) {
+                    result.Add(newQuests[Random.Range(0, newQuests.Count)].Id);
+                }
             }
         }
 
@@ -111,7 +113,9 @@ public class DailyQuestsContainer : MonoBehaviour {
         foreach (QuestType questType in questTypeList) {
             if (!usedQuestTypes.Contains(questType)) {
                 var newQuests = GetValidQuestsByType(questType);
-                result.Add(newQuests[Random.Range(0, newQuests.Count)].Id);
+                if (newQuests.Count > 0) {
+                    result.Add(newQuests[Random.Range(0, newQuests.Count)].Id);
+                }
             }
         }
 
