@@ -116,6 +116,7 @@ public class DailyQuestsManager : SingletonMonoBehaviour<DailyQuestsManager> {
             // Days since the last top-up. A missing key defaults to yesterday, so a first run
             // gives 1. Example: last top-up on day 100, today 103, gives 3.
             int day = DateTime.Now.DayOfYear - PlayerPrefs.GetInt("lastGetNewQuestDay", DateTime.Now.DayOfYear - 1);
+            if (day < 0) day += DateTime.IsLeapYear(DateTime.Now.Year - 1) ? 366 : 365;
 
             if (day > 0) {
                 // TryFirstInit writes its flag on the first read, so the first run ever fills
@@ -231,12 +232,14 @@ public class DailyQuestsManager : SingletonMonoBehaviour<DailyQuestsManager> {
     }
 
     /// <summary>
-    /// True when today's day of the year is after the last swap day. The default of yesterday lets
-    /// a player who never swapped do so.
+    /// True when today is after the last swap day, counting across the new year. The default of
+    /// yesterday lets a player who never swapped do so.
     /// </summary>
     private bool CanReplace {
         get {
-            return DateTime.Now.DayOfYear - PlayerPrefs.GetInt("lastReplaceQuestDay", DateTime.Now.DayOfYear - 1) > 0;
+            int day = DateTime.Now.DayOfYear - PlayerPrefs.GetInt("lastReplaceQuestDay", DateTime.Now.DayOfYear - 1);
+            if (day < 0) day += DateTime.IsLeapYear(DateTime.Now.Year - 1) ? 366 : 365;
+            return day > 0;
         }
     }
 
