@@ -3,6 +3,7 @@ using UnityDebugging;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
+using System.Globalization;
 
 /// <summary>
 /// Statistics for one played game, stored as a comma-separated record.
@@ -168,9 +169,9 @@ public class GameSessionStatistics {
         result.Append(',');
         result.Append(heroLevelGetted);
         result.Append(',');
-        result.Append(startTime);
+        result.Append(startTime.ToString(CultureInfo.InvariantCulture));
         result.Append(',');
-        result.Append(endTime);
+        result.Append(endTime.ToString(CultureInfo.InvariantCulture));
 
         // The kill list is written only when non-empty, which is why Deserialize checks for a 16th
         // field. Example: ",*orc-3;wolf-1;*".
@@ -217,8 +218,8 @@ public class GameSessionStatistics {
         result.goldSpented = Convert.ToInt32(info[10]);
         result.userExperienceGetted = Convert.ToInt32(info[11]);
         result.heroLevelGetted = Convert.ToInt32(info[12]);
-        result.startTime = Convert.ToSingle(info[13]);
-        result.endTime = Convert.ToSingle(info[14]);
+        result.startTime = Convert.ToSingle(info[13], CultureInfo.InvariantCulture);
+        result.endTime = Convert.ToSingle(info[14], CultureInfo.InvariantCulture);
 
         if (info.Length == 16) {
             // Example: "*orc-3;wolf-1;*" becomes "orc-3;wolf-1" and then {"orc-3","wolf-1"}.
@@ -377,7 +378,7 @@ public class DailyStatistics {
                 result += statistics.runeGetted;
             }
 
-            return gettedRune;
+            return result;
         }
     }
 
@@ -401,7 +402,7 @@ public class DailyStatistics {
                 result += statistics.goldGetted;
             }
 
-            return gettedGold;
+            return result;
         }
     }
 
