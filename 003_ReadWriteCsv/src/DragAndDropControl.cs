@@ -114,6 +114,7 @@ public class DragAndDropControl : MonoBehaviour
         Ray ray = UICamera.mainCamera.ScreenPointToRay(TouchManager.touchItem.position);
         List<DragAndDropPlace> places = new List<DragAndDropPlace>();
         RaycastHit[] rayObjects = Physics.RaycastAll(ray, distance, filterMask);
+        System.Array.Sort(rayObjects, (a, b) => a.distance.CompareTo(b.distance));
         for (int i = 0; i < rayObjects.Length; i++)
         {
             DragAndDropPlace place = rayObjects[i].collider.gameObject.GetComponent<DragAndDropPlace>();
