@@ -54,13 +54,16 @@ public class EffectSpiderBite : EffectByTimer
 
     protected override void StopEffect(Timer t)
     {
+        // Detach before the base stop: its removal runs End, which destroys the timer, and
+        // touching Timer after that would make a new one.
+        Timer.OnSecondTick -= SetDamage;
         base.StopEffect(t);
-        // Detach after the base stop so the bite no longer ticks on this timer.
-        Timer.OnSecondTick -= SetDamage; 
     }
 
     public override void End(GamePerson owner)
     {
+        agressor.OnDeath -= AgressorKilled;
+        base.End(owner);
         if (timer != null)
         {
             GameObject.Destroy(timer.gameObject);
