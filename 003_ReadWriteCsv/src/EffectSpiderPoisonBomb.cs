@@ -36,6 +36,7 @@ public class EffectSpiderPoisonBomb : EffectBase
     }
 
     private Timer timer;
+    private GameObject timerObject;
     private GamePerson owner;
     private Hashtable properties;
     
@@ -44,7 +45,7 @@ public class EffectSpiderPoisonBomb : EffectBase
         get
         {
             // Created on first use together with a new GameObject, then reused.
-            return timer ?? (timer = SingletonMonoBehaviour<TimerManager>.Instance.GetTimer(new GameObject(), false));
+            return timer ?? (timer = SingletonMonoBehaviour<TimerManager>.Instance.GetTimer(timerObject = new GameObject(), false));
         }
     }
 
@@ -110,5 +111,7 @@ public class EffectSpiderPoisonBomb : EffectBase
     {
         smoke.Stop();
         GameObject.Destroy(smoke.gameObject);
+        Timer.OnSecondTick -= SetDamage;
+        GameObject.Destroy(timerObject);
     }
 }
