@@ -46,6 +46,7 @@ public class EndGamePanel : PanelControl
 			this.textEffect.ResetToBeginning();
 			
 			title.text = description;
+			this.icon.gameObject.SetActive(true);
 			this.icon.IsToggle = false;
 		} // Init()
 		
@@ -148,6 +149,9 @@ public class EndGamePanel : PanelControl
 		StageSettings episodeStageSettings = SingletonMonoBehaviour<AdventureModeManager>.Instance.CurrentEpisodeSettings;
 		
 		StarQuest quest = SingletonMonoBehaviour<StarQuestsManager>.Instance.GetByQuestBy(episodeStageSettings.StarQuestId);
+		
+		foreach(FlyStarDestination destination in this.destinations)
+			destination.icon.IsToggle = false;
 		
 		// Init star controls
 		float starEffectDelay = .5f;
