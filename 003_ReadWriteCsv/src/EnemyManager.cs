@@ -453,13 +453,10 @@ public class EnemyManager : SingletonMonoBehaviour<EnemyManager>
 	public List<GamePerson> GetNearestEnemies(Vector3 position)
 	{
 		// Orders enemies by squared distance, nearest first.
-		SortedDictionary<float, GamePerson> sortedDictionary = new SortedDictionary<float, GamePerson>();
-		foreach (Enemy item in enemiesInGame)
-		{
-			sortedDictionary.Add((item.Position - position).sqrMagnitude, item);
-		}
+		List<Enemy> sortedEnemies = new List<Enemy>(enemiesInGame);
+		sortedEnemies.Sort((a, b) => (a.Position - position).sqrMagnitude.CompareTo((b.Position - position).sqrMagnitude));
 		List<GamePerson> list = new List<GamePerson>();
-		foreach (GamePerson value in sortedDictionary.Values)
+		foreach (Enemy value in sortedEnemies)
 		{
 			list.Add(value);
 		}
