@@ -119,6 +119,8 @@ public class GamePanelControl : PanelControl
         {
             chatMessages.Hide();
         }
+        storePanel.Hide();
+        hudPanel.Show();
         statePanel = new[] { false, false, false, true, false, false, false };
     }
     /// <summary>
@@ -183,6 +185,8 @@ public class GamePanelControl : PanelControl
     protected override void Relese()
     {
         GameManager.OnStartGame -= Reset;
+        if (ShopsManager.Instance != null)
+            ShopsManager.Instance.OnOpenStore -= OpenStore;
         storePanel.OnShowStore -= OpenStore;
         storePanel.OnHideStore -= HideStore;
     }
