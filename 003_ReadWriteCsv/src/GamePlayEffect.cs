@@ -72,8 +72,8 @@ public class GamePlayEffect : CachedMonoBehaviour
         }
         else
         {
-            // Uses the raw field, without LifeTime's fallback to particle duration.
-            this.timer.StartTimer(lifeTime + 0.1f);
+            // Uses LifeTime, with its fallback to particle duration.
+            this.timer.StartTimer(LifeTime + 0.1f);
             this.timer.OnTimeOutTick -= Stop;
             this.timer.OnTimeOutTick += Stop;
         }
