@@ -123,8 +123,11 @@ public class GamePlayEffectsManager : SingletonMonoBehaviour<GamePlayEffectsMana
 			component.LocalScale = Vector3.one;
 			component.LocalPosition = pos;
 		}
-		// Handlers are added on every spawn. DestroyEffect removes them, so a reused pooled effect
+		// Handlers are removed and added again on every spawn, so a reused pooled effect
 		// does not fire them twice.
+		component.StartEffectEvent -= StartEffect;
+		component.DestroyEffectEvent -= EndEffect;
+		component.DestroyEffectEvent -= DestroyEffect;
 		component.StartEffectEvent += StartEffect;
 		component.DestroyEffectEvent += EndEffect;
 		component.DestroyEffectEvent += DestroyEffect;
