@@ -13,6 +13,7 @@ public class GameSessionStatistic {
 		kills = 0;
 		time = 0;
 		gold = 0;
+		rune = 0;
 		deaths = 0;
 	}
 }
