@@ -30,6 +30,7 @@ public class GlobalTimeStatisticManager : SingletonMonoBehaviour<GlobalTimeStati
 		float time1 = lastTime / 3600.0f;
 		if( lastHour < time1 ) {
 			AnalyticsManager.LogEvent( "Activity Time", new Dictionary<string, object>(){ { "time", time1 }}, AnalyticsPlugins.Both );
+			PlayerPrefs.SetInt( hourKey, Mathf.CeilToInt( time1 ) );
 		}
 	}
 
