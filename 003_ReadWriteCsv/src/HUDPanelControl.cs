@@ -72,6 +72,8 @@ public class HUDPanelControl : PanelControl
         WavesManager.OnStartWave -= UpdateWaveInfo;
         EnemyManager.OnEnemyKilled -= UpdateEnemiesCounter;
         HeroManager.OnHeroSpawned -= HeroSpawned;
+        if (SingletonMonoBehaviour<StatisticManager>.Instance != null)
+            SingletonMonoBehaviour<StatisticManager>.Instance.OnUpdateGameSessionTime -= UpdateGameSessionTime;
     }
 
     protected virtual void HeroSpawned(Hero hero)
