@@ -28,6 +28,8 @@ public class HawkExplosiveBullet : AbilityCooldownBase
             if (state == AbilityState.Wait)
             {
                 EndListenInput();
+                owner.ListenInput();
+                state = AbilityState.Ready;
                 return false;
             }
             else if (state == AbilityState.Ready)
