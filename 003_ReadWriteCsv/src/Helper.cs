@@ -183,7 +183,7 @@ public static class Helper
 	public static float ConvertToFloat(string str)
 	{
 		// Commas become dots before parsing. Parse errors are not caught here.
-		return Extension.IsNullOrEmpty(str) ? 0f : Convert.ToSingle(str.Replace(",", "."));
+		return Extension.IsNullOrEmpty(str) ? 0f : Convert.ToSingle(str.Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public static string GetOnlyDigits(string source)
