@@ -104,6 +104,8 @@ public class HeroAllyInfoBar : CachedMonoBehaviour
         if (owner != null)
         {
             owner.OnHealthChanged -= UpdateHealth;
+            owner.OnSpawn -= RespawnOwner;
+            owner.OnDeath -= DeathOwner;
         }
         owner = null;
 
