@@ -132,6 +132,8 @@ public class HeroInfoBar : CachedMonoBehaviour
 		if (owner != null)
 		{
 			owner.OnHealthChanged -= UpdateHealth;
+			owner.OnSpawn -= RespawnOwner;
+			owner.OnDeath -= DeathOwner;
 		}
 		owner = null;
 
