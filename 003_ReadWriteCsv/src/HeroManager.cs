@@ -483,6 +483,11 @@ public class HeroManager : SingletonMonoBehaviour<HeroManager>
 
     private void HeroRespawned(Hero hero)
     {
+        OnPauseHero -= hero.Pause;
+        OnPauseHero += hero.Pause;
+        OnResumeHero -= hero.Resume;
+        OnResumeHero += hero.Resume;
+
         // The revival effect is attached to the hero's transform at zero offset.
         SingletonMonoBehaviour<GamePlayEffectsManager>.
             Instance.PlayEffect(Vector3.zero, GamePlayEffectType.RevivalHero, hero.CachedTransform, 0f, null);
