@@ -107,6 +107,7 @@ public class LeaderboardPanelControl : PanelControl
 	{
 		if(FacebookManager.IsMyPictureLoaded)
 		{
+			avatar.material = new Material (avatarMaterialTemplate);
 			UpdateAvatar (FacebookManager.MyLoadedPicture);
 		}
 		else
