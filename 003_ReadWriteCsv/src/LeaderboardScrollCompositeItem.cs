@@ -34,6 +34,7 @@ public class LeaderboardScrollCompositeItem : CachedMonoBehaviour, IWrapContent
     [SerializeField] private UILabel dynamicCount;
 
     private UIWidget root;
+    private string awaitedFbId;
 
     public void Init(ProtoLeaderboardUserInfo dataContainer)
     {
@@ -79,9 +80,11 @@ public class LeaderboardScrollCompositeItem : CachedMonoBehaviour, IWrapContent
         // A cached picture is applied at once. Otherwise the row subscribes (removing first, so
         // repeated Init never double-subscribes), requests the picture, and shows a fresh template
         // material until it arrives.
+        awaitedFbId = dataContainer.fbId;
         Texture loaded = FacebookManager.GetLoadedPicture(dataContainer.fbId);
         if(loaded != null)
         {
+            avatar.material = new Material(avatarMaterialTemplate);
             UserPictureLoadSuccessful(dataContainer.fbId, loaded);
         }
         else
@@ -97,11 +100,15 @@ public class LeaderboardScrollCompositeItem : CachedMonoBehaviour, IWrapContent
     }
 
     /// <summary>
-    /// Both events are dropped on the first result, so only one picture is applied. The previous
+    /// Both events are dropped on the first result for this row's user, so only one picture is applied. The previous
     /// material is destroyed before it is replaced so instances do not pile up.
     /// </summary>
     private void UserPictureLoadSuccessful(string fbId, Texture picture)
     {
+        if(fbId != awaitedFbId)
+        {
+            return;
+        }
         FacebookManager.OnUserPictureLoadSuccessful -= UserPictureLoadSuccessful;
         FacebookManager.OnUserPictureLoadFailed -= UserPictureLoadFailed;
 
@@ -113,6 +120,10 @@ public class LeaderboardScrollCompositeItem : CachedMonoBehaviour, IWrapContent
 
     private void UserPictureLoadFailed(string fbId, string error)
     {
+        if(fbId != awaitedFbId)
+        {
+            return;
+        }
         FacebookManager.OnUserPictureLoadSuccessful -= UserPictureLoadSuccessful;
         FacebookManager.OnUserPictureLoadFailed -= UserPictureLoadFailed;
     }
