@@ -34,6 +34,7 @@ public class LeaderboardScrollTopItem : CachedMonoBehaviour, IWrapContent
     [SerializeField] private UILabel dynamicCount;
 
     private UIWidget root;
+    private string pendingFbId;
 
     public void Init(ProtoLeaderboardUserInfo dataContainer)
     {
@@ -78,9 +79,11 @@ public class LeaderboardScrollTopItem : CachedMonoBehaviour, IWrapContent
         // A cached picture is applied at once. Otherwise the item subscribes (removing first, so
         // repeated Init never double-subscribes), requests the picture, and shows a fresh template
         // material until it arrives.
+        pendingFbId = dataContainer.fbId;
         Texture loaded = FacebookManager.GetLoadedPicture(dataContainer.fbId);
         if(loaded != null)
         {
+            avatar.material = new Material(avatarMaterialTemplate);
             UserPictureLoadSuccessful(dataContainer.fbId, loaded);
         }
         else
@@ -96,11 +99,12 @@ public class LeaderboardScrollTopItem : CachedMonoBehaviour, IWrapContent
     }
 
     /// <summary>
-    /// Both events are dropped on the first result, so only one picture is applied. The previous
+    /// Both events are dropped on the first result for this item's user, so only one picture is applied. The previous
     /// material is destroyed before it is replaced.
     /// </summary>
     private void UserPictureLoadSuccessful(string fbId, Texture picture)
     {
+        if(fbId != pendingFbId) return;
         FacebookManager.OnUserPictureLoadSuccessful -= UserPictureLoadSuccessful;
         FacebookManager.OnUserPictureLoadFailed -= UserPictureLoadFailed;
 
@@ -112,6 +116,7 @@ public class LeaderboardScrollTopItem : CachedMonoBehaviour, IWrapContent
 
     private void UserPictureLoadFailed(string fbId, string error)
     {
+        if(fbId != pendingFbId) return;
         FacebookManager.OnUserPictureLoadSuccessful -= UserPictureLoadSuccessful;
         FacebookManager.OnUserPictureLoadFailed -= UserPictureLoadFailed;
     }
