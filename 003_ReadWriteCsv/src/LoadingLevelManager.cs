@@ -40,7 +40,10 @@ public class LoadingLevelManager : SingletonMonoBehaviour<LoadingLevelManager>
 
 		// The Demostration scene skips all loading-screen setup.
 		if(LoadingLevelManager.CurrentScene == Scenes.Demostration)
+		{
+			loadingProcess = false;
 			return;
+		}
 
 		// Progress starts at 0 in the Loading scene and is full elsewhere.
 		this.CurrentLoadingScreen.SetProgress(LoadingLevelManager.CurrentScene == Scenes.Loading ? 0f : 1f);
