@@ -32,6 +32,7 @@ public class LoginPanelControl : PanelControl
         base.Hide();
         // Unsubscribing on hide stops a late result from acting on a hidden panel.
         RequestManager.OnLoginResult -= LoginRequestResult;
+        isLoggining = false;
     }
 
     public void Reset()
@@ -69,7 +70,7 @@ public class LoginPanelControl : PanelControl
         // when the attempt is blocked.
         if(!CanLogin || isLoggining) return;
 
-        if(Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
+        if(Application.internetReachability != NetworkReachability.NotReachable)
         {
             isLoggining = true;
 
