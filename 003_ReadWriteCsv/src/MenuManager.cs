@@ -110,6 +110,8 @@ public class MenuManager : SingletonMonoBehaviour <MenuManager>
 		NeedShowDailyTasks = null;
 		NeedShowChestRewards = null;
 		NeedShowSelectProfile = null;
+		NeedShowNeedLoginFB = null;
+		NeedShowServerDoesntAvaliable = null;
 		base.OnDestroy();
 	}
 
@@ -127,8 +129,8 @@ public class MenuManager : SingletonMonoBehaviour <MenuManager>
 	#region Supportive Methods
 	/// <summary>
 	/// Setting the state it already holds changes nothing. Otherwise the outgoing state goes to the
-	/// front of the history unless it equals the front entry, so the same screen is never stacked
-	/// twice in a row.
+	/// front of the history unless it equals the front entry or is not kept in history, so the same
+	/// screen is never stacked twice in a row.
 	/// </summary>
 	private void SetCurrentState(StateData state)
 	{
@@ -136,7 +138,7 @@ public class MenuManager : SingletonMonoBehaviour <MenuManager>
 		{
 			// Example: history [GlobalMap], current GlobalMap. Opening Store leaves the history as
 			// is. Opening Leaderboard then gives [Store, GlobalMap], and back returns to Store.
-			if(!previousStates[0].IsEquals(currentState))
+			if(!previousStates[0].IsEquals(currentState) && NeedSaveAtHistory(currentState.State))
 			{
 				previousStates.Insert(0, currentState);
 			}
@@ -152,8 +154,10 @@ public class MenuManager : SingletonMonoBehaviour <MenuManager>
 	private bool NeedSaveAtHistory(MenuStateEnum state)
 	{
 		List<MenuStateEnum> forbiddenState = new List<MenuStateEnum>();
-		forbiddenState.Add(MenuStateEnum.Multiplayer);
-		forbiddenState.Add(MenuStateEnum.FindMultiplayerTimer);
+		// Screens that OnShowPrevious can't show again; the multiplayer screens are kept, as
+		// cancelling a search goes back to the multiplayer panel.
+		forbiddenState.Add(MenuStateEnum.ServerDoesntAvaliable);
+		forbiddenState.Add(MenuStateEnum.NeedLoginFB);
 		forbiddenState.Add(MenuStateEnum.ChestRewards);
 		return forbiddenState.Contains(state) == false;
 	}
