@@ -290,12 +290,14 @@ public class MovementAgent : CachedMonoBehaviour, INeedPath, Apex.Services.IHand
         if (Person.CanMove && GameManager.CurrentState != GameStateEnum.Pause)
         {
             Steer.Resume();
-            moveState = MoveState.Started;
+            if (moveState != MoveState.Stoped)
+                moveState = MoveState.Started;
         }
         else
         {
             Steer.Wait();
-            moveState = MoveState.Paused;
+            if (moveState != MoveState.Stoped)
+                moveState = MoveState.Paused;
         }
 
         // An inactive proxy's Rigidbody is not simulated, so its Transform position is read
@@ -590,6 +592,9 @@ public class MovementAgent : CachedMonoBehaviour, INeedPath, Apex.Services.IHand
     /// <param name="message"></param>
     public void Handle(UnitNavigationEventMessage message)
     {
+        if (message.entity != proxy.gameObject)
+            return;
+
         switch (message.eventCode)
         {
             case UnitNavigationEventMessage.Event.NodeReached:
