@@ -44,6 +44,7 @@ public class MultiplayerAbilityCreation : MultiplayerAbilityBase
         OwnerEffectTimer.StartTimer(LifeTime);
         // The timeout handler is what starts the cooldown. At the defaults the next use is
         // possible 10 + 20 = 30 seconds later.
+        OwnerEffectTimer.OnTimeOutTick -= DeactivateOwnerEffect;
         OwnerEffectTimer.OnTimeOutTick += DeactivateOwnerEffect;
         OwnerEffectActivated();
     }
@@ -72,6 +73,7 @@ public class MultiplayerAbilityCreation : MultiplayerAbilityBase
         HeroManager.CurrentHero.AddEffect(new MultiplayerOpponentEffectCreation(LifeTime, opponentAttackSpeedDecrement, opponentManaCostDecrement));
         GamePlayEffectsManager.Instance.PlayEffect(new Vector3(0f, 2f, 0f), GamePlayEffectType.CreationMobs, HeroManager.CurrentHero.CachedTransform, LifeTime, HeroManager.CurrentHero);
         OpponentEffectTimer.StartTimer(LifeTime);
+        OpponentEffectTimer.OnTimeOutTick -= DeactivateOpponentEffect;
         OpponentEffectTimer.OnTimeOutTick += DeactivateOpponentEffect;
         OpponentEffectActivated();
     }
