@@ -51,6 +51,7 @@ public class MultiplayerAbilityRabies : MultiplayerAbilityBase
         EnemyManager.OnEnemySpawned -= EnemySpawnedForOwnerEffect;
         EnemyManager.OnEnemySpawned += EnemySpawnedForOwnerEffect;
         OwnerEffectTimer.StartTimer(LifeTime);
+        OwnerEffectTimer.OnTimeOutTick -= DeactivateOwnerEffect;
         OwnerEffectTimer.OnTimeOutTick += DeactivateOwnerEffect;
         OwnerEffectActivated();
     }
@@ -96,6 +97,7 @@ public class MultiplayerAbilityRabies : MultiplayerAbilityBase
         EnemyManager.OnEnemySpawned -= EnemySpawnedForOpponentEffect;
         EnemyManager.OnEnemySpawned += EnemySpawnedForOpponentEffect;
         OpponentEffectTimer.StartTimer(LifeTime);
+        OpponentEffectTimer.OnTimeOutTick -= DeactivateOpponentEffect;
         OpponentEffectTimer.OnTimeOutTick += DeactivateOpponentEffect;
         OpponentEffectActivated();
     }
