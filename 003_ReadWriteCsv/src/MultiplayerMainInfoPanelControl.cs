@@ -53,7 +53,7 @@ public class MultiplayerMainInfoPanelControl : PanelControl
 	{
         if(!FacebookManager.IsLoggedIn)
         {
-            needLoginPanel.Show(base.Show);
+            needLoginPanel.Show(Show);
             return;
         }
 
