@@ -58,6 +58,9 @@ public class PathfindingMovementAgent : BaseMovementAgent, INeedPath, IHandleMes
 
     public void Handle(UnitNavigationEventMessage message)
     {
+        if (message.entity != proxy.gameObject)
+            return;
+
         switch (message.eventCode)
         {
             case UnitNavigationEventMessage.Event.None:
@@ -180,6 +183,7 @@ public class PathfindingMovementAgent : BaseMovementAgent, INeedPath, IHandleMes
         base.Release();
 
         proxyUnit = null;
+        proxySpeed = null;
         proxySteerForPath = null;
         proxySteerableUnit = null;
     }
