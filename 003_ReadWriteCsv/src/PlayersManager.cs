@@ -840,7 +840,7 @@ public class PlayersManager : SingletonMonoBehaviour<PlayersManager>
         CurrentPlayer.SetString("runeReasons", sb.ToString().TrimEnd(';'));
 
         SetRune(Rune - amount, -amount);
-        SpendRuneInGame += amount;
+        SpendRuneInGame = amount;
         AnalyticsManager.SpentRune += amount;
 
         return true;
@@ -985,7 +985,7 @@ public class PlayersManager : SingletonMonoBehaviour<PlayersManager>
         CurrentPlayer.SetString("goldReasons", sb.ToString().TrimEnd(';'));
         
         SetGold(Gold - amount, -amount);
-        SpendGoldInGame += amount;
+        SpendGoldInGame = amount;
         AnalyticsManager.SpentGold += amount;
 
         return true;
