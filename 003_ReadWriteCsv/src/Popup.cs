@@ -55,6 +55,12 @@ public class Popup : CachedMonoBehaviour
 	private void CreateItems()
 	{
 		maxHeight = 0;
+		for (int i = 0; i < items.Count; i++)
+		{
+			items[i].ClickItem -= ClickItem;
+			Destroy(items[i].gameObject);
+		}
+		items.Clear();
 		
 		// One item fewer than the values, since the current value is never listed. With Height 40,
 		// four values give items centred at -20, -60 and -100, and maxHeight 120.
@@ -144,7 +150,7 @@ public class Popup : CachedMonoBehaviour
             defaultValue = variables[0];
         }
         this.variables.Clear();
-        this.variables = variables;
+        this.variables = new List<string>(variables);
 		CurrentValue = defaultValue;
 		CreateItems();
 	}
