@@ -48,9 +48,10 @@ public class PreloadCSVConfigsManager : MonoBehaviour {
             using (var fileStream = new FileStream(persistentDataPath, FileMode.Open, FileAccess.Read)) {
                 using (var reader = new BinaryReader(fileStream)) {
                     bytes = reader.ReadBytes((int)new FileInfo(persistentDataPath).Length);
-                    SaveCsvFile(fileName, bytes);
-					File.Delete(persistentDataPath);
                 }
+            }
+            if (SaveCsvFile(fileName, bytes)) {
+                File.Delete(persistentDataPath);
             }
         }
 
