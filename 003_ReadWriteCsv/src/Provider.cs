@@ -97,7 +97,7 @@ public class Provider<T>: IEnumerable, IEnumerable<T> {
         if(IsLast) {
             return false;
         }
-        if(next.item.Equals(item)) {
+        if(EqualityComparer<T>.Default.Equals(next.item, item)) {
             // The item is cleared before unlinking, so the detached node no longer holds the
             // object.
             next.item = default(T);
@@ -178,7 +178,7 @@ public class Provider<T>: IEnumerable, IEnumerable<T> {
     /// Проверка на вхождение элемента в провайдер.
     /// </summary>
     public bool Contains(T item) {
-        return this.item.Equals(item) || (IsLast ? false : next.Contains(item));
+        return EqualityComparer<T>.Default.Equals(this.item, item) || (IsLast ? false : next.Contains(item));
     }
 
     /// <summary>
@@ -233,9 +233,6 @@ public class Provider<T>: IEnumerable, IEnumerable<T> {
 
         object IEnumerator.Current {
             get {
-                if(provider == null) {
-                    throw new InvalidOperationException();
-                }
                 return current;
             }
         }
