@@ -13,12 +13,12 @@ public class RegenerationValue {
         float value = this.percentPerSecond * delta;
         if (this.type == RegenerationValueType.Health) {
             if(hero.Health < hero.MaxHealth) {
-                hero.AddHealth((int)(this.accumulator += hero.Health * value));
+                hero.AddHealth((int)(this.accumulator += hero.MaxHealth * value));
             }
         }
         else if (this.type == RegenerationValueType.Mana) {
             if (hero.Mana < hero.MaxMana) {
-                hero.AddMana((int)(this.accumulator += hero.Mana * value));
+                hero.AddMana((int)(this.accumulator += hero.MaxMana * value));
             }
         }
         this.accumulator %= 1.0f;
