@@ -84,7 +84,7 @@ public class Route : CachedMonoBehaviour
             Vector3 segment = segmentEnd - segmentStart;
             Vector3 toPos = pos - segmentStart;
             float segmentSqrLength = segment.sqrMagnitude;
-            float projection = Vector2.Dot(toPos, segment) / segmentSqrLength;
+            float projection = Vector3.Dot(toPos, segment) / segmentSqrLength;
             float sqrDistance = (pos - segmentEnd).sqrMagnitude;
             if (sqrDistance < minSqrDistance)
             {
@@ -121,7 +121,7 @@ public class Route : CachedMonoBehaviour
         {
             float remaining = partOfRoute;
             Vector3 direction = (this.points[nearestNextPoint - 1].Position - this.points[nearestNextPoint].Position).normalized;
-            Vector3 currentPosition = this.points[nearestNextPoint].Position + direction * Vector3.Distance(this.points[nearestNextPoint - 1].Position, this.points[nearestNextPoint].Position) / projectedDistance;
+            Vector3 currentPosition = this.points[nearestNextPoint].Position + direction * projectedDistance;
             for (int i = nearestNextPoint; i < this.points.Count; i++)
             {
                 distance = Vector3.Distance(this.points[i].Position, currentPosition);
@@ -134,7 +134,7 @@ public class Route : CachedMonoBehaviour
                 {
                     indexPoint    = i;
                     direction     = (this.points[i].Position - currentPosition).normalized;
-                    nextPosition  = currentPosition + direction * remaining / distance;
+                    nextPosition  = currentPosition + direction * remaining;
                     return;
                 }
             }
