@@ -139,9 +139,9 @@ public class Selector : Node
     {
         object firstObj  = mind.Memory.GetItem(this.variableName);
         object secondObj = mind.Memory.GetItem(this.anotherVariableName);
-        // Uses reference comparison on object, so two separately boxed equal numbers, such as two
-        // boxed 5s, are not equal.
-        bool equals = firstObj == secondObj;
+        // Uses value equality, so two separately boxed equal numbers, such as two
+        // boxed 5s, are equal.
+        bool equals = object.Equals(firstObj, secondObj);
         return this.RunNode(equals ? this.trueBranch : this.falseBranch, mind);
     }
 
