@@ -373,7 +373,7 @@ public class ShopBagSlot : CachedMonoBehaviour, IDragAndDropTarget, IThingSlot
         {
             var bagSlot = bottomObject.Owner.GetComponent<ShopBagSlot >();
             // Dropping onto itself does nothing.
-            if (bagSlot != null && bagSlot != this)
+            if (bagSlot != null && bagSlot != this && bagSlot.slot != null)
             {
                 if (IsExist)
                 {
