@@ -401,7 +401,7 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
                         }
                     }
                 }
-                else if (ThingsManager.SwapSlotContent(this, component2) == true)
+                else if (this.SupportType(component2.ThingType) && ThingsManager.SwapSlotContent(this, component2) == true)
                 {
                     AudioManager.PlayInventorySound(this.slot.ThingType);
                     component2.UpdateSlot(false);
