@@ -53,7 +53,7 @@ public class ShotObject : CachedMonoBehaviour
     /// </summary>
     protected virtual void OnTriggerEnter(Collider col)
     {
-        if (target != null && col.transform.Equals(target.CachedTransform))
+        if (isStart && target != null && col.transform.Equals(target.CachedTransform))
         {
             ActivateDamage();
 
@@ -255,6 +255,12 @@ public class ShotObject : CachedMonoBehaviour
         else
         {
             yield return new WaitForSeconds(endEffect.duration + 0.1f);
+        }
+
+        if (target != null)
+        {
+            target.OnDeath -= TargetDead;
+            target = null;
         }
 
         // The shot is unparented first so the pooled object is not left under the target's
