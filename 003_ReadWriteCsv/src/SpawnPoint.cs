@@ -49,8 +49,8 @@ public class SpawnPoint : CachedMonoBehaviour
 	
 	
 	/// <summary>
-	/// Square random candidate snapped to the grid. It is re-rolled while an enemy within 1.5 units
-	/// is found first, and returns when a farther enemy is found, with no enemies, or after 20
+	/// Square random candidate snapped to the grid. It is re-rolled while any enemy within 1.5 units
+	/// is found, and returns when no enemy is that close, with no enemies, or after 20
 	/// passes.
 	/// </summary>
 	public Vector3 GetSpawnPosition()
@@ -62,9 +62,18 @@ public class SpawnPoint : CachedMonoBehaviour
 
 		for (int j = 0; j < 20; j++)
 		{
+			bool overlaps = false;
 			foreach (GamePerson person in allInRange)
 			{
 				if (Vector3.Distance(person.Position, spawnPoint) < 1.5f)
+				{
+					overlaps = true;
+					break;
+				}
+			}
+
+			{
+				if (overlaps)
 				{
 					spawnPoint.x = this.Position.x + Random.Range(-this.placeRange, this.placeRange);
 					spawnPoint.z = this.Position.z + Random.Range(-this.placeRange, this.placeRange);
