@@ -42,6 +42,8 @@ public class SpiderPoisonBomb : AbilityCooldownBase
 			if (state == AbilityState.Wait)
 			{
 				EndListenInput();
+				owner.ListenInput();
+				state = AbilityState.Ready;
 				return false;
 			}
 			if (state == AbilityState.Ready)
@@ -103,6 +105,7 @@ public class SpiderPoisonBomb : AbilityCooldownBase
 
 	private void OnTouchToObject(GameObject go)
 	{
+		currentTarget = null;
 		if (go.layer == SingletonMonoBehaviour<InputManager>.Instance.LayerEnemy)
 		{
 			currentTarget = go.GetComponent<GamePerson>();
@@ -120,6 +123,8 @@ public class SpiderPoisonBomb : AbilityCooldownBase
 		if (currentTarget == null || currentTarget.IsDeath)
 		{
 			EndListenInput();
+			owner.ListenInput();
+			state = AbilityState.Ready;
 			return;
 		}
 		owner.CachedTransform.LookAt(new Vector3(currentTarget.Position.x, owner.Position.y, currentTarget.Position.z));
