@@ -57,6 +57,8 @@ public class SpiderPoisonPool : AbilityCooldownBase
 			if (state == AbilityState.Wait)
 			{
 				EndListenInput();
+				owner.ListenInput();
+				state = AbilityState.Ready;
 				return false;
 			}
 			if (state == AbilityState.Ready)
