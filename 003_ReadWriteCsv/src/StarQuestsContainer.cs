@@ -25,6 +25,6 @@ public class StarQuestsContainer : MonoBehaviour
 
 	//Methods
 	public StarQuest GetBy(string id){
-        return this.quests.Find(q => q.Id.Equals(id));
+        return this.Quests.Find(q => q.Id.Equals(id));
         }
 }
