@@ -81,6 +81,7 @@ public class StatisticManager : SingletonMonoBehaviour<StatisticManager> {
 		this.startTime = Time.time;
 		this.gameSessionTimer.StartTimer();
 		this.amountGameSessionSeconds = 0;
+		this.gameSessionTimer.OnSecondTick -= this.AddSecond;
 		this.gameSessionTimer.OnSecondTick += this.AddSecond;
 	}
 	
@@ -107,6 +108,7 @@ public class StatisticManager : SingletonMonoBehaviour<StatisticManager> {
 	
 	private void SaveTime() {
 		float lastTime = Time.time - this.startTime;
+		this.startTime = Time.time;
 		
 		foreach(GameSessionStatistic statistic in this.statistics.Values) {
 			statistic.time += lastTime;
