@@ -39,7 +39,7 @@ public class StoreRuneTab : StoreTab {
 
     private void ShowLockScreen() {
         lockScreen.SetActive(true);
-        TweenAlpha.Begin(lockScreen, 0.1f, 1f);
+        TweenAlpha.Begin(lockScreen, 0.1f, 1f).onFinished.Clear();
     }
 
     private void HideLockScreen() {
