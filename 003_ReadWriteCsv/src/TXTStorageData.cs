@@ -644,6 +644,9 @@ public class TXTStorageData : IStorageData
 		{
 			var newValue = playerPrefsHashtable[key];
 
+			if (newValue == null)
+				continue;
+
 			if(newValue.GetType().Equals(typeof(string)))
 			{
 				data.SetString((string)key, (string)newValue);
@@ -723,6 +726,11 @@ public class TXTStorageData : IStorageData
 
 			while (enumerator.MoveNext()) 
 			{
+				if (enumerator.Value == null)
+				{
+					continue;
+				}
+
 				if (serializedStringBuilder.Length != 0)
 				{
 					serializedStringBuilder.Append(parametersSeperator);
