@@ -247,7 +247,7 @@ public class TalentTreeBagSlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
 			// bag slot drop
 			if (bag_slot != null && bag_slot != this && IsExist)
 			{
-				if (bag_slot.IsEmpty || bag_slot.ThingId.Equals(slot.ThingId))
+				if (bag_slot.IsEmpty || slot.ThingId.Equals(bag_slot.ThingId))
 				{
 					if (bag_slot.HaveFreeSpace)
 					{
@@ -281,7 +281,7 @@ public class TalentTreeBagSlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
 			// inventory slot drop
 			if (inventory_slot != null && IsExist && inventory_slot.SupportType(slot.ThingType) && slot.ThingAvailableByLevel && slot.ThingValidByHeroClass)
 			{
-				if (inventory_slot.IsEmpty || inventory_slot.ThingId.Equals(slot.ThingId))
+				if (inventory_slot.IsEmpty || slot.ThingId.Equals(inventory_slot.ThingId))
 				{
 					if (inventory_slot.HaveFreeSpace)
 					{
