@@ -165,6 +165,7 @@ public class ThingButton : CachedMonoBehaviour
 		else
 		{
 			Tweener.gameObject.SetActive(true);
+			Tweener.enabled = false;
 			Icon.alpha = 1f;
 		}
 	}
