@@ -532,7 +532,7 @@ public class ThingDescriptionControl : PanelControl
         updateCostDelegate = this.UpdateSellCost;
 
         this.buyBtn.gameObject.SetActive(false);
-        this.sellBtn.gameObject.SetActive(thingPrice.HaveBuyGoldCost || thingPrice.HaveBuyRuneCost);
+        this.sellBtn.gameObject.SetActive(thingPrice.HaveSellGoldCost || thingPrice.HaveSellRuneCost);
         this.putBtn.gameObject.SetActive(false);
 
         return true;
