@@ -123,6 +123,7 @@ public class Timer : CachedMonoBehaviour
 		this.OnHourTick = null;
 		this.OnTimeOutTick = null;
 		this.OnTimeOutTickProgress = null;
+		this.OnTimeOutTickRemainingTime = null;
 	}
 
 	public void Pause()
