@@ -51,6 +51,7 @@ public class TroublesManager : SingletonMonoBehaviour<TroublesManager> {
         // The static field outlives this object, so clearing it here drops handlers that would
         // otherwise stay attached.
         OnTroublesActivityChanged = null;
+        RequestManager.OnActivateTrouble -= ActivateTrouble;
         base.OnDestroy();
     }
 
