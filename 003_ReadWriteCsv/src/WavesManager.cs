@@ -275,6 +275,7 @@ public class WavesManager : SingletonMonoBehaviour<WavesManager>
                 // One gold per whole skipped second, truncated: 7.8 s left gives 7 gold.
                 PlayersManager.Instance.CreditGold((int)timeToNextWave, new ForceRunWaveReasonChange(PlayersManager.Instance.Gold, (int)timeToNextWave));
             }
+            return;
         }
         RunNextWave();
     }
