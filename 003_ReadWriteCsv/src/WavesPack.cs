@@ -60,9 +60,11 @@ public class WavesPack : CachedMonoBehaviour
 			// Reset to -1 so that the increment below lands on the first wave again.
 			currentWaveIndex = -1;
 
+			var coef = loopPath.CalculateCoef();
+
 			foreach (var data in waves)
 			{
-				data.SetParametersCoef(loopPath.CalculateCoef());
+				data.SetParametersCoef(coef);
 			}
 		}
 
