@@ -30,8 +30,9 @@ public class WaypointsPatrol : Node
 	}
 
 	public override NodeActionResult In (Mind mind) {
-		// A finished or never-started move takes the next waypoint. A failed move gets the point
-		// at the stored index again. While the move runs, state keeps its last value.
+		// A finished or never-started move takes the next waypoint. A failed move is sent to the
+		// point it was heading for again: NextPoint stores the index after it, so that is the
+		// stored index minus one. While the move runs, state keeps its last value.
 		if (move.State == NodeActionResult.Inactive || move.State == NodeActionResult.Success) {
 			Vector3 nextPoint;
 			var nextRoutePointIndex = mind.Memory.GetItem<int>("nextRoutePointIndex");
@@ -48,7 +49,7 @@ public class WaypointsPatrol : Node
 		} else {
 			if (move.State == NodeActionResult.Failure) {
 				var nextRoutePointIndex = mind.Memory.GetItem<int>("nextRoutePointIndex");
-				var nextPoint = route.GetPoint(nextRoutePointIndex);
+				var nextPoint = route.GetPoint(nextRoutePointIndex - 1);
 				mind.Memory.SetItem (variableName, nextPoint);
 				state = NodeActionResult.Running;
 			}
@@ -134,7 +135,7 @@ public class WaypointsPatrol : Node
 				nextRoutePointIndex = UnityEngine.Random.Range(0, route.GetCount());
 				break;
 			case PatrolMode.PinPong:
-				nextRoutePointIndex = (int)Mathf.PingPong (nextRoutePointIndex, route.GetCount ());
+				nextRoutePointIndex = (int)Mathf.PingPong (nextRoutePointIndex, route.GetCount () - 1);
 				break;
 		}
 		point = route.GetPoint(nextRoutePointIndex);
