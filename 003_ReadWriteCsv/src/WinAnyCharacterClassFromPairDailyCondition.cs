@@ -27,9 +27,9 @@ public class WinAnyCharacterClassFromPairDailyCondition : DailyQuestConditionBas
 
     public override int CurrentProgressFor(string dailyQuestId)
     {
-        // The cap covers the chain's progress too. needWinTimes 3, 2 wins and 4 from the chain
-        // report 3.
-        return Mathf.Min(needWinTimes, DailyStatisticsManager.StatisticsPerDailyQuest(dailyQuestId).WinWithCharacterTimes(this.firstHeroCharacterClass) + DailyStatisticsManager.StatisticsPerDailyQuest(dailyQuestId).WinWithCharacterTimes(this.secondHeroCharacterClass) + ((this.nextCondition == null) ? 0 : this.nextCondition.CurrentProgressFor(dailyQuestId)));
+        // The cap covers only this step's wins. needWinTimes 3, 2 wins and 4 from the chain
+        // report 6.
+        return Mathf.Min(needWinTimes, DailyStatisticsManager.StatisticsPerDailyQuest(dailyQuestId).WinWithCharacterTimes(this.firstHeroCharacterClass) + DailyStatisticsManager.StatisticsPerDailyQuest(dailyQuestId).WinWithCharacterTimes(this.secondHeroCharacterClass)) + ((this.nextCondition == null) ? 0 : this.nextCondition.CurrentProgressFor(dailyQuestId));
     }
 
     public override int TargetProgress
