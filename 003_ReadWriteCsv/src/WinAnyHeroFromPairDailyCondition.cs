@@ -27,9 +27,9 @@ public class WinAnyHeroFromPairDailyCondition : DailyQuestConditionBase
 
     public override int CurrentProgressFor(string dailyQuestId)
     {
-        // The cap covers the chain's progress too. needWinTimes 3, 2 wins and 4 from the chain
-        // report 3.
-        return Mathf.Min(needWinTimes, DailyStatisticsManager.StatisticsPerDailyQuest(dailyQuestId).WinWithHeroTimes(this.firstHeroType) + DailyStatisticsManager.StatisticsPerDailyQuest(dailyQuestId).WinWithHeroTimes(this.secondHeroType) + ((this.nextCondition == null) ? 0 : this.nextCondition.CurrentProgressFor(dailyQuestId)));
+        // The cap covers only this condition's wins. needWinTimes 3, 2 wins and 4 from the chain
+        // report 6.
+        return Mathf.Min(needWinTimes, DailyStatisticsManager.StatisticsPerDailyQuest(dailyQuestId).WinWithHeroTimes(this.firstHeroType) + DailyStatisticsManager.StatisticsPerDailyQuest(dailyQuestId).WinWithHeroTimes(this.secondHeroType)) + ((this.nextCondition == null) ? 0 : this.nextCondition.CurrentProgressFor(dailyQuestId));
     }
 
     public override int TargetProgress
