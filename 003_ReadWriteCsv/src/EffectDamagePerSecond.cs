@@ -71,6 +71,13 @@ public class EffectDamagePerSecond : EffectByTimerWithValue, IDisplayedEffect
         AttackManager.Instance.Hit(agressor, owner, damageType, value/duration, null, null, properties);
     }
 
+    public override void End(GamePerson owner)
+    {
+        // Unhooked here so a death after the effect ran out doesn't rebuild its timer.
+        owner.OnDeath -= OwnerKilled;
+        base.End(owner);
+    }
+
     private void OwnerKilled(GamePerson person)
     {
         person.OnDeath -= OwnerKilled; 

@@ -37,6 +37,13 @@ public class EffectDamageReduction : EffectByTimerWithValue , IDisplayedEffect
         owner.OnDeath += OwnerKilled;
     }
 
+    public override void End(GamePerson owner)
+    {
+        // Unhooked here so a death after the effect ran out doesn't rebuild its timer.
+        owner.OnDeath -= OwnerKilled;
+        base.End(owner);
+    }
+
     private void OwnerKilled(GamePerson person)
     {
         person.OnDeath -= OwnerKilled;

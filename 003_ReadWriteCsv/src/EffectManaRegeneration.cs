@@ -54,6 +54,13 @@ public class EffectManaRegeneration : EffectByTimerWithValue, IDisplayedEffect
 		this.owner.AddMana((int)(this.owner.MaxMana * this.value));
 	}
 
+    public override void End(GamePerson owner)
+    {
+        // Unhooked here so a death after the effect ran out doesn't rebuild its timer.
+        owner.OnDeath -= OwnerKilled;
+        base.End(owner);
+    }
+
 	private void OwnerKilled(GamePerson person)
 	{
 		Timer.OnSecondTick -= IncPoints;

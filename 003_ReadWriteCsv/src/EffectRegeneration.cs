@@ -53,6 +53,13 @@ public class EffectRegeneration : EffectByTimerWithValue, IDisplayedEffect
         this.owner.AddMana((int)(this.owner.MaxMana * this.value));
     }
 
+    public override void End(GamePerson owner)
+    {
+        // Unhooked here so a death after the effect ran out doesn't rebuild its timer.
+        owner.OnDeath -= OwnerKilled;
+        base.End(owner);
+    }
+
     private void OwnerKilled(GamePerson person)
     {
         // Detach the tick so no restore reaches the owner after death.

@@ -78,6 +78,7 @@ public class EffectStun : EffectByTimer, IDisplayedEffect
             (owner as Enemy).Animator.TurnOffStun();
         }
 
+        owner.OnDeath -= OwnerKilled;
         base.End(owner);
     }
 
