@@ -36,6 +36,7 @@ public class MultiplayerAbilityIgnoring : MultiplayerAbilityBase
         HeroManager.CurrentHero.AddEffect(new MultiplayerOwnerEffectIgnoring(LifeTime, ownerSpeedCoef));
         GamePlayEffectsManager.Instance.PlayEffect(new Vector3(0f, 0.1f, 0f), GamePlayEffectType.IgnotingHero, HeroManager.CurrentHero.CachedTransform, LifeTime, HeroManager.CurrentHero);
         OwnerEffectTimer.StartTimer(LifeTime);
+        OwnerEffectTimer.OnTimeOutTick -= DeactivateOwnerEffect;
         OwnerEffectTimer.OnTimeOutTick += DeactivateOwnerEffect;
         OwnerEffectActivated();
     }
@@ -67,6 +68,7 @@ public class MultiplayerAbilityIgnoring : MultiplayerAbilityBase
         EnemyManager.OnEnemySpawned -= EnemySpawnedForOpponentEffect;
         EnemyManager.OnEnemySpawned += EnemySpawnedForOpponentEffect;
         OpponentEffectTimer.StartTimer(LifeTime);
+        OpponentEffectTimer.OnTimeOutTick -= DeactivateOpponentEffect;
         OpponentEffectTimer.OnTimeOutTick += DeactivateOpponentEffect;
         OpponentEffectActivated();
     }
