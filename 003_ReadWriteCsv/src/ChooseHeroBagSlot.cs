@@ -332,7 +332,7 @@ public class ChooseHeroBagSlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
             {
                 // An empty or matching target takes items into its stack; a different thing is
                 // swapped instead.
-                if (newSlot.IsEmpty || newSlot.ThingId.Equals(slot.ThingId))
+                if (newSlot.IsEmpty || slot.ThingId.Equals(newSlot.ThingId))
                 {
                     if (newSlot.HaveFreeSpace)
                     {
@@ -376,7 +376,7 @@ public class ChooseHeroBagSlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
                 slot.ThingAvailableByLevel &&
                 slot.ThingValidByHeroClass)
             {
-                if (newChooseSlot.IsEmpty || newChooseSlot.ThingId.Equals(slot.ThingId))
+                if (newChooseSlot.IsEmpty || slot.ThingId.Equals(newChooseSlot.ThingId))
                 {
                     if (newChooseSlot.HaveFreeSpace)
                     {

@@ -259,7 +259,7 @@ public class ChooseHeroInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, 
 			if (bagSlot != null && this.IsExist) {
 				// Same thing or empty target: if both sides can take or give more than one, the
 				// description opens to pick an amount. Otherwise exactly one is moved.
-				if (bagSlot.IsEmpty || bagSlot.ThingId.Equals(this.slot.ThingId)) {
+				if (bagSlot.IsEmpty || this.slot.ThingId.Equals(bagSlot.ThingId)) {
 					if (bagSlot.HaveFreeSpace) {
 						if (bagSlot.FreeSpaceCount > 1 && this.slot.Count > 1) {
 							this.description.UpdateForDrag(this, bagSlot);
@@ -291,7 +291,7 @@ public class ChooseHeroInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, 
 			ChooseHeroInventorySlot inventorySlot = dragAndDropPlace.Owner.GetComponent<ChooseHeroInventorySlot>();
 			// A drop on another equipment slot needs that slot to accept this thing's type.
 			if (inventorySlot != null && inventorySlot != this && this.IsExist && inventorySlot.SupportType(slot.ThingType)) {
-				if (inventorySlot.IsEmpty || inventorySlot.ThingId.Equals(this.slot.ThingId)) {
+				if (inventorySlot.IsEmpty || this.slot.ThingId.Equals(inventorySlot.ThingId)) {
 					if (inventorySlot.HaveFreeSpace) {
 						if (inventorySlot.FreeSpaceCount > 1 && this.slot.Count > 1) {
 							this.description.UpdateForDrag(this, inventorySlot);

@@ -419,7 +419,7 @@ public class ShopBagSlot : CachedMonoBehaviour, IDragAndDropTarget, IThingSlot
             // Equipping also needs the hero's level and class to allow the thing.
             if (inventorySlot != null && IsExist && inventorySlot.SupportType(slot.ThingType) && slot.ThingAvailableByLevel && slot.ThingValidByHeroClass)
             { 
-                if(inventorySlot.IsEmpty || inventorySlot.ThingId.Equals(slot.ThingId))
+                if(inventorySlot.IsEmpty || slot.ThingId.Equals(inventorySlot.ThingId))
                 {
 					if(inventorySlot.HaveFreeSpace)
 					{

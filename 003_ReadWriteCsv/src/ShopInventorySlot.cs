@@ -351,7 +351,7 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
                 // this slot holds more than one, the description opens to choose an amount instead
                 // of moving. Otherwise exactly one unit moves, added before it is removed, so
                 // nothing is lost if the add fails.
-                if (component.IsEmpty || component.ThingId.Equals(this.slot.ThingId))
+                if (component.IsEmpty || this.slot.ThingId.Equals(component.ThingId))
                 {
                     if (component.HaveFreeSpace)
                     {
@@ -382,7 +382,7 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
             // Dropping onto itself does nothing, and the target must accept this thing's type.
             if (component2 != null && component2 != this && this.IsExist && component2.SupportType(this.slot.ThingType))
             {
-                if (component2.IsEmpty || component2.ThingId.Equals(this.slot.ThingId))
+                if (component2.IsEmpty || this.slot.ThingId.Equals(component2.ThingId))
                 {
                     if (component2.HaveFreeSpace)
                     {

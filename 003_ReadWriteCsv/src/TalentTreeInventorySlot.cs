@@ -230,7 +230,7 @@ public class TalentTreeInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, 
 			// bag slot drop
 			if (bag_slot != null && IsExist)
 			{
-				if (bag_slot.IsEmpty || bag_slot.ThingId.Equals(slot.ThingId))
+				if (bag_slot.IsEmpty || slot.ThingId.Equals(bag_slot.ThingId))
 				{
 					if (bag_slot.HaveFreeSpace)
 					{
@@ -264,7 +264,7 @@ public class TalentTreeInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, 
 			// inventory slot drop
 			if (inventory_slot != null && inventory_slot != this && IsExist && inventory_slot.SupportType(slot.ThingType))
 			{
-				if (inventory_slot.IsEmpty || inventory_slot.ThingId.Equals(slot.ThingId))
+				if (inventory_slot.IsEmpty || slot.ThingId.Equals(inventory_slot.ThingId))
 				{
 					if (inventory_slot.HaveFreeSpace)
 					{
