@@ -62,14 +62,22 @@ public class NeutralSpawnPoint : CachedMonoBehaviour
 		Vector3 spawnPoint = new Vector3(this.Position.x + Random.Range(-this.placeRange, this.placeRange), this.Position.y, this.Position.z + Random.Range(-this.placeRange, this.placeRange));
 		spawnPoint = this.GetPointOnGrid(spawnPoint);
 
-		// A too-close enemy (under 1.5 units) triggers a new random candidate. The first enemy
-		// found farther away ends the search. With no enemies in range, or after 20 passes, the
-		// current candidate is returned.
+		// Any too-close enemy (under 1.5 units) triggers a new random candidate. A candidate with
+		// no enemy that close ends the search. After 20 passes the current candidate is returned.
 		for (int j = 0; j < 20; j++)
 		{
+			bool overlaps = false;
 			foreach (GamePerson person in allInRange)
 			{
 				if (Vector3.Distance(person.Position, spawnPoint) < 1.5f)
+				{
+					overlaps = true;
+					break;
+				}
+			}
+
+			{
+				if (overlaps)
 				{
 					spawnPoint.x = this.Position.x + Random.Range(-this.placeRange, this.placeRange);
 					spawnPoint.z = this.Position.z + Random.Range(-this.placeRange, this.placeRange);
