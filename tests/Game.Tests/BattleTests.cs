@@ -105,6 +105,13 @@ public class BattleTests
 		Assert.True(GameRun.Until(() => !hero.IsDeath, 2 * Second), "respawned when the timer ends");
 		Assert.Equal(hero.MaxHealth, hero.Health);
 
+		// The respawned hero follows the game's pause and resume again.
+		var isPaused = typeof(GamePerson).GetField("isPaused", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		Assert.True(GameRun.Click("pauseBtn"));
+		Assert.True((bool)isPaused.GetValue(hero), "paused with the game");
+		Assert.True(GameRun.Until(() => GameRun.Click("returnBtn")));
+		Assert.False((bool)isPaused.GetValue(hero), "resumed with the game");
+
 		// The second costs 5 runes: with fewer the rune button leaves the hero dead.
 		Assert.True(PlayersManager.Instance.TryDebitRune(PlayersManager.Instance.Rune - 3, new ReasonChange(PlayersManager.Instance.Rune, 3 - PlayersManager.Instance.Rune)));
 		hero.KillSelf();

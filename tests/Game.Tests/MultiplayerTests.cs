@@ -103,6 +103,9 @@ public class MultiplayerTests : TwoPlayers
 		Assert.NotNull(RequestManager.GameId);
 		Assert.True(Handled("readyToStartGame", user) && Handled("readyToStartGame", opponent.User));
 		Assert.Equal(HeroType.Lion, RequestManager.MultiplayerSettings.OpponentHeroType);
+		// A new player's rank and wins are zero, which are not sent: they arrive as zero.
+		Assert.Equal(0, RequestManager.MultiplayerSettings.OpponentRank);
+		Assert.Equal(0, RequestManager.MultiplayerSettings.OpponentWinnedGameCount);
 
 		// This player's hero and altar appear in the opponent's game, and the opponent's here.
 		Assert.True(GameRun.Until(() => opponent.Printed("Opponent Hero")), "the opponent sees this player's hero");
@@ -211,5 +214,11 @@ public class MultiplayerTests : TwoPlayers
 		Host.Program.Click(login.transform.Find("loginToFbBtn").gameObject);
 		Assert.True(GameRun.Until(() => RequestManager.IsLoggedIn));
 		Assert.True(GameRun.Until(() => MultiplayerPanelShown()));
+
+		// The sign-in request is not a screen to go back to: the panel's back button goes back to the map.
+		MultiplayerMainInfoPanelControl panel = UnityEngine.Object.FindObjectsOfType<MultiplayerMainInfoPanelControl>().First(p => p.IsShow);
+		Host.Program.Click(panel.transform.Find("backBtn").gameObject);
+		Assert.True(GameRun.Until(() => UnityEngine.Object.FindObjectOfType<GlobalMapPanelControl>().IsShow));
+		Assert.Equal(MenuStateEnum.GlobalMap, MenuManager.CurrentState);
 	}
 }

@@ -127,6 +127,8 @@ public class ProfileTests
 		IStorageData store = new TXTStorageData("profile");
 		store.SetString("name", "a : b ; c:d;e");
 		store.SetInt("gold", -1234567);
+		// A string the server left out (null) does not stop the rest from being saved.
+		store.SetString("nickname", null);
 		store.SetInt("gone", 5);
 		store.DeleteKey("gone");
 		store.Flush();

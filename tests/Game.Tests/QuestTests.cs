@@ -136,6 +136,22 @@ public class QuestTests
 		Assert.True(GameRun.Click("skipTask"));
 		GameRun.Frames(30);
 		Assert.NotEqual(fresh, DailyQuestsManager.CurrentQuestIds.Single());
+
+		// Across the new year: stored days after today's are last year's, so a quest comes and can be swapped.
+		Assert.True(GameRun.Click("skipTask"));
+		GameRun.Frames(30);
+		Assert.Empty(DailyQuestsManager.CurrentQuestIds);
+		PlayerPrefs.SetInt("lastGetNewQuestDay", DateTime.Now.DayOfYear + 1);
+		PlayerPrefs.SetInt("lastReplaceQuestDay", DateTime.Now.DayOfYear + 1);
+		PlayerPrefs.Save();
+		StandInPlayer.Quit();
+		Boot(data);
+		string afterNewYear = DailyQuestsManager.CurrentQuestIds.Single();
+		Assert.True(GameRun.Click("dailyTask1Btn"));
+		GameRun.Frames(10);
+		Assert.True(GameRun.Click("skipTask"));
+		GameRun.Frames(30);
+		Assert.NotEqual(afterNewYear, DailyQuestsManager.CurrentQuestIds.Single());
 	}
 
 	[Fact]
