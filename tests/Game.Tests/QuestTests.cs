@@ -195,35 +195,45 @@ public class QuestTests
 	[Fact]
 	public void CountersOfGoldAndKillsCountWhatIsGainedAndAreKept()
 	{
-		// The day's quest asks for goblin kills.
-		string data = BootWithQuests("daily_kill_goblins");
-		AchievementEarningGold achievement = AchievementsManager.Instance.GetAchievementById<AchievementEarningGold>("ach_gold_1000");
-		int start = AchievementsManager.GoldForAllTime;
-		Assert.Equal(0, start);
+		// The day's quest asks for goblin kills; the device writes decimals with a comma.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			string data = BootWithQuests("daily_kill_goblins");
+			AchievementEarningGold achievement = AchievementsManager.Instance.GetAchievementById<AchievementEarningGold>("ach_gold_1000");
+			int start = AchievementsManager.GoldForAllTime;
+			Assert.Equal(0, start);
 
-		PlayersManager.Instance.CreditGold(600, new ReasonChange(PlayersManager.Instance.Gold, 600));
-		Assert.True(PlayersManager.Instance.TryDebitGold(500, new ReasonChange(PlayersManager.Instance.Gold, -500)));
-		Assert.Equal(600, AchievementsManager.GoldForAllTime);
-		Assert.Equal(600, achievement.CurrentValue);
+			PlayersManager.Instance.CreditGold(600, new ReasonChange(PlayersManager.Instance.Gold, 600));
+			Assert.True(PlayersManager.Instance.TryDebitGold(500, new ReasonChange(PlayersManager.Instance.Gold, -500)));
+			Assert.Equal(600, AchievementsManager.GoldForAllTime);
+			Assert.Equal(600, achievement.CurrentValue);
 
-		PlayersManager.Instance.CreditGold(700, new ReasonChange(PlayersManager.Instance.Gold, 700));
-		Assert.Equal(1300, AchievementsManager.GoldForAllTime);
-		Assert.Equal(achievement.TargetValue, achievement.CurrentValue);
+			PlayersManager.Instance.CreditGold(700, new ReasonChange(PlayersManager.Instance.Gold, 700));
+			Assert.Equal(1300, AchievementsManager.GoldForAllTime);
+			Assert.Equal(achievement.TargetValue, achievement.CurrentValue);
 
-		// In a stage each kill is counted once, by the level's own manager; the goblins among them count for the day.
-		int kills = 0, goblins = 0;
-		EnemyManager.OnEnemyKilled += enemy => kills++;
-		EnemyManager.OnEnemyKilled += enemy => goblins += enemy.Parent.name == "Goblin(Clone)" ? 1 : 0;
-		WinFifthStage();
-		Assert.Equal(kills, AchievementsManager.EnemiesKilled);
-		Assert.True(goblins > 0);
-		Assert.Equal(goblins, DailyQuestsManager.Instance.CurrentQuest("daily_kill_goblins").CurrentProgress);
-		int gold = AchievementsManager.GoldForAllTime;
+			// In a stage each kill is counted once, by the level's own manager; the goblins among them count for the day.
+			int kills = 0, goblins = 0;
+			EnemyManager.OnEnemyKilled += enemy => kills++;
+			EnemyManager.OnEnemyKilled += enemy => goblins += enemy.Parent.name == "Goblin(Clone)" ? 1 : 0;
+			WinFifthStage();
+			Assert.Equal(kills, AchievementsManager.EnemiesKilled);
+			Assert.True(goblins > 0);
+			Assert.Equal(goblins, DailyQuestsManager.Instance.CurrentQuest("daily_kill_goblins").CurrentProgress);
+			int gold = AchievementsManager.GoldForAllTime;
 
-		StandInPlayer.Quit();
-		Boot(data);
-		Assert.Equal(gold, AchievementsManager.GoldForAllTime);
-		Assert.Equal(kills, AchievementsManager.EnemiesKilled);
+			StandInPlayer.Quit();
+			Boot(data);
+			Assert.Equal(gold, AchievementsManager.GoldForAllTime);
+			Assert.Equal(kills, AchievementsManager.EnemiesKilled);
+			Assert.Equal(goblins, DailyQuestsManager.Instance.CurrentQuest("daily_kill_goblins").CurrentProgress);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
