@@ -390,19 +390,20 @@ public sealed partial class DataSerializer : TypeModel
             case 106: return Read((ProtoSerializableClasses.InProtoUpdateLevelValue)value, source);
             case 107: return Read((ProtoSerializableClasses.InProtoYouAreWin)value, source);
             case 108: return Read((ProtoSerializableClasses.InProtoActivateTrouble)value, source);
-            // Routed through _109 rather than cast inline because value may be null, and a null
-            // cannot be unboxed to KeyValuePair.
-            case 109: return _109(value, source);
+            // Routed through ReadKeyValuePair rather than cast inline because value may be null, and
+            // a null cannot be unboxed to KeyValuePair.
+            case 109: return ReadKeyValuePair(value, source);
             
             
             case 110: return Read((ProtoSerializableClasses.ProtoPlayerProfile.HeroProgressInfo)value, source);
             
-            // Routed through _111 so that a null value never reaches a direct cast to
-            // ActivateUserResult.
-            case 111: return _111(value, source);
+            // Routed through ReadActivateUserResult so that a null value never reaches a direct cast
+            // to ActivateUserResult.
+            case 111: return ReadActivateUserResult(value, source);
             
-            // Routed through _112 so that a null value never reaches a direct cast to LoginResult.
-            case 112: return _112(value, source);
+            // Routed through ReadLoginResult so that a null value never reaches a direct cast to
+            // LoginResult.
+            case 112: return ReadLoginResult(value, source);
             
             case 113: return Read((ProtoSerializableClasses.InProtoFriendsProgress.FriendProgress)value, source);
             // Any unlisted key yields null instead of an exception, so callers must handle a null
@@ -416,24 +417,24 @@ public sealed partial class DataSerializer : TypeModel
     /// default(T) is handed to Read instead of casting. For a struct such as KeyValuePair this
     /// starts the read from an empty pair, and the value read is returned boxed.
     /// </summary>
-    internal static object _109(object value, ProtoReader source)
+    internal static object ReadKeyValuePair(object value, ProtoReader source)
     {
         if (value != null) return Read((System.Collections.Generic.KeyValuePair<string,byte[]>)value, source);
         return Read(default(System.Collections.Generic.KeyValuePair<string,byte[]>), source);
     }
     /// <summary>
-    /// Same null guard as _109. Unboxing a null value would throw if ActivateUserResult is a value
-    /// type, and for a reference type default(T) is just null.
+    /// Same null guard as ReadKeyValuePair. Unboxing a null value would throw if ActivateUserResult
+    /// is a value type, and for a reference type default(T) is just null.
     /// </summary>
-    internal static object _111(object value, ProtoReader source)
+    internal static object ReadActivateUserResult(object value, ProtoReader source)
     {
         if (value != null) return Read((ProtoSerializableClasses.InProtoActivateUserResult.ActivateUserResult)value, source);
         return Read(default(ProtoSerializableClasses.InProtoActivateUserResult.ActivateUserResult), source);
     }
     /// <summary>
-    /// Same null guard as _109, applied to LoginResult.
+    /// Same null guard as ReadKeyValuePair, applied to LoginResult.
     /// </summary>
-    internal static object _112(object value, ProtoReader source)
+    internal static object ReadLoginResult(object value, ProtoReader source)
     {
         if (value != null) return Read((ProtoSerializableClasses.InProtoLoginResult.LoginResult)value, source);
         return Read(default(ProtoSerializableClasses.InProtoLoginResult.LoginResult), source);
