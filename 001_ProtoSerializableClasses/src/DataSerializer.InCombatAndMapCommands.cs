@@ -3,998 +3,998 @@ using System;
 sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
 {
     /// <summary>
-    /// Reads one InProtoSetAimOfPersecution. A non-null a has the decoded fields merged into it,
-    /// and fields missing from the stream keep their current values. A null a gets an instance
+    /// Reads one InProtoSetAimOfPersecution. A non-null obj has the decoded fields merged into it,
+    /// and fields missing from the stream keep their current values. A null obj gets an instance
     /// created on the first field header. The result is never null.
     /// </summary>
-    private static ProtoSerializableClasses.InProtoSetAimOfPersecution Read(ProtoSerializableClasses.InProtoSetAimOfPersecution a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoSetAimOfPersecution Read(ProtoSerializableClasses.InProtoSetAimOfPersecution obj, ProtoBuf.ProtoReader reader)
     {
-        int c;
+        int num;
         // ReadFieldHeader returns 0 at the end of the message or the current sub-item. That is the
         // only way this loop ends, so each field branch must consume its whole value.
-        while ((c = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
-            int d;
-            switch (c)
+            int value;
+            switch (num)
             {
                 case 1:
                     // The instance is created only once a field arrives. Every branch repeats this
                     // check because any field number may come first on the wire.
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoSetAimOfPersecution _temp = new ProtoSerializableClasses.InProtoSetAimOfPersecution();
+                        ProtoSerializableClasses.InProtoSetAimOfPersecution created = new ProtoSerializableClasses.InProtoSetAimOfPersecution();
                         // The new object is registered with the reader before any field is
                         // assigned. Keep this call ahead of the assignments in every branch.
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
                     // If field 1 appears twice, the later value overwrites the earlier one.
-                    d = b.ReadInt32();
-                    a.personId = d;
+                    value = reader.ReadInt32();
+                    obj.personId = value;
                     break;
 
                 case 2:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoSetAimOfPersecution _temp = new ProtoSerializableClasses.InProtoSetAimOfPersecution();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoSetAimOfPersecution created = new ProtoSerializableClasses.InProtoSetAimOfPersecution();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    d = b.ReadInt32();
-                    a.targetId = d;
+                    value = reader.ReadInt32();
+                    obj.targetId = value;
                     break;
 
                 // Field numbers other than 1 and 2 are skipped, not rejected. A sender with extra
                 // fields can still be read here.
                 default:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoSetAimOfPersecution _temp = new ProtoSerializableClasses.InProtoSetAimOfPersecution();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoSetAimOfPersecution created = new ProtoSerializableClasses.InProtoSetAimOfPersecution();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    b.SkipField();
+                    reader.SkipField();
                     break;
             }
         }
 
         // An empty message, with no fields at all, still yields a fresh instance holding default
         // values. Callers never see null from this method.
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoSetAimOfPersecution _temp = new ProtoSerializableClasses.InProtoSetAimOfPersecution();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoSetAimOfPersecution created = new ProtoSerializableClasses.InProtoSetAimOfPersecution();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// Writes InProtoSetMoveTo. A null destination produces an empty message, and its reader then
     /// leaves destination untouched.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoSetMoveTo a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoSetMoveTo obj, ProtoBuf.ProtoWriter writer)
     {
         // The write layout covers this exact type only. A derived instance throws here instead of
         // being written without its extra members.
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoSetMoveTo))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoSetMoveTo))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoSetMoveTo), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoSetMoveTo), ((object)obj).GetType());
         }
 
-        ProtoSerializableClasses.ProtoPersonPosition c = a.destination;
-        if (c != null)
+        ProtoSerializableClasses.ProtoPersonPosition destination = obj.destination;
+        if (destination != null)
         {
             // WireType.String marks a length-delimited value, which is how nested messages are
             // framed. The reader's field 1 branch expects this same wire type.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, writer);
             // The token from StartSubItem must be handed to the matching EndSubItem. The length
             // prefix around the nested message is completed only there.
-            ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(c, b);
-            Write(c, b);
-            ProtoBuf.ProtoWriter.EndSubItem(token, b);
+            ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(destination, writer);
+            Write(destination, writer);
+            ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoSetMoveTo Read(ProtoSerializableClasses.InProtoSetMoveTo a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoSetMoveTo Read(ProtoSerializableClasses.InProtoSetMoveTo obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
             switch (num)
             {
                 case 1:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoSetMoveTo _temp = new ProtoSerializableClasses.InProtoSetMoveTo();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoSetMoveTo created = new ProtoSerializableClasses.InProtoSetMoveTo();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
                         // The existing destination is passed to the nested Read, so the decoded
                         // position fields merge into that object. If field 1 repeats, the second
                         // occurrence merges into the first instead of replacing it.
-                        ProtoSerializableClasses.ProtoPersonPosition _sub_key = a.destination;
-                        ProtoBuf.SubItemToken _sub_token = ProtoBuf.ProtoReader.StartSubItem(b);
-                        ProtoSerializableClasses.ProtoPersonPosition c = Read(_sub_key, b);
-                        ProtoBuf.ProtoReader.EndSubItem(_sub_token, b);
+                        ProtoSerializableClasses.ProtoPersonPosition oldDestination = obj.destination;
+                        ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+                        ProtoSerializableClasses.ProtoPersonPosition destination = Read(oldDestination, reader);
+                        ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         // A null result leaves the current destination in place.
-                        if (c != null)
+                        if (destination != null)
                         {
-                            a.destination = c;
+                            obj.destination = destination;
                         }
                         break;
                     }
 
                 default:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoSetMoveTo _temp = new ProtoSerializableClasses.InProtoSetMoveTo();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoSetMoveTo created = new ProtoSerializableClasses.InProtoSetMoveTo();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        b.SkipField();
+                        reader.SkipField();
                         break;
                     }
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoSetMoveTo _temp = new ProtoSerializableClasses.InProtoSetMoveTo();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoSetMoveTo created = new ProtoSerializableClasses.InProtoSetMoveTo();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// Writes InProtoAttackResult. Each member is written only when it differs from its default, so
     /// a zero personId or a null message or color produces no bytes.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoAttackResult a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoAttackResult obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoAttackResult))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoAttackResult))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoAttackResult), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoAttackResult), ((object)obj).GetType());
         }
 
-        int num = a.personId;
+        int personId = obj.personId;
         // A zero personId is not written, and the reader then leaves personId at whatever the
         // instance already holds. A zero survives the round trip only if the field's default is 0.
-        if (num != 0)
+        if (personId != 0)
         {
             // Int32 values go out as varints. For example, 5 takes 1 byte and 300 takes 2 bytes. A
             // negative value such as -1 is sign-extended and takes 10 bytes.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(num, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(personId, writer);
         }
 
-        string c2 = a.message;
+        string message = obj.message;
         // Only null is omitted. An empty string is still written, as a header followed by a zero
         // length.
-        if (c2 != null)
+        if (message != null)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, b);
-            ProtoBuf.ProtoWriter.WriteString(c2, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, writer);
+            ProtoBuf.ProtoWriter.WriteString(message, writer);
         }
 
-        ProtoSerializableClasses.ProtoColor c = a.color;
+        ProtoSerializableClasses.ProtoColor color = obj.color;
 
-        if (c != null)
+        if (color != null)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, b);
-            ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(c, b);
-            Write(c, b);
-            ProtoBuf.ProtoWriter.EndSubItem(token, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, writer);
+            ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(color, writer);
+            Write(color, writer);
+            ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoAttackResult Read(ProtoSerializableClasses.InProtoAttackResult a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoAttackResult Read(ProtoSerializableClasses.InProtoAttackResult obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
             switch (num)
             {
                 case 1:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoAttackResult _temp = new ProtoSerializableClasses.InProtoAttackResult();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoAttackResult created = new ProtoSerializableClasses.InProtoAttackResult();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        int c = b.ReadInt32();
-                        a.personId = c;
+                        int personId = reader.ReadInt32();
+                        obj.personId = personId;
                         break;
                     }
 
                 case 2:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoAttackResult _temp = new ProtoSerializableClasses.InProtoAttackResult();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoAttackResult created = new ProtoSerializableClasses.InProtoAttackResult();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        string c = b.ReadString();
+                        string message = reader.ReadString();
                         // A null from ReadString keeps the previous message value.
-                        if (c != null)
+                        if (message != null)
                         {
-                            a.message = c;
+                            obj.message = message;
                         }
                         break;
                     }
 
                 case 3:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoAttackResult _temp = new ProtoSerializableClasses.InProtoAttackResult();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoAttackResult created = new ProtoSerializableClasses.InProtoAttackResult();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
                         // The existing color is the merge target for the nested read, the same way
                         // destination is handled above.
-                        ProtoSerializableClasses.ProtoColor _sub_key = a.color;
-                        ProtoBuf.SubItemToken _sub_token = ProtoBuf.ProtoReader.StartSubItem(b);
-                        ProtoSerializableClasses.ProtoColor c = Read(_sub_key, b);
-                        ProtoBuf.ProtoReader.EndSubItem(_sub_token, b);
-                        if (c != null)
+                        ProtoSerializableClasses.ProtoColor oldColor = obj.color;
+                        ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+                        ProtoSerializableClasses.ProtoColor color = Read(oldColor, reader);
+                        ProtoBuf.ProtoReader.EndSubItem(token, reader);
+                        if (color != null)
                         {
-                            a.color = c;
+                            obj.color = color;
                         }
                         break;
                     }
 
                 default:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoAttackResult _temp = new ProtoSerializableClasses.InProtoAttackResult();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoAttackResult created = new ProtoSerializableClasses.InProtoAttackResult();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        b.SkipField();
+                        reader.SkipField();
                         break;
                     }
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoAttackResult _temp = new ProtoSerializableClasses.InProtoAttackResult();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoAttackResult created = new ProtoSerializableClasses.InProtoAttackResult();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// Writes InProtoSetDamage. All four fields follow the same rule: a default value is left out
     /// and the reader keeps its prior value.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoSetDamage a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoSetDamage obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoSetDamage))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoSetDamage))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoSetDamage), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoSetDamage), ((object)obj).GetType());
         }
 
-        int c = a.aggressorId;
-        if (c != 0)
+        int aggressorId = obj.aggressorId;
+        if (aggressorId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(c, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(aggressorId, writer);
         }
 
-        int j = a.targetId;
-        if (j != 0)
+        int targetId = obj.targetId;
+        if (targetId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(j, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(targetId, writer);
         }
 
         // damageType goes out as a plain Int32. Any meaning attached to its values lives outside
         // this serializer.
-        int f = a.damageType;
-        if (f != 0)
+        int damageType = obj.damageType;
+        if (damageType != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(f, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(damageType, writer);
         }
 
-        float d = a.amount;
+        float amount = obj.amount;
         // Negative zero equals 0, so -0.0f is omitted like 0.0f and reads back as the default. NaN
         // is not equal to 0, so it is written.
-        if (d != 0)
+        if (amount != 0)
         {
             // Fixed32 means the float always takes 4 bytes after the header, whatever its value.
             // The field 4 branch in the reader must read it with ReadSingle to match.
-            ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Fixed32, b);
-            ProtoBuf.ProtoWriter.WriteSingle(d, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Fixed32, writer);
+            ProtoBuf.ProtoWriter.WriteSingle(amount, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoSetDamage Read(ProtoSerializableClasses.InProtoSetDamage a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoSetDamage Read(ProtoSerializableClasses.InProtoSetDamage obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
-            int c;
+            int value;
             switch (num)
             {
                 case 1:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoSetDamage _temp = new ProtoSerializableClasses.InProtoSetDamage();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoSetDamage created = new ProtoSerializableClasses.InProtoSetDamage();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.aggressorId = c;
+                    value = reader.ReadInt32();
+                    obj.aggressorId = value;
                     break;
 
                 case 2:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoSetDamage _temp = new ProtoSerializableClasses.InProtoSetDamage();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoSetDamage created = new ProtoSerializableClasses.InProtoSetDamage();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.targetId = c;
+                    value = reader.ReadInt32();
+                    obj.targetId = value;
                     break;
 
                 case 3:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoSetDamage _temp = new ProtoSerializableClasses.InProtoSetDamage();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoSetDamage created = new ProtoSerializableClasses.InProtoSetDamage();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.damageType = c;
+                    value = reader.ReadInt32();
+                    obj.damageType = value;
                     break;
 
                 case 4:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoSetDamage _temp = new ProtoSerializableClasses.InProtoSetDamage();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoSetDamage created = new ProtoSerializableClasses.InProtoSetDamage();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
                     // ReadSingle must match the Fixed32 wire type used by the writer for field 4.
-                    float d = b.ReadSingle();
-                    a.amount = d;
+                    float amount = reader.ReadSingle();
+                    obj.amount = amount;
                     break;
 
                 default:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoSetDamage _temp = new ProtoSerializableClasses.InProtoSetDamage();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoSetDamage created = new ProtoSerializableClasses.InProtoSetDamage();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    b.SkipField();
+                    reader.SkipField();
                     break;
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoSetDamage _temp = new ProtoSerializableClasses.InProtoSetDamage();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoSetDamage created = new ProtoSerializableClasses.InProtoSetDamage();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// Writes InProtoPlayAttackAnimation. Field 1 is personId and field 2 is attackType. These
     /// numbers are the wire contract with the other side, so renumbering breaks interoperability.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoPlayAttackAnimation a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoPlayAttackAnimation obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoPlayAttackAnimation))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoPlayAttackAnimation))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoPlayAttackAnimation), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoPlayAttackAnimation), ((object)obj).GetType());
         }
 
-        int c = a.personId;
-        if (c != 0)
+        int personId = obj.personId;
+        if (personId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(c, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(personId, writer);
         }
 
-        int j = a.attackType;
-        if (j != 0)
+        int attackType = obj.attackType;
+        if (attackType != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(j, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(attackType, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoPlayAttackAnimation Read(ProtoSerializableClasses.InProtoPlayAttackAnimation a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoPlayAttackAnimation Read(ProtoSerializableClasses.InProtoPlayAttackAnimation obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
-            int c;
+            int value;
             switch (num)
             {
                 case 1:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoPlayAttackAnimation _temp = new ProtoSerializableClasses.InProtoPlayAttackAnimation();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoPlayAttackAnimation created = new ProtoSerializableClasses.InProtoPlayAttackAnimation();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.personId = c;
+                    value = reader.ReadInt32();
+                    obj.personId = value;
                     break;
 
                 case 2:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoPlayAttackAnimation _temp = new ProtoSerializableClasses.InProtoPlayAttackAnimation();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoPlayAttackAnimation created = new ProtoSerializableClasses.InProtoPlayAttackAnimation();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.attackType = c;
+                    value = reader.ReadInt32();
+                    obj.attackType = value;
                     break;
 
                 default:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoPlayAttackAnimation _temp = new ProtoSerializableClasses.InProtoPlayAttackAnimation();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoPlayAttackAnimation created = new ProtoSerializableClasses.InProtoPlayAttackAnimation();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    b.SkipField();
+                    reader.SkipField();
                     break;
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoPlayAttackAnimation _temp = new ProtoSerializableClasses.InProtoPlayAttackAnimation();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoPlayAttackAnimation created = new ProtoSerializableClasses.InProtoPlayAttackAnimation();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// InProtoApplyHeroAbility uses the same field layout as the attack animation message. The two
     /// are told apart only by their types, not by their bytes.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoApplyHeroAbility a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoApplyHeroAbility obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoApplyHeroAbility))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoApplyHeroAbility))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoApplyHeroAbility), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoApplyHeroAbility), ((object)obj).GetType());
         }
 
-        int c = a.personId;
-        if (c != 0)
+        int personId = obj.personId;
+        if (personId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(c, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(personId, writer);
         }
 
-        int j = a.attackType;
-        if (j != 0)
+        int attackType = obj.attackType;
+        if (attackType != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(j, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(attackType, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoApplyHeroAbility Read(ProtoSerializableClasses.InProtoApplyHeroAbility a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoApplyHeroAbility Read(ProtoSerializableClasses.InProtoApplyHeroAbility obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
-            int c;
+            int value;
             switch (num)
             {
                 case 1:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoApplyHeroAbility _temp = new ProtoSerializableClasses.InProtoApplyHeroAbility();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoApplyHeroAbility created = new ProtoSerializableClasses.InProtoApplyHeroAbility();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.personId = c;
+                    value = reader.ReadInt32();
+                    obj.personId = value;
                     break;
 
                 case 2:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoApplyHeroAbility _temp = new ProtoSerializableClasses.InProtoApplyHeroAbility();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoApplyHeroAbility created = new ProtoSerializableClasses.InProtoApplyHeroAbility();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.attackType = c;
+                    value = reader.ReadInt32();
+                    obj.attackType = value;
                     break;
 
                 default:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoApplyHeroAbility _temp = new ProtoSerializableClasses.InProtoApplyHeroAbility();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoApplyHeroAbility created = new ProtoSerializableClasses.InProtoApplyHeroAbility();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    b.SkipField();
+                    reader.SkipField();
                     break;
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoApplyHeroAbility _temp = new ProtoSerializableClasses.InProtoApplyHeroAbility();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoApplyHeroAbility created = new ProtoSerializableClasses.InProtoApplyHeroAbility();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// InProtoAddEffect and InProtoRemoveEffect share the same layout: personId in field 1 and
     /// effectId in field 2. An effectId of 0 is never sent.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoAddEffect a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoAddEffect obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoAddEffect))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoAddEffect))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoAddEffect), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoAddEffect), ((object)obj).GetType());
         }
 
-        int c = a.personId;
-        if (c != 0)
+        int personId = obj.personId;
+        if (personId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(c, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(personId, writer);
         }
 
-        int k = a.effectId;
-        if (k != 0)
+        int effectId = obj.effectId;
+        if (effectId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(k, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(effectId, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoAddEffect Read(ProtoSerializableClasses.InProtoAddEffect a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoAddEffect Read(ProtoSerializableClasses.InProtoAddEffect obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
-            int c;
+            int value;
             switch (num)
             {
                 case 1:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoAddEffect _temp = new ProtoSerializableClasses.InProtoAddEffect();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoAddEffect created = new ProtoSerializableClasses.InProtoAddEffect();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.personId = c;
+                    value = reader.ReadInt32();
+                    obj.personId = value;
                     break;
 
                 case 2:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoAddEffect _temp = new ProtoSerializableClasses.InProtoAddEffect();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoAddEffect created = new ProtoSerializableClasses.InProtoAddEffect();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.effectId = c;
+                    value = reader.ReadInt32();
+                    obj.effectId = value;
                     break;
 
                 default:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoAddEffect _temp = new ProtoSerializableClasses.InProtoAddEffect();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoAddEffect created = new ProtoSerializableClasses.InProtoAddEffect();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    b.SkipField();
+                    reader.SkipField();
                     break;
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoAddEffect _temp = new ProtoSerializableClasses.InProtoAddEffect();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoAddEffect created = new ProtoSerializableClasses.InProtoAddEffect();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
-    private static void Write(ProtoSerializableClasses.InProtoRemoveEffect a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoRemoveEffect obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoRemoveEffect))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoRemoveEffect))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoRemoveEffect), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoRemoveEffect), ((object)obj).GetType());
         }
 
-        int c = a.personId;
-        if (c != 0)
+        int personId = obj.personId;
+        if (personId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(c, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(personId, writer);
         }
 
-        int k = a.effectId;
-        if (k != 0)
+        int effectId = obj.effectId;
+        if (effectId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(k, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(effectId, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoRemoveEffect Read(ProtoSerializableClasses.InProtoRemoveEffect a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoRemoveEffect Read(ProtoSerializableClasses.InProtoRemoveEffect obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
-            int c;
+            int value;
             switch (num)
             {
                 case 1:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoRemoveEffect _temp = new ProtoSerializableClasses.InProtoRemoveEffect();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoRemoveEffect created = new ProtoSerializableClasses.InProtoRemoveEffect();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.personId = c;
+                    value = reader.ReadInt32();
+                    obj.personId = value;
                     break;
 
                 case 2:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoRemoveEffect _temp = new ProtoSerializableClasses.InProtoRemoveEffect();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoRemoveEffect created = new ProtoSerializableClasses.InProtoRemoveEffect();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.effectId = c;
+                    value = reader.ReadInt32();
+                    obj.effectId = value;
                     break;
 
                 default:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoRemoveEffect _temp = new ProtoSerializableClasses.InProtoRemoveEffect();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoRemoveEffect created = new ProtoSerializableClasses.InProtoRemoveEffect();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    b.SkipField();
+                    reader.SkipField();
                     break;
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoRemoveEffect _temp = new ProtoSerializableClasses.InProtoRemoveEffect();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoRemoveEffect created = new ProtoSerializableClasses.InProtoRemoveEffect();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// Writes InProtoStartGame. serverTime is carried as an opaque string, and this code applies no
     /// parsing or format check to it.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoStartGame a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoStartGame obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoStartGame))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoStartGame))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoStartGame), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoStartGame), ((object)obj).GetType());
         }
 
-        string c = a.serverTime;
+        string serverTime = obj.serverTime;
 
-        if (c != null)
+        if (serverTime != null)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, b);
-            ProtoBuf.ProtoWriter.WriteString(c, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, writer);
+            ProtoBuf.ProtoWriter.WriteString(serverTime, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoStartGame Read(ProtoSerializableClasses.InProtoStartGame a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoStartGame Read(ProtoSerializableClasses.InProtoStartGame obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
             switch (num)
             {
                 case 1:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoStartGame _temp = new ProtoSerializableClasses.InProtoStartGame();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoStartGame created = new ProtoSerializableClasses.InProtoStartGame();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
                         // Whatever text arrives is stored as is. A null result keeps the previous
                         // value.
-                        string c = b.ReadString();
-                        if (c != null)
+                        string serverTime = reader.ReadString();
+                        if (serverTime != null)
                         {
-                            a.serverTime = c;
+                            obj.serverTime = serverTime;
                         }
                         break;
                     }
 
                 default:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoStartGame _temp = new ProtoSerializableClasses.InProtoStartGame();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoStartGame created = new ProtoSerializableClasses.InProtoStartGame();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        b.SkipField();
+                        reader.SkipField();
                         break;
                     }
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoStartGame _temp = new ProtoSerializableClasses.InProtoStartGame();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoStartGame created = new ProtoSerializableClasses.InProtoStartGame();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// Writes InProtoNeedCreatePersonOnMap. A null spawnPosition omits field 3, and the reader then
     /// keeps its existing spawnPosition.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap), ((object)obj).GetType());
         }
 
-        int j = a.personId;
-        if (j != 0)
+        int personId = obj.personId;
+        if (personId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(j, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(personId, writer);
         }
 
-        int k = a.personType;
-        if (k != 0)
+        int personType = obj.personType;
+        if (personType != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(k, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(personType, writer);
         }
 
-        ProtoSerializableClasses.ProtoVector3 c = a.spawnPosition;
-        if (c != null)
+        ProtoSerializableClasses.ProtoVector3 spawnPosition = obj.spawnPosition;
+        if (spawnPosition != null)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, b);
-            ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(c, b);
-            Write(c, b);
-            ProtoBuf.ProtoWriter.EndSubItem(token, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.String, writer);
+            ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(spawnPosition, writer);
+            Write(spawnPosition, writer);
+            ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoNeedCreatePersonOnMap Read(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoNeedCreatePersonOnMap Read(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
-            int c;
+            int value;
             switch (num)
             {
                 case 1:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoNeedCreatePersonOnMap _temp = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoNeedCreatePersonOnMap created = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.personId = c;
+                    value = reader.ReadInt32();
+                    obj.personId = value;
                     break;
 
                 case 2:
-                    if (a == null)
+                    if (obj == null)
                     {
-                        ProtoSerializableClasses.InProtoNeedCreatePersonOnMap _temp = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
-                        ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                        a = _temp;
+                        ProtoSerializableClasses.InProtoNeedCreatePersonOnMap created = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
+                        ProtoBuf.ProtoReader.NoteObject(created, reader);
+                        obj = created;
                     }
 
-                    c = b.ReadInt32();
-                    a.personType = c;
+                    value = reader.ReadInt32();
+                    obj.personType = value;
                     break;
 
                 case 3:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoNeedCreatePersonOnMap _temp = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoNeedCreatePersonOnMap created = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        ProtoSerializableClasses.ProtoVector3 _sub_key = a.spawnPosition;
-                        ProtoBuf.SubItemToken _sub_token = ProtoBuf.ProtoReader.StartSubItem(b);
+                        ProtoSerializableClasses.ProtoVector3 oldSpawnPosition = obj.spawnPosition;
+                        ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
                         // The current spawnPosition is the merge target. Vector components absent
                         // from the stream keep their existing values.
-                        ProtoSerializableClasses.ProtoVector3 c2 = Read(_sub_key, b);
-                        ProtoBuf.ProtoReader.EndSubItem(_sub_token, b);
-                        if (c2 != null)
+                        ProtoSerializableClasses.ProtoVector3 spawnPosition = Read(oldSpawnPosition, reader);
+                        ProtoBuf.ProtoReader.EndSubItem(token, reader);
+                        if (spawnPosition != null)
                         {
-                            a.spawnPosition = c2;
+                            obj.spawnPosition = spawnPosition;
                         }
                         break;
                     }
 
                 default:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoNeedCreatePersonOnMap _temp = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoNeedCreatePersonOnMap created = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        b.SkipField();
+                        reader.SkipField();
                         break;
                     }
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoNeedCreatePersonOnMap _temp = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoNeedCreatePersonOnMap created = new ProtoSerializableClasses.InProtoNeedCreatePersonOnMap();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// Writes InProtoNeedDestroyPersonOnMap. A personId of 0 produces an empty message, which the
     /// reader turns into a default instance.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap), ((object)obj).GetType());
         }
 
-        int c = a.personId;
-        if (c != 0)
+        int personId = obj.personId;
+        if (personId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, b);
-            ProtoBuf.ProtoWriter.WriteInt32(c, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
+            ProtoBuf.ProtoWriter.WriteInt32(personId, writer);
         }
     }
 
-    private static ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap Read(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap a, ProtoBuf.ProtoReader b)
+    private static ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap Read(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap obj, ProtoBuf.ProtoReader reader)
     {
         int num;
-        while ((num = b.ReadFieldHeader()) > 0)
+        while ((num = reader.ReadFieldHeader()) > 0)
         {
             switch (num)
             {
                 case 1:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap _temp = new ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap created = new ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        int c = b.ReadInt32();
-                        a.personId = c;
+                        int personId = reader.ReadInt32();
+                        obj.personId = personId;
                         break;
                     }
 
                 default:
                     {
-                        if (a == null)
+                        if (obj == null)
                         {
-                            ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap _temp = new ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap();
-                            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-                            a = _temp;
+                            ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap created = new ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap();
+                            ProtoBuf.ProtoReader.NoteObject(created, reader);
+                            obj = created;
                         }
 
-                        b.SkipField();
+                        reader.SkipField();
                         break;
                     }
             }
         }
 
-        if (a == null)
+        if (obj == null)
         {
-            ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap _temp = new ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap();
-            ProtoBuf.ProtoReader.NoteObject(_temp, b);
-            a = _temp;
+            ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap created = new ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap();
+            ProtoBuf.ProtoReader.NoteObject(created, reader);
+            obj = created;
         }
 
-        return a;
+        return obj;
     }
 
     /// <summary>
     /// Writes InProtoNeedUpdatePositions. A null array writes nothing, and so does an array of zero
     /// length.
     /// </summary>
-    private static void Write(ProtoSerializableClasses.InProtoNeedUpdatePositions a, ProtoBuf.ProtoWriter b)
+    private static void Write(ProtoSerializableClasses.InProtoNeedUpdatePositions obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)a).GetType() != typeof(ProtoSerializableClasses.InProtoNeedUpdatePositions))
+        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoNeedUpdatePositions))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedUpdatePositions), ((object)a).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedUpdatePositions), ((object)obj).GetType());
         }
 
-        ProtoSerializableClasses.ProtoPersonPosition[] c = a.personPositionList;
-        if (c != null)
+        ProtoSerializableClasses.ProtoPersonPosition[] personPositionList = obj.personPositionList;
+        if (personPositionList != null)
         {
-            ProtoSerializableClasses.ProtoPersonPosition[] array = c;
+            ProtoSerializableClasses.ProtoPersonPosition[] array = personPositionList;
             // The order of the entries on the wire follows the array order.
             for (int i = 0; i < array.Length; i++)
             {
@@ -1006,10 +1006,10 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
                 {
                     // Each entry is written as its own occurrence of field 1 rather than as one
                     // packed block. A reader collects the entries by repetition of field 1.
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, b);
-                    ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(childField, b);
-                    Write(childField, b);
-                    ProtoBuf.ProtoWriter.EndSubItem(token, b);
+                    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, writer);
+                    ProtoBuf.SubItemToken token = ProtoBuf.ProtoWriter.StartSubItem(childField, writer);
+                    Write(childField, writer);
+                    ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                 }
             }
         }
