@@ -52,11 +52,11 @@ public sealed partial class DataSerializer : TypeModel
 				// for the outer loop.
 				do
 				{
-					global::ProtoBuf.SubItemToken val2 = global::ProtoBuf.ProtoReader.StartSubItem(reader);
+					global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
 					// Passing null makes the nested reader build a new ProtoUserInfo per element
 					// instead of reusing one.
 					ProtoSerializableClasses.ProtoUserInfo protoUserInfo = Read((ProtoSerializableClasses.ProtoUserInfo)null, reader);
-					global::ProtoBuf.ProtoReader.EndSubItem(val2, reader);
+					global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
 					list.Add(protoUserInfo);
 				}
 				while (reader.TryReadFieldHeader(fieldNumber));
@@ -100,9 +100,9 @@ public sealed partial class DataSerializer : TypeModel
 				int fieldNumber = reader.FieldNumber;
 				do
 				{
-					global::ProtoBuf.SubItemToken val2 = global::ProtoBuf.ProtoReader.StartSubItem(reader);
+					global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
 					ProtoSerializableClasses.ProtoUserInfo protoUserInfo = Read((ProtoSerializableClasses.ProtoUserInfo)null, reader);
-					global::ProtoBuf.ProtoReader.EndSubItem(val2, reader);
+					global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
 					list.Add(protoUserInfo);
 				}
 				while (reader.TryReadFieldHeader(fieldNumber));
@@ -599,14 +599,14 @@ public sealed partial class DataSerializer : TypeModel
 				}
 				// The existing spawnPosition is handed to the nested reader so its fields are
 				// merged into it instead of being replaced by a new object.
-				ProtoSerializableClasses.ProtoPersonPosition val2 = obj.spawnPosition;
-				ProtoBuf.SubItemToken val3 = ProtoBuf.ProtoReader.StartSubItem(reader);
-				ProtoSerializableClasses.ProtoPersonPosition val4 = Read(val2, reader);
-				ProtoBuf.ProtoReader.EndSubItem(val3, reader);
-				val2 = val4;
-				if (val2 != null)
+				ProtoSerializableClasses.ProtoPersonPosition spawnPosition = obj.spawnPosition;
+				ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
+				ProtoSerializableClasses.ProtoPersonPosition position = Read(spawnPosition, reader);
+				ProtoBuf.ProtoReader.EndSubItem(token, reader);
+				spawnPosition = position;
+				if (spawnPosition != null)
 				{
-					obj.spawnPosition = val2;
+					obj.spawnPosition = spawnPosition;
 				}
 				break;
 			}
