@@ -81,9 +81,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     {
         // The write layout covers this exact type only. A derived instance throws here instead of
         // being written without its extra members.
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoSetMoveTo))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoSetMoveTo))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoSetMoveTo), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoSetMoveTo), obj.GetType());
         }
 
         ProtoSerializableClasses.ProtoPersonPosition destination = obj.destination;
@@ -162,9 +162,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoAttackResult obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoAttackResult))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoAttackResult))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoAttackResult), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoAttackResult), obj.GetType());
         }
 
         int personId = obj.personId;
@@ -290,9 +290,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoSetDamage obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoSetDamage))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoSetDamage))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoSetDamage), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoSetDamage), obj.GetType());
         }
 
         int aggressorId = obj.aggressorId;
@@ -416,9 +416,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoPlayAttackAnimation obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoPlayAttackAnimation))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoPlayAttackAnimation))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoPlayAttackAnimation), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoPlayAttackAnimation), obj.GetType());
         }
 
         int personId = obj.personId;
@@ -497,9 +497,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoApplyHeroAbility obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoApplyHeroAbility))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoApplyHeroAbility))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoApplyHeroAbility), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoApplyHeroAbility), obj.GetType());
         }
 
         int personId = obj.personId;
@@ -578,9 +578,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoAddEffect obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoAddEffect))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoAddEffect))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoAddEffect), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoAddEffect), obj.GetType());
         }
 
         int personId = obj.personId;
@@ -655,9 +655,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
 
     private static void Write(ProtoSerializableClasses.InProtoRemoveEffect obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoRemoveEffect))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoRemoveEffect))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoRemoveEffect), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoRemoveEffect), obj.GetType());
         }
 
         int personId = obj.personId;
@@ -736,9 +736,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoStartGame obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoStartGame))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoStartGame))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoStartGame), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoStartGame), obj.GetType());
         }
 
         string serverTime = obj.serverTime;
@@ -807,9 +807,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedCreatePersonOnMap), obj.GetType());
         }
 
         int personId = obj.personId;
@@ -921,9 +921,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedDestroyPersonOnMap), obj.GetType());
         }
 
         int personId = obj.personId;
@@ -986,9 +986,9 @@ sealed public partial class DataSerializer : ProtoBuf.Meta.TypeModel
     /// </summary>
     private static void Write(ProtoSerializableClasses.InProtoNeedUpdatePositions obj, ProtoBuf.ProtoWriter writer)
     {
-        if (((object)obj).GetType() != typeof(ProtoSerializableClasses.InProtoNeedUpdatePositions))
+        if (obj.GetType() != typeof(ProtoSerializableClasses.InProtoNeedUpdatePositions))
         {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedUpdatePositions), ((object)obj).GetType());
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(ProtoSerializableClasses.InProtoNeedUpdatePositions), obj.GetType());
         }
 
         ProtoSerializableClasses.ProtoPersonPosition[] personPositionList = obj.personPositionList;

@@ -13,8 +13,8 @@ using ProtoSerializableClasses;
         private static void Write(global::ProtoSerializableClasses.ProtoLeaderboardUserInfo obj, ProtoBuf.ProtoWriter writer) {
         // Only the exact type is accepted. A derived instance throws here instead of being written
         // without its extra members, which this method has no field numbers for.
-        if (((object)obj).GetType() != typeof(global::ProtoSerializableClasses.ProtoLeaderboardUserInfo)) {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoLeaderboardUserInfo), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoLeaderboardUserInfo)) {
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoLeaderboardUserInfo), obj.GetType());
         }
             int num2 = obj.placeNumber;
         if (num2 != 0) {
@@ -194,8 +194,8 @@ using ProtoSerializableClasses;
         /// same rules as above for leaving out zeros and nulls.
         /// </summary>
         private static void Write(global::ProtoSerializableClasses.ProtoReason obj, ProtoBuf.ProtoWriter writer) {
-        if (((object)obj).GetType() != typeof(global::ProtoSerializableClasses.ProtoReason)) {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoReason), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoReason)) {
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoReason), obj.GetType());
         }
             // A currentValue of 0 is left out and reads back as the default, so 0 and "not set"
             // look the same after a round trip.
@@ -278,8 +278,8 @@ using ProtoSerializableClasses;
         private static void Write(global::ProtoSerializableClasses.ProtoPlayerProfile obj, ProtoBuf.ProtoWriter writer) {
         // Only the exact type is accepted. A subtype would lose its extra data, so it throws
         // instead.
-        if (((object)obj).GetType() != typeof(global::ProtoSerializableClasses.ProtoPlayerProfile)) {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoPlayerProfile), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoPlayerProfile)) {
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoPlayerProfile), obj.GetType());
         }
             string str = obj.userName;
         if (str == null) {
@@ -788,8 +788,8 @@ using ProtoSerializableClasses;
         /// timeMarker.
         /// </summary>
         private static void Write(global::ProtoSerializableClasses.ProtoLogInfo obj, ProtoBuf.ProtoWriter writer) {
-        if (((object)obj).GetType() != typeof(global::ProtoSerializableClasses.ProtoLogInfo)) {
-            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoLogInfo), ((object)obj).GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoLogInfo)) {
+            ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoLogInfo), obj.GetType());
         }
             string str = obj.eventName;
         if (str == null) {

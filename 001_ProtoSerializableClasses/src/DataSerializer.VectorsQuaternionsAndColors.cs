@@ -9,7 +9,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
     {
         // Only the exact type is accepted, and any subclass throws. This writer emits only the
         // field declared here, so data added by a derived type would be dropped without notice.
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoVector3Value)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector3Value), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoVector3Value)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector3Value), obj.GetType());
         global::ProtoSerializableClasses.ProtoVector3 item = obj.value;
         // A null value writes nothing at all. On read the wrapper then comes back with its value
         // left as it was: null for a new wrapper, or the caller's existing object.
@@ -78,7 +78,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
 
     private static void Write(global::ProtoSerializableClasses.ProtoVector4Value obj, global::ProtoBuf.ProtoWriter writer)
     {
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoVector4Value)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector4Value), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoVector4Value)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector4Value), obj.GetType());
         global::ProtoSerializableClasses.ProtoVector4 item = obj.value;
         if (item != null)
         {
@@ -128,7 +128,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
 
     private static void Write(global::ProtoSerializableClasses.ProtoQuaternionValue obj, global::ProtoBuf.ProtoWriter writer)
     {
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoQuaternionValue)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoQuaternionValue), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoQuaternionValue)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoQuaternionValue), obj.GetType());
         global::ProtoSerializableClasses.ProtoQuaternion item = obj.value;
         if (item != null)
         {
@@ -178,7 +178,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
 
     private static void Write(global::ProtoSerializableClasses.ProtoColorValue obj, global::ProtoBuf.ProtoWriter writer)
     {
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoColorValue)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoColorValue), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoColorValue)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoColorValue), obj.GetType());
         global::ProtoSerializableClasses.ProtoColor item = obj.value;
         if (item != null)
         {
@@ -230,7 +230,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
     {
         // An exact type match is required, as for the wrappers. A subclass throws instead of being
         // written partly.
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoVector2)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector2), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoVector2)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector2), obj.GetType());
         float x = obj.x;
         // Zero is not written, so each zero component costs nothing and reads back as the default
         // 0. Because -0F == 0F, negative zero is also skipped and comes back as +0. NaN compares
@@ -302,7 +302,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
 
     private static void Write(global::ProtoSerializableClasses.ProtoVector3 obj, global::ProtoBuf.ProtoWriter writer)
     {
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoVector3)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector3), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoVector3)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector3), obj.GetType());
         float x = obj.x;
         // Zero components are skipped. For example, (1, 0, 2) writes fields 1 and 3 for 10 bytes
         // in total, and (0, 0, 0) writes an empty body.
@@ -383,7 +383,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
 
     private static void Write(global::ProtoSerializableClasses.ProtoVector4 obj, global::ProtoBuf.ProtoWriter writer)
     {
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoVector4)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector4), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoVector4)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoVector4), obj.GetType());
         float x = obj.x;
         // Skipping zero works here as in the 3D vector. A fully non-zero value takes 20 bytes.
         if ((((float)(x)) != 0F))
@@ -479,7 +479,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
 
     private static void Write(global::ProtoSerializableClasses.ProtoQuaternion obj, global::ProtoBuf.ProtoWriter writer)
     {
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoQuaternion)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoQuaternion), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoQuaternion)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoQuaternion), obj.GetType());
         float x = obj.x;
         // Every zero component is skipped, including w. On read into a new object the missing w
         // comes back as 0, not 1.
@@ -579,7 +579,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.ProtoColor obj, global::ProtoBuf.ProtoWriter writer)
     {
         // The exact ProtoColor type is required, and a subclass throws.
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoColor)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoColor), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoColor)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoColor), obj.GetType());
         float red = obj.r;
         // Channels equal to zero are skipped. For example, opaque black (0, 0, 0, 1) writes only
         // alpha, in 5 bytes.
@@ -679,7 +679,7 @@ public sealed partial class DataSerializer : ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.ProtoTransform obj, global::ProtoBuf.ProtoWriter writer)
     {
         // The exact ProtoTransform type is required, and a subclass throws.
-        if ((object)(obj.GetType()) != (object) typeof(global::ProtoSerializableClasses.ProtoTransform)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoTransform), obj.GetType());
+        if (obj.GetType() != typeof(global::ProtoSerializableClasses.ProtoTransform)) ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoTransform), obj.GetType());
         // Each of the six parts is optional, and null ones produce no bytes. Field numbers 1 to 6
         // identify the part, so their order and numbers must not change.
         global::ProtoSerializableClasses.ProtoVector3 position = obj.position;
