@@ -90,7 +90,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoFindMultiplayerGame value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoFindMultiplayerGame))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoFindMultiplayerGame), type);
@@ -100,12 +100,12 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
 
         if ((value.userInfo != null))
         {
-            var x = (global::ProtoSerializableClasses.ProtoUserInfo)value.userInfo;
+            var x = value.userInfo;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
             // Nested messages use the length-delimited wire type. StartSubItem and EndSubItem must
             // bracket exactly one Write so that the length prefix matches the bytes written
             // between them.
-            var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
+            var token = global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
             Write(x, writer);
             global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -129,13 +129,13 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
 
                     // The existing userInfo is handed to the nested Read. A repeated field 1
                     // therefore merges into the same object and does not replace it.
-                    var x = (global::ProtoSerializableClasses.ProtoUserInfo)value.userInfo;
+                    var x = value.userInfo;
                     // The start and end tokens must pair up in order. EndSubItem checks that the
                     // nested read consumed exactly the sub-item's length.
-                    var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoReader.StartSubItem(reader);
+                    var token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     var y = Read(x, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                    var z = (global::ProtoSerializableClasses.ProtoUserInfo)y;
+                    var z = y;
                     // If the nested Read returns null, the previous userInfo stays.
                     if (z != null)
                     {
@@ -173,7 +173,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoCancelFindMultiplayerGame value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoCancelFindMultiplayerGame))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoCancelFindMultiplayerGame), type);
@@ -226,7 +226,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoFindCooperativeGame value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoFindCooperativeGame))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoFindCooperativeGame), type);
@@ -236,9 +236,9 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
 
         if ((value.userInfo != null))
         {
-            var x = (global::ProtoSerializableClasses.ProtoUserInfo)value.userInfo;
+            var x = value.userInfo;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
-            var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
+            var token = global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
             Write(x, writer);
             global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -260,11 +260,11 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (global::ProtoSerializableClasses.ProtoUserInfo)value.userInfo;
-                    var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoReader.StartSubItem(reader);
+                    var x = value.userInfo;
+                    var token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     var y = Read(x, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                    var z = (global::ProtoSerializableClasses.ProtoUserInfo)y;
+                    var z = y;
                     if (z != null)
                     {
                         value.userInfo = z;
@@ -298,7 +298,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoCancelFindCooperativeGame value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoCancelFindCooperativeGame))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoCancelFindCooperativeGame), type);
@@ -342,7 +342,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoChatMessage value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoChatMessage))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoChatMessage), type);
@@ -384,7 +384,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (string)reader.ReadString();
+                    var x = reader.ReadString();
                     if (x != null)
                     {
                         value.userName = x;
@@ -401,7 +401,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (string)reader.ReadString();
+                    var x = reader.ReadString();
                     if (x != null)
                     {
                         value.message = x;
@@ -435,7 +435,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoMainHeroSpawned value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoMainHeroSpawned))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoMainHeroSpawned), type);
@@ -484,21 +484,21 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
 
         if ((value.spawnPosition != null))
         {
-            var x = (global::ProtoSerializableClasses.ProtoPersonPosition)value.spawnPosition;
+            var x = value.spawnPosition;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(7, global::ProtoBuf.WireType.String, writer);
-            var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
+            var token = global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
             Write(x, writer);
             global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
 
         if ((value.abilitiesData != null))
         {
-            var x = (string[])value.abilitiesData;
+            var x = value.abilitiesData;
             // Each element is written as its own field-8 entry. A null or empty array writes
             // nothing, so the reader cannot tell an empty array from an absent one.
             for (int i = 0; i < x.Length; ++i)
             {
-                var y = (string)x[i];
+                var y = x[i];
                 // Null elements are dropped. ["a", null, "b"] is written as two entries and reads
                 // back as ["a", "b"].
                 if (y != null)
@@ -536,7 +536,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
 
                     // Ints are taken as read, zero included. A duplicate field 1 overwrites the
                     // earlier value.
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.uniquePersonId = x;
                     continue;
                 }
@@ -549,7 +549,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.heroType = x;
                     continue;
                 }
@@ -562,7 +562,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.health = x;
                     continue;
                 }
@@ -575,7 +575,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.mana = x;
                     continue;
                 }
@@ -588,7 +588,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.experience = x;
                     continue;
                 }
@@ -601,7 +601,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.level = x;
                     continue;
                 }
@@ -616,11 +616,11 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
 
                     // The existing spawnPosition is merged into, the same way userInfo is in the
                     // matchmaking messages.
-                    var x = (global::ProtoSerializableClasses.ProtoPersonPosition)value.spawnPosition;
-                    var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoReader.StartSubItem(reader);
+                    var x = value.spawnPosition;
+                    var token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     var y = Read(x, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                    var z = (global::ProtoSerializableClasses.ProtoPersonPosition)y;
+                    var z = y;
                     if (z != null)
                     {
                         value.spawnPosition = z;
@@ -639,7 +639,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
 
                     // Field 8 is repeated, so any existing abilitiesData on the target is kept and
                     // the newly read strings are appended to it, not put in its place.
-                    var x = (string[])value.abilitiesData;
+                    var x = value.abilitiesData;
                     string[] y;
                     var z = new global::System.Collections.Generic.List<string>();
                     // All consecutive field-8 entries are read in one pass. If other fields come
@@ -693,7 +693,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (float)reader.ReadSingle();
+                    var x = reader.ReadSingle();
                     value.visualRange = x;
                     continue;
                 }
@@ -723,7 +723,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoMainHeroIsDead value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoMainHeroIsDead))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoMainHeroIsDead), type);
@@ -756,7 +756,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.personId = x;
                     continue;
                 }
@@ -786,7 +786,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoEnemyIsDead value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoEnemyIsDead))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoEnemyIsDead), type);
@@ -817,7 +817,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.personId = x;
                     continue;
                 }
@@ -847,7 +847,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoAttackTargetChanged value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoAttackTargetChanged))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoAttackTargetChanged), type);
@@ -886,7 +886,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.personId = x;
                     continue;
                 }
@@ -899,7 +899,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.targetId = x;
                     continue;
                 }
@@ -929,7 +929,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoAimOfPersecutionChanged value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoAimOfPersecutionChanged))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoAimOfPersecutionChanged), type);
@@ -966,7 +966,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.personId = x;
                     continue;
                 }
@@ -979,7 +979,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (int)reader.ReadInt32();
+                    var x = reader.ReadInt32();
                     value.targetId = x;
                     continue;
                 }
@@ -1009,7 +1009,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoMoveDestination value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoMoveDestination))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoMoveDestination), type);
@@ -1020,9 +1020,9 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
         // A null destination produces an empty message, since destination is the only field.
         if ((value.destination != null))
         {
-            var x = (global::ProtoSerializableClasses.ProtoPersonPosition)value.destination;
+            var x = value.destination;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
-            var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
+            var token = global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
             Write(x, writer);
             global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
@@ -1044,11 +1044,11 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
                         value = default;
                     }
 
-                    var x = (global::ProtoSerializableClasses.ProtoPersonPosition)value.destination;
-                    var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoReader.StartSubItem(reader);
+                    var x = value.destination;
+                    var token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                     var y = Read(x, reader);
                     global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
-                    var z = (global::ProtoSerializableClasses.ProtoPersonPosition)y;
+                    var z = y;
                     if (z != null)
                     {
                         value.destination = z;
@@ -1086,7 +1086,7 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
     private static void Write(global::ProtoSerializableClasses.OutProtoAttackHitResult value, global::ProtoBuf.ProtoWriter writer)
     {
         {
-            var type = (global::System.Type)value.GetType();
+            var type = value.GetType();
             if (type != typeof(global::ProtoSerializableClasses.OutProtoAttackHitResult))
             {
                 global::ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.OutProtoAttackHitResult), type);
@@ -1110,9 +1110,9 @@ public sealed partial class DataSerializer : global::ProtoBuf.Meta.TypeModel
         // nothing.
         if ((value.color != null))
         {
-            var x = (global::ProtoSerializableClasses.ProtoColor)value.color;
+            var x = value.color;
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(3, global::ProtoBuf.WireType.String, writer);
-            var token = (global::ProtoBuf.SubItemToken)global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
+            var token = global::ProtoBuf.ProtoWriter.StartSubItem(x, writer);
             Write(x, writer);
             global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
         }
