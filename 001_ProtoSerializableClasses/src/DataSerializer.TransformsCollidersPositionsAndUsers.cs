@@ -80,11 +80,11 @@ public sealed partial class DataSerializer : TypeModel
         if (value.GetType() != typeof(global::ProtoSerializableClasses.ProtoBoxCollider)) ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoBoxCollider), value.GetType());
         // False is the protobuf default and is omitted from the stream; the reader then keeps
         // whatever isTrigger the target already had, so a reused instance set to true stays true.
-        bool bln = value.isTrigger;
-        if (bln)
+        bool isTrigger = value.isTrigger;
+        if (isTrigger)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteBoolean(bln, dest);
+            global::ProtoBuf.ProtoWriter.WriteBoolean(isTrigger, dest);
         }
         global::ProtoSerializableClasses.ProtoVector3 tmp = value.center;
         // A null center is omitted entirely, and on read an absent field leaves the target's
@@ -113,7 +113,7 @@ public sealed partial class DataSerializer : TypeModel
         while ((num = source.ReadFieldHeader()) > 0)
         {
             global::ProtoBuf.SubItemToken token;
-            bool bln;
+            bool isTrigger;
             global::ProtoSerializableClasses.ProtoVector3 vec;
             switch (num)
             {
@@ -123,7 +123,7 @@ public sealed partial class DataSerializer : TypeModel
                         // throws, so callers must pass an existing instance. The assignment after
                         // the throw exists only to satisfy flow analysis; it cannot run.
                         if (value == null) { ThrowCannotCreateInstance(typeof(global::ProtoSerializableClasses.ProtoBoxCollider)); value = null; }
-                        bln = source.ReadBoolean(); value.isTrigger = bln;
+                        isTrigger = source.ReadBoolean(); value.isTrigger = isTrigger;
                         continue;
                     }
                 case 2:
@@ -154,11 +154,11 @@ public sealed partial class DataSerializer : TypeModel
     private static void Write(global::ProtoSerializableClasses.ProtoSphereCollider value, global::ProtoBuf.ProtoWriter dest)
     {
         if (value.GetType() != typeof(global::ProtoSerializableClasses.ProtoSphereCollider)) ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoSphereCollider), value.GetType());
-        bool bln = value.isTrigger;
-        if (bln)
+        bool isTrigger = value.isTrigger;
+        if (isTrigger)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteBoolean(bln, dest);
+            global::ProtoBuf.ProtoWriter.WriteBoolean(isTrigger, dest);
         }
         global::ProtoSerializableClasses.ProtoVector3 tmp = value.center;
         if (tmp != null)
@@ -192,7 +192,7 @@ public sealed partial class DataSerializer : TypeModel
                         // As with the box collider, a sphere collider is never created on read;
                         // the caller must supply the instance or the first field throws.
                         if (value == null) { ThrowCannotCreateInstance(typeof(global::ProtoSerializableClasses.ProtoSphereCollider)); value = null; }
-                        bool bln = source.ReadBoolean(); value.isTrigger = bln;
+                        bool isTrigger = source.ReadBoolean(); value.isTrigger = isTrigger;
                         continue;
                     }
                 case 2:
@@ -223,11 +223,11 @@ public sealed partial class DataSerializer : TypeModel
     private static void Write(global::ProtoSerializableClasses.ProtoCapsuleCollider value, global::ProtoBuf.ProtoWriter dest)
     {
         if (value.GetType() != typeof(global::ProtoSerializableClasses.ProtoCapsuleCollider)) ThrowUnexpectedSubtype(typeof(global::ProtoSerializableClasses.ProtoCapsuleCollider), value.GetType());
-        bool bln = value.isTrigger;
-        if (bln)
+        bool isTrigger = value.isTrigger;
+        if (isTrigger)
         {
             global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
-            global::ProtoBuf.ProtoWriter.WriteBoolean(bln, dest);
+            global::ProtoBuf.ProtoWriter.WriteBoolean(isTrigger, dest);
         }
         global::ProtoSerializableClasses.ProtoVector3 tmp = value.center;
         if (tmp != null)
@@ -266,7 +266,7 @@ public sealed partial class DataSerializer : TypeModel
         while ((num = source.ReadFieldHeader()) > 0)
         {
             global::ProtoBuf.SubItemToken token;
-            bool bln;
+            bool isTrigger;
             global::ProtoSerializableClasses.ProtoVector3 vec;
             switch (num)
             {
@@ -275,7 +275,7 @@ public sealed partial class DataSerializer : TypeModel
                         // Capsule colliders follow the same rule as the other colliders: a null
                         // target throws instead of allocating, so the caller owns creation.
                         if (value == null) { ThrowCannotCreateInstance(typeof(global::ProtoSerializableClasses.ProtoCapsuleCollider)); value = null; }
-                        bln = source.ReadBoolean(); value.isTrigger = bln;
+                        isTrigger = source.ReadBoolean(); value.isTrigger = isTrigger;
                         continue;
                     }
                 case 2:
@@ -428,7 +428,7 @@ public sealed partial class DataSerializer : TypeModel
                 case 1:
                     {
                         if (value == null) { value = new global::ProtoSerializableClasses.ProtoPersonPosition(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
-                        int i32 = source.ReadInt32(); value.personId = i32;
+                        int personId = source.ReadInt32(); value.personId = personId;
                         continue;
                     }
                 case 2:
@@ -442,13 +442,13 @@ public sealed partial class DataSerializer : TypeModel
                 case 3:
                     {
                         if (value == null) { value = new global::ProtoSerializableClasses.ProtoPersonPosition(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
-                        float r32 = source.ReadSingle(); value.moveSpeed = r32;
+                        float moveSpeed = source.ReadSingle(); value.moveSpeed = moveSpeed;
                         continue;
                     }
                 case 4:
                     {
                         if (value == null) { value = new global::ProtoSerializableClasses.ProtoPersonPosition(); global::ProtoBuf.ProtoReader.NoteObject(value, source); }
-                        float r33 = source.ReadSingle(); value.currentMoveSpeed = r33;
+                        float currentMoveSpeed = source.ReadSingle(); value.currentMoveSpeed = currentMoveSpeed;
                         continue;
                     }
                 default:
