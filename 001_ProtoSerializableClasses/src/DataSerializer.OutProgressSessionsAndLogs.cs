@@ -347,7 +347,7 @@ public sealed partial class DataSerializer : TypeModel {
 
 				ProtoSerializableClasses.ProtoLogInfo[] value;
 
-				System.Collections.Generic.List<ProtoSerializableClasses.ProtoLogInfo> logDumpnewItemToDecode = new System.Collections.Generic.List<ProtoSerializableClasses.ProtoLogInfo>();
+				System.Collections.Generic.List<ProtoSerializableClasses.ProtoLogInfo> newLogDumpItems = new System.Collections.Generic.List<ProtoSerializableClasses.ProtoLogInfo>();
 
 				// Entries are collected while the following headers keep the same field number.
 				// The first other field ends the batch and goes back to the outer loop.
@@ -358,7 +358,7 @@ public sealed partial class DataSerializer : TypeModel {
 
 					global::ProtoSerializableClasses.ProtoLogInfo decodedItem;
 
-					decodedItems = logDumpnewItemToDecode;
+					decodedItems = newLogDumpItems;
 
 					ProtoBuf.SubItemToken itemToken = ProtoReader.StartSubItem(source);
 
@@ -389,7 +389,7 @@ public sealed partial class DataSerializer : TypeModel {
 				// The new array holds the old entries first, then the new ones. For example, 2
 				// existing and 3 decoded give an array of 5, with the decoded ones at indexes 2 to
 				// 4. Field 2 split into separate runs by other fields is appended in the same way.
-				value = new ProtoSerializableClasses.ProtoLogInfo[existingCount + logDumpnewItemToDecode.Count];
+				value = new ProtoSerializableClasses.ProtoLogInfo[existingCount + newLogDumpItems.Count];
 
 				if (existingCount != 0) {
 
@@ -399,7 +399,7 @@ public sealed partial class DataSerializer : TypeModel {
 
 				}
 
-				logDumpnewItemToDecode.CopyTo(value, existingCount);
+				newLogDumpItems.CopyTo(value, existingCount);
 
 				if (value != null) {
 
@@ -672,7 +672,7 @@ public sealed partial class DataSerializer : TypeModel {
 
 				ProtoSerializableClasses.ProtoLogInfo[] value;
 
-				System.Collections.Generic.List<ProtoSerializableClasses.ProtoLogInfo> logDumpnewItemToDecode = new System.Collections.Generic.List<ProtoSerializableClasses.ProtoLogInfo>();
+				System.Collections.Generic.List<ProtoSerializableClasses.ProtoLogInfo> newLogDumpItems = new System.Collections.Generic.List<ProtoSerializableClasses.ProtoLogInfo>();
 
 				Int32 repeatedFieldNumber = source.FieldNumber;
 
@@ -681,7 +681,7 @@ public sealed partial class DataSerializer : TypeModel {
 
 					global::ProtoSerializableClasses.ProtoLogInfo decodedItem;
 
-					decodedItems = logDumpnewItemToDecode;
+					decodedItems = newLogDumpItems;
 
 					ProtoBuf.SubItemToken itemToken = ProtoReader.StartSubItem(source);
 
@@ -708,7 +708,7 @@ public sealed partial class DataSerializer : TypeModel {
 				}
 
 				// For example, a null existing array and 4 decoded entries give an array of 4.
-				value = new ProtoSerializableClasses.ProtoLogInfo[existingCount + logDumpnewItemToDecode.Count];
+				value = new ProtoSerializableClasses.ProtoLogInfo[existingCount + newLogDumpItems.Count];
 
 				if (existingCount != 0) {
 
@@ -716,7 +716,7 @@ public sealed partial class DataSerializer : TypeModel {
 
 				}
 
-				logDumpnewItemToDecode.CopyTo(value, existingCount);
+				newLogDumpItems.CopyTo(value, existingCount);
 
 				if (value != null) {
 
