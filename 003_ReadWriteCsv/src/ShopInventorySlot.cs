@@ -53,10 +53,10 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
     {
         this.slot = slot;
         this.sellSelector = sellSelector;
-        UIEventListener uIEventListener = UIEventListener.Get(base.gameObject);
-        uIEventListener.onPress = new UIEventListener.BoolDelegate(this.ShowDescriptionTrigger);
-        uIEventListener.onDragStart = new UIEventListener.VoidDelegate(this.StartDrag);
-        uIEventListener.onDragEnd = new UIEventListener.VoidDelegate(this.EndDrag);
+        UIEventListener listener = UIEventListener.Get(base.gameObject);
+        listener.onPress = new UIEventListener.BoolDelegate(this.ShowDescriptionTrigger);
+        listener.onDragStart = new UIEventListener.VoidDelegate(this.StartDrag);
+        listener.onDragEnd = new UIEventListener.VoidDelegate(this.EndDrag);
         this.UpdateSlot(false);
         // The backlight starts at the slot colour and tweens toward the same colour at 0.28 alpha.
         ColorTweening colorTweening = (ColorTweening)this.backlight[TweeningParameter.Type.Color | TweeningParameter.Type.Alpha][0];
@@ -77,8 +77,8 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
     {
         if (this.slot != null)
         {
-            int num = 0;
-            while (num < count)
+            int added = 0;
+            while (added < count)
             {
                 ThingBase thing = SingletonMonoBehaviour<ThingsManager>.Instance.GetThing(thingId, null);
                 if (!SingletonMonoBehaviour<ThingsManager>.Instance.Inventory.TryAdd(thing, null, this.slot))
@@ -86,9 +86,9 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
                     thing.Destroy();
                     break;
                 }
-                num++;
+                added++;
             }
-            count -= num;
+            count -= added;
         }
         return count;
     }
@@ -101,12 +101,12 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
     {
         if (this.slot != null)
         {
-            int num = 0;
-            while (num < count && SingletonMonoBehaviour<ThingsManager>.Instance.Inventory.TryRemove(thingId, this.slot))
+            int removed = 0;
+            while (removed < count && SingletonMonoBehaviour<ThingsManager>.Instance.Inventory.TryRemove(thingId, this.slot))
             {
-                num++;
+                removed++;
             }
-            count -= num;
+            count -= removed;
         }
         return count;
     }
@@ -270,10 +270,10 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
         UIWidget[] array = this.content;
         for (int i = 0; i < array.Length; i++)
         {
-            UIWidget uIWidget = array[i];
+            UIWidget widget = array[i];
             // Each Select raises depth by 15. Deselect subtracts 15 times depthLevel, so any
             // number of selects unwinds completely.
-            uIWidget.depth += 15;
+            widget.depth += 15;
         }
         this.depthLevel++;
     }
@@ -284,8 +284,8 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
         UIWidget[] array = this.content;
         for (int i = 0; i < array.Length; i++)
         {
-            UIWidget uIWidget = array[i];
-            uIWidget.depth -= 15 * this.depthLevel;
+            UIWidget widget = array[i];
+            widget.depth -= 15 * this.depthLevel;
         }
         this.depthLevel = 0;
     }
@@ -336,7 +336,7 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
         this.description.Hide();
         DragAndDropControl.EndDrag(this, true);
         // Stays true unless a sale happens; when true, the sell selector is closed at the end.
-        bool flag = true;
+        bool closeSellSelector = true;
         // Finds the drop target by a cast against the UI layer, up to 1000 units deep.
         DragAndDropPlace bottomObject = DragAndDropControl.GetBottomObject(LayerMask.GetMask(new string[]
         {
@@ -344,72 +344,72 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
         }), 1000f);
         if (bottomObject != null)
         {
-            ShopBagSlot component = bottomObject.Owner.GetComponent<ShopBagSlot>();
-            if (component != null && this.IsExist)
+            ShopBagSlot bagSlot = bottomObject.Owner.GetComponent<ShopBagSlot>();
+            if (bagSlot != null && this.IsExist)
             {
                 // An empty or same-thing target stacks. When the target can take more than one and
                 // this slot holds more than one, the description opens to choose an amount instead
                 // of moving. Otherwise exactly one unit moves, added before it is removed, so
                 // nothing is lost if the add fails.
-                if (component.IsEmpty || this.slot.ThingId.Equals(component.ThingId))
+                if (bagSlot.IsEmpty || this.slot.ThingId.Equals(bagSlot.ThingId))
                 {
-                    if (component.HaveFreeSpace)
+                    if (bagSlot.HaveFreeSpace)
                     {
-                        if (component.FreeSpaceCount > 1 && this.slot.Count > 1)
+                        if (bagSlot.FreeSpaceCount > 1 && this.slot.Count > 1)
                         {
-                            this.description.UpdateForDrag(this, component);
-                            this.description.MoveTo(component.DescriptionPosition, component.DescriptionPivot, true);
+                            this.description.UpdateForDrag(this, bagSlot);
+                            this.description.MoveTo(bagSlot.DescriptionPosition, bagSlot.DescriptionPivot, true);
                             this.description.Show();
                         }
-                        else if (component.TryAdd(this.slot.ThingId, 1) == 0)
+                        else if (bagSlot.TryAdd(this.slot.ThingId, 1) == 0)
                         {
                             AudioManager.PlayInventorySound(this.slot.ThingType);
-                            component.UpdateSlot(false);
+                            bagSlot.UpdateSlot(false);
                             this.TryRemove(this.slot.ThingId, 1);
                             this.UpdateSlot(false);
                         }
                     }
                 }
-                else if (component.ThingAvailableByLevel && component.ThingValidByHeroClass && this.SupportType(component.ThingType) && ThingsManager.SwapSlotContent(this, component))
+                else if (bagSlot.ThingAvailableByLevel && bagSlot.ThingValidByHeroClass && this.SupportType(bagSlot.ThingType) && ThingsManager.SwapSlotContent(this, bagSlot))
                 {
                     AudioManager.PlayInventorySound(this.slot.ThingType);
-                    component.UpdateSlot(false);
+                    bagSlot.UpdateSlot(false);
                     this.UpdateSlot(false);
                 }
             }
             // The drop target's owner is checked for each handler type independently.
-            ShopInventorySlot component2 = bottomObject.Owner.GetComponent<ShopInventorySlot>();
+            ShopInventorySlot inventorySlot = bottomObject.Owner.GetComponent<ShopInventorySlot>();
             // Dropping onto itself does nothing, and the target must accept this thing's type.
-            if (component2 != null && component2 != this && this.IsExist && component2.SupportType(this.slot.ThingType))
+            if (inventorySlot != null && inventorySlot != this && this.IsExist && inventorySlot.SupportType(this.slot.ThingType))
             {
-                if (component2.IsEmpty || this.slot.ThingId.Equals(component2.ThingId))
+                if (inventorySlot.IsEmpty || this.slot.ThingId.Equals(inventorySlot.ThingId))
                 {
-                    if (component2.HaveFreeSpace)
+                    if (inventorySlot.HaveFreeSpace)
                     {
-                        if (component2.FreeSpaceCount > 1 && this.slot.Count > 1)
+                        if (inventorySlot.FreeSpaceCount > 1 && this.slot.Count > 1)
                         {
-                            this.description.UpdateForDrag(this, component2);
-                            this.description.MoveTo(component2.DescriptionPosition, component2.DescriptionPivot, true);
+                            this.description.UpdateForDrag(this, inventorySlot);
+                            this.description.MoveTo(inventorySlot.DescriptionPosition, inventorySlot.DescriptionPivot, true);
                             this.description.Show();
                         }
-                        else if (component2.TryAdd(this.slot.ThingId, 1) == 0)
+                        else if (inventorySlot.TryAdd(this.slot.ThingId, 1) == 0)
                         {
                             AudioManager.PlayInventorySound(this.slot.ThingType);
-                            component2.UpdateSlot(false);
+                            inventorySlot.UpdateSlot(false);
                             this.TryRemove(this.slot.ThingId, 1);
                             this.UpdateSlot(false);
                         }
                     }
                 }
-                else if (this.SupportType(component2.ThingType) && ThingsManager.SwapSlotContent(this, component2) == true)
+                else if (this.SupportType(inventorySlot.ThingType) && ThingsManager.SwapSlotContent(this, inventorySlot) == true)
                 {
                     AudioManager.PlayInventorySound(this.slot.ThingType);
-                    component2.UpdateSlot(false);
+                    inventorySlot.UpdateSlot(false);
                     this.UpdateSlot(false);
                 }
             }
-            ShopSellBar component3 = bottomObject.Owner.GetComponent<ShopSellBar>();
-            if (component3 != null && this.IsExist)
+            ShopSellBar sellBar = bottomObject.Owner.GetComponent<ShopSellBar>();
+            if (sellBar != null && this.IsExist)
             {
                 // A gold sale is tried first, and runes only if that fails. The price is shown
                 // before TryRemove because reading it needs ThingId, which is taken from the slot
@@ -417,26 +417,26 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
                 if (SingletonMonoBehaviour<StorePricesManager>.Instance.GetThingPriceByThingId(this.slot.ThingId).TrySell(PriceTypeEnum.Gold))
                 {
                     CountersManager.UpdateCounters(CouterValueType.Gold);
-                    component3.ShowSellAmount((int)SingletonMonoBehaviour<StorePricesManager>.Instance.GetThingPriceByThingId(this.slot.ThingId).GetSellPrice(PriceTypeEnum.Gold).Amount.Value, PriceTypeEnum.Gold);
+                    sellBar.ShowSellAmount((int)SingletonMonoBehaviour<StorePricesManager>.Instance.GetThingPriceByThingId(this.slot.ThingId).GetSellPrice(PriceTypeEnum.Gold).Amount.Value, PriceTypeEnum.Gold);
                     AudioManager.PlayInventorySound(this.slot.ThingType);
                     this.TryRemove(this.slot.ThingId, 1);
                     this.UpdateSlot(false);
-                    flag = false;
+                    closeSellSelector = false;
                 }
                 else if (SingletonMonoBehaviour<StorePricesManager>.Instance.GetThingPriceByThingId(this.slot.ThingId).TrySell(PriceTypeEnum.Rune))
                 {
                     CountersManager.UpdateCounters(CouterValueType.Rune);
-                    component3.ShowSellAmount((int)SingletonMonoBehaviour<StorePricesManager>.Instance.GetThingPriceByThingId(this.slot.ThingId).GetSellPrice(PriceTypeEnum.Rune).Amount.Value, PriceTypeEnum.Rune);
+                    sellBar.ShowSellAmount((int)SingletonMonoBehaviour<StorePricesManager>.Instance.GetThingPriceByThingId(this.slot.ThingId).GetSellPrice(PriceTypeEnum.Rune).Amount.Value, PriceTypeEnum.Rune);
                     AudioManager.PlayInventorySound(this.slot.ThingType);
                     this.TryRemove(this.slot.ThingId, 1);
                     this.UpdateSlot(false);
-                    flag = false;
+                    closeSellSelector = false;
                 }
             }
         }
         // The drag is released after every drop, whether or not anything happened.
         DragAndDropControl.Relese();
-        if (flag && this.sellSelector != null)
+        if (closeSellSelector && this.sellSelector != null)
         {
             this.sellSelector(false);
         }
