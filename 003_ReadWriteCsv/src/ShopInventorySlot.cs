@@ -273,7 +273,7 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
             UIWidget widget = array[i];
             // Each Select raises depth by 15. Deselect subtracts 15 times depthLevel, so any
             // number of selects unwinds completely.
-            widget.depth += 15;
+            widget.depth += DEPTH_STEP;
         }
         this.depthLevel++;
     }
@@ -285,7 +285,7 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
         for (int i = 0; i < array.Length; i++)
         {
             UIWidget widget = array[i];
-            widget.depth -= 15 * this.depthLevel;
+            widget.depth -= DEPTH_STEP * this.depthLevel;
         }
         this.depthLevel = 0;
     }
