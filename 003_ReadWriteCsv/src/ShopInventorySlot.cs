@@ -267,10 +267,8 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
     private void Select()
     {
         this.selector.PlayForward();
-        UIWidget[] array = this.content;
-        for (int i = 0; i < array.Length; i++)
+        foreach (UIWidget widget in this.content)
         {
-            UIWidget widget = array[i];
             // Each Select raises depth by 15. Deselect subtracts 15 times depthLevel, so any
             // number of selects unwinds completely.
             widget.depth += DEPTH_STEP;
@@ -281,10 +279,8 @@ public class ShopInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, IThing
     private void Deselect()
     {
         this.selector.PlayReverse();
-        UIWidget[] array = this.content;
-        for (int i = 0; i < array.Length; i++)
+        foreach (UIWidget widget in this.content)
         {
-            UIWidget widget = array[i];
             widget.depth -= DEPTH_STEP * this.depthLevel;
         }
         this.depthLevel = 0;
