@@ -22,20 +22,20 @@ public class ShopConsumableTab : ShopTab
 
     public override void Init(Action<string> selector)
     {
-        foreach (string text in this.storeGroups)
+        foreach (string storeGroup in this.storeGroups)
         {
-            // `num` restarts for every group and counts only the items actually created, so names
+            // `counter` restarts for every group and counts only the items actually created, so names
             // run "0-<group>-<sub>-item", "1-…" within each group.
-            List<string> list = new List<string>(SingletonMonoBehaviour<StorePricesManager>.Instance.GetAllSubgroupsFromGroup(text));
-            int num = 0;
-            using (List<string>.Enumerator enumerator2 = list.GetEnumerator())
+            List<string> subgroups = new List<string>(SingletonMonoBehaviour<StorePricesManager>.Instance.GetAllSubgroupsFromGroup(storeGroup));
+            int counter = 0;
+            using (List<string>.Enumerator enumerator2 = subgroups.GetEnumerator())
             {
                     while (enumerator2.MoveNext())
                 {
                     string subGroupId = enumerator2.Current;
-                    List<StorePrice> list2 = new List<StorePrice>(SingletonMonoBehaviour<StorePricesManager>.Instance.GetPricesByGroupAndSubgroup(text, subGroupId));
-                    List<StoreThingPrice> list3 = new List<StoreThingPrice>();
-                    using (List<StorePrice>.Enumerator enumerator3 = list2.GetEnumerator())
+                    List<StorePrice> prices = new List<StorePrice>(SingletonMonoBehaviour<StorePricesManager>.Instance.GetPricesByGroupAndSubgroup(storeGroup, subGroupId));
+                    List<StoreThingPrice> thingPrices = new List<StoreThingPrice>();
+                    using (List<StorePrice>.Enumerator enumerator3 = prices.GetEnumerator())
                     {
                         while (enumerator3.MoveNext())
                         {
@@ -45,25 +45,25 @@ public class ShopConsumableTab : ShopTab
                             StoreThingPrice storeThingPrice = (StoreThingPrice)enumerator3.Current;
                             if (SingletonMonoBehaviour<ThingsManager>.Instance.IsThingAvailableForUse(storeThingPrice.ThingId) == true)
                             {
-                                list3.Add(storeThingPrice);
+                                thingPrices.Add(storeThingPrice);
                             }
                         }
                     }
-                    // A subgroup with no usable things gets no item and does not advance `num`.
-                    if (list3.Count > 0)
+                    // A subgroup with no usable things gets no item and does not advance `counter`.
+                    if (thingPrices.Count > 0)
                     {
-                        ShopScrollThingPriceItem shopScrollThingPriceItem = this.CreateItem(string.Concat(new object[]
+                        ShopScrollThingPriceItem item = this.CreateItem(string.Concat(new object[]
                         {
-                            num++,
+                            counter++,
                             "-",
-                            text,
+                            storeGroup,
                             "-",
                             subGroupId,
                             "-item"
                         }));
-                        shopScrollThingPriceItem.Init(list3.ToArray(), selector);
-                        shopScrollThingPriceItem.OnSelected += this.Selector;
-                        shopScrollThingPriceItem.HideSeparator(false);
+                        item.Init(thingPrices.ToArray(), selector);
+                        item.OnSelected += this.Selector;
+                        item.HideSeparator(false);
                     }
                 }
             }
@@ -118,14 +118,14 @@ public class ShopConsumableTab : ShopTab
     public void ScrollTo(UIWidget content)
     {
         Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(this.scrollList.CachedTransform, content.cachedTransform, true, true);
-        Vector3 vector = this.scrollList.panel.CalculateConstrainOffset(bounds.min, bounds.max);
+        Vector3 constraint = this.scrollList.panel.CalculateConstrainOffset(bounds.min, bounds.max);
         // Only vertical scrolling is applied; any horizontal constrain offset is dropped.
-        vector.x = 0f;
+        constraint.x = 0f;
         // Offsets shorter than about 0.32 units (squared length 0.1) are ignored, so
         // already-visible content does not start a spring.
-        if (vector.sqrMagnitude > 0.1f)
+        if (constraint.sqrMagnitude > 0.1f)
         {
-            Vector3 localPosition = this.scrollList.CachedTransform.localPosition + vector;
+            Vector3 localPosition = this.scrollList.CachedTransform.localPosition + constraint;
             // The target is rounded to whole units so the panel settles on integer positions.
             localPosition.x = Mathf.Round(localPosition.x);
             localPosition.y = Mathf.Round(localPosition.y);
@@ -135,15 +135,15 @@ public class ShopConsumableTab : ShopTab
 
     private ShopScrollThingPriceItem CreateItem(string itemName)
     {
-        ShopScrollThingPriceItem component = ((GameObject)UnityEngine.Object.Instantiate(this.itemTemplate.gameObject, this.itemTemplate.Position, this.itemTemplate.Rotation)).GetComponent<ShopScrollThingPriceItem>();
-        component.gameObject.SetActive(true);
-        component.name = itemName;
-        this.contentWrapper.Add(component);
+        ShopScrollThingPriceItem item = ((GameObject)UnityEngine.Object.Instantiate(this.itemTemplate.gameObject, this.itemTemplate.Position, this.itemTemplate.Rotation)).GetComponent<ShopScrollThingPriceItem>();
+        item.gameObject.SetActive(true);
+        item.name = itemName;
+        this.contentWrapper.Add(item);
         // Scale and rotation are copied from the template after the wrapper takes the item.
-        component.LocalScale = this.itemTemplate.LocalScale;
-        component.LocalRotation = this.itemTemplate.LocalRotation;
-        this.items.Add(component);
-        return component;
+        item.LocalScale = this.itemTemplate.LocalScale;
+        item.LocalRotation = this.itemTemplate.LocalRotation;
+        this.items.Add(item);
+        return item;
     }
 
     public override void Show()
