@@ -130,19 +130,19 @@ public class LeaderboardFriendsTab : LeaderboardTab
 	/// </summary>
 	public void ScrollTo(UIWidget content)
 	{	
-		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(scrollList.CachedTransform, content.cachedTransform, true, true);
-		Vector3 constraint = scrollList.panel.CalculateConstrainOffset((Vector2) b.min, (Vector2) b.max);
+		Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(scrollList.CachedTransform, content.cachedTransform, true, true);
+		Vector3 constraint = scrollList.panel.CalculateConstrainOffset((Vector2) bounds.min, (Vector2) bounds.max);
 		constraint.x = 0f;
 		// A squared offset of 0.1 or less is ignored, so an item already in view causes no
 		// movement.
 		if(constraint.sqrMagnitude > 0.1f)
 		{
-			Vector3 vector4 = scrollList.CachedTransform.localPosition + constraint;
+			Vector3 localPosition = scrollList.CachedTransform.localPosition + constraint;
 			// Rounded to whole units to keep the widgets on pixel boundaries.
-			vector4.x = Mathf.Round(vector4.x);
-			vector4.y = Mathf.Round(vector4.y);
+			localPosition.x = Mathf.Round(localPosition.x);
+			localPosition.y = Mathf.Round(localPosition.y);
 			
-			SpringPanel.Begin(scrollList.gameObject, vector4, 13f).strength = 8f;		
+			SpringPanel.Begin(scrollList.gameObject, localPosition, 13f).strength = 8f;		
 		}
 	}
 	
