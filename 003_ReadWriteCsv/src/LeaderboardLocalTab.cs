@@ -131,7 +131,7 @@ public class LeaderboardLocalTab : LeaderboardTab
 	public void ScrollTo(UIWidget content)
 	{	
 		Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(scrollList.CachedTransform, content.cachedTransform, true, true);
-		Vector3 constraint = scrollList.panel.CalculateConstrainOffset((Vector2) bounds.min, (Vector2) bounds.max);
+		Vector3 constraint = scrollList.panel.CalculateConstrainOffset(bounds.min, bounds.max);
 		constraint.x = 0f;
 		// A squared offset of 0.1 or less is ignored, so an item already in view causes no
 		// movement.

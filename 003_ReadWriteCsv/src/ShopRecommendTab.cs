@@ -104,7 +104,7 @@ public class ShopRecommendTab : ShopTab {
 	/// </summary>
 	public void ScrollTo (UIWidget content) {
         Bounds containerBounds = NGUIMath.CalculateRelativeWidgetBounds(scrollList.CachedTransform, content.cachedTransform, true, true);
-        Vector3 constraintOffset = scrollList.panel.CalculateConstrainOffset((Vector2)containerBounds.min, (Vector2)containerBounds.max);
+        Vector3 constraintOffset = scrollList.panel.CalculateConstrainOffset(containerBounds.min, containerBounds.max);
 		constraintOffset.x = 0f;
         if (constraintOffset.sqrMagnitude > 0.1f){
 			var dest = (scrollList.CachedTransform.localPosition) + constraintOffset;
