@@ -64,7 +64,7 @@ public class CustomLevelProgressBar : CachedMonoBehaviour
 			this.completeWaveIndifierSprt.gameObject.SetActive(true);
 			
 			// Indicator width is the completed fraction of 268: 2 of 4 parts gives 134.
-			this.completeWaveIndifierSprt.width = (int)(fullParts * this.progressPerPart * (float)268);
+			this.completeWaveIndifierSprt.width = (int)(fullParts * this.progressPerPart * 268f);
 		}
 	} // UpdateValue()
 } // CustomLevelProgressBar class

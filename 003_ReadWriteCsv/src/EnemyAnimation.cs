@@ -65,7 +65,7 @@ public class EnemyAnimation : GamePersonAnimation {
 			// Moves the blend parameter a quarter of the way to CurrentSpeed/Speed each frame.
 			// From 0 toward 1 it reads 0.25, then 0.4375. A zero Speed gives a target of 0 instead
 			// of dividing by zero.
-			float currentSpeed = Mathf.Lerp(this.Animator.GetFloat("speed"), (this.Owner.Agent.Speed > 0.0f ? ((float)this.Owner.Agent.CurrentSpeed / (float)this.Owner.Agent.Speed) : 0.0f), CHANGE_ANIMATOR_SPEED_FIELD_FACTOR);
+			float currentSpeed = Mathf.Lerp(this.Animator.GetFloat("speed"), (this.Owner.Agent.Speed > 0.0f ? (this.Owner.Agent.CurrentSpeed / this.Owner.Agent.Speed) : 0.0f), CHANGE_ANIMATOR_SPEED_FIELD_FACTOR);
    			
 			this.Animator.SetFloat("speed", currentSpeed);
 		} 

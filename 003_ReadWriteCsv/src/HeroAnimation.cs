@@ -102,7 +102,7 @@ public class HeroAnimation : GamePersonAnimation {
 			
 			// The blend parameter eases a quarter of the way toward CurrentSpeed/Speed each frame.
 			// A zero Speed gives a target of 0.
-			float currentSpeed = Mathf.Lerp(this.Animator.GetFloat("speed"), (this.Owner.Agent.Speed > 0.0f ? (float)this.Owner.Agent.CurrentSpeed / (float)this.Owner.Agent.Speed : 0.0f), CHANGE_ANIMATOR_SPEED_FIELD_FACTOR);
+			float currentSpeed = Mathf.Lerp(this.Animator.GetFloat("speed"), (this.Owner.Agent.Speed > 0.0f ? this.Owner.Agent.CurrentSpeed / this.Owner.Agent.Speed : 0.0f), CHANGE_ANIMATOR_SPEED_FIELD_FACTOR);
 
 			this.Animator.SetFloat("speed", currentSpeed);
 

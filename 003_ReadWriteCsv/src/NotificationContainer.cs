@@ -78,15 +78,15 @@ public class NotificationContainer : MonoBehaviour
 			case TimeUnit.Now:
 				return ValidateByQuietTimeFilter(DateTime.Now);
 			case TimeUnit.Second:
-				return ValidateByQuietTimeFilter(DateTime.Now.AddSeconds((double)fireAfter));
+				return ValidateByQuietTimeFilter(DateTime.Now.AddSeconds(fireAfter));
 			case TimeUnit.Minute:
-				return ValidateByQuietTimeFilter(DateTime.Now.AddMinutes((double)fireAfter));
+				return ValidateByQuietTimeFilter(DateTime.Now.AddMinutes(fireAfter));
 			case TimeUnit.Hour:
-				return ValidateByQuietTimeFilter(DateTime.Now.AddHours((double)fireAfter));
+				return ValidateByQuietTimeFilter(DateTime.Now.AddHours(fireAfter));
 			case TimeUnit.Day:
-				return ValidateByQuietTimeFilter(DateTime.Now.AddDays((double)fireAfter));
+				return ValidateByQuietTimeFilter(DateTime.Now.AddDays(fireAfter));
 			case TimeUnit.Week:
-				return ValidateByQuietTimeFilter(DateTime.Now.AddDays((double)(fireAfter * 7)));
+				return ValidateByQuietTimeFilter(DateTime.Now.AddDays(fireAfter * 7));
 			case TimeUnit.Month:
 				return ValidateByQuietTimeFilter(DateTime.Now.AddMonths((int)fireAfter));
 			case TimeUnit.Year:
