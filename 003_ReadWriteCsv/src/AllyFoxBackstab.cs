@@ -72,9 +72,9 @@ public class AllyFoxBackstab : AllyAbilityBase
 
 	private void PlayEffect(GamePerson target)
 	{
-		GamePlayEffect component = ObjectPoolController.Instantiate(hitEffectTemplate.gameObject, target.titleBarPivot.position, Quaternion.identity).GetComponent<GamePlayEffect>();
-		component.transform.parent = target.titleBarPivot;
-		component.Play();
+		GamePlayEffect effect = ObjectPoolController.Instantiate(hitEffectTemplate.gameObject, target.titleBarPivot.position, Quaternion.identity).GetComponent<GamePlayEffect>();
+		effect.transform.parent = target.titleBarPivot;
+		effect.Play();
 	}
 
 	public override bool Run()

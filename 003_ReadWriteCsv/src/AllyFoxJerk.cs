@@ -65,9 +65,9 @@ public class AllyFoxJerk : AllyAbilityBase
 
 	private void PlayEffect(GamePerson target)
 	{
-		GamePlayEffect component = ObjectPoolController.Instantiate(hitEffectTemplate.gameObject, target.titleBarPivot.position, Quaternion.identity).GetComponent<GamePlayEffect>();
-		component.transform.parent = target.titleBarPivot;
-		component.Play();
+		GamePlayEffect effect = ObjectPoolController.Instantiate(hitEffectTemplate.gameObject, target.titleBarPivot.position, Quaternion.identity).GetComponent<GamePlayEffect>();
+		effect.transform.parent = target.titleBarPivot;
+		effect.Play();
 	}
 
 	/// <summary>
@@ -76,10 +76,10 @@ public class AllyFoxJerk : AllyAbilityBase
 	/// </summary>
 	private bool InTheOffensiveZone(Vector3 enemyPos, CachedMonoBehaviour from, float radius)
 	{
-		float num = Vector3.Angle(enemyPos - from.Position, from.CachedTransform.forward) * (float)Math.PI / 180f;
-		float num2 = Vector3.Distance(enemyPos, from.Position);
-		float num3 = num2 * Mathf.Cos(num);
-		float num4 = num2 * Mathf.Sin(num);
-		return num3 < radius && num3 >= 0f && num4 < 4f && num4 >= -4f;
+		float angle = Vector3.Angle(enemyPos - from.Position, from.CachedTransform.forward) * (float)Math.PI / 180f;
+		float distance = Vector3.Distance(enemyPos, from.Position);
+		float tempDist = distance * Mathf.Cos(angle);
+		float tempHeight = distance * Mathf.Sin(angle);
+		return tempDist < radius && tempDist >= 0f && tempHeight < 4f && tempHeight >= -4f;
 	}
 }

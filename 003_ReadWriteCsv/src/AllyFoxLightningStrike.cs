@@ -58,26 +58,26 @@ public class AllyFoxLightningStrike : AllyAbilityBase
 				SingletonMonoBehaviour<AttackManager>.Instance.Hit(owner, enemiesInRange[0], owner.DamageType, owner.Damage * parameters.DamageCoef * (float)parameters.EnemyCount);
 				return;
 			}
-			int num = 0;
-			int num2 = 0;
-			int num3 = 1;
+			int i = 0;
+			int index = 0;
+			int sign = 1;
 			// The index bounces back and forth across the list. With 3 enemies and EnemyCount 5 it
 			// hits 0,1,2,1,0.
 			while (true)
 			{
-				if (num >= parameters.EnemyCount)
+				if (i >= parameters.EnemyCount)
 				{
 					return;
 				}
-				num++;
-				SingletonMonoBehaviour<AttackManager>.Instance.Hit(owner, enemiesInRange[num2], owner.DamageType, owner.Damage * parameters.DamageCoef);
-				PlayEffect(enemiesInRange[num2]);
-				num2 += num3;
-				if (num2 == enemiesInRange.Count || num2 < 0)
+				i++;
+				SingletonMonoBehaviour<AttackManager>.Instance.Hit(owner, enemiesInRange[index], owner.DamageType, owner.Damage * parameters.DamageCoef);
+				PlayEffect(enemiesInRange[index]);
+				index += sign;
+				if (index == enemiesInRange.Count || index < 0)
 				{
-					num2 -= num3;
-					num3 *= -1;
-					num2 += num3;
+					index -= sign;
+					sign *= -1;
+					index += sign;
 				}
 			}
 		}
@@ -85,8 +85,8 @@ public class AllyFoxLightningStrike : AllyAbilityBase
 
 	private void PlayEffect(GamePerson target)
 	{
-		GamePlayEffect component = ObjectPoolController.Instantiate(hitEffectTemplate.gameObject, target.titleBarPivot.position, Quaternion.identity).GetComponent<GamePlayEffect>();
-		component.transform.parent = target.titleBarPivot;
-		component.Play();
+		GamePlayEffect effect = ObjectPoolController.Instantiate(hitEffectTemplate.gameObject, target.titleBarPivot.position, Quaternion.identity).GetComponent<GamePlayEffect>();
+		effect.transform.parent = target.titleBarPivot;
+		effect.Play();
 	}
 }
