@@ -83,19 +83,19 @@ public class SpiderBite : AbilityCooldownBase
 		}
 		GamePerson result = null;
 		// Starting above radius lets the first in-range enemy always win the distance comparison.
-		float num = radius + 1f;
+		float nearestDistance = radius + 1f;
 		{
 			foreach (GamePerson item in enemiesInRange)
 			{
-				float num2 = Vector3.Angle(item.Position - base.owner.Position, base.owner.CachedTransform.forward) * (float)Math.PI / 180f;
-				float num3 = Vector3.Distance(item.Position, base.owner.Position);
+				float angle = Vector3.Angle(item.Position - base.owner.Position, base.owner.CachedTransform.forward) * (float)Math.PI / 180f;
+				float distance = Vector3.Distance(item.Position, base.owner.Position);
 				// Sideways offset, e.g. 10 away at 30° gives 5 (rejected), at 20° gives 3.42
 				// (accepted).
-				float num4 = num3 * Mathf.Sin(num2);
-				if (num4 < 4f && num4 >= -4f && num3 < num)
+				float sideOffset = distance * Mathf.Sin(angle);
+				if (sideOffset < 4f && sideOffset >= -4f && distance < nearestDistance)
 				{
 					result = item;
-					num = num3;
+					nearestDistance = distance;
 				}
 			}
 			return result;
