@@ -76,7 +76,7 @@ public class AllyFoxJerk : AllyAbilityBase
 	/// </summary>
 	private bool InTheOffensiveZone(Vector3 enemyPos, CachedMonoBehaviour from, float radius)
 	{
-		float angle = Vector3.Angle(enemyPos - from.Position, from.CachedTransform.forward) * (float)Math.PI / 180f;
+		float angle = Vector3.Angle(enemyPos - from.Position, from.CachedTransform.forward) * Mathf.PI / 180f;
 		float distance = Vector3.Distance(enemyPos, from.Position);
 		float tempDist = distance * Mathf.Cos(angle);
 		float tempHeight = distance * Mathf.Sin(angle);

@@ -87,7 +87,7 @@ public class SpiderBite : AbilityCooldownBase
 		{
 			foreach (GamePerson item in enemiesInRange)
 			{
-				float angle = Vector3.Angle(item.Position - base.owner.Position, base.owner.CachedTransform.forward) * (float)Math.PI / 180f;
+				float angle = Vector3.Angle(item.Position - base.owner.Position, base.owner.CachedTransform.forward) * Mathf.PI / 180f;
 				float distance = Vector3.Distance(item.Position, base.owner.Position);
 				// Sideways offset, e.g. 10 away at 30° gives 5 (rejected), at 20° gives 3.42
 				// (accepted).
