@@ -241,14 +241,14 @@ public class ThingsManager : SingletonMonoBehaviour<ThingsManager>
 	/// </summary>
 	public ThingBase GetThing(string id, Hero owner)
 	{
-		ThingBase component = (UnityEngine.Object.Instantiate(ThingTemplates[id].gameObject) as GameObject).GetComponent<ThingBase>();
-		component.gameObject.name = ThingTemplates[id].gameObject.name + "_instance";
-		component.transform.parent = base.transform;
-		component.transform.ResetLocal();
-		component.OnDestroyInstance += ThingInstanceDestroed;
-		component.SetOwner(owner);
-		thingInstances.Add(component);
-		return component;
+		ThingBase thing = (UnityEngine.Object.Instantiate(ThingTemplates[id].gameObject) as GameObject).GetComponent<ThingBase>();
+		thing.gameObject.name = ThingTemplates[id].gameObject.name + "_instance";
+		thing.transform.parent = base.transform;
+		thing.transform.ResetLocal();
+		thing.OnDestroyInstance += ThingInstanceDestroed;
+		thing.SetOwner(owner);
+		thingInstances.Add(thing);
+		return thing;
 	}
 
 	public ThingClassType GetThingClassByThingId(string thingId)
@@ -455,20 +455,20 @@ public class ThingsManager : SingletonMonoBehaviour<ThingsManager>
 	/// </summary>
 	public void SetHeroThings(HeroType heroType, ThingBase[] things)
 	{
-		Dictionary<string, int> dictionary = new Dictionary<string, int>();
+		Dictionary<string, int> counts = new Dictionary<string, int>();
 		foreach (ThingBase thingBase in things)
 		{
-			if (dictionary.ContainsKey(thingBase.Id))
+			if (counts.ContainsKey(thingBase.Id))
 			{
-				dictionary[thingBase.Id]++;
+				counts[thingBase.Id]++;
 			}
 			else
 			{
-				dictionary.Add(thingBase.Id, 1);
+				counts.Add(thingBase.Id, 1);
 			}
 		}
 		StringBuilder stringBuilder = new StringBuilder();
-		foreach (KeyValuePair<string, int> item in dictionary)
+		foreach (KeyValuePair<string, int> item in counts)
 		{
 			stringBuilder.Append(item.Key);
 			stringBuilder.Append(';');
@@ -488,30 +488,30 @@ public class ThingsManager : SingletonMonoBehaviour<ThingsManager>
 	/// </summary>
 	public Dictionary<string, int> GetHeroThings(HeroType heroType)
 	{
-		Dictionary<string, int> dictionary = new Dictionary<string, int>();
-		string[] array = SingletonMonoBehaviour<PlayersManager>.Instance.GetHeroThings(heroType).Split(new char[1] { ',' });
-		foreach (string text in array)
+		Dictionary<string, int> counts = new Dictionary<string, int>();
+		string[] entries = SingletonMonoBehaviour<PlayersManager>.Instance.GetHeroThings(heroType).Split(new char[1] { ',' });
+		foreach (string entry in entries)
 		{
-			if (text.IsNullOrEmpty())
+			if (entry.IsNullOrEmpty())
 			{
 				continue;
 			}
-			string[] array2 = text.Split(new char[1] { ';' });
-			string text2 = ((array2.Length <= 0) ? string.Empty : array2[0]);
-			int num = ((array2.Length > 1) ? Convert.ToInt32(array2[1]) : 1);
-			if (!text2.IsNullOrEmpty())
+			string[] parts = entry.Split(new char[1] { ';' });
+			string thingId = ((parts.Length <= 0) ? string.Empty : parts[0]);
+			int count = ((parts.Length > 1) ? Convert.ToInt32(parts[1]) : 1);
+			if (!thingId.IsNullOrEmpty())
 			{
-				if (dictionary.ContainsKey(array2[0]))
+				if (counts.ContainsKey(parts[0]))
 				{
-					dictionary[text2] += num;
+					counts[thingId] += count;
 				}
 				else
 				{
-					dictionary.Add(text2, num);
+					counts.Add(thingId, count);
 				}
 			}
 		}
-		return dictionary;
+		return counts;
 	}
 
 	/// <summary>
