@@ -24,17 +24,17 @@ public static class LoadFromWWWManager
 		}
 		if (Application.internetReachability != NetworkReachability.NotReachable)
 		{
-			WWWDataLoader wWWDataLoader = new GameObject().AddComponent<WWWDataLoader>();
-			wWWDataLoader.name = source + "_DataLoader";
-			string text = Application.persistentDataPath + "/" + source + ".csv";
+			WWWDataLoader loader = new GameObject().AddComponent<WWWDataLoader>();
+			loader.name = source + "_DataLoader";
+			string cachePath = Application.persistentDataPath + "/" + source + ".csv";
 			// The cached file's creation time goes into the query, or an empty value if there is
 			// no file.
-			string arg = (File.Exists(text) ? new FileInfo(text).CreationTimeUtc.ToString() : string.Empty);
+			string cacheTime = (File.Exists(cachePath) ? new FileInfo(cachePath).CreationTimeUtc.ToString() : string.Empty);
 			// Spaces in the formatted time are escaped for the URL.
-			string url = string.Format(wwwPath, arg, "1", source + ".csv").Replace(" ", "%20");
-			wWWDataLoader.LoadFrom(url, resultCallback);
-			wwwDataLoaders.Add(source, wWWDataLoader);
-			return wWWDataLoader.Progress;
+			string url = string.Format(wwwPath, cacheTime, "1", source + ".csv").Replace(" ", "%20");
+			loader.LoadFrom(url, resultCallback);
+			wwwDataLoaders.Add(source, loader);
+			return loader.Progress;
 		}
 		Debugging.DebugLogError("LoadFromWWWManager", string.Format("LoadDataRequest( {0}, callback )", source), "Network not reachable");
 		// -1 means no request was started.
