@@ -146,12 +146,12 @@ public class Timer : CachedMonoBehaviour
 			lastRealTime = Time.realtimeSinceStartup;
 			return;
 		}
-		float num = CalculateDelta();
-		accumulator += num;
+		float deltaTime = CalculateDelta();
+		accumulator += deltaTime;
 		CheckSecond();
 		CheckMinute();
 		CheckHour();
-		CheckTimeOut(num);
+		CheckTimeOut(deltaTime);
 	}
 
 	private float CalculateDelta()
@@ -159,19 +159,19 @@ public class Timer : CachedMonoBehaviour
 		if (useRealTime)
 		{
 			float realtimeSinceStartup = Time.realtimeSinceStartup;
-			float num = realtimeSinceStartup - lastRealTime;
-			realTimeErrorAccumulator += Mathf.Max(0f, num);
+			float delta = realtimeSinceStartup - lastRealTime;
+			realTimeErrorAccumulator += Mathf.Max(0f, delta);
 			// Truncates to 1e-5 second steps and carries the remainder into the next frame. For
 			// example, 0.0166789 gives 0.01667 and carries 0.0000089.
-			num = 1E-05f * (float)(int)(realTimeErrorAccumulator * 100000f);
-			realTimeErrorAccumulator -= num;
+			delta = 1E-05f * (float)(int)(realTimeErrorAccumulator * 100000f);
+			realTimeErrorAccumulator -= delta;
 			// One frame adds at most one second of real time.
-			if (num > 1f)
+			if (delta > 1f)
 			{
-				num = 1f;
+				delta = 1f;
 			}
 			lastRealTime = realtimeSinceStartup;
-			return num;
+			return delta;
 		}
 		return Time.deltaTime;
 	}
@@ -224,16 +224,16 @@ public class Timer : CachedMonoBehaviour
 			timeOutAccumulator += deltaTime;
 			// For a timeout of 5 with 6 accumulated, progress is clamped to 1, remaining time is 0
 			// and 1 is carried over.
-			float obj = timeOutAccumulator / timeOutDelay;
+			float progress = timeOutAccumulator / timeOutDelay;
 			if (this.OnTimeOutTickProgress != null)
 			{
-				this.OnTimeOutTickProgress(Mathf.Clamp01(obj));
+				this.OnTimeOutTickProgress(Mathf.Clamp01(progress));
 			}
 			if (this.OnTimeOutTickRemainingTime != null)
 			{
 				this.OnTimeOutTickRemainingTime(Mathf.Max(0f, timeOutDelay - timeOutAccumulator));
 			}
-			if (obj >= 1f)
+			if (progress >= 1f)
 			{
 				// Modulo keeps the overshoot, so a repeating timeout does not drift.
 				timeOutAccumulator %= timeOutDelay;
