@@ -105,12 +105,12 @@ public sealed class AbilityParameters : CachedMonoBehaviour, IInfo, ILevel
 			{
 				return true;
 			}
-			var flag = false;
+			var anyDone = false;
 			foreach (var cond in conditions)
 			{
-				flag |= cond.IsDone;
+				anyDone |= cond.IsDone;
 			}
-			return flag;
+			return anyDone;
 		}
 	}
 

@@ -47,12 +47,12 @@ public class AchievementItem : CachedMonoBehaviour
 
 	private void InitStars(int current, int max)
 	{
-		int num = 0;
+		int index = 0;
 		foreach (UISprite star in stars)
 		{
 			// Stars past maxRank are hidden, and the first currentRank visible stars are full.
 			// With current 2, max 3 and five stars, that gives full, full, clear, hidden, hidden.
-			if (num >= max)
+			if (index >= max)
 			{
 				star.gameObject.SetActive(value: false);
 			}
@@ -62,9 +62,9 @@ public class AchievementItem : CachedMonoBehaviour
 				{
 					star.gameObject.SetActive(value: true);
 				}
-				star.spriteName = ((num < current) ? "Star_Full" : "Star_Clear");
+				star.spriteName = ((index < current) ? "Star_Full" : "Star_Clear");
 			}
-			num++;
+			index++;
 		}
 	}
 

@@ -48,12 +48,12 @@ public class EnemyManager : SingletonMonoBehaviour<EnemyManager>
 	{
 		get
 		{
-			int num = 0;
+			int health = 0;
 			foreach (Enemy item in enemiesInGame)
 			{
-				num += item.MaxHealth;
+				health += item.MaxHealth;
 			}
-			return num;
+			return health;
 		}
 	}
 
@@ -439,10 +439,10 @@ public class EnemyManager : SingletonMonoBehaviour<EnemyManager>
 		List<GamePerson> list = new List<GamePerson>();
 		// Compares squared distances to avoid a square root. The boundary is inclusive; for
 		// example, range 3 compares against 9.
-		float num = range * range;
+		float sqrRange = range * range;
 		foreach (Enemy item in enemiesInGame)
 		{
-			if ((position - item.Position).sqrMagnitude <= num)
+			if ((position - item.Position).sqrMagnitude <= sqrRange)
 			{
 				list.Add(item);
 			}

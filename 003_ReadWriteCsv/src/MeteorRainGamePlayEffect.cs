@@ -28,13 +28,13 @@ public class MeteorRainGamePlayEffect : CachedMonoBehaviour
 	public void ActivateEffect()
 	{
 		isStart = true;
-		float num = 0f;
+		float lifetime = 0f;
 		foreach (MeteorGamePlayEffect meteor in meteors)
 		{
-			num += meteor.Duration;
+			lifetime += meteor.Duration;
 		}
-		num += (float)meteors.Count * interval;
-		Invoke("DestroySelf", num);
+		lifetime += (float)meteors.Count * interval;
+		Invoke("DestroySelf", lifetime);
 	}
 
 	private void Update()

@@ -41,13 +41,13 @@ public class ShotEffect : CachedMonoBehaviour
 	{
 		if (isActive)
 		{
-			float num = Vector3.Distance(Position, target.position);
-			if (num > 0.01f)
+			float distance = Vector3.Distance(Position, target.position);
+			if (distance > 0.01f)
 			{
 				// A lerp fraction of 50*dt/distance moves about 50 units per second. For example,
 				// distance 10 and dt 0.02 give t = 0.1, which is a 1-unit step. Once t reaches 1
 				// the shot lands on the target.
-				Position = Vector3.Lerp(Position, target.position, 50f * Time.deltaTime / num);
+				Position = Vector3.Lerp(Position, target.position, 50f * Time.deltaTime / distance);
 			}
 			else
 			{
