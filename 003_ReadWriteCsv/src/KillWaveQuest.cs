@@ -42,9 +42,9 @@ public class KillWaveQuest : TutorialQuest
 			Object.Destroy(enemiesPoint.gameObject);
 		}
 		Transform[] array = points;
-		foreach (Transform gameObject in array)
+		foreach (Transform point in array)
 		{
-			Object.Destroy(gameObject.gameObject);
+			Object.Destroy(point.gameObject);
 		}
 		base.Relese();
 	}

@@ -41,8 +41,8 @@ public class LabelClickEffect : CachedMonoBehaviour
 			{
 				for (int i = 0; i < clickElements.Count; i++)
 				{
-					Transform transform = clickElements[i];
-					transform.SetLocalPositionY(transform.localPosition.y + yOffset);
+					Transform element = clickElements[i];
+					element.SetLocalPositionY(element.localPosition.y + yOffset);
 				}
 			}
 		}

@@ -37,9 +37,9 @@ public class ShowCutSceneQuest : TutorialQuest
 	public override void Relese()
 	{
 		Transform[] array = points;
-		foreach (Transform gameObject in array)
+		foreach (Transform point in array)
 		{
-			Object.Destroy(gameObject.gameObject);
+			Object.Destroy(point.gameObject);
 		}
 		base.Relese();
 	}

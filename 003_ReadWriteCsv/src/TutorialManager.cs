@@ -108,9 +108,9 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
 			}
 			GameManager.OnStartGame += RunTutorial;
 			GameObject[] array = waveIdentifiers;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject waveIdentifier in array)
 			{
-				gameObject.SetActive(false);
+				waveIdentifier.SetActive(false);
 			}
 			questTitleLbl.gameObject.SetActive(true);
 			if (comics != null)
