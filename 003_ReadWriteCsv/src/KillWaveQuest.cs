@@ -41,8 +41,7 @@ public class KillWaveQuest : TutorialQuest
 			SingletonMonoBehaviour<MapManager>.Instance.DestroyPoint(enemiesPoint, MapManager.PointType.Blinling);
 			Object.Destroy(enemiesPoint.gameObject);
 		}
-		Transform[] array = points;
-		foreach (Transform point in array)
+		foreach (Transform point in points)
 		{
 			Object.Destroy(point.gameObject);
 		}

@@ -36,8 +36,7 @@ public class ShowCutSceneQuest : TutorialQuest
 
 	public override void Relese()
 	{
-		Transform[] array = points;
-		foreach (Transform point in array)
+		foreach (Transform point in points)
 		{
 			Object.Destroy(point.gameObject);
 		}

@@ -172,8 +172,7 @@ public class ThingsManager : SingletonMonoBehaviour<ThingsManager>
 					ThingBase[] componentsInChildren = item.GetComponentsInChildren<ThingBase>();
 					if (componentsInChildren != null)
 					{
-						ThingBase[] array = componentsInChildren;
-						foreach (ThingBase thingBase in array)
+						foreach (ThingBase thingBase in componentsInChildren)
 						{
 							thingBase.Stop();
 							thingTemplates.Add(thingBase.Id, thingBase);

@@ -107,8 +107,7 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
 				tutorialQuest.OnQuestDone += QuestDoneEvent;
 			}
 			GameManager.OnStartGame += RunTutorial;
-			GameObject[] array = waveIdentifiers;
-			foreach (GameObject waveIdentifier in array)
+			foreach (GameObject waveIdentifier in waveIdentifiers)
 			{
 				waveIdentifier.SetActive(false);
 			}
@@ -127,8 +126,7 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
 
 	private void Relese()
 	{
-		TutoriaSet[] array = sets;
-		foreach (TutoriaSet tutoriaSet in array)
+		foreach (TutoriaSet tutoriaSet in sets)
 		{
 			TutorialQuest[] quests = tutoriaSet.quests;
 			foreach (TutorialQuest tutorialQuest in quests)
