@@ -118,8 +118,7 @@ public class AllyAbilitiesManager : SingletonMonoBehaviour<AllyAbilitiesManager>
         public int Compare(object x, object y)
         {
             // Negative when x has the lower priority, so lower values sort first.
-            var result = ((AllyAbilityBase)x).Priority - ((AllyAbilityBase)y).Priority;
-            return result;
+            return ((AllyAbilityBase)x).Priority - ((AllyAbilityBase)y).Priority;
         }
     }
 }

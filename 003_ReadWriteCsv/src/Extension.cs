@@ -154,9 +154,7 @@ public static class Extension
 		{
 			date = date.AddDays(3);
 		}
-		var weekOfYear = calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-
-		return weekOfYear;
+		return calendar.GetWeekOfYear(date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 	}
 
 	/*! \brief Converting string to float
