@@ -132,7 +132,7 @@ public class AbilityButton : CachedMonoBehaviour
 			}
 			lastState = UIButtonColor.State.Pressed;
 			pressedTime += Time.deltaTime;
-			if (pressedTime >= 0.5f && this.OnClampedStarted != null)
+			if (pressedTime >= CLAMPED_TIME && this.OnClampedStarted != null)
 			{
 				wasEvent = true;
 				this.OnClampedStarted(this);
@@ -143,7 +143,7 @@ public class AbilityButton : CachedMonoBehaviour
 			// On release a press under 0.5 s is a click, and a longer one ends the hold.
 			if (lastState == UIButtonColor.State.Pressed)
 			{
-				if (pressedTime < 0.5f)
+				if (pressedTime < CLAMPED_TIME)
 				{
 					if (isEnable && this.OnClicked != null)
 					{

@@ -196,7 +196,7 @@ public class ChooseHeroInventorySlot : CachedMonoBehaviour, IDragAndDropTarget, 
 		get { return this.slot != null ? this.slot.ThingId : null; }
 	}
 	public InventoryType ThingType {
-		get { return this.slot != null ? this.slot.ThingType : (InventoryType)0; }
+		get { return this.slot != null ? this.slot.ThingType : InventoryType.Invalid; }
 	}
 	public Boolean IsEmpty {
 		get { return this.slot != null && this.slot.IsEmpty; }

@@ -481,7 +481,7 @@ public abstract class GamePersonAnimation : CachedMonoBehaviour, IAnimation {
 			yield return null;
 		}
 
-		this.Animator.speed = 1.0f;
+		this.Animator.speed = DEFAULT_ANIMATOR_SPEED;
 		this.Animator.SetBool("isRestart", false);
 	}
 	

@@ -25,7 +25,7 @@ public class InventorySlot
     /// The first thing stands for the whole stack. An empty slot gives null, type 0 or Color.clear.
     /// </summary>
     public string ThingId { get { return (this.things.Count > 0) ? this.things[0].Id : null; } }
-	public InventoryType ThingType { get { return (this.things.Count > 0) ? this.things[0].Type : (InventoryType)0; } }
+	public InventoryType ThingType { get { return (this.things.Count > 0) ? this.things[0].Type : InventoryType.Invalid; } }
     public string IconName { get { return (this.things.Count > 0) ? this.things[0].IconName : null; } }
     public Color BacklightColor { get { return (this.things.Count > 0) ? this.things[0].BacklightColor : Color.clear; } }
 	public int Capacity { get { return this.capacity; } }
