@@ -21,7 +21,7 @@ public class ConfigTests
 
 	static string ResourcesFolder
 	{
-		get { return Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"); }
+		get { return Path.Combine(Host.Program.RepositoryRoot(), "Game", "Resources"); }
 	}
 
 	static byte[] Source(string name)

@@ -230,7 +230,7 @@ public abstract class ServerRun : IDisposable
 	protected ServerRun(string userPrefix)
 	{
 		user = userPrefix + Guid.NewGuid().ToString("N").Substring(0, 8);
-		server = new GameServer.Server(GameRun.FreePort(), Path.Combine(Host.Program.RepositoryRoot(), "003_ReadWriteCsv", "Resources"));
+		server = new GameServer.Server(GameRun.FreePort(), Path.Combine(Host.Program.RepositoryRoot(), "Game", "Resources"));
 		server.Start();
 		settings = server.Url + "/get-settings?time={0}&filename=release/{1}/{2}";
 		Environment.SetEnvironmentVariable(SettingsUrl, settings);
