@@ -115,8 +115,7 @@ public class DailyQuestsManager : SingletonMonoBehaviour<DailyQuestsManager> {
         if (CurrentQuestIds.Length < maxQuestPoolSize) {
             // Days since the last top-up. A missing key defaults to yesterday, so a first run
             // gives 1. Example: last top-up on day 100, today 103, gives 3.
-            int day = DateTime.Now.DayOfYear - PlayerPrefs.GetInt("lastGetNewQuestDay", DateTime.Now.DayOfYear - 1);
-            if (day < 0) day += DateTime.IsLeapYear(DateTime.Now.Year - 1) ? 366 : 365;
+            int day = DaysSince("lastGetNewQuestDay");
 
             if (day > 0) {
                 // TryFirstInit writes its flag on the first read, so the first run ever fills
@@ -237,10 +236,18 @@ public class DailyQuestsManager : SingletonMonoBehaviour<DailyQuestsManager> {
     /// </summary>
     private bool CanReplace {
         get {
-            int day = DateTime.Now.DayOfYear - PlayerPrefs.GetInt("lastReplaceQuestDay", DateTime.Now.DayOfYear - 1);
-            if (day < 0) day += DateTime.IsLeapYear(DateTime.Now.Year - 1) ? 366 : 365;
-            return day > 0;
+            return DaysSince("lastReplaceQuestDay") > 0;
         }
+    }
+
+    /// <summary>
+    /// Days from the day of the year stored under the key to today; a stored day after today's is
+    /// one of last year. A missing key reads as yesterday.
+    /// </summary>
+    private static int DaysSince(string dayKey) {
+        int day = DateTime.Now.DayOfYear - PlayerPrefs.GetInt(dayKey, DateTime.Now.DayOfYear - 1);
+        if (day < 0) day += DateTime.IsLeapYear(DateTime.Now.Year - 1) ? 366 : 365;
+        return day;
     }
 
     /// <summary>
