@@ -124,34 +124,31 @@ public class QuestTests
 		Boot(data);
 		Assert.Empty(DailyQuestsManager.CurrentQuestIds);
 
-		// The next day, as the code reads it: the stored days of the last top-up and swap are yesterday.
-		PlayerPrefs.SetInt("lastGetNewQuestDay", DateTime.Now.DayOfYear - 1);
-		PlayerPrefs.SetInt("lastReplaceQuestDay", DateTime.Now.DayOfYear - 1);
-		PlayerPrefs.Save();
-		StandInPlayer.Quit();
-		Boot(data);
-		string fresh = DailyQuestsManager.CurrentQuestIds.Single();
-		Assert.True(GameRun.Click("dailyTask1Btn"));
-		GameRun.Frames(10);
-		Assert.True(GameRun.Click("skipTask"));
-		GameRun.Frames(30);
-		Assert.NotEqual(fresh, DailyQuestsManager.CurrentQuestIds.Single());
+		// The stored days of the last top-up and swap are set and the game starts again: the day gives one quest,
+		// which can be swapped.
+		void SwapTheQuestOfANewDay(int storedDay)
+		{
+			PlayerPrefs.SetInt("lastGetNewQuestDay", storedDay);
+			PlayerPrefs.SetInt("lastReplaceQuestDay", storedDay);
+			PlayerPrefs.Save();
+			StandInPlayer.Quit();
+			Boot(data);
+			string fresh = DailyQuestsManager.CurrentQuestIds.Single();
+			Assert.True(GameRun.Click("dailyTask1Btn"));
+			GameRun.Frames(10);
+			Assert.True(GameRun.Click("skipTask"));
+			GameRun.Frames(30);
+			Assert.NotEqual(fresh, DailyQuestsManager.CurrentQuestIds.Single());
+		}
 
-		// Across the new year: stored days after today's are last year's, so a quest comes and can be swapped.
+		// The next day, as the code reads it: the stored days are yesterday.
+		SwapTheQuestOfANewDay(DateTime.Now.DayOfYear - 1);
+
+		// Across the new year: stored days after today's are last year's.
 		Assert.True(GameRun.Click("skipTask"));
 		GameRun.Frames(30);
 		Assert.Empty(DailyQuestsManager.CurrentQuestIds);
-		PlayerPrefs.SetInt("lastGetNewQuestDay", DateTime.Now.DayOfYear + 1);
-		PlayerPrefs.SetInt("lastReplaceQuestDay", DateTime.Now.DayOfYear + 1);
-		PlayerPrefs.Save();
-		StandInPlayer.Quit();
-		Boot(data);
-		string afterNewYear = DailyQuestsManager.CurrentQuestIds.Single();
-		Assert.True(GameRun.Click("dailyTask1Btn"));
-		GameRun.Frames(10);
-		Assert.True(GameRun.Click("skipTask"));
-		GameRun.Frames(30);
-		Assert.NotEqual(afterNewYear, DailyQuestsManager.CurrentQuestIds.Single());
+		SwapTheQuestOfANewDay(DateTime.Now.DayOfYear + 1);
 	}
 
 	[Fact]
