@@ -76,18 +76,16 @@ public class NeutralSpawnPoint : CachedMonoBehaviour
 				}
 			}
 
+			if (overlaps)
 			{
-				if (overlaps)
-				{
-					spawnPoint.x = this.Position.x + Random.Range(-this.placeRange, this.placeRange);
-					spawnPoint.z = this.Position.z + Random.Range(-this.placeRange, this.placeRange);
-					UnityDebugging.Debugging.DebugLog(new object[] { this.name, "Randomize spawn point", spawnPoint });
-				}
-				else
-				{
-					UnityDebugging.Debugging.DebugLog(new object[] { this.name, "Spawn at", spawnPoint });
-					return spawnPoint;
-				}
+				spawnPoint.x = this.Position.x + Random.Range(-this.placeRange, this.placeRange);
+				spawnPoint.z = this.Position.z + Random.Range(-this.placeRange, this.placeRange);
+				UnityDebugging.Debugging.DebugLog(new object[] { this.name, "Randomize spawn point", spawnPoint });
+			}
+			else
+			{
+				UnityDebugging.Debugging.DebugLog(new object[] { this.name, "Spawn at", spawnPoint });
+				return spawnPoint;
 			}
 		}
 
