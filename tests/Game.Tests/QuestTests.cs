@@ -168,6 +168,9 @@ public class QuestTests
 		// and died, and the enemies destroyed the altar.
 		BackToMap();
 		PlayersManager.Instance.SetHeroThings(HeroType.Lion, "bottle_life_1;2");
+		// The dice start again here: the quest reminder added at the boot draws one only in its quiet hours, so
+		// the fight would otherwise hang on the time of day.
+		UnityEngine.Random.seed = 1;
 		GameRun.PlayFromMap("1_5");
 		Hero hero = HeroManager.CurrentHero;
 		int abilities = 0;
