@@ -297,7 +297,8 @@ public abstract class GamePersonAnimation : CachedMonoBehaviour, IAnimation {
 	}
 	
 	/// <summary>
-	/// This base version has no Locomotion branch, so idle and walk fall through and report Dead.
+	/// Locomotion reads Walk while the "speed" blend is above 0.01, otherwise Idle. Unmatched states
+	/// report Dead.
 	/// </summary>
 	public virtual State CurrentState {
 		get {
@@ -320,6 +321,10 @@ public abstract class GamePersonAnimation : CachedMonoBehaviour, IAnimation {
 			} else if (currentBaseState.nameHash == stunState) {
 				
 				return State.Stun;
+
+			} else if (currentBaseState.nameHash == locomotionState) {
+				
+				return (Animator.GetFloat("speed") > SPEED_WALK_OR_IDLE_FILTER ? State.Walk : State.Idle);
 			}
 			
 			return State.Dead;
