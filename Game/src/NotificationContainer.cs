@@ -166,8 +166,9 @@ public class NotificationContainer : MonoBehaviour
 		else
 		{
 			// Here the window crosses midnight, as in 22:00 to 07:00. Only fires strictly between
-			// 07:00 and 22:00 pass unchanged.
-			if(fireTimeInMinute < beginInMinute && fireTimeInMinute > endInMinute)
+			// 07:00 and 22:00 pass unchanged. Equal ends, as the default 00:00 to 00:00, mean no
+			// quiet window, so every fire passes.
+			if(beginInMinute == endInMinute || (fireTimeInMinute < beginInMinute && fireTimeInMinute > endInMinute))
 				return fireData;
 			
 			DateTime resultTime = new DateTime(fireData.Year, fireData.Month, fireData.Day, 0, 0, fireData.Second);

@@ -151,6 +151,20 @@ public class QuestTests
 		SwapTheQuestOfANewDay(DateTime.Now.DayOfYear + 1);
 	}
 
+	/// <summary>
+	/// The new quest reminder fires a day on. With no quiet hours (both ends 00:00, as a new container has them) it
+	/// keeps that time.
+	/// </summary>
+	[Fact]
+	public void TheNewQuestReminderWithoutQuietHoursKeepsItsTime()
+	{
+		Boot();
+		NotificationContainer reminder = DailyQuestsManager.Instance.GetComponent<NotificationContainer>();
+		Host.SceneParts.Set(reminder, "beginQuietTime", "00:00");
+		Host.SceneParts.Set(reminder, "endQuietTime", "00:00");
+		Assert.InRange(reminder.FireTimeFromThisMoment, DateTime.Now.AddDays(1).AddSeconds(-5), DateTime.Now.AddDays(1));
+	}
+
 	[Fact]
 	public void EachStarConditionIsEarnedOrLostByWhatHappenedInTheStage()
 	{
