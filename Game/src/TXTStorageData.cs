@@ -740,7 +740,7 @@ public class TXTStorageData : IStorageData
 				// the spaced separator used when splitting.
 				serializedStringBuilder.Append(EscapeNonSeperators(enumerator.Key.ToString()));
 				serializedStringBuilder.Append(keyValueSeperator);
-				serializedStringBuilder.Append(EscapeNonSeperators(enumerator.Value.ToString()));
+				serializedStringBuilder.Append(EscapeNonSeperators(ValueToString(enumerator.Value)));
 				serializedStringBuilder.Append(keyValueSeperator);
 				// The runtime type's full name is what GetTypeValue later switches on.
 				serializedStringBuilder.Append(enumerator.Value.GetType());
@@ -795,6 +795,32 @@ public class TXTStorageData : IStorageData
 		return deserializedHashTableOutput;
 	}
 
+	/// <summary>
+	/// Bytes are written as Base64, and vectors, quaternions and colours as their four components
+	/// apart by spaces, so that GetTypeValue reads them back whole. Other values use ToString.
+	/// </summary>
+	private string ValueToString(object value)
+	{
+		if (value is byte[])
+			return Convert.ToBase64String((byte[])value);
+
+		Vector4 components;
+		if (value is Vector2) components = (Vector2)value;
+		else if (value is Vector3) components = (Vector3)value;
+		else if (value is Vector4) components = (Vector4)value;
+		else if (value is Color) components = (Color)value;
+		else if (value is Quaternion) components = new Vector4(((Quaternion)value).x, ((Quaternion)value).y, ((Quaternion)value).z, ((Quaternion)value).w);
+		else return value.ToString();
+
+		return components.x + " " + components.y + " " + components.z + " " + components.w;
+	}
+
+	private Vector4 ToVector4(string value)
+	{
+		string[] components = value.Split(' ');
+		return new Vector4(Convert.ToSingle(components[0]), Convert.ToSingle(components[1]), Convert.ToSingle(components[2]), Convert.ToSingle(components[3]));
+	}
+
 	private string EscapeNonSeperators(string inputToEscape)
 	{
 		inputToEscape = inputToEscape.Replace(":", "\\:");
@@ -812,7 +838,7 @@ public class TXTStorageData : IStorageData
 	}
 
 	/// <summary>
-	/// Only these five type names are recognised. Any other logs an error and yields null.
+	/// Only these type names are recognised. Any other logs an error and yields null.
 	/// </summary>
 	private object GetTypeValue(string typeName, string value)
 	{
@@ -828,6 +854,21 @@ public class TXTStorageData : IStorageData
 			return Convert.ToBoolean(value);
 		case "System.Single":
 			return Convert.ToSingle(value);
+		case "System.Double":
+			return Convert.ToDouble(value);
+		case "System.Byte[]":
+			return Convert.FromBase64String(value);
+		case "UnityEngine.Vector2":
+			return (Vector2)ToVector4(value);
+		case "UnityEngine.Vector3":
+			return (Vector3)ToVector4(value);
+		case "UnityEngine.Vector4":
+			return ToVector4(value);
+		case "UnityEngine.Quaternion":
+			Vector4 components = ToVector4(value);
+			return new Quaternion(components.x, components.y, components.z, components.w);
+		case "UnityEngine.Color":
+			return (Color)ToVector4(value);
 		default:
 			Debugging.DebugLogError(this.GetType(), "GetTypeValue()", "Unsupported type:", typeName);
 			return null;

@@ -124,17 +124,28 @@ public class ProfileTests
 		StandInPlayer.Reset();
 		StandInPlayer.PersistentDataPath = GameRun.NewDataFolder();
 
-		IStorageData store = new TXTStorageData("profile");
+		TXTStorageData store = new TXTStorageData("profile");
 		store.SetString("name", "a : b ; c:d;e");
 		store.SetInt("gold", -1234567);
 		// A string the server left out (null) does not stop the rest from being saved.
 		store.SetString("nickname", null);
 		store.SetInt("gone", 5);
 		store.DeleteKey("gone");
+		// Doubles, bytes, vectors, rotations and colours read back whole.
+		store.SetDouble("double", 0.1d);
+		store.SetBytes("bytes", new byte[] { 0, 58, 59, 255 });
+		store.SetVector3("vector", new Vector3(1.25f, -2f, 0.1f));
+		store.SetQuaternion("rotation", new Quaternion(0.1f, 0.2f, 0.3f, 0.9f));
+		store.SetColor("colour", new Color(0.5f, 0.25f, 1f, 0.75f));
 		store.Flush();
 
 		store = new TXTStorageData("profile");
 		Assert.Equal("a : b ; c:d;e", store.GetString("name"));
+		Assert.Equal(0.1d, store.GetDouble("double"));
+		Assert.Equal(new byte[] { 0, 58, 59, 255 }, store.GetBytes("bytes"));
+		Assert.Equal(new Vector3(1.25f, -2f, 0.1f), store.GetVector3("vector"));
+		Assert.Equal(new Quaternion(0.1f, 0.2f, 0.3f, 0.9f), store.GetQuaternion("rotation"));
+		Assert.Equal(new Color(0.5f, 0.25f, 1f, 0.75f), store.GetColor("colour"));
 		Assert.False(store.HasKey("gone"));
 		Assert.Equal(0, store.GetInt("gone"));
 		Assert.False(store.GetBool("missing", false));
