@@ -109,6 +109,9 @@ namespace Host
 				for (int i = 0; i < fields.Length; i++)
 					Set(parameters, fields[i], hero[i + 2]);
 				Set(parameters, "damageType", parameters is Mage ? DamageTypeEnum.Magic : DamageTypeEnum.Physics);
+				// Mages and shooters take their reach from the prefab (the others have the class's default).
+				if (parameters is Mage || parameters is Range)
+					Set(parameters, "baseAttackRange", 6);
 
 				var info = new SelectHeroManager.HeroInfoContainer();
 				Set(info, "heroType", type);

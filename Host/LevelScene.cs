@@ -446,7 +446,11 @@ namespace Host
 				return null;
 			GameObject root = StandInPlayer.CreatePrefab(name);
 			Type animation = typeof(HeroAnimation).Assembly.GetType(name + "Animation") ?? typeof(HeroAnimation);
-			GameObject body = Body(root, HeroClasses[type], animation, "Hero", Tree("AI/hero"), HeroController());
+			StandInAnimatorController controller = HeroController();
+			// The hawk's volley clip (its second ability) cues each of its four shots.
+			if (type == HeroType.Hawk)
+				controller.Find("Ability_2").AddEvent(0.6f, "AnimCustomTwo").AddEvent(0.7f, "AnimCustomTwo").AddEvent(0.8f, "AnimCustomTwo");
+			GameObject body = Body(root, HeroClasses[type], animation, "Hero", Tree("AI/hero"), controller);
 			Sensor(body, typeof(HeroSensor), "VisibleZone", 8f);
 			Sensor(body, typeof(HeroSensor), "AttackZone", 4f);
 			foreach (FieldInfo field in Fields(HeroClasses[type]).Where(f => f.FieldType == typeof(AbilitiesParticleSystem)))
