@@ -58,8 +58,12 @@ public class AllyHawkQuadShot : AllyAbilityBase
             bullet.Init(damage);
             bullet.StartFlight();
         }
+        else
+        {
+            ObjectPoolController.Destroy(bullet.gameObject);
+        }
         // Advances even when no target was found, so the volley ends after as many events as there
-        // are coefficients.
+        // are coefficients. A bullet without a target goes back to the pool.
         shotNumber++;
         if (shotNumber >= currentParameters.NumberShotDamageCoef.Length)
         {

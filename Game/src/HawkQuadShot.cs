@@ -62,13 +62,18 @@ public class HawkQuadShot : AbilityCooldownBase
         {
             currentTarget = GetNewTarget(owner, owner.AttackRange);
         }
-        // With no target this shot is skipped but still counted.
+        // With no target this shot is skipped but still counted, and its bullet goes back to the
+        // pool.
         if (currentTarget != null && !currentTarget.IsDeath)
         {
             Damage damage = new Damage(owner, currentTarget, owner.DamageType,
             owner.Damage * parameters.NumberShotDamageCoef[shotNumber]);
             bullet.Init(damage);
             bullet.StartFlight();
+        }
+        else
+        {
+            ObjectPoolController.Destroy(bullet.gameObject);
         }
         
         shotNumber++;

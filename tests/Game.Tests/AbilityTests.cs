@@ -143,6 +143,38 @@ public class AbilityTests
 		Assert.Equal(0, hero.UpgradeFreePoints);
 	}
 
+	/// <summary>
+	/// The hawk's four-shot volley: when every enemy falls after the first shot, the shots left have no target and
+	/// their bullets go back to the pool; none stays idle at the bow.
+	/// </summary>
+	[Fact]
+	public void AVolleyLeftWithoutTargetsReturnsItsUnusedBullets()
+	{
+		GameRun.StartInMenu();
+		GameRun.Frames(30);
+		Assert.True(GameRun.Click("chooseHeroBtn"));
+		GameRun.Frames(10);
+		Assert.True(GameRun.Click("avatarHawk"));
+		Assert.True(GameRun.Click("backBtn"));
+		GameRun.Frames(30);
+		GameRun.PlayFromMap("1_5");
+		Hero hero = HeroManager.CurrentHero;
+		Learn("ability2");
+		AbilitiesManager.OnAbilityActivated += delegate
+		{
+			foreach (Enemy enemy in EnemyManager.Instance.EnemiesInGame.Where(e => !e.IsDeath).ToArray())
+				enemy.KillSelf();
+		};
+		Assert.True(GameRun.Fight(() => hero.IsValidLastTarget, 60 * Second), "the hawk shoots at an enemy");
+
+		AbilityBase volley = Ability(hero, "HawkQuadShot");
+		Assert.True(GameRun.Click("ability2Btn"));
+		Assert.True(GameRun.Until(() => volley.State == AbilityState.Recharge, 10 * Second), "the volley is shot");
+		// The first shot's bullet flies to where its target fell and goes back after its end effect (5 s).
+		GameRun.Frames(6 * Second);
+		Assert.Null(GameRun.Active("bulletTemplate(Clone)"));
+	}
+
 	[Fact]
 	public void ABottleUsedRestoresItsValueAndGoesOnCooldown()
 	{
