@@ -797,7 +797,7 @@ public class TXTStorageData : IStorageData
 
 	/// <summary>
 	/// Bytes are written as Base64, and vectors, quaternions and colours as their four components
-	/// apart by spaces, so that GetTypeValue reads them back whole. Other values use ToString.
+	/// separated by spaces, so that GetTypeValue reads them back whole. Other values use ToString.
 	/// </summary>
 	private string ValueToString(object value)
 	{
